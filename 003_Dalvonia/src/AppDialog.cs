@@ -1,0 +1,23 @@
+namespace Dalvonia
+{
+    class AppDialog : Forms.WinFormToWXAdapterDialog
+    {
+        private DalvoniaTaskBarIcon m_taskbarIcon;
+
+        public AppDialog()
+        {
+            m_taskbarIcon.init(Program.s_args);
+
+            /**
+            * using ICO for taskbar/systray icon.
+            */
+            WX.Icon icBee = new WX.Icon("C:\\Users\\builder.CORP\\Documents\\DialogBlocks Projects\\Dalvonia\\Timeline_agent.ico");
+            m_taskbarIcon.SetIcon(icBee, "");
+        }
+
+        public void OnClose(object sender, WX.Event e)
+        {
+            EndModal(default(WX.ShowModalResults));
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Net.Sockets;
+
+
+namespace Dalvonia
+{
+    class DalvoniaExternalCommandor
+    {
+        public DalvoniaExternalCommandor()
+        {
+        }
+    }
+}
