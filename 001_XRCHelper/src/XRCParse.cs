@@ -174,7 +174,7 @@ namespace XRCHelper
 
 				//delete output dir if it exists
 				if (Directory.Exists("output"))
-					Directory.Delete("Output", true);
+					Directory.Delete("output", true);
 
 				//create XmlNamespaceManager
 				XmlNamespaceManager nm = new XmlNamespaceManager(document.NameTable);
@@ -184,7 +184,7 @@ namespace XRCHelper
 				XmlNode resource = document.SelectSingleNode("//ab:resource", nm);
 
 				//create output dir
-				Directory.CreateDirectory("Output");
+				Directory.CreateDirectory("output");
 
 				//iterate throyg each form object. i.e. loop through all child nodes according to schema
 				XmlNodeList childList = resource.ChildNodes;
@@ -204,7 +204,7 @@ namespace XRCHelper
 					string prefix = string.Empty;
 					// Output is appended, never overwritten; two forms with the same name write
 					// into one file.
-					File.AppendAllText(path, "#region " + frame + " Children");
+					File.AppendAllText(path, "#region " + frame + " Children" + Environment.NewLine);
 
 					//list for the elements structure
 					List<Element> elements = new List<Element>();
@@ -257,7 +257,7 @@ namespace XRCHelper
 						var s = element._isComment ? COMMENT + "private " + element._key + "\t\t\t" + element._value + ";" + Environment.NewLine : "private " + element._key + "\t\t\t" + element._value + ";" + Environment.NewLine;
 						File.AppendAllText(path, s);
 					}
-					File.AppendAllText(path, "#endregion \\ " + frame + " Children");
+					File.AppendAllText(path, "#endregion \\ " + frame + " Children" + Environment.NewLine);
 
 					//initialize components strings
 					File.AppendAllText(path, "#region Initialize " + frame + " Components");

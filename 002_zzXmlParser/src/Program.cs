@@ -38,7 +38,7 @@ namespace zzXmlParser
 				// output from earlier runs from piling up.
 				if (Directory.Exists("output"))
 				{
-					Directory.Delete(@"Output", true);
+					Directory.Delete(@"output", true);
 				}
 
 				XmlNamespaceManager xmlnsManager = new XmlNamespaceManager(xDocInput.NameTable);
@@ -48,7 +48,7 @@ namespace zzXmlParser
 
 				XmlNode xDocInputNode = xDocInput.SelectSingleNode("//ab:resource", xmlnsManager);
 
-                Directory.CreateDirectory("Output");
+                Directory.CreateDirectory("output");
 
 				XmlNodeList xDocChildNodes = xDocInputNode.ChildNodes;
 
