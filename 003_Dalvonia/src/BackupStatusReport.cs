@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using Dalvonia.BackupManager;
 using Dalvonia.BackupManager.BackupIntellisense;
 using Dalvonia.CommonTypes;
-using Dalvonia.SharedLib;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
 using Application = System.Windows.Forms.Application;

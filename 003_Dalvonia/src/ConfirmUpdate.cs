@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using ZetaLongPaths;
 using System.Xml;
-using ExWB;
 using Dalvonia.Theme;
 using Dalvonia.CommonTypes;
 using System.Text.RegularExpressions;

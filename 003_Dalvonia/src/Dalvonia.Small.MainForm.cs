@@ -3,25 +3,16 @@ using System.Collections.Generic;
 using WX;
 using WX.Xml;
 using System.Threading;
-using FrameworkCore;
 
 using Platforms;
 
 using DalvoniaSharedLib;
-using DalvoniaCore;
 
 using Dalvonia;
 using Dalvonia.Forms;
-using Dalvonia.Forms.MainSmall;
-using Dalvonia.Forms.StartWindow;
-using Dalvonia.Forms.MainSmall.FormControls;
-using Dalvonia.Forms.MainSmall.FormControls.MenuContent;
 
-using Dalvonia.Forms.WelcomeMessageUC;
 using Microsoft.Win32;
 using JalteTra;
-using DaldeNor.Updater;
-using NetworkMonitor;
 
 
 

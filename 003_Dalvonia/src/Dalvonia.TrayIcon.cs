@@ -7,15 +7,9 @@ using WX;
 using System.Resources;
 
 using DalvoniaSharedLib;
-using DalvoniaCore.Interfaces;
-using Dalvonia.Forms.MainSmall;
 using Dalvonia.Forms;
-using Dalvonia.Forms.ErrorForm;
-using DalvoniaCore;
 using Microsoft.Win32;
-using LogManager;
 using DalvoniaWatcher;
-using Dalvonia.Forms.MainSmall.FormControls;
 
 
 

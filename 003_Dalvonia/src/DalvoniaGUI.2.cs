@@ -10,8 +10,6 @@ using Microsoft.Win32.TaskScheduler;
 using Dalvonia.ADDeployment;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
-using Dalvonia.Graph;
-using Dalvonia.Logic;
 using Dalvonia.PIN;
 using Dalvonia.Properties;
 using DalvoniaSharedLib;

@@ -10,28 +10,18 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
-using DevNetGlobalCache;
 using GenieLog;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
-using Dalvonia.Activation;
 using Dalvonia.BackupManager;
-using Dalvonia.BrowseDrive;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
-using Dalvonia.GZMK;
-using Dalvonia.GZMK.MsgBroker;
-using Dalvonia.Indexing;
-using Dalvonia.SmrtFilters;
-using Dalvonia.Triggers;
-using Dalvonia.ZDrive;
 using ZetaLongPaths;
 using DalvoniaSharedLib;
 using SharedLib;
 using Settings;
 using System.Linq;
-using Dalvonia.EventManagement;
 
 namespace Dalvonia
 {

@@ -17,15 +17,8 @@ using System.Linq;
 using System.Management;
 using System.ServiceProcess;
 
-using Dalvonia.AppOperationManager;
-using Dalvonia.BackupEngine.Repository;
 using Dalvonia.CommonTypes;
 using Dalvonia.Core;
-using Dalvonia.GongShell;
-using Dalvonia.GUIHelper;
-using Dalvonia.GUIHelper.ControlPanel;
-using Dalvonia.GUIHelper.ControlPanel.SetupModule;
-using Dalvonia.SharedLib;
 using Dalvonia.BackupManager;
 using DalvoniaSharedLib;
 using PritaFen;

@@ -13,7 +13,6 @@ using DalvoniaSharedLib;
 using System.Timers;
 
 using System.Windows.Forms;
-using DalvoniaSharedNativeMethods;
 using System.Windows;
 
 using Arguments = SharedLib.Arguments;
@@ -24,50 +23,23 @@ using System.Net.NetworkInformation;
 using SharedLib;
 using System.Linq;
 using System.Globalization;
-using DalvoniaApplicationData;
-using Dalvonia.ShipWizard.VMD;
-using Dalvonia.BackupPlatforms;
 using Dalvonia.CopyEncryptAndShipWizard;
-using Dalvonia.Forms.MainSmall;
-using Dalvonia.AccountManagement;
-using Dalvonia.AccountManagement.VerifyPleasePassword;
-using Dalvonia.AccountManagement.BackupPasscode;
-using Dalvonia.AccountManagement.PageSetPasscode.VMD;
-using Dalvonia.CloudStore.Translation;
 using System.Xml.Serialization;
 using System.Security;
 using System.Security.Permissions;
-using DalvoniaDB.Backup;
-using DalvoniaDB.Restore;
 using Dalvonia.CommonTypes;
-using Dalvonia.Communication;
-using Dalvonia.QueueService.SQL;
 using PritaFen;
-using DalvoniaPersianDataBase;
-using DalvoniaDataBase.Backup;
-using crc64;
-using DalvoniaDBReporter;
 using Dalvonia.CommClient;
-using Dalvonia.CommunicationDataContract;
-using Dalvonia.BackupPlatformSQL;
-using Dalvonia.Backup.BackupWizard;
-using Dalvonia.Backup.BackupWizard.VMD;
 
-using Dalvonia.Backup.LinkedAccount;
-using Dalvonia.BackupStatusReport;
 using Dalvonia.Scheduler;
 using Dalvonia.SQLBackupManager;
 using System.Drawing.Text;
 
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
-using SharedLib.StackTraceCustom;
 
 using Task = Microsoft.Win32.TaskScheduler.Task;
 
-using PathChecker.Core;
-using DalvoniaLicense;
-using DalvoniaDeployment.Old;
 using Dalvonia.BackupManager;
 namespace Dalvonia
 {

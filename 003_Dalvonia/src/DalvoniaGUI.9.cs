@@ -4,20 +4,17 @@ using System.DirectoryServices;
 using System.Windows.Forms;
 using System.Security.Principal;
 using Microsoft.Win32;
-using Dalvonia.URLHelper;
 using GenieLog;
 using System.Diagnostics;
 using System.Threading;
 using System.Security.AccessControl;
 using ZetaLongPaths;
 using Dalvonia.Forms;
-using Dalvonia.Network;
 using DalvoniaSharedLib;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Management;
 using System.Security.Policy;
-using Dalvonia.LocalBackupManagerNS.ManageBackupSetNS.BrowseForFolder;
 using System.Runtime.CompilerServices;
 
 namespace Dalvonia

@@ -1,4 +1,3 @@
-using ExceptionReporter.WinForms;
 
 using GenieLog;
 
@@ -29,12 +28,10 @@ using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using Dalvonia.CopyEncryptAndShipWizard;
 using Dalvonia.Migrator;
-using Dalvonia.ModernUI.Popup;
 using Dalvonia.BackupManager;
 using Dalvonia.CommClient;
 using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
-using Dalvonia.CommonTypes.MachineInfo;
 
 namespace Dalvonia
 {

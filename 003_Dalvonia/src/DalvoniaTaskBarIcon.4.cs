@@ -10,9 +10,7 @@ using GenieLog;
 using DalvoniaWatcher.Monitor.USBDeviceWatcher;
 
 using Dalvonia.BackupManager;
-using Dalvonia.WatcherLib;
 using Dalvonia.CommonTypes;
-using Dalvonia.LinkingProvider;
 using DalvoniaSharedLib;
 using Platforms;
 using Process = System.Diagnostics.Process;

@@ -11,21 +11,12 @@ using System.Xml;
 using GenieLog;
 using Microsoft.Win32;
 using Platforms;
-using Platforms.Filesystem;
-using Platforms.Services;
 using Settings;
 using WX;
 using Dalvonia.BackupManager;
-using Dalvonia.BackupManager.Codes;
 using Dalvonia.CommonTypes;
-using Dalvonia.CommonTypes.Codes;
 using Dalvonia.Forms;
-using DalvoniaCore;
-using DalvoniaFileSystemLib;
-using DalvoniaPrivilage;
 using DalvoniaSharedLib;
-using DalvoniaShellLib;
-using DalvoniaUsers;
 
 #endregion
 

@@ -8,24 +8,13 @@ using System.Threading;
 
 using GenieLog;
 using Dalvonia.CommonTypes;
-using ProductSettings;
-using Dalvonia.RegistrationManager;
 using DalvoniaSharedLib;
 using Dalvonia.LogsManager;
 using Dalvonia.BackupManager;
-using PlatformCallFunctions;
-using Dalvonia.Configurations;
 using Dalvonia.Forms.Update;
 using Dalvonia.OnlineHandler;
 using Dalvonia.Forms;
-using CustomControls;
 using WX;
-using WX.Frames;
-using WX.CollectionsHelpers;
-using WX.Enums;
-using WX.Helpers;
-using WX.Widgets;
-using WX.Widgets.Generic;
 
 namespace Dalvonia
 {

@@ -3,28 +3,18 @@ using WX;
 using Dalvonia.Forms;
 using System.IO;
 using DalvoniaSharedLib;
-using Dalvonia.FileUploader;
-using Dalvonia.CleverFiles;
 using System.Diagnostics;
 using GenieLog;
 using System.Threading;
 using System.Globalization;
-using Dalvonia.EncPasswod;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using DalvoniaWatcher.FlagsMonitoring;
 using Microsoft.Win32;
 using Platforms;
 using System.Web;
-using Dalvonia.OCR;
-using Dalvonia.Demo;
 using Dalvonia.CommonTypes;
-using DalvoniaCore;
-using DalvoniaWatcher.Reporter;
 using DalvoniaWatcher.Monitor;
 using Settings;
-using DalvoniaWatcher.Reporter.Custom;
-using DalvoniaWatcher.Exceptions;
 
 namespace Dalvonia
 {

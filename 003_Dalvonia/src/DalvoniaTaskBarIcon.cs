@@ -17,17 +17,10 @@ using System.Security.Principal;
 
 using Platforms;
 using DalvoniaSharedLib;
-using DalvoniaShared;
-using LogManager;
-using Hook;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
 using Dalvonia.Forms.Update;
-using Dalvonia.UploadEngines;
 using Dalvonia.BackupManager;
-using Dalvonia.DalvoniaWatcher;
-using Dalvonia.WinUpdater;
-using Dalvonia.MacUpdater;
 
 
 namespace Dalvonia

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using ZetaLongPaths;
-using ExceptionReporter;
 using Dalvonia.Properties;
 using DalvoniaSharedLib;
 

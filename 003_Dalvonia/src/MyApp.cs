@@ -1,14 +1,11 @@
 using System;
-using DalvoniaCore;
 using WX;
 using System.IO;
 using System.Resources;
 
 using Dalvonia;
 using Dalvonia.Forms;
-using DalvoniaCore.Connecting;
 using WX.Xml;
-using API_Shared;
 
 
 namespace Dalvonia

@@ -6,12 +6,9 @@ using DalvoniaSharedLib;
 
 using WX;
 using Dalvonia.Forms;
-using Dalvonia.Forms.MainSmall;
-using DalvoniaCore;
 
 using Platforms;
 using System.Diagnostics;
-using Dalvonia.Forms.Controller;
 using Dalvonia;
 using System.Reflection;
 using WX.Xml;
@@ -26,10 +23,8 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Permissions;
 
 using System.Net.NetworkInformation;
-using LogManager;
 
 using JalteTra;
-using FrameworkCore;
 using System.Linq;
 using System.Collections.Generic;
 

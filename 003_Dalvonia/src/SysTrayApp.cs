@@ -18,7 +18,6 @@ using Dalvonia.CommonTypes;
 using Dalvonia.CopyEncryptAndShipWizard;
 using Dalvonia.DeltaManagers;
 using Dalvonia.Forms;
-using Dalvonia.Forms.MainSmall;
 using Dalvonia.Migrator;
 using Dalvonia.OnlineHandler;
 using Dalvonia.Theme;

@@ -11,7 +11,6 @@ using ZetaLongPaths;
 using ZetaLongPaths.Native;
 
 using Dalvonia.CommonTypes;
-using Dalvonia.CoreShared;
 
 namespace Dalvonia.CacheChange
 {

@@ -12,7 +12,6 @@ using ClientCommunicator;
 using System.Xml;
 using Dalvonia;
 using DalvoniaSharedLib;
-using Dalvonia.Forms.MainSmall;
 using Dalvonia.CommonTypes;
 using QuavaNix;
 using System.Net;

@@ -6,8 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Resources;
 using System.Security;
 using SharedLib;
-using GCMessageBox;
-using GCKryptonControls;
 
 namespace Dalvonia.Forms
 {

@@ -12,9 +12,6 @@ using ZetaLongPaths;
 
 using Microsoft.Toolkit.Uwp.Notifications;
 
-using GCMessageBox;
-using GCKryptonControls;
-using CustomProgressBar;
 
 using Dalvonia.Theme;
 using Microsoft.WindowsAPICodePack.Dialogs;

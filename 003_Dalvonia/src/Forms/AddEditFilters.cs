@@ -8,10 +8,6 @@ using System.Xml;
 
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
-using Dalvonia.Globalization;
-using DalvoniaBackup;
-using DalvoniaSettings;
-using DalvoniaGUI;
 using Dalvonia.Theme;
 
 

@@ -11,17 +11,13 @@ using WX;
 using WX.Xml;
 using WX.Html;
 using Dalvonia.CommonTypes;
-using BackupSetsManager;
 using GenieLog;
 using Dalvonia.BackupManager;
 using DalvoniaSharedLib;
 using Platforms;
 using Dalvonia.OnlineHandler;
 using Dalvonia;
-using DalvoniaAutoUpdate;
 
-using Dalvonia.WatcherTasks;
-using DalvoniaWatcher.Watcher;
 
 namespace Dalvonia.Forms
 {

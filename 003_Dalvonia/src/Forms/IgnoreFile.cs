@@ -10,7 +10,6 @@ using Settings;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
-using LogManager;
 
 
 namespace Dalvonia.Forms

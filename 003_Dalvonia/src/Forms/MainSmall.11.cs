@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using Dalvonia.Infrastructure;
 using DalvoniaSharedLib;
 using Timer = System.Windows.Forms.Timer;
-using Dalvonia.Backup;
-using Core.OCR;
-using Dalvonia.Statistics;
 
 namespace Dalvonia.Forms
 {

@@ -4,43 +4,18 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Timers;
 using Microsoft.Win32;
-using Core;
 using Dalvonia;
-using Dalvonia.Configuration;
-using Dalvonia.Container;
-using Dalvonia.Extensions;
-using Dalvonia.Extensions.DataProviders;
-using Dalvonia.LogModule;
-using Dalvonia.Task;
-using LongPath;
-using Dalvonia.Display;
-using Dalvonia.Transfers;
-using Dalvonia.Log;
 using System.Security.Cryptography;
 using System.IO.Compression;
-using Dalvonia.Folders;
 
-using Dalvonia.Database.SpeedyMap;
-using Dalvonia.Configuration.Triggers.Log;
-using TaskScheduler;
-using Dalvonia.Extensions.FileSystemWatcherEx;
 using System.ServiceProcess;
 
 using System.Media;
-using Dalvonia.Intelligent;
-using Dalvonia.Configuration.Security;
-using Dalvonia.Configuration.General;
-using Dalvonia.BusyJenkins;
-using Dalvonia.Network.Wifi;
-using Dalvonia.UI;
 using Dalvonia.Theme;
 
 using SharedLib;
-using ListViewLib;
 using System.Web;
 
-using Dalvonia.OcrEngine.Integrated.Support_Classes;
-using Dalvonia.OcrEngine.Integrated;
 
 
 namespace Dalvonia.Forms

@@ -6,21 +6,12 @@ using System.Security.Cryptography;
 using System.Reflection;
 using System.Linq;
 
-using Dalvonia.DalvoniaSharedLib;
-using LogManager;
-using Dalvonia.Frm.Module_BackupExplorer;
-using Dalvonia.Transitions;
-using Dalvonia.ManagedWifi;
 using Microsoft.Win32;
-using Dalvonia.CustomControls;
 using System.Security.Principal;
 using Dalvonia.Properties;
 using System.ComponentModel.Design;
 using Dalvonia.Core;
-using Dalvonia.Settings;
 using Microsoft.Toolkit.Uwp.Notifications;
-using DalvoniaExplorer;
-using Dalvonia.FolderBrowser;
 
 namespace Dalvonia.Forms
 {

@@ -8,26 +8,19 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Schema;
 
-using DevNetGlobalCache;
 using Genie9Controls;
 using Scanner;
 using Settings;
-using Dalvonia.AccountsForms;
 using Dalvonia.BackupManager;
 using Dalvonia.CommClient;
 using Dalvonia.CommonTypes;
-using Dalvonia.CustomControls;
-using Dalvonia.Forms.BackupWizardForms;
 using Dalvonia.Theme;
 using DalvoniaDataManager;
 using DalvoniaSharedLib;
-using Dalvonia.Extensions;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.Management;
 using Microsoft.Toolkit.Uwp.Notifications;
-using Dalvonia.Helpers;
-using Dalvonia.Forms.ColdStorageForms;
 
 namespace Dalvonia.Forms
 {

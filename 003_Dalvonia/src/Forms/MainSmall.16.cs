@@ -11,25 +11,14 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ClientCommunicator;
 using Genie9Controls;
-using LogManager;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Dalvonia.BackupManager;
-using Dalvonia.Backup;
 using Dalvonia.FileBrowser.Helpers;
-using Dalvonia.Backup.Token;
 using Dalvonia.CommonTypes;
-using Dalvonia.CommonTypes.Models;
 using Dalvonia.Core.OCR;
 using Dalvonia.FileBrowser;
-using Dalvonia.GGateway;
-using Dalvonia.ListViewLib;
-using Dalvonia.Opwin;
-using Dalvonia.ServicesLib;
-using Dalvonia.Shell;
 using Dalvonia.Theme;
 using ZetaLongPaths;
-using ZlpNStatic.LongPaths;
-using JsonDataManager;
 
 namespace Dalvonia.Forms
 {

@@ -8,8 +8,6 @@ using System.Drawing.Imaging;
 
 using Microsoft.Win32;
 using System.ServiceModel.Web;
-using System.Windows.Forms.Integration;
-using WpfGeneral;
 using Microsoft.Toolkit.Uwp.Notifications;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;

@@ -8,28 +8,19 @@ using System.Resources;
 using System.Windows.Forms;
 
 using Dalvonia.FileBrowser;
-using Dalvonia.FileBrowser.Util;
 using Microsoft.Win32;
 
 using DalvoniaSharedLib;
 using ZetaLongPaths;
 using System.Threading;
 using Dalvonia.CommonTypes;
-using Dalvonia.LogManager;
 using System.Xml;
-using Dalvonia.FileBrowser.FileBrowser;
-using Dalvonia.UpdateManager;
 
 using GongSolutions.Shell;
 
-using Dalvonia.FileBrowser.Applications;
-using Dalvonia.DataSelection;
 using System.Security.Principal;
 using Microsoft.Win32.SafeHandles;
-using GongSolutions.Shell.Interop;
 using Genie9Controls;
-using Dalvonia.NetworkUtils;
-using ExceptionReporter;
 using Dalvonia.CloudStorage.Client;
 using Dalvonia.Theme;
 

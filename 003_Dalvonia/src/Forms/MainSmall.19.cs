@@ -1,8 +1,4 @@
-using DevNetGlobalCache;
-using ExceptionReporter;
-using FileBrowseControls;
 using JalteTra;
-using ListViewLib;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
 using System.Collections;
@@ -13,9 +9,7 @@ using System.Xml;
 using Transitions;
 using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
-using Dalvonia.Forms.Controls;
 using Dalvonia.Theme;
-using Dalvonia.WaitingFormLib;
 using DalvoniaDataManager;
 using DalvoniaSharedLib;
 using ZetaLongPaths;

@@ -5,21 +5,11 @@ using System.Windows.Forms;
 using Dalvonia.FileBrowser;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
-using Dalvonia.DalvoniaManager;
-using Dalvonia.ServerCommunicator;
-using Dalvonia.ClientCommunicator;
 using Microsoft.Toolkit.Uwp.Notifications;
-using Windows.UI.Notifications;
 using System.Timers;
 using System.Threading;
-using Dalvonia.GuiCompany;
-using Core;
 using ZetaLongPaths;
-using DalvoniaDBCreator;
-using Dalvonia.SmartSelection;
 using System.Drawing.Drawing2D;
-using DalvoniaGUI.ExceptionReporter.WinForms;
-using DalvoniaGUI.Template;
 using Dalvonia.Forms;
 #pragma warning disable 618
 namespace Dalvonia.Forms

@@ -8,13 +8,8 @@ namespace Dalvonia.Forms
     using Dalvonia;
     using Dalvonia.ArchiveForms;
     using Dalvonia.CommonTypes;
-    using Dalvonia.Controls;
-    using Dalvonia.Forms.Agreements;
-    using Dalvonia.Forms.ProductActivation;
     using Dalvonia.Forms.Restore;
     using Dalvonia.Forms.SocialLogin;
-    using Dalvonia.Licensing;
-    using DalvoniaGSuite;
 
     public partial class MainSmall : Form
     {

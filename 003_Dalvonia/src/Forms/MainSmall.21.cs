@@ -1,4 +1,3 @@
-using Dalvonia.Reporting;
 using System;
 using Dalvonia.Theme;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Forms;
 using ZetaLongPaths;
 using System.IO;
-using Dalvonia.Enums;
 
 namespace Dalvonia.Forms
 {

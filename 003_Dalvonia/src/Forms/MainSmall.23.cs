@@ -12,12 +12,7 @@ namespace Dalvonia.Forms
     using global::Dalvonia;
     using Core;
     using GongSolutions.Shell;
-    using Dalvonia.Core.Helper;
-    using Dalvonia.Core.RxOnCore;
-    using Dalvonia.Services;
-    using Deedle.Dalvonia.LogManager;
     using Xceed.Zip;
-    using Microsoft.WindowsAPICodePack.Taskbar;
 
     public partial class MainSmall : System.Windows.Forms.Form
     {

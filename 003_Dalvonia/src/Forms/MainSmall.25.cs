@@ -9,21 +9,14 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using Microsoft.Win32;
 using System.ServiceProcess;
-using Dalvonia.HotkeysManager;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32.TaskScheduler;
-using ExceptionReporterNamespace;
-using ZetaLongPaths.Enums;
 using ZetaLongPaths;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
-using Dalvonia.EventViewerTool;
-using Dalvonia.Tools;
 using System.Runtime;
 using System.Xml.Serialization;
-using static Dalvonia.Tools.CBackup;
 using System.Net.NetworkInformation;
-using DalvoniaFileMirror;
 
 namespace Dalvonia.Forms
 {

@@ -4,14 +4,9 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Lunarg_Licensing;
 
 using System.IO;
-using DragDrop;
-using Dalvonia.Forms.Data;
 using DalvoniaSharedLib;
-using DalvoniaContextMenu;
-using SystemComputer;
 using GenieLog;
 using System.Resources;
 using System.Globalization;
@@ -21,25 +16,17 @@ using System.Xml.XPath;
 using System.Xml.Linq;
 using System.Security.Cryptography;
 using Microsoft.Win32.TaskScheduler;
-using Microsoft.WindowsAPICodePack.Shell;
 using Dalvonia.Theme;
 using System.Runtime;
 
 using Dalvonia.Core;
 using System.Diagnostics.Eventing.Reader;
 
-using Dalvonia.Core.Data;
-using Dalvonia.Core.User;
 using Microsoft.Toolkit.Uwp.Notifications;
-using Client;
 using Genie9Controls;
 
-using SystemControls;
 using ZetaLongPaths;
-using Dalvonia.Core.Helper;
 using Dalvonia.Core.OCR;
-using DalvoniaSharedLib.Security;
-using DragDropFilesFolders;
 
 namespace Dalvonia.Forms
 {

@@ -5,36 +5,14 @@ using System.Windows.Forms;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32.TaskScheduler;
 
-using ManagedWifi;
 using ServersControl;
-using Services.Core;
-using Dalvonia.ListView;
-using Dalvonia.ListView.Controllers;
-using Dalvonia.ListView.Models;
-using Dalvonia.ListView.Styles;
-using GongShell.Forms;
-using GongShell.Classes;
-using Dalvonia.PathHandler;
 
-using Dalvonia.WindowsShell;
-using Dalvonia.DirectoryServices;
-using Microsoft.WindowsAPICodePack.Shell;
-using DNGlobalCache;
 using System.Web;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
-using ExtendedWebBrowser;
 using System.Management;
-using Dalvonia.Settings;
-using Services.Contract;
-using Dalvonia.Commons;
-using System.Web.UI;
-using Dalvonia.ClientCommunicator.Jobs;
 using ExceptionReporting;
-using Dalvonia.Forms.NotificationToaster;
-using Services.Forms;
-using FileItem = Dalvonia.ListView.Models.FileItem;
 
 namespace Dalvonia.Forms
 {

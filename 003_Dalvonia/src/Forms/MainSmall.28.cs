@@ -1,8 +1,6 @@
 namespace Dalvonia.Forms
 {
 	using GMessageBox;
-	using GShell;
-	using GSLogManager;
 	using Microsoft.Toolkit.Uwp.Notifications;
 	using Microsoft.Win32;
 	using Microsoft.Win32.TaskScheduler;
@@ -28,31 +26,11 @@ namespace Dalvonia.Forms
 	using System.Windows.Forms.VisualStyles;
 	using System.Xml;
 	using Dalvonia;
-	using Dalvonia.Agent.Comm;
-	using Dalvonia.BackupSetManager;
-	using Dalvonia.BackupStatus;
-	using Dalvonia.ConfigManager;
 	using Dalvonia.Core;
-	using Dalvonia.DirSyncManager;
-	using Dalvonia.Downloader;
-	using Dalvonia.Agent;
-	using Dalvonia.DAL;
-	using Dalvonia.FASYNC;
-	using Dalvonia.PluginManager;
-	using Dalvonia.ResoreManager;
 	using DalvoniaSharedLib;
 	using Dalvonia.Scheduler;
 	using Dalvonia.SQLBackupManager;
-	using Dalvonia.TrialVerificationEngine;
-	using Dalvonia.VaultManager;
-	using Dalvonia.Win32AccountUserManager;
-	using Dalvonia.WinFacade;
-	using ZZAuthentication.Helper;
-	using ZZAuthentication.Service;
-	using ZZAuthentication.Windows;
-	using Dalvonia.Communicator;
 	using Dalvonia.CommonTypes;
-	using Dalvonia.Servers;
 	using static Dalvonia.Forms.MainSmall;
 	using static Dalvonia.SQLBackupManager.FINALWINSOCK;
 	using static Dalvonia.SQLBackupManager.SharedClass;

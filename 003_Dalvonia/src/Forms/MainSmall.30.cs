@@ -13,11 +13,8 @@ using Microsoft.Win32;
     using System.Timers;
     using System.Windows.Forms;
     using Dalvonia.CommonTypes;
-    using Dalvonia.Forms.Tools;
-    using Dalvonia.TrayIcons.Wrappers;
     using DalvoniaGUI.Banner;
     using DalvoniaSharedLib;
-    using DalvoniaSharedLib.ClientCommunication;
 public partial class MainSmall : Form
 {
     /// <summary>

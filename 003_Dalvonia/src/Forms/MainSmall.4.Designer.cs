@@ -12,21 +12,15 @@ using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.Serialization;
 using System.ServiceModel;
-using FileBrowser.Vendors;
-using ManageRawFilesControl;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using SQLManager;
 using ServersControl;
-using ServersControl.Vendors;
 using Transitions;
-using FileBrowseControls;
-using FileBrowseControls.FileBrowse.Vendors;
 using System.Management;
 using System.Data.SqlClient;
 using ZetaLongPaths;
-using Core.Utils;
 using Dalvonia.CommonTypes;
 
 namespace Dalvonia.Forms

@@ -7,27 +7,13 @@ using System.Management.Instrumentation;
 using Microsoft.Win32;
 using Dalvonia;
 using ZetaLongPaths;
-using Dalvonia.ToolBars;
-using Dalvonia.HelpProject;
 using Dalvonia.Theme;
-using Dalvonia.Updates;
-using Dalvonia.HistoryBackup;
 using System.ServiceProcess;
 using DalvoniaSharedLib;
-using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Dalvonia.FileScanner;
 using System.IO.Compression;
-using Dalvonia.FileSelector;
 using ClientCommunicator;
-using Dalvonia.FilesBackup;
-using Dalvonia.Services;
-using ManagedWifi;
-using DevNetGlobalCache;
-using Dalvonia.UploadWork;
 using Dalvonia.CommonTypes;
-using Core;
-using DalvoniaSharedLib.Helpers;
 
 namespace Dalvonia.Forms
 {

@@ -2,21 +2,14 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Dalvonia.Theme;
-using FileBrowserDialog;
-using LogManager;
 using System.ServiceProcess;
-using GongSolutions.Shell.Interop;
-using DalvoniaSharedLib.Logs;
 using GongSolutions;
 using System.Net.NetworkInformation;
 using System.Management;
 using System.Web;
-using Dalvonia.Utils;
 using Dalvonia.CommonTypes;
 using ExceptionReporting;
 using System.Runtime.InteropServices.ComTypes;
-using ComIfaces = Dalvonia.CommonTypes.CoreComInterfaces;
-using BackupSourceScannerUtils = Dalvonia.BackupEngine.BackupSourceScannerUtils;
 
 namespace Dalvonia.Forms
 {

@@ -9,14 +9,11 @@ using Dalvonia.SQLBackupManager;
 using Dalvonia.Scheduler;
 using DalvoniaSharedLib;
 using DalvoniaDataManager;
-using LogManager;
 using Dalvonia.CommonTypes;
 using SharedLib;
 using System.Text.RegularExpressions;
 using ZetaLongPaths;
-using ConnectionWindow;
 using Dalvonia.Theme;
-using ServerCommunicator;
 
 namespace Dalvonia.Forms
 {

@@ -10,14 +10,10 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Resources;
 
-using ListViewLib;
-using GHelper;
 using System.Drawing.Imaging;
 using DalvoniaSharedLib;
-using Controls;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
-using Dalvonia.Controls;
 using ZetaLongPaths;
 
 namespace Dalvonia.Forms

@@ -1,44 +1,29 @@
 using System;
 using System.Windows.Forms;
 using Dalvonia.Core;
-using TrialNag;
 using System.Drawing;
 using SharedLib;
 using System.Security.Cryptography;
 using System.ServiceProcess;
 using Microsoft.Win32;
 using System.Diagnostics.CodeAnalysis;
-using Dalvonia.Core.Config;
-using ManagedWifi;
-using ListViewLib;
-using ManagedWifi.Cable;
 using System.Data;
 using System.Management;
-using Dalvonia.Core.AccessUI;
-using Dalvonia.Categorization;
 using Microsoft.Toolkit.Uwp.Notifications;
 using System.Threading;
-using Dalvonia.CommonGUI;
 using System.DirectoryServices;
 using System.Drawing.Printing;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics.Eventing.Reader;
 using WinForms = System.Windows.Forms;
-using ExceptionReporter;
-using Dalvonia.BKP;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.Media;
 using System.Data.OleDb;
 using System.Windows.Forms.VisualStyles;
-using Xceed.Compression.Utilities;
 using System.IO.Compression;
 using System.ServiceModel.Channels;
-using UIHelper.GUIHelper;
 using System.Collections.Concurrent;
-using Dalvonia.Utilities;
-using Dalvonia.RESTBackendAPI;
-using Dalvonia.Forms.Enums;
 
 namespace Dalvonia.Forms
 {

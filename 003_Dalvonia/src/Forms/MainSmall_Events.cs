@@ -3,19 +3,13 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
-using LogManager;
 using Settings;
 using System.Threading;
 using System.Security.Principal;
 using System.Linq;
 
 using Dalvonia.CommonTypes;
-using Dalvonia.ListViewLib.Intelli;
-using Dalvonia.Authentication;
-using Dalvonia.ExtendedUI;
-using Dalvonia.BackupRestore;
 using Dalvonia.Theme;
-using Dalvonia.SearchLib;
 
 namespace Dalvonia.Forms
 {

@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Media;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using ManagedWifi;
 
 using System.Diagnostics.CodeAnalysis;
 using System.Data.SqlClient;
@@ -16,19 +15,13 @@ using Microsoft.Win32.TaskScheduler;
 
 using System.Security.Permissions;
 using Microsoft.Toolkit.Uwp.Notifications;
-using Dalvonia.Client;
-using Dalvonia.Communication.Pigeon;
 using ZetaLongPaths;
 using System.Diagnostics.Eventing;
-using Dalvonia.BaseObjects;
-using Dalvonia.Classes;
 using System.Net.NetworkInformation;
-using ListViewLib;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using Newtonsoft.Json;
 using System.Web;
-using Dalvonia.Cloud;
 using Dalvonia.Theme;
 using Dalvonia.Forms;
 

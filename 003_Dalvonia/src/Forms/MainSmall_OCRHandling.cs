@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using ZetaLongPaths;
 
-using FileBrowser;
 using Settings;
 
 using Dalvonia.Core.OCR;

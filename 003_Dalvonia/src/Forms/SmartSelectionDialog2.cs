@@ -7,7 +7,6 @@ using System.Web;
 
 using WX;
 using WX.Xml;
-using WX.ListCtrlStuff;
 using WX.GridCtrl;
 
 namespace Dalvonia.Forms

@@ -7,8 +7,6 @@ using System.Diagnostics;
 
 using WX;
 
-using Dalvonia.Platforms;
-using Dalvonia.SettingsHandler;
 
 namespace Dalvonia.Forms
 {

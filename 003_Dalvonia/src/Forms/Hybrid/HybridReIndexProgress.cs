@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Dalvonia.CommonTypes;
 using Dalvonia.Core;
-using Dalvonia.Forms.Backup;
 using Dalvonia.HybridBackup;
 using Dalvonia.Theme;
 

@@ -4,17 +4,11 @@ using System.Collections.Generic;
 using System.IO;
 using DalvoniaSharedLib;
 using System.Threading;
-using System.Windows.Controls;
 using Platforms;
-using Dalvonia.Gui;
 using System.Windows.Forms;
 using System.Globalization;
 using WX;
 using Dalvonia.BackupManager;
-using Zenmevio.Zip;
-using Dalvonia.WatchFolder;
-using Dalvonia.WatchFolder.Scheduler;
-using Dalvonia.Forms.Watcher;
 using Dalvonia.CommonTypes;
 #endregion
 

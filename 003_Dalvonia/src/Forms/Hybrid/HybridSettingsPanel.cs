@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using WX;
 using WX.Xml;
-using WX.Extra;
 using Dalvonia.BackupManager;
 using System.Text.RegularExpressions;
 using DalvoniaSharedLib;

@@ -1,24 +1,13 @@
 #region using
 using System.Xml;
 using DalvoniaSharedLib;
-using DalvoniaRestService;
 using Dalvonia.CommonTypes;
 using System.Linq;
-using DalvoniaAccount;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using Microsoft.JScript;
-using Microsoft.JScript.Vsa;
-using Dalvonia.WatchFolder;
 using Dalvonia.BackupManager;
-using Dalvonia.WatchFolder.Scheduler;
-using Dalvonia.Forms.Watcher;
 using System.Resources;
-using Dalvonia.CommonTypes.Keyboard;
-using KeyboardListener;
-using Zenmevio.Zip;
 using Platforms;
-using BackupManagerUtilities;
 #endregion
 
 

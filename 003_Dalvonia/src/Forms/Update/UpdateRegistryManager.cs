@@ -1,9 +1,6 @@
 using Microsoft.Win32;
 
 using Dalvonia.BackupManager;
-using Dalvonia.BackupManager.Resources;
-using Dalvonia.LogManager.Resources;
-using Dalvonia.LogManager;
 
 using Dalvonia;
 
