@@ -1,0 +1,28 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The Windows DLL calls of the client run under mono through the dllmap of Dalvonia.dll.config
+    /// and the native stand-in built from stubs/Native.
+    /// </summary>
+    public class NativeTests
+    {
+        [Fact]
+        public void ApplyTheme_DwmCallsRunThroughTheMap_NoPaintedBorderFallback()
+        {
+            using (var form = new Form())
+            {
+                FormBorderHelper.ApplyTheme(form, Color.Red, Color.Navy, 1);
+
+                // A dwmapi call that throws (DllNotFoundException, EntryPointNotFoundException) or
+                // fails makes SetBorderColor false, and the painted fallback pads the form by 1.
+                Assert.Equal(Padding.Empty, form.Padding);
+                Assert.Equal(FormBorderStyle.FixedSingle, form.FormBorderStyle);
+                Assert.Equal(System.Windows.Forms.FormStartPosition.CenterScreen, form.StartPosition);
+            }
+        }
+    }
+}
