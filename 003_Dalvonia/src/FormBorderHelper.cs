@@ -129,7 +129,7 @@ namespace Dalvonia
 
             // Runs last, so it wins over any border style set above.
             form.FormBorderStyle = FormBorderStyle.FixedSingle;
-            form.StartPosition = FormStartPosition.CenterScreen;
+            form.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         }
     }
 }

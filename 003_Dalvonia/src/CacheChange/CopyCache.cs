@@ -13,6 +13,7 @@ using DalvoniaSharedLib;
 using System.Globalization;
 using System.Drawing;
 using Dalvonia.Theme;
+using Dalvonia.Forms.Hybrid;
 
 namespace Dalvonia.CacheChange
 {
