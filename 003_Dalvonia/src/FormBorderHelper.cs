@@ -13,6 +13,25 @@ namespace Dalvonia
         private const int DWMWA_BORDER_COLOR = 34;
         private const int DWMWA_CAPTION_COLOR = 35;
 
+        /// <summary>
+        /// Values for ApplyTheme's darkMode: Default keeps the light frame, LightFont asks for the
+        /// dark frame with light caption text.
+        /// </summary>
+        public static class Theme
+        {
+            public const int Default = 0;
+            public const int LightFont = 1;
+        }
+
+        /// <summary>
+        /// Values for ApplyTheme's darkMode by the title bar wanted.
+        /// </summary>
+        public static class TitleBarTheme
+        {
+            public const int Light = 0;
+            public const int Dark = 1;
+        }
+
         [StructLayout(LayoutKind.Sequential)]
         public struct MARGINS
         {
