@@ -32,7 +32,7 @@ namespace Dalvonia.Theme
         /// <summary>
         /// The theme file: Res/Theme/Default.xml in the folder that holds this assembly.
         /// </summary>
-        public static string ThemeFilePath
+        private static string ThemeFilePath
         {
             get
             {
@@ -85,9 +85,9 @@ namespace Dalvonia.Theme
 
         /// <summary>
         /// Gives the control and every control inside it the theme's colours by kind: the window
-        /// its background and text (which plain labels and panels inherit), buttons, input boxes,
-        /// links, lists and grids their own. Colours a window sets on single controls afterwards
-        /// stay.
+        /// its background and text (which plain labels and panels inherit), buttons (but not the
+        /// see-through picture buttons), input boxes, links, lists and grids their own. Colours a
+        /// window sets on single controls afterwards stay.
         /// </summary>
         public static void ChangeControlColors(Control control)
         {
@@ -116,7 +116,7 @@ namespace Dalvonia.Theme
                 link.VisitedLinkColor = GetColor(ColorIds.VisitedLinkColor);
                 link.ActiveLinkColor = GetColor(ColorIds.ActiveLinkColor1);
             }
-            else if (control is ButtonBase && !(control is CheckBox) && !(control is RadioButton))
+            else if (control is ButtonBase && !(control is CheckBox) && !(control is RadioButton) && control.BackColor != Color.Transparent)
             {
                 ButtonBase button = (ButtonBase)control;
                 button.BackColor = GetColor(ColorIds.ButtonBackground);
