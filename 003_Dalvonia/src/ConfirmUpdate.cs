@@ -9,6 +9,7 @@ using ExWB;
 using Dalvonia.Theme;
 using Dalvonia.CommonTypes;
 using System.Text.RegularExpressions;
+using DalvoniaSharedLib;
 
 namespace Dalvonia
 {

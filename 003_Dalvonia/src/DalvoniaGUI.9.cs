@@ -14,6 +14,7 @@ using Dalvonia.Forms;
 using Dalvonia.Network;
 using DalvoniaSharedLib;
 using System.IO;
+using Dalvonia.CommonTypes;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Management;
 using System.Security.Policy;

@@ -3,6 +3,7 @@ using System.Linq;
 using Microsoft.Win32;
 using Dalvonia;
 using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
 
 
 namespace Dalvonia.ADDeployment

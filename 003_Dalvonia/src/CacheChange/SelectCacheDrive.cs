@@ -6,6 +6,7 @@ using System.IO;
 
 using System.Threading;
 using System.Globalization;
+using DalvoniaSharedLib;
 
 using ZetaLongPaths;
 using ZetaLongPaths.Native;

@@ -5,6 +5,7 @@ using System.Diagnostics;
 
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms
 {

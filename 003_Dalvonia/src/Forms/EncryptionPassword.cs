@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms {
     public partial class EncryptionPassword : Form {

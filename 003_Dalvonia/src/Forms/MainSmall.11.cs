@@ -5,6 +5,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Dalvonia.Infrastructure;
+using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using Timer = System.Windows.Forms.Timer;
 using Dalvonia.Backup;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Reflection;

@@ -27,6 +27,7 @@ using Dalvonia.Opwin;
 using Dalvonia.ServicesLib;
 using Dalvonia.Shell;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 using ZetaLongPaths;
 using ZlpNStatic.LongPaths;
 using JsonDataManager;

@@ -15,6 +15,7 @@ using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms
 {

@@ -5,6 +5,7 @@ namespace Dalvonia.Forms
     using System.IO;
     using System.Windows.Forms;
     using Microsoft.WindowsAPICodePack.Dialogs;
+    using DalvoniaSharedLib;
     using Dalvonia;
     using Dalvonia.ArchiveForms;
     using Dalvonia.CommonTypes;

@@ -1,3 +1,4 @@
+using Dalvonia.CommonTypes;
 using System.Collections.Generic;
 using System.Resources;
 using System.Security.AccessControl;

@@ -5,6 +5,7 @@ namespace Dalvonia.Forms
     using System.Drawing;
     using System.Windows.Forms;
     using Dalvonia.SQLBackupManager;
+    using Dalvonia.CommonTypes;
 
     public partial class MainSmall : Form
     {

@@ -12,6 +12,7 @@ using Dalvonia.Core.OCR;
 using Dalvonia.Forms.OCR;
 using ZetaLongPaths.Native;
 using Dalvonia.Theme;
+using Dalvonia.CommonTypes;
 
 namespace Dalvonia.Forms
 {

@@ -11,6 +11,7 @@ using Dalvonia.CommonTypes;
 using Dalvonia.OnlineHandler;
 using Dalvonia.Theme;
 using ZetaLongPaths;
+using DalvoniaSharedLib;
 using Label = System.Windows.Forms.Label;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Settings = Dalvonia.Settings;

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
 
 using Dalvonia.Scheduler.WindowsTaskScheduler;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Win32.TaskScheduler;
+using DalvoniaSharedLib;
 
 using Dalvonia.CommonTypes;
 using RestoreWorkers;

@@ -10,6 +10,7 @@ namespace Dalvonia.Forms.Hybrid
 	using System.Windows.Forms;
 
 	using CommonTypes;
+	using DalvoniaSharedLib;
 
 	public class HybridFilters : Form
 	{

@@ -7,6 +7,7 @@ using Dalvonia.Core;
 using Dalvonia.Forms.Backup;
 using Dalvonia.HybridBackup;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms.Hybrid
 {

@@ -2,6 +2,7 @@ using Dalvonia.Theme;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms.SQL_Custom_Dialog
 {

@@ -9,6 +9,7 @@ using System.Timers;
 using System.Windows.Forms;
 using NativeWifi;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms.Wifi
 {

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Globalization;
 using Dalvonia.BackupManager;
 using WX.Xml;
+using DalvoniaSharedLib;
 using Colour = System.Drawing.Color;
 
 
