@@ -524,7 +524,7 @@ namespace Dalvonia
                         _settingsObj._Configurations.PassCode = string.Empty;
                         _settingsObj.SaveConfig();
 
-                        Dalvonia.WebBrowser.Policy.RemovePassCodeEntry();
+                        Policy.RemovePassCodeEntry();
                     }
                 }
                 catch (Exception l_e)
