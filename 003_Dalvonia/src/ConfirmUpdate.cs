@@ -8,6 +8,7 @@ using System.Xml;
 using Dalvonia.Theme;
 using Dalvonia.CommonTypes;
 using System.Text.RegularExpressions;
+using DalvoniaSharedLib;
 
 namespace Dalvonia
 {

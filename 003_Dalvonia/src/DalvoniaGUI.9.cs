@@ -12,6 +12,7 @@ using ZetaLongPaths;
 using Dalvonia.Forms;
 using DalvoniaSharedLib;
 using System.IO;
+using Dalvonia.CommonTypes;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Management;
 using System.Security.Policy;

@@ -18,6 +18,7 @@ using Dalvonia.CommonTypes;
 using Dalvonia.Core.OCR;
 using Dalvonia.FileBrowser;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 using ZetaLongPaths;
 
 namespace Dalvonia.Forms

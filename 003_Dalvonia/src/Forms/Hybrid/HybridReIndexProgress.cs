@@ -6,6 +6,7 @@ using Dalvonia.CommonTypes;
 using Dalvonia.Core;
 using Dalvonia.HybridBackup;
 using Dalvonia.Theme;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms.Hybrid
 {
