@@ -205,7 +205,7 @@ namespace Dalvonia.Forms
                 }
 
                 evt.Skip();  // to fix memory leak
-                ((WX.Object)l_udpEvent).Dispose();
+                ((IDisposable)l_udpEvent).Dispose();
                 l_udpEvent = null;
 
             }

@@ -192,7 +192,7 @@ namespace Dalvonia.Forms
                 }
 
                 evt.Skip();  // to fix memory leak
-                ((WX.Object)l_udpEvent).Dispose();
+                ((IDisposable)l_udpEvent).Dispose();
                 l_udpEvent = null;
 
             }
