@@ -144,7 +144,7 @@ namespace WX
         }
 
         /// <summary>Runs the listeners of the event's id; true when there was at least one.</summary>
-        internal bool ProcessEvent(Event evt)
+        internal virtual bool ProcessEvent(Event evt)
         {
             EventListener[] listeners;
             lock (m_listeners)

@@ -134,7 +134,7 @@ namespace WX
 
         public StaticBitmap(Window parent, Bitmap bitmap)
         {
-            Attach(new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize, BackColor = Color.Transparent }, parent);
+            Attach(new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize, BackColor = Color.Transparent, Size = Size.Empty }, parent);
             Bitmap = bitmap;
         }
 
@@ -296,8 +296,6 @@ namespace WX
         }
 
         private Color m_normal = Color.Blue;
-
-        internal string Url { get; set; }
 
         private LinkLabel Link
         {

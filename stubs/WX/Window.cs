@@ -119,11 +119,26 @@ namespace WX
                 child.InitDialogOnce();
         }
 
+        /// <summary>A close event that reaches the window (posted too) closes it unless a listener vetoes.</summary>
+        internal override bool ProcessEvent(Event evt)
+        {
+            CloseEvent close = evt as CloseEvent;
+            if (close == null || evt.EventType != Event.EvtIdClose)
+                return base.ProcessEvent(evt);
+            if (QueryClose(close))
+                DefaultClose();
+            return true;
+        }
+
         /// <summary>The close event: the listeners may veto by not calling Skip.</summary>
         internal bool QueryClose()
         {
-            CloseEvent evt = new CloseEvent();
-            bool bHandled = ProcessEvent(evt);
+            return QueryClose(new CloseEvent());
+        }
+
+        private bool QueryClose(CloseEvent evt)
+        {
+            bool bHandled = base.ProcessEvent(evt);
             if (m_closing != null)
             {
                 bHandled = true;
@@ -150,7 +165,8 @@ namespace WX
                     Size min = m_sizer.CalcMin();
                     return new Size(min.Width + m_ctrl.Width - m_ctrl.ClientSize.Width, min.Height + m_ctrl.Height - m_ctrl.ClientSize.Height);
                 }
-                return m_ctrl.GetPreferredSize(Size.Empty);
+                int nWrap = m_ctrl.MaximumSize.Width;
+                return m_ctrl.GetPreferredSize(nWrap > 0 ? new Size(nWrap, 0) : Size.Empty);
             }
         }
 

@@ -201,6 +201,7 @@ namespace WX.Xml
         private void Fill(Window w, XmlElement obj, string dir)
         {
             w.m_name = obj.GetAttribute("name");
+            w.m_ctrl.Name = w.m_name;
             if (w.m_id == -1)
                 w.m_id = StockId(w.m_name);
             ApplyProperties(w, obj, dir);
@@ -294,7 +295,6 @@ namespace WX.Xml
                 case "wxHyperlinkCtrl":
                     HyperlinkCtrl link = new HyperlinkCtrl(parent);
                     link.m_ctrl.Text = label;
-                    link.Url = Prop(obj, "url");
                     Colour c;
                     if ((c = ParseColour(Prop(obj, "hover_colour"))) != null)
                         link.HoverColour = c;
