@@ -22,6 +22,15 @@ namespace WX
         public App()
         {
             s_theApp = this;
+            try
+            {
+                // Exceptions in handlers go to OnExceptionInMainLoop; this must precede the first window.
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            }
+            catch (InvalidOperationException)
+            {
+                // A window exists already: WinForms keeps its current mode.
+            }
         }
 
         public static App TheApp
@@ -47,7 +56,6 @@ namespace WX
         {
             if (!OnInit())
                 return -1;
-            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             ThreadExceptionEventHandler onError = delegate (object s, ThreadExceptionEventArgs e)
             {
                 if (!OnExceptionInMainLoop())
@@ -56,13 +64,41 @@ namespace WX
             Application.ThreadException += onError;
             try
             {
-                Application.Run();
+                // An exception that escapes the loop (Mono lets some through) goes to the same hook;
+                // when it says continue, the loop runs again.
+                while (true)
+                {
+                    try
+                    {
+                        Application.Run();
+                        break;
+                    }
+                    catch (Exception)
+                    {
+                        if (!OnExceptionInMainLoop())
+                            break;
+                    }
+                }
             }
             finally
             {
                 Application.ThreadException -= onError;
             }
             return OnExit();
+        }
+
+        /// <summary>
+        /// A handler of a posted event threw: the application decides (true: handled, and the loop
+        /// goes on or ends as OnExceptionInMainLoop says); without an application it is not handled.
+        /// </summary>
+        internal static bool HandleLoopException()
+        {
+            App app = s_theApp;
+            if (app == null)
+                return false;
+            if (!app.OnExceptionInMainLoop())
+                Application.ExitThread();
+            return true;
         }
 
         public virtual bool OnInit()
@@ -167,7 +203,7 @@ namespace WX
         internal MenuItem(int id, string text)
         {
             Id = id;
-            Native = new ToolStripMenuItem((text ?? "").Replace("&&", "\u0001").Replace("&", "").Replace("\u0001", "&")) { Tag = this };
+            Native = new ToolStripMenuItem(text ?? "") { Tag = this };
         }
 
         public bool Enabled

@@ -126,7 +126,16 @@ namespace WX
         {
             try
             {
-                m_marshal.BeginInvoke((MethodInvoker)delegate { ProcessEvent(evt); });
+                m_marshal.BeginInvoke((MethodInvoker)delegate
+                {
+                    try
+                    {
+                        ProcessEvent(evt);
+                    }
+                    catch (Exception) when (App.HandleLoopException())
+                    {
+                    }
+                });
             }
             catch (InvalidOperationException)
             {
