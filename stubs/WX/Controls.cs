@@ -118,7 +118,7 @@ namespace WX
 
         public string Text
         {
-            set { m_ctrl.Text = value ?? ""; }
+            set { OnUi(delegate { m_ctrl.Text = value ?? ""; }); }
         }
 
         /// <summary>Breaks the text into lines no wider than width.</summary>
@@ -140,7 +140,7 @@ namespace WX
 
         public Bitmap Bitmap
         {
-            set { ((PictureBox)m_ctrl).Image = value == null ? null : value.NativeImage; }
+            set { OnUi(delegate { ((PictureBox)m_ctrl).Image = value == null ? null : value.NativeImage; }); }
         }
 
         public void Buttonize(Colour hover)
@@ -335,7 +335,7 @@ namespace WX
         public string Value
         {
             get { return m_ctrl.Text; }
-            set { m_ctrl.Text = value ?? ""; }
+            set { OnUi(delegate { m_ctrl.Text = value ?? ""; }); }
         }
 
         /// <summary>Selects from "from" up to, not including, "to".</summary>

@@ -122,16 +122,19 @@ namespace WX
 
         public void EndModal(ShowModalResults result)
         {
-            m_result = result;
-            if (m_bModal)
+            OnUi(delegate
             {
-                m_bEnding = true;
-                Form.Close();
-            }
-            else
-            {
-                Hide();
-            }
+                m_result = result;
+                if (m_bModal)
+                {
+                    m_bEnding = true;
+                    Form.Close();
+                }
+                else
+                {
+                    Hide();
+                }
+            });
         }
 
         public string Title

@@ -197,8 +197,24 @@ namespace WX
             return Show(true);
         }
 
+        /// <summary>Runs on the window's UI thread (waiting for it) when called from another thread.</summary>
+        internal void OnUi(MethodInvoker action)
+        {
+            if (m_ctrl.IsHandleCreated && m_ctrl.InvokeRequired)
+                m_ctrl.Invoke(action);
+            else
+                action();
+        }
+
         /// <summary>True when the visibility changed.</summary>
         public virtual bool Show(bool show)
+        {
+            bool bChanged = false;
+            OnUi(delegate { bChanged = ShowNow(show); });
+            return bChanged;
+        }
+
+        private bool ShowNow(bool show)
         {
             if (show)
                 InitDialogOnce();
@@ -229,16 +245,20 @@ namespace WX
         /// <summary>Sends the close event; the window closes unless a listener vetoes.</summary>
         public bool Close()
         {
-            if (!QueryClose())
-                return false;
-            DefaultClose();
-            return true;
+            bool bClosed = false;
+            OnUi(delegate
+            {
+                bClosed = QueryClose();
+                if (bClosed)
+                    DefaultClose();
+            });
+            return bClosed;
         }
 
         public bool Enabled
         {
             get { return m_ctrl.Enabled; }
-            set { m_ctrl.Enabled = value; }
+            set { OnUi(delegate { m_ctrl.Enabled = value; }); }
         }
 
         public void Disable()
@@ -339,7 +359,7 @@ namespace WX
 
         public string Label
         {
-            set { SetLabel(value); }
+            set { OnUi(delegate { SetLabel(value); }); }
         }
 
         public ToolTip ToolTip
@@ -378,7 +398,7 @@ namespace WX
         public void Layout()
         {
             if (m_sizer != null)
-                m_sizer.Layout();
+                OnUi(m_sizer.Layout);
         }
 
         /// <summary>Sizes the window to what its sizer needs.</summary>
