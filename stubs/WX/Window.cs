@@ -24,6 +24,7 @@ namespace WX
         private Sizer m_sizer;
         private readonly ChildList m_children;
         private bool m_bInitDone;
+        private int m_nLastShown = -1;
         private EventListener m_click;
         private EventListener m_closing;
         private System.Windows.Forms.ToolTip m_tip;
@@ -44,6 +45,8 @@ namespace WX
                     ProcessEvent(new Event(Event.EvtIdLeftDown));
             };
             m_ctrl.MouseEnter += delegate { OnMouseEntered(this, new Event(Event.EvtIdEnterWindow)); };
+            // A window also hears of being shown or hidden with its parent.
+            m_ctrl.VisibleChanged += delegate { ReportShown(m_ctrl.Visible); };
             m_ctrl.Resize += delegate
             {
                 if (m_sizer != null)
@@ -222,8 +225,17 @@ namespace WX
             m_bShown = show;
             m_ctrl.Visible = show;
             if (bChanged)
-                ProcessEvent(new ShowEvent(show));
+                ReportShown(show);
             return bChanged;
+        }
+
+        /// <summary>Sends the show event once per change of what the user sees.</summary>
+        private void ReportShown(bool show)
+        {
+            if (m_nLastShown == (show ? 1 : 0))
+                return;
+            m_nLastShown = show ? 1 : 0;
+            ProcessEvent(new ShowEvent(show));
         }
 
         public bool Hide()
