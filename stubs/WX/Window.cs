@@ -219,7 +219,7 @@ namespace WX
 
         private bool ShowNow(bool show)
         {
-            if (show)
+            if (show && m_parent == null)
                 InitDialogOnce();
             bool bChanged = m_bShown != show || m_ctrl.Visible != show;
             m_bShown = show;
@@ -319,7 +319,6 @@ namespace WX
         /// <summary>The default position (-1, -1) leaves the window where the system puts it.</summary>
         public Point Position
         {
-            get { return m_ctrl.Location; }
             set
             {
                 if (value != WxDefaultPosition)
