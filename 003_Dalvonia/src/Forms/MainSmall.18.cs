@@ -40,8 +40,6 @@ namespace Dalvonia.Forms
 
         #region private fields
 
-        private LinkLabel lnkLearnMore;
-        private LinkLabel lnkBuyMore;
         #endregion
 
         #region Form Events

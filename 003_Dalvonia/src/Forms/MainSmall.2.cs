@@ -131,32 +131,6 @@ namespace Dalvonia.Forms
         private Label lblAutoBackupDesc;
         private Button btnWelcomeAOSNext;
         #endregion
-        #region Enums..
-        /// <summary>
-        ///  _CurrentPage <MainSmall.Pages> as 
-        /// </summary>
-        private Pages _CurrentPage;
-
-
-
-        /// <summary>
-        ///  _CurrentMode<MainSmall.ViewModes> as .
-        /// </summary>
-        private ViewModes _CurrentMode;
-
-        #endregion
-        #region local variable.....
-        /// <summary>
-        /// Settings _settingsObj.
-        /// </summary>
-        Settings _settingsObj;
-
-        /// <summary>
-        /// ActivationManager activationManager
-        /// </summary>
-        ActivationManager activationManager;
-
-        #endregion
 
         #region private Method............
         /// <summary>

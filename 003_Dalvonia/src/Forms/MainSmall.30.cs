@@ -15,7 +15,6 @@ using Microsoft.Win32;
     using Dalvonia.CommonTypes;
     using Dalvonia.Forms.Tools;
     using Dalvonia.TrayIcons.Wrappers;
-    using DalvoniaGUI.Banner;
     using DalvoniaSharedLib;
     using DalvoniaSharedLib.ClientCommunication;
 public partial class MainSmall : Form
@@ -566,33 +565,6 @@ public partial class MainSmall : Form
     }
 
     /// <summary>
-    /// Pairs a display name with an int value.
-    /// </summary>
-    private class TimeItem
-    {
-        private int _Value;
-        private string _Name;
-
-        public TimeItem(int value, string name)
-        {
-            Name = name;
-            Value = value;
-        }
-
-        public string Name
-        {
-            get { return _Name; }
-            set { _Name = value; }
-        }
-
-        public int Value
-        {
-            get { return _Value; }
-            set { _Value = value; }
-        }
-    }
-
-    /// <summary>
     /// Same name-and-value pair as TimeItem. This constructor sets the backing fields directly.
     /// </summary>
     private class BackupIntervalItem
@@ -758,7 +730,6 @@ public partial class MainSmall : Form
         ProcessPerMonitorDPIAware = 2,
     }
 
-    private delegate void RefreshViewDelegate();
     private delegate void ResetArchiveProgressDelegate();
     private delegate void ScanTimerElapsedDelegate(object sender, ElapsedEventArgs e);
     private delegate void SetContinueBackupIdleDelegate();

@@ -85,7 +85,5 @@ namespace Dalvonia.Forms {
         /// thread.
         /// </summary>
         private delegate void t_TransitionCompletedEventDelegate(object sender, Transition.Args e);
-        
-        private delegate void voidnoParamDel();
     }
 }

@@ -42,8 +42,6 @@ namespace Dalvonia.Forms
 
         private ActivationManager activationManager = new ActivationManager();
 
-        private object NavObj = new object();
-
         private bool SignUpIdle = true;
         private bool AuthIdle = true;
 

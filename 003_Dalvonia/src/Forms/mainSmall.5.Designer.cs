@@ -5,8 +5,6 @@ namespace Dalvonia.Forms
 {
     public partial class MainSmall
     {
-        private bool _bIsNetBookMode;
-        private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Button btnSQLDBNext;
         private System.Windows.Forms.Button btnSQLDBBack;
         private System.Windows.Forms.Panel pnlSQLSchedule;
