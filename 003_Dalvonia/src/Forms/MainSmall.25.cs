@@ -1042,32 +1042,32 @@ namespace Dalvonia.Forms
             this.lbltmpBackupLocation.TabIndex = 37;
             this.lbltmpBackupLocation.Text = "Store backup to temporary drive:";
             // 
-            // pnlPELBEDORWelcomeScreen
+            // pnlAOSWelcomeScreen
             // 
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblEasilySharingDesc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblAdvancedEncDesc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblEasilyRecoverDesc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblAutoBackupDesc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblEasilySharing);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblAdvancedEnc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblEasilyRecover);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblAutoBackup);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.ImgEasilyRecover);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.ImgEasilySharing);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.ImgAdvancedEnc);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.ImgAutoBackup);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.lblIntroduction);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.pnlFeatures);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.ImgPELBEDORCloudBackup);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.pnlWelcomePELBEDORHeader);
-            this.pnlPELBEDORWelcomeScreen.Controls.Add(this.pnlWelcomePELBEDORFooter);
-            this.pnlPELBEDORWelcomeScreen.Location = new System.Drawing.Point(289, 107);
-            this.pnlPELBEDORWelcomeScreen.MaximumSize = new System.Drawing.Size(850, 650);
-            this.pnlPELBEDORWelcomeScreen.MinimumSize = new System.Drawing.Size(850, 650);
-            this.pnlPELBEDORWelcomeScreen.Name = "pnlPELBEDORWelcomeScreen";
-            this.pnlPELBEDORWelcomeScreen.Size = new System.Drawing.Size(850, 650);
-            this.pnlPELBEDORWelcomeScreen.TabIndex = 85;
-            this.pnlPELBEDORWelcomeScreen.Visible = false;
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblEasilySharingDesc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblAdvancedEncDesc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblEasilyRecoverDesc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblAutoBackupDesc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblEasilySharing);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblAdvancedEnc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblEasilyRecover);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblAutoBackup);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.ImgEasilyRecover);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.ImgEasilySharing);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.ImgAdvancedEnc);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.ImgAutoBackup);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.lblIntroduction);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.pnlFeatures);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.ImgAOSCloudBackup);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.pnlWelcomeAOSHeader);
+            this.pnlAOSWelcomeScreen.Controls.Add(this.pnlWelcomeAOSFooter);
+            this.pnlAOSWelcomeScreen.Location = new System.Drawing.Point(289, 107);
+            this.pnlAOSWelcomeScreen.MaximumSize = new System.Drawing.Size(850, 650);
+            this.pnlAOSWelcomeScreen.MinimumSize = new System.Drawing.Size(850, 650);
+            this.pnlAOSWelcomeScreen.Name = "pnlAOSWelcomeScreen";
+            this.pnlAOSWelcomeScreen.Size = new System.Drawing.Size(850, 650);
+            this.pnlAOSWelcomeScreen.TabIndex = 85;
+            this.pnlAOSWelcomeScreen.Visible = false;
             // 
             // lblEasilySharingDesc
             // 
@@ -1225,7 +1225,7 @@ namespace Dalvonia.Forms
             // pnlFeatures
             // 
             this.pnlFeatures.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(114)))), ((int)(((byte)(198)))));
-            this.pnlFeatures.Controls.Add(this.lblFeaturesPELBEDOR);
+            this.pnlFeatures.Controls.Add(this.lblFeaturesAOS);
             this.pnlFeatures.Cursor = System.Windows.Forms.Cursors.Default;
             this.pnlFeatures.Font = new System.Drawing.Font("Arial", 12F);
             this.pnlFeatures.Location = new System.Drawing.Point(35, 229);
@@ -1233,58 +1233,58 @@ namespace Dalvonia.Forms
             this.pnlFeatures.Size = new System.Drawing.Size(239, 30);
             this.pnlFeatures.TabIndex = 33;
             // 
-            // lblFeaturesPELBEDOR
+            // lblFeaturesAOS
             // 
-            this.lblFeaturesPELBEDOR.AutoSize = true;
-            this.lblFeaturesPELBEDOR.BackColor = System.Drawing.Color.Transparent;
-            this.lblFeaturesPELBEDOR.ForeColor = System.Drawing.Color.White;
-            this.lblFeaturesPELBEDOR.Location = new System.Drawing.Point(11, 4);
-            this.lblFeaturesPELBEDOR.Name = "lblFeaturesPELBEDOR";
-            this.lblFeaturesPELBEDOR.Size = new System.Drawing.Size(216, 18);
-            this.lblFeaturesPELBEDOR.TabIndex = 1;
-            this.lblFeaturesPELBEDOR.Text = "Four features that protect data";
-            this.lblFeaturesPELBEDOR.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblFeaturesAOS.AutoSize = true;
+            this.lblFeaturesAOS.BackColor = System.Drawing.Color.Transparent;
+            this.lblFeaturesAOS.ForeColor = System.Drawing.Color.White;
+            this.lblFeaturesAOS.Location = new System.Drawing.Point(11, 4);
+            this.lblFeaturesAOS.Name = "lblFeaturesAOS";
+            this.lblFeaturesAOS.Size = new System.Drawing.Size(216, 18);
+            this.lblFeaturesAOS.TabIndex = 1;
+            this.lblFeaturesAOS.Text = "Four features that protect data";
+            this.lblFeaturesAOS.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // ImgPELBEDORCloudBackup
+            // ImgAOSCloudBackup
             // 
-            this.ImgPELBEDORCloudBackup.BackColor = System.Drawing.Color.Transparent;
-            this.ImgPELBEDORCloudBackup.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-            this.ImgPELBEDORCloudBackup.Image = ((System.Drawing.Image)(resources.GetObject("ImgPELBEDORCloudBackup.Image")));
-            this.ImgPELBEDORCloudBackup.Location = new System.Drawing.Point(703, 99);
-            this.ImgPELBEDORCloudBackup.Name = "ImgPELBEDORCloudBackup";
-            this.ImgPELBEDORCloudBackup.Size = new System.Drawing.Size(140, 101);
-            this.ImgPELBEDORCloudBackup.TabIndex = 78;
-            this.ImgPELBEDORCloudBackup.TabStop = false;
+            this.ImgAOSCloudBackup.BackColor = System.Drawing.Color.Transparent;
+            this.ImgAOSCloudBackup.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+            this.ImgAOSCloudBackup.Image = ((System.Drawing.Image)(resources.GetObject("ImgPELBEDORCloudBackup.Image")));
+            this.ImgAOSCloudBackup.Location = new System.Drawing.Point(703, 99);
+            this.ImgAOSCloudBackup.Name = "ImgAOSCloudBackup";
+            this.ImgAOSCloudBackup.Size = new System.Drawing.Size(140, 101);
+            this.ImgAOSCloudBackup.TabIndex = 78;
+            this.ImgAOSCloudBackup.TabStop = false;
             // 
-            // pnlWelcomePELBEDORHeader
+            // pnlWelcomeAOSHeader
             // 
-            this.pnlWelcomePELBEDORHeader.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
-            this.pnlWelcomePELBEDORHeader.Controls.Add(this.lblIntroducingPELBEDOR);
-            this.pnlWelcomePELBEDORHeader.Location = new System.Drawing.Point(0, 0);
-            this.pnlWelcomePELBEDORHeader.Name = "pnlWelcomePELBEDORHeader";
-            this.pnlWelcomePELBEDORHeader.Size = new System.Drawing.Size(850, 86);
-            this.pnlWelcomePELBEDORHeader.TabIndex = 73;
+            this.pnlWelcomeAOSHeader.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
+            this.pnlWelcomeAOSHeader.Controls.Add(this.lblIntroducingAOS);
+            this.pnlWelcomeAOSHeader.Location = new System.Drawing.Point(0, 0);
+            this.pnlWelcomeAOSHeader.Name = "pnlWelcomeAOSHeader";
+            this.pnlWelcomeAOSHeader.Size = new System.Drawing.Size(850, 86);
+            this.pnlWelcomeAOSHeader.TabIndex = 73;
             // 
-            // lblIntroducingPELBEDOR
+            // lblIntroducingAOS
             // 
-            this.lblIntroducingPELBEDOR.AutoSize = true;
-            this.lblIntroducingPELBEDOR.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblIntroducingPELBEDOR.ForeColor = System.Drawing.Color.White;
-            this.lblIntroducingPELBEDOR.Location = new System.Drawing.Point(23, 29);
-            this.lblIntroducingPELBEDOR.Name = "lblIntroducingPELBEDOR";
-            this.lblIntroducingPELBEDOR.Size = new System.Drawing.Size(216, 25);
-            this.lblIntroducingPELBEDOR.TabIndex = 24;
-            this.lblIntroducingPELBEDOR.Text = "Introducing AOSBOX";
-            this.lblIntroducingPELBEDOR.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblIntroducingAOS.AutoSize = true;
+            this.lblIntroducingAOS.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblIntroducingAOS.ForeColor = System.Drawing.Color.White;
+            this.lblIntroducingAOS.Location = new System.Drawing.Point(23, 29);
+            this.lblIntroducingAOS.Name = "lblIntroducingAOS";
+            this.lblIntroducingAOS.Size = new System.Drawing.Size(216, 25);
+            this.lblIntroducingAOS.TabIndex = 24;
+            this.lblIntroducingAOS.Text = "Introducing AOSBOX";
+            this.lblIntroducingAOS.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // pnlWelcomePELBEDORFooter
+            // pnlWelcomeAOSFooter
             // 
-            this.pnlWelcomePELBEDORFooter.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
-            this.pnlWelcomePELBEDORFooter.Controls.Add(this.btnWelcomePELBEDORNext);
-            this.pnlWelcomePELBEDORFooter.Location = new System.Drawing.Point(0, 600);
-            this.pnlWelcomePELBEDORFooter.Name = "pnlWelcomePELBEDORFooter";
-            this.pnlWelcomePELBEDORFooter.Size = new System.Drawing.Size(850, 50);
-            this.pnlWelcomePELBEDORFooter.TabIndex = 74;
+            this.pnlWelcomeAOSFooter.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
+            this.pnlWelcomeAOSFooter.Controls.Add(this.btnWelcomeAOSNext);
+            this.pnlWelcomeAOSFooter.Location = new System.Drawing.Point(0, 600);
+            this.pnlWelcomeAOSFooter.Name = "pnlWelcomeAOSFooter";
+            this.pnlWelcomeAOSFooter.Size = new System.Drawing.Size(850, 50);
+            this.pnlWelcomeAOSFooter.TabIndex = 74;
             // 
             // MainSmall
             // 

@@ -1,0 +1,313 @@
+using System;
+using System.Windows.Forms;
+
+namespace Dalvonia.Forms
+{
+    public partial class MainSmall : Form
+    {
+        /// <summary>
+        /// Lays out the continue-backup page (continue, or archive and create a new backup, with its
+        /// loader), the import page (progress bar and Cancel) and the welcome Next button; adds the
+        /// pages that no other part adds to the form and wires the form's own events (keys, closing,
+        /// shown, size and visibility).
+        /// </summary>
+        private void InitializeComponentPart10()
+        {
+            this.pnlContinueBackup.SuspendLayout();
+            this.panel11.SuspendLayout();
+            this.panel13.SuspendLayout();
+            this.pnlCreateBackupLoader.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ImgCreateBackupLoader)).BeginInit();
+            this.panel4.SuspendLayout();
+            this.pnlImportBackup.SuspendLayout();
+            this.panel15.SuspendLayout();
+            this.panel16.SuspendLayout();
+            this.panelImportProgressContainer.SuspendLayout();
+            this.panelImportProgressBar.SuspendLayout();
+            this.panelImportProgressBarInner.SuspendLayout();
+            this.panel2.SuspendLayout();
+            // 
+            // pnlContinueBackup
+            // 
+            this.pnlContinueBackup.BackColor = System.Drawing.Color.White;
+            this.pnlContinueBackup.MaximumSize = new System.Drawing.Size(850, 650);
+            this.pnlContinueBackup.MinimumSize = new System.Drawing.Size(850, 650);
+            this.pnlContinueBackup.Controls.Add(this.panel4);
+            this.pnlContinueBackup.Controls.Add(this.pnlCreateBackupLoader);
+            this.pnlContinueBackup.Controls.Add(this.btnCreateNewBackup);
+            this.pnlContinueBackup.Controls.Add(this.btnContinueBackup);
+            this.pnlContinueBackup.Controls.Add(this.lblContinueBackupInfo);
+            this.pnlContinueBackup.Controls.Add(this.panel13);
+            this.pnlContinueBackup.Controls.Add(this.panel11);
+            this.pnlContinueBackup.Location = new System.Drawing.Point(0, 0);
+            this.pnlContinueBackup.Name = "pnlContinueBackup";
+            this.pnlContinueBackup.Size = new System.Drawing.Size(850, 650);
+            this.pnlContinueBackup.TabIndex = 600;
+            this.pnlContinueBackup.Visible = false;
+            // 
+            // panel11
+            // 
+            this.panel11.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
+            this.panel11.Controls.Add(this.lblContinueBackupTitle);
+            this.panel11.Location = new System.Drawing.Point(0, 0);
+            this.panel11.Name = "panel11";
+            this.panel11.Size = new System.Drawing.Size(850, 86);
+            this.panel11.TabIndex = 601;
+            // 
+            // lblContinueBackupTitle
+            // 
+            this.lblContinueBackupTitle.AutoSize = true;
+            this.lblContinueBackupTitle.Font = new System.Drawing.Font("Arial", 16F);
+            this.lblContinueBackupTitle.ForeColor = System.Drawing.Color.White;
+            this.lblContinueBackupTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblContinueBackupTitle.Location = new System.Drawing.Point(23, 29);
+            this.lblContinueBackupTitle.Name = "lblContinueBackupTitle";
+            this.lblContinueBackupTitle.TabIndex = 602;
+            this.lblContinueBackupTitle.Text = "Continue your backup";
+            // 
+            // panel13
+            // 
+            this.panel13.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(120)))), ((int)(((byte)(215)))));
+            this.panel13.Location = new System.Drawing.Point(0, 86);
+            this.panel13.Name = "panel13";
+            this.panel13.Size = new System.Drawing.Size(850, 4);
+            this.panel13.TabIndex = 603;
+            // 
+            // lblContinueBackupInfo
+            // 
+            this.lblContinueBackupInfo.Font = new System.Drawing.Font("Arial", 11F);
+            this.lblContinueBackupInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lblContinueBackupInfo.Location = new System.Drawing.Point(100, 130);
+            this.lblContinueBackupInfo.Name = "lblContinueBackupInfo";
+            this.lblContinueBackupInfo.Size = new System.Drawing.Size(650, 100);
+            this.lblContinueBackupInfo.TabIndex = 604;
+            this.lblContinueBackupInfo.Text = "";
+            // 
+            // btnContinueBackup
+            // 
+            this.btnContinueBackup.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnContinueBackup.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnContinueBackup.FlatAppearance.BorderSize = 0;
+            this.btnContinueBackup.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnContinueBackup.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnContinueBackup.ForeColor = System.Drawing.Color.White;
+            this.btnContinueBackup.Location = new System.Drawing.Point(250, 260);
+            this.btnContinueBackup.Name = "btnContinueBackup";
+            this.btnContinueBackup.Size = new System.Drawing.Size(350, 44);
+            this.btnContinueBackup.TabIndex = 605;
+            this.btnContinueBackup.Text = "Continue the existing backup";
+            this.btnContinueBackup.UseVisualStyleBackColor = false;
+            // 
+            // btnCreateNewBackup
+            // 
+            this.btnCreateNewBackup.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnCreateNewBackup.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnCreateNewBackup.FlatAppearance.BorderSize = 0;
+            this.btnCreateNewBackup.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnCreateNewBackup.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnCreateNewBackup.ForeColor = System.Drawing.Color.White;
+            this.btnCreateNewBackup.Location = new System.Drawing.Point(250, 320);
+            this.btnCreateNewBackup.Name = "btnCreateNewBackup";
+            this.btnCreateNewBackup.Size = new System.Drawing.Size(350, 44);
+            this.btnCreateNewBackup.TabIndex = 606;
+            this.btnCreateNewBackup.Text = "Create a new backup";
+            this.btnCreateNewBackup.UseVisualStyleBackColor = false;
+            this.btnCreateNewBackup.Click += new System.EventHandler(this.btnCreateNewBackup_Click);
+            // 
+            // pnlCreateBackupLoader
+            // 
+            this.pnlCreateBackupLoader.Controls.Add(this.lblCreateBackupLoader);
+            this.pnlCreateBackupLoader.Controls.Add(this.ImgCreateBackupLoader);
+            this.pnlCreateBackupLoader.Location = new System.Drawing.Point(250, 380);
+            this.pnlCreateBackupLoader.Name = "pnlCreateBackupLoader";
+            this.pnlCreateBackupLoader.Size = new System.Drawing.Size(350, 40);
+            this.pnlCreateBackupLoader.TabIndex = 607;
+            this.pnlCreateBackupLoader.Visible = false;
+            // 
+            // ImgCreateBackupLoader
+            // 
+            this.ImgCreateBackupLoader.BackColor = System.Drawing.Color.Transparent;
+            this.ImgCreateBackupLoader.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.ImgCreateBackupLoader.Location = new System.Drawing.Point(0, 8);
+            this.ImgCreateBackupLoader.Name = "ImgCreateBackupLoader";
+            this.ImgCreateBackupLoader.Size = new System.Drawing.Size(24, 24);
+            this.ImgCreateBackupLoader.TabIndex = 608;
+            this.ImgCreateBackupLoader.TabStop = false;
+            // 
+            // lblCreateBackupLoader
+            // 
+            this.lblCreateBackupLoader.AutoSize = true;
+            this.lblCreateBackupLoader.Font = new System.Drawing.Font("Arial", 10F);
+            this.lblCreateBackupLoader.Location = new System.Drawing.Point(32, 11);
+            this.lblCreateBackupLoader.Name = "lblCreateBackupLoader";
+            this.lblCreateBackupLoader.TabIndex = 609;
+            this.lblCreateBackupLoader.Text = "Please wait...";
+            // 
+            // panel4
+            // 
+            this.panel4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
+            this.panel4.Location = new System.Drawing.Point(0, 600);
+            this.panel4.Name = "panel4";
+            this.panel4.Size = new System.Drawing.Size(850, 50);
+            this.panel4.TabIndex = 610;
+            // 
+            // pnlImportBackup
+            // 
+            this.pnlImportBackup.BackColor = System.Drawing.Color.White;
+            this.pnlImportBackup.MaximumSize = new System.Drawing.Size(850, 650);
+            this.pnlImportBackup.MinimumSize = new System.Drawing.Size(850, 650);
+            this.pnlImportBackup.Controls.Add(this.panel2);
+            this.pnlImportBackup.Controls.Add(this.panelImportProgressContainer);
+            this.pnlImportBackup.Controls.Add(this.lblImportBackupInfo);
+            this.pnlImportBackup.Controls.Add(this.panel16);
+            this.pnlImportBackup.Controls.Add(this.panel15);
+            this.pnlImportBackup.Location = new System.Drawing.Point(0, 0);
+            this.pnlImportBackup.Name = "pnlImportBackup";
+            this.pnlImportBackup.Size = new System.Drawing.Size(850, 650);
+            this.pnlImportBackup.TabIndex = 611;
+            this.pnlImportBackup.Visible = false;
+            // 
+            // panel15
+            // 
+            this.panel15.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(51)))), ((int)(((byte)(51)))), ((int)(((byte)(51)))));
+            this.panel15.Controls.Add(this.lblImportBackupTitle);
+            this.panel15.Location = new System.Drawing.Point(0, 0);
+            this.panel15.Name = "panel15";
+            this.panel15.Size = new System.Drawing.Size(850, 86);
+            this.panel15.TabIndex = 612;
+            // 
+            // lblImportBackupTitle
+            // 
+            this.lblImportBackupTitle.AutoSize = true;
+            this.lblImportBackupTitle.Font = new System.Drawing.Font("Arial", 16F);
+            this.lblImportBackupTitle.ForeColor = System.Drawing.Color.White;
+            this.lblImportBackupTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblImportBackupTitle.Location = new System.Drawing.Point(23, 29);
+            this.lblImportBackupTitle.Name = "lblImportBackupTitle";
+            this.lblImportBackupTitle.TabIndex = 613;
+            this.lblImportBackupTitle.Text = "Importing your backup";
+            // 
+            // panel16
+            // 
+            this.panel16.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(120)))), ((int)(((byte)(215)))));
+            this.panel16.Location = new System.Drawing.Point(0, 86);
+            this.panel16.Name = "panel16";
+            this.panel16.Size = new System.Drawing.Size(850, 4);
+            this.panel16.TabIndex = 614;
+            // 
+            // lblImportBackupInfo
+            // 
+            this.lblImportBackupInfo.Font = new System.Drawing.Font("Arial", 11F);
+            this.lblImportBackupInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.lblImportBackupInfo.Location = new System.Drawing.Point(100, 180);
+            this.lblImportBackupInfo.Name = "lblImportBackupInfo";
+            this.lblImportBackupInfo.Size = new System.Drawing.Size(650, 80);
+            this.lblImportBackupInfo.TabIndex = 615;
+            this.lblImportBackupInfo.Text = "";
+            // 
+            // panelImportProgressContainer
+            // 
+            this.panelImportProgressContainer.Controls.Add(this.panelImportProgressBar);
+            this.panelImportProgressContainer.Location = new System.Drawing.Point(100, 290);
+            this.panelImportProgressContainer.Name = "panelImportProgressContainer";
+            this.panelImportProgressContainer.Size = new System.Drawing.Size(650, 24);
+            this.panelImportProgressContainer.TabIndex = 616;
+            // 
+            // panelImportProgressBar
+            // 
+            this.panelImportProgressBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
+            this.panelImportProgressBar.Controls.Add(this.panelImportProgressBarInner);
+            this.panelImportProgressBar.Location = new System.Drawing.Point(0, 0);
+            this.panelImportProgressBar.Name = "panelImportProgressBar";
+            this.panelImportProgressBar.Size = new System.Drawing.Size(650, 24);
+            this.panelImportProgressBar.TabIndex = 617;
+            // 
+            // panelImportProgressBarInner
+            // 
+            this.panelImportProgressBarInner.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.panelImportProgressBarInner.Location = new System.Drawing.Point(0, 0);
+            this.panelImportProgressBarInner.Name = "panelImportProgressBarInner";
+            this.panelImportProgressBarInner.Size = new System.Drawing.Size(0, 24);
+            this.panelImportProgressBarInner.TabIndex = 618;
+            // 
+            // panel2
+            // 
+            this.panel2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
+            this.panel2.Controls.Add(this.btnCancelImport);
+            this.panel2.Location = new System.Drawing.Point(0, 600);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new System.Drawing.Size(850, 50);
+            this.panel2.TabIndex = 619;
+            // 
+            // btnCancelImport
+            // 
+            this.btnCancelImport.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(38)))), ((int)(((byte)(38)))), ((int)(((byte)(38)))));
+            this.btnCancelImport.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnCancelImport.FlatAppearance.BorderSize = 0;
+            this.btnCancelImport.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnCancelImport.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnCancelImport.ForeColor = System.Drawing.Color.White;
+            this.btnCancelImport.Location = new System.Drawing.Point(710, 8);
+            this.btnCancelImport.Name = "btnCancelImport";
+            this.btnCancelImport.Size = new System.Drawing.Size(120, 34);
+            this.btnCancelImport.TabIndex = 620;
+            this.btnCancelImport.Text = "Cancel";
+            this.btnCancelImport.UseVisualStyleBackColor = false;
+            this.btnCancelImport.Click += new System.EventHandler(this.btnCancelImport_Click);
+            // 
+            // btnWelcomeAOSNext
+            // 
+            this.btnWelcomeAOSNext.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnWelcomeAOSNext.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnWelcomeAOSNext.FlatAppearance.BorderSize = 0;
+            this.btnWelcomeAOSNext.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnWelcomeAOSNext.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnWelcomeAOSNext.ForeColor = System.Drawing.Color.White;
+            this.btnWelcomeAOSNext.Location = new System.Drawing.Point(710, 8);
+            this.btnWelcomeAOSNext.Name = "btnWelcomeAOSNext";
+            this.btnWelcomeAOSNext.Size = new System.Drawing.Size(120, 34);
+            this.btnWelcomeAOSNext.TabIndex = 621;
+            this.btnWelcomeAOSNext.Text = "Next";
+            this.btnWelcomeAOSNext.UseVisualStyleBackColor = false;
+            this.btnWelcomeAOSNext.Click += new System.EventHandler(this.btnWelcomeAOSNext_Click);
+            this.ddlThrottleSpeedWiz.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.ddlThrottleSpeedWiz.Location = new System.Drawing.Point(60, 60);
+            this.ddlThrottleSpeedWiz.Size = new System.Drawing.Size(200, 24);
+            this.Controls.Add(this.pnlSecurityOptions);
+            this.Controls.Add(this.pnlCongrats);
+            this.Controls.Add(this.pnlSQL);
+            this.Controls.Add(this.pnlSQLSchedule);
+            this.KeyPreview = true;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PreviewKey);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainSmall_FormClosing);
+            this.Shown += new System.EventHandler(this.FormShown);
+            this.SizeChanged += new System.EventHandler(this.MainSmall_SizeChanged);
+            this.VisibleChanged += new System.EventHandler(this.MainSmall_VisibleChanged);
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
+            this.panelImportProgressBarInner.ResumeLayout(false);
+            this.panelImportProgressBarInner.PerformLayout();
+            this.panelImportProgressBar.ResumeLayout(false);
+            this.panelImportProgressBar.PerformLayout();
+            this.panelImportProgressContainer.ResumeLayout(false);
+            this.panelImportProgressContainer.PerformLayout();
+            this.panel16.ResumeLayout(false);
+            this.panel16.PerformLayout();
+            this.panel15.ResumeLayout(false);
+            this.panel15.PerformLayout();
+            this.pnlImportBackup.ResumeLayout(false);
+            this.pnlImportBackup.PerformLayout();
+            this.panel4.ResumeLayout(false);
+            this.panel4.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ImgCreateBackupLoader)).EndInit();
+            this.pnlCreateBackupLoader.ResumeLayout(false);
+            this.pnlCreateBackupLoader.PerformLayout();
+            this.panel13.ResumeLayout(false);
+            this.panel13.PerformLayout();
+            this.panel11.ResumeLayout(false);
+            this.panel11.PerformLayout();
+            this.pnlContinueBackup.ResumeLayout(false);
+            this.pnlContinueBackup.PerformLayout();
+        }
+    }
+}
