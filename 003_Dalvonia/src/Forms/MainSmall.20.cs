@@ -730,7 +730,7 @@ namespace Dalvonia.Forms
 
         private void lnkWifi_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            new WifiWhiteList { StartPosition = FormStartPosition.CenterParent }.ShowDialog();
+            new Wifi.WifiWhiteList(null).ShowModal();
         }
     }
 }

@@ -50,7 +50,13 @@ namespace Dalvonia.Forms {
             ModeSQL = 10,
             ModeSQLDatabases = 11,
             ModeSQLSchedule = 12,
-            ModeWelcomeAOS = 13
+            ModeWelcomeAOS = 13,
+            ModeWelcome = ModeWelcomeAOS,
+            ModeActivation = ModeAuthenitcation,
+            ModeActivationEnter = ModeActivateWithToken,
+            MapForActivation = ModeActivateWithToken,
+            Deployment = ModeActivateWithToken,
+            None = DetermineMode
         }
 
         private delegate void VoidDelegateNoParams();

@@ -123,7 +123,7 @@ namespace Dalvonia.Forms
         #endregion SQLVariables
 
         #region Constructor
-        public MainSmall(string panel, Dictionary<string, string> param)
+        public MainSmall(string panel = null, Dictionary<string, string> param = null)
         {
             // The event starts signalled, so anything waiting on it is not blocked until it is
             // reset.
@@ -258,7 +258,7 @@ namespace Dalvonia.Forms
         /// Initializes all the panels and fits the form to the working area
         /// </summary>
         /// <param name="param"></param>
-        public void InitForm(Dictionary<string, string> param)
+        public void InitForm(Dictionary<string, string> param = null)
         {
             // A primary screen 600 pixels tall or less switches the form to netbook mode with
             // scroll bars before any panel is initialised.
@@ -339,7 +339,7 @@ namespace Dalvonia.Forms
                 ShowScrollBars();
             }
 
-            _param = param;
+            _param = param ?? _param;
             // The working area size is kept so the two second timer can later compare it with the
             // current size and detect changes.
             _savedWorkingArea = Screen.PrimaryScreen.WorkingArea.Size;

@@ -204,6 +204,15 @@ namespace Dalvonia.Forms
 
         #region Window
         /// <summary>
+        /// The title the WX-era dialogs (error, update, archive, Wi-Fi list ...) give their window:
+        /// the application's title.
+        /// </summary>
+        public static string FORCED_DIALOG_TITLE
+        {
+            get { return GHelper.GetResourceString("APP_TITLE"); }
+        }
+
+        /// <summary>
         /// Brings the window to the front and gives it the focus.
         /// </summary>
         private void FocusForm()

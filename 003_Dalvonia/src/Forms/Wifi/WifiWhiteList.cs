@@ -70,7 +70,7 @@ namespace Dalvonia.Forms.Wifi
             EvtInitDialog(OnInitDlg);
             bool b = XmlResource.Get().LoadDialog(this, parent, "WifiWhiteList");
             InitializeComponent();
-            Title = Dalvonia.MainSmall.FORCED_DIALOG_TITLE;
+            Title = Dalvonia.Forms.MainSmall.FORCED_DIALOG_TITLE;
             Size = new Size(590, 450);
         }
         /// <summary>
