@@ -15,6 +15,12 @@ namespace Dalvonia.Forms
 
         [DllImport("shlwapi.dll", CharSet = CharSet.Unicode)]
         private static extern bool PathIsUNC(string pszPath);
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
+
+        [DllImport("user32.dll")]
+        private static extern bool ReleaseCapture();
         #endregion
 
         #region Sign-up and sign-in handlers
@@ -92,14 +98,6 @@ namespace Dalvonia.Forms
             {
                 CoreStaticMembers.ologger.LogException(ex.Message, ex);
             }
-        }
-
-        /// <summary>
-        /// The Mobile apps page's Download button opens the apps page.
-        /// </summary>
-        private void btnDownloadApps_Click(object sender, EventArgs e)
-        {
-            LinkBuilder.GetInstance().GoLinkId(313, "");
         }
 
         /// <summary>
