@@ -67,6 +67,15 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
+        /// "Continue the existing backup" on the activation option page goes to the import page,
+        /// whose load (GotoPage) starts the import of the other computer's backup.
+        /// </summary>
+        private void btnContinueBackup_Click(object sender, EventArgs e)
+        {
+            this.GotoPage(MainSmall.Pages.PanelGetherBackupInfo);
+        }
+
+        /// <summary>
         /// The Restore buttons of the sign-in and sign-up footers start a restore without an
         /// activated computer.
         /// </summary>
@@ -115,6 +124,42 @@ namespace Dalvonia.Forms
         private void ckbThrottleEnableWIzard_CheckedChanged(object sender, EventArgs e)
         {
             ddlThrottleSpeedWiz.Enabled = ckbThrottleEnableWIzard.Checked;
+        }
+        #endregion
+
+        #region Help links
+        /// <summary>
+        /// Link id of the help pages, the one the tray menu's Help opens (SysTrayApp.OnHelp).
+        /// </summary>
+        private const int HELP_LINK_ID = 302;
+
+        /// <summary>
+        /// The "learn more" links of the data selection (items in both instant and cold storage,
+        /// what cold storage is) and of the performance page (multi-threaded upload) open the
+        /// help pages.
+        /// </summary>
+        private void lnkLearnMoreConflicted_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            LinkBuilder.GetInstance().GoLinkId(HELP_LINK_ID, "");
+        }
+
+        private void lblWhatsColdStorage_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            LinkBuilder.GetInstance().GoLinkId(HELP_LINK_ID, "");
+        }
+
+        private void lnkmultithreadinfo_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            LinkBuilder.GetInstance().GoLinkId(HELP_LINK_ID, "");
+        }
+
+        /// <summary>
+        /// The Mobile apps page's Download button opens the product site (SysTrayApp's
+        /// OnOpenDalvoniaSite link), where the apps are offered.
+        /// </summary>
+        private void btnDownloadApps_Click(object sender, EventArgs e)
+        {
+            LinkBuilder.GetInstance().GoLinkId(317, "");
         }
         #endregion
 

@@ -23,8 +23,8 @@ namespace Dalvonia.Forms
             this.panel15.SuspendLayout();
             this.panel16.SuspendLayout();
             this.panelImportProgressContainer.SuspendLayout();
-            this.panelImportProgressBar.SuspendLayout();
             this.panelImportProgressBarInner.SuspendLayout();
+            this.panelImportProgressBar.SuspendLayout();
             this.panel2.SuspendLayout();
             // 
             // pnlContinueBackup
@@ -97,6 +97,7 @@ namespace Dalvonia.Forms
             this.btnContinueBackup.TabIndex = 605;
             this.btnContinueBackup.Text = "Continue the existing backup";
             this.btnContinueBackup.UseVisualStyleBackColor = false;
+            this.btnContinueBackup.Click += new System.EventHandler(this.btnContinueBackup_Click);
             // 
             // btnCreateNewBackup
             // 
@@ -207,28 +208,28 @@ namespace Dalvonia.Forms
             // 
             // panelImportProgressContainer
             // 
-            this.panelImportProgressContainer.Controls.Add(this.panelImportProgressBar);
+            this.panelImportProgressContainer.Controls.Add(this.panelImportProgressBarInner);
             this.panelImportProgressContainer.Location = new System.Drawing.Point(100, 290);
             this.panelImportProgressContainer.Name = "panelImportProgressContainer";
             this.panelImportProgressContainer.Size = new System.Drawing.Size(650, 24);
             this.panelImportProgressContainer.TabIndex = 616;
             // 
-            // panelImportProgressBar
-            // 
-            this.panelImportProgressBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
-            this.panelImportProgressBar.Controls.Add(this.panelImportProgressBarInner);
-            this.panelImportProgressBar.Location = new System.Drawing.Point(0, 0);
-            this.panelImportProgressBar.Name = "panelImportProgressBar";
-            this.panelImportProgressBar.Size = new System.Drawing.Size(650, 24);
-            this.panelImportProgressBar.TabIndex = 617;
-            // 
             // panelImportProgressBarInner
             // 
-            this.panelImportProgressBarInner.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.panelImportProgressBarInner.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
+            this.panelImportProgressBarInner.Controls.Add(this.panelImportProgressBar);
             this.panelImportProgressBarInner.Location = new System.Drawing.Point(0, 0);
             this.panelImportProgressBarInner.Name = "panelImportProgressBarInner";
-            this.panelImportProgressBarInner.Size = new System.Drawing.Size(0, 24);
-            this.panelImportProgressBarInner.TabIndex = 618;
+            this.panelImportProgressBarInner.Size = new System.Drawing.Size(650, 24);
+            this.panelImportProgressBarInner.TabIndex = 617;
+            // 
+            // panelImportProgressBar
+            // 
+            this.panelImportProgressBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.panelImportProgressBar.Location = new System.Drawing.Point(0, 0);
+            this.panelImportProgressBar.Name = "panelImportProgressBar";
+            this.panelImportProgressBar.Size = new System.Drawing.Size(0, 24);
+            this.panelImportProgressBar.TabIndex = 618;
             // 
             // panel2
             // 
@@ -277,6 +278,9 @@ namespace Dalvonia.Forms
             this.Controls.Add(this.pnlCongrats);
             this.Controls.Add(this.pnlSQL);
             this.Controls.Add(this.pnlSQLSchedule);
+            this.txtThumbSize.TextChanged += new System.EventHandler(this.txtThumbSize_TextChanged);
+            this.pnlCongrats.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlCongrats_Paint);
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new System.EventHandler(this.SystemEvents_DisplaySettingsChanged);
             this.KeyPreview = true;
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PreviewKey);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainSmall_FormClosing);
@@ -285,10 +289,10 @@ namespace Dalvonia.Forms
             this.VisibleChanged += new System.EventHandler(this.MainSmall_VisibleChanged);
             this.panel2.ResumeLayout(false);
             this.panel2.PerformLayout();
-            this.panelImportProgressBarInner.ResumeLayout(false);
-            this.panelImportProgressBarInner.PerformLayout();
             this.panelImportProgressBar.ResumeLayout(false);
             this.panelImportProgressBar.PerformLayout();
+            this.panelImportProgressBarInner.ResumeLayout(false);
+            this.panelImportProgressBarInner.PerformLayout();
             this.panelImportProgressContainer.ResumeLayout(false);
             this.panelImportProgressContainer.PerformLayout();
             this.panel16.ResumeLayout(false);

@@ -6,7 +6,10 @@ namespace Dalvonia.Forms
     public partial class MainSmall : Form
     {
         /// <summary>
-        /// Lays out the dashboard page: header with the menu, protection level, status rows with the run-now, pending and skipped links, used space, the SQL summary and the tiles (data selection, OCR, SQL, settings, restore). DistributeDashboardButtons sets the tiles' final widths.
+        /// Lays out the dashboard page: header with the menu, protection level, status rows with the
+        /// run-now, pending and skipped links, used space, the SQL summary and the tiles (data
+        /// selection, OCR, SQL, settings, restore). DistributeDashboardButtons sets the tiles' final
+        /// widths.
         /// </summary>
         private void InitializeComponentPart6()
         {
@@ -281,6 +284,7 @@ namespace Dalvonia.Forms
             this.lblStatus.TabIndex = 219;
             this.lblStatus.Text = "";
             this.lblStatus.Click += new System.EventHandler(this.lblStatus_Click);
+            this.lblStatus.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkIgnore_LinkClicked);
             // 
             // lnkErrShow
             // 

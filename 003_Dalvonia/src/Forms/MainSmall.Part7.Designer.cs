@@ -5,6 +5,11 @@ namespace Dalvonia.Forms
 {
     public partial class MainSmall : Form
     {
+        #region OCR page buttons
+        private System.Windows.Forms.Button btnAddFileOCR;
+        private System.Windows.Forms.Button btnAddFolderOCR;
+        #endregion
+
         /// <summary>
         /// Lays out the OCR page (shell tree, the list of paths with their language, add and remove,
         /// the used-space bars, Back and Next) and the create-account page (name, email, password
@@ -12,6 +17,8 @@ namespace Dalvonia.Forms
         /// </summary>
         private void InitializeComponentPart7()
         {
+            this.btnAddFileOCR = new System.Windows.Forms.Button();
+            this.btnAddFolderOCR = new System.Windows.Forms.Button();
             this.pnlOCR.SuspendLayout();
             this.pnlOCRHeader.SuspendLayout();
             this.pnlOCRAccentBar.SuspendLayout();
@@ -145,6 +152,8 @@ namespace Dalvonia.Forms
             // pnlOCRControls
             // 
             this.pnlOCRControls.Controls.Add(this.dgOCR);
+            this.pnlOCRControls.Controls.Add(this.btnAddFolderOCR);
+            this.pnlOCRControls.Controls.Add(this.btnAddFileOCR);
             this.pnlOCRControls.Controls.Add(this.lblOCRNoItems);
             this.pnlOCRControls.Controls.Add(this.btnRemoveOCR);
             this.pnlOCRControls.Controls.Add(this.btnAddTreeItemOCR);
@@ -205,6 +214,38 @@ namespace Dalvonia.Forms
             this.lblOCRNoItems.TabIndex = 413;
             this.lblOCRNoItems.Text = "Drag files and folders here";
             // 
+            // btnAddFileOCR
+            // 
+            this.btnAddFileOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnAddFileOCR.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnAddFileOCR.FlatAppearance.BorderSize = 0;
+            this.btnAddFileOCR.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnAddFileOCR.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnAddFileOCR.ForeColor = System.Drawing.Color.White;
+            this.btnAddFileOCR.Location = new System.Drawing.Point(380, 288);
+            this.btnAddFileOCR.Name = "btnAddFileOCR";
+            this.btnAddFileOCR.Size = new System.Drawing.Size(120, 30);
+            this.btnAddFileOCR.TabIndex = 414;
+            this.btnAddFileOCR.Text = "Add file";
+            this.btnAddFileOCR.UseVisualStyleBackColor = false;
+            this.btnAddFileOCR.Click += new System.EventHandler(this.btnAddFileOCR_Click);
+            // 
+            // btnAddFolderOCR
+            // 
+            this.btnAddFolderOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnAddFolderOCR.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnAddFolderOCR.FlatAppearance.BorderSize = 0;
+            this.btnAddFolderOCR.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnAddFolderOCR.Font = new System.Drawing.Font("Arial", 12F);
+            this.btnAddFolderOCR.ForeColor = System.Drawing.Color.White;
+            this.btnAddFolderOCR.Location = new System.Drawing.Point(510, 288);
+            this.btnAddFolderOCR.Name = "btnAddFolderOCR";
+            this.btnAddFolderOCR.Size = new System.Drawing.Size(120, 30);
+            this.btnAddFolderOCR.TabIndex = 415;
+            this.btnAddFolderOCR.Text = "Add folder";
+            this.btnAddFolderOCR.UseVisualStyleBackColor = false;
+            this.btnAddFolderOCR.Click += new System.EventHandler(this.btnAddFolderOCR_Click);
+            // 
             // dgOCR
             // 
             this.dgOCR.AllowDrop = true;
@@ -218,8 +259,8 @@ namespace Dalvonia.Forms
             this.dgOCR.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgOCR.Location = new System.Drawing.Point(380, 0);
             this.dgOCR.Name = "dgOCR";
-            this.dgOCR.Size = new System.Drawing.Size(410, 320);
-            this.dgOCR.TabIndex = 414;
+            this.dgOCR.Size = new System.Drawing.Size(410, 280);
+            this.dgOCR.TabIndex = 416;
             this.dgOCR.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgOCR_CellContentClick);
             this.dgOCR.DragDrop += new System.Windows.Forms.DragEventHandler(this.dgOCR_DragDrop);
             this.dgOCR.DragEnter += new System.Windows.Forms.DragEventHandler(this.dgOCR_DragEnter);
@@ -230,7 +271,7 @@ namespace Dalvonia.Forms
             this.pnlOCRSeparator.Location = new System.Drawing.Point(30, 478);
             this.pnlOCRSeparator.Name = "pnlOCRSeparator";
             this.pnlOCRSeparator.Size = new System.Drawing.Size(790, 1);
-            this.pnlOCRSeparator.TabIndex = 415;
+            this.pnlOCRSeparator.TabIndex = 417;
             // 
             // pnlDStorageContainerMainOCR
             // 
@@ -243,7 +284,7 @@ namespace Dalvonia.Forms
             this.pnlDStorageContainerMainOCR.Location = new System.Drawing.Point(30, 490);
             this.pnlDStorageContainerMainOCR.Name = "pnlDStorageContainerMainOCR";
             this.pnlDStorageContainerMainOCR.Size = new System.Drawing.Size(790, 100);
-            this.pnlDStorageContainerMainOCR.TabIndex = 416;
+            this.pnlDStorageContainerMainOCR.TabIndex = 418;
             // 
             // ImgSpaceIconOCR
             // 
@@ -252,7 +293,7 @@ namespace Dalvonia.Forms
             this.ImgSpaceIconOCR.Location = new System.Drawing.Point(0, 0);
             this.ImgSpaceIconOCR.Name = "ImgSpaceIconOCR";
             this.ImgSpaceIconOCR.Size = new System.Drawing.Size(36, 36);
-            this.ImgSpaceIconOCR.TabIndex = 417;
+            this.ImgSpaceIconOCR.TabIndex = 419;
             this.ImgSpaceIconOCR.TabStop = false;
             // 
             // pnlSpaceOCR
@@ -263,7 +304,7 @@ namespace Dalvonia.Forms
             this.pnlSpaceOCR.Location = new System.Drawing.Point(46, 0);
             this.pnlSpaceOCR.Name = "pnlSpaceOCR";
             this.pnlSpaceOCR.Size = new System.Drawing.Size(300, 60);
-            this.pnlSpaceOCR.TabIndex = 418;
+            this.pnlSpaceOCR.TabIndex = 420;
             // 
             // pnlSelectionSizeOCR
             // 
@@ -273,21 +314,21 @@ namespace Dalvonia.Forms
             this.pnlSelectionSizeOCR.Location = new System.Drawing.Point(0, 8);
             this.pnlSelectionSizeOCR.Name = "pnlSelectionSizeOCR";
             this.pnlSelectionSizeOCR.Size = new System.Drawing.Size(300, 14);
-            this.pnlSelectionSizeOCR.TabIndex = 419;
+            this.pnlSelectionSizeOCR.TabIndex = 421;
             // 
             // pnlUsedByYouOCR
             // 
             this.pnlUsedByYouOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedByYouOCR.Name = "pnlUsedByYouOCR";
             this.pnlUsedByYouOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedByYouOCR.TabIndex = 420;
+            this.pnlUsedByYouOCR.TabIndex = 422;
             // 
             // pnlUsedSizebyOthersOCR
             // 
             this.pnlUsedSizebyOthersOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedSizebyOthersOCR.Name = "pnlUsedSizebyOthersOCR";
             this.pnlUsedSizebyOthersOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedSizebyOthersOCR.TabIndex = 421;
+            this.pnlUsedSizebyOthersOCR.TabIndex = 423;
             // 
             // lblSizeTotalOCR
             // 
@@ -295,7 +336,7 @@ namespace Dalvonia.Forms
             this.lblSizeTotalOCR.Font = new System.Drawing.Font("Arial", 9F);
             this.lblSizeTotalOCR.Location = new System.Drawing.Point(0, 26);
             this.lblSizeTotalOCR.Name = "lblSizeTotalOCR";
-            this.lblSizeTotalOCR.TabIndex = 422;
+            this.lblSizeTotalOCR.TabIndex = 424;
             this.lblSizeTotalOCR.Text = "";
             // 
             // btnBuyMoreSpaceOCR
@@ -309,7 +350,7 @@ namespace Dalvonia.Forms
             this.btnBuyMoreSpaceOCR.Location = new System.Drawing.Point(200, 26);
             this.btnBuyMoreSpaceOCR.Name = "btnBuyMoreSpaceOCR";
             this.btnBuyMoreSpaceOCR.Size = new System.Drawing.Size(96, 24);
-            this.btnBuyMoreSpaceOCR.TabIndex = 423;
+            this.btnBuyMoreSpaceOCR.TabIndex = 425;
             this.btnBuyMoreSpaceOCR.Text = "Buy space";
             this.btnBuyMoreSpaceOCR.UseVisualStyleBackColor = false;
             this.btnBuyMoreSpaceOCR.Click += new System.EventHandler(this.btnBuyMoreSpaceOCR_Click);
@@ -321,7 +362,7 @@ namespace Dalvonia.Forms
             this.ImgSpaceIconColdOCR.Location = new System.Drawing.Point(400, 0);
             this.ImgSpaceIconColdOCR.Name = "ImgSpaceIconColdOCR";
             this.ImgSpaceIconColdOCR.Size = new System.Drawing.Size(36, 36);
-            this.ImgSpaceIconColdOCR.TabIndex = 424;
+            this.ImgSpaceIconColdOCR.TabIndex = 426;
             this.ImgSpaceIconColdOCR.TabStop = false;
             // 
             // pnlSpaceColdOCR
@@ -331,7 +372,7 @@ namespace Dalvonia.Forms
             this.pnlSpaceColdOCR.Location = new System.Drawing.Point(446, 0);
             this.pnlSpaceColdOCR.Name = "pnlSpaceColdOCR";
             this.pnlSpaceColdOCR.Size = new System.Drawing.Size(300, 60);
-            this.pnlSpaceColdOCR.TabIndex = 425;
+            this.pnlSpaceColdOCR.TabIndex = 427;
             // 
             // pnlSelectionSizeColdOCR
             // 
@@ -341,21 +382,21 @@ namespace Dalvonia.Forms
             this.pnlSelectionSizeColdOCR.Location = new System.Drawing.Point(0, 8);
             this.pnlSelectionSizeColdOCR.Name = "pnlSelectionSizeColdOCR";
             this.pnlSelectionSizeColdOCR.Size = new System.Drawing.Size(300, 14);
-            this.pnlSelectionSizeColdOCR.TabIndex = 426;
+            this.pnlSelectionSizeColdOCR.TabIndex = 428;
             // 
             // pnlUsedByYouColdOCR
             // 
             this.pnlUsedByYouColdOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedByYouColdOCR.Name = "pnlUsedByYouColdOCR";
             this.pnlUsedByYouColdOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedByYouColdOCR.TabIndex = 427;
+            this.pnlUsedByYouColdOCR.TabIndex = 429;
             // 
             // pnlUsedSizebyOthersColdOCR
             // 
             this.pnlUsedSizebyOthersColdOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedSizebyOthersColdOCR.Name = "pnlUsedSizebyOthersColdOCR";
             this.pnlUsedSizebyOthersColdOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedSizebyOthersColdOCR.TabIndex = 428;
+            this.pnlUsedSizebyOthersColdOCR.TabIndex = 430;
             // 
             // lblSizeTotalColdOCR
             // 
@@ -363,7 +404,7 @@ namespace Dalvonia.Forms
             this.lblSizeTotalColdOCR.Font = new System.Drawing.Font("Arial", 9F);
             this.lblSizeTotalColdOCR.Location = new System.Drawing.Point(0, 26);
             this.lblSizeTotalColdOCR.Name = "lblSizeTotalColdOCR";
-            this.lblSizeTotalColdOCR.TabIndex = 429;
+            this.lblSizeTotalColdOCR.TabIndex = 431;
             this.lblSizeTotalColdOCR.Text = "";
             // 
             // lblConflectedItemsOCR
@@ -372,7 +413,7 @@ namespace Dalvonia.Forms
             this.lblConflectedItemsOCR.Font = new System.Drawing.Font("Arial", 9F);
             this.lblConflectedItemsOCR.Location = new System.Drawing.Point(446, 62);
             this.lblConflectedItemsOCR.Name = "lblConflectedItemsOCR";
-            this.lblConflectedItemsOCR.TabIndex = 430;
+            this.lblConflectedItemsOCR.TabIndex = 432;
             this.lblConflectedItemsOCR.Text = "";
             this.lblConflectedItemsOCR.Visible = false;
             // 
@@ -384,7 +425,7 @@ namespace Dalvonia.Forms
             this.lnkLearnMoreConflictedOCR.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
             this.lnkLearnMoreConflictedOCR.Location = new System.Drawing.Point(640, 62);
             this.lnkLearnMoreConflictedOCR.Name = "lnkLearnMoreConflictedOCR";
-            this.lnkLearnMoreConflictedOCR.TabIndex = 431;
+            this.lnkLearnMoreConflictedOCR.TabIndex = 433;
             this.lnkLearnMoreConflictedOCR.Text = "Learn more";
             this.lnkLearnMoreConflictedOCR.Visible = false;
             this.lnkLearnMoreConflictedOCR.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkLearnMoreConflictedOCR_LinkClicked);
@@ -397,7 +438,7 @@ namespace Dalvonia.Forms
             this.pnlOCRFooter.Location = new System.Drawing.Point(0, 600);
             this.pnlOCRFooter.Name = "pnlOCRFooter";
             this.pnlOCRFooter.Size = new System.Drawing.Size(850, 50);
-            this.pnlOCRFooter.TabIndex = 432;
+            this.pnlOCRFooter.TabIndex = 434;
             // 
             // btnOCRBack
             // 
@@ -410,7 +451,7 @@ namespace Dalvonia.Forms
             this.btnOCRBack.Location = new System.Drawing.Point(20, 8);
             this.btnOCRBack.Name = "btnOCRBack";
             this.btnOCRBack.Size = new System.Drawing.Size(120, 34);
-            this.btnOCRBack.TabIndex = 433;
+            this.btnOCRBack.TabIndex = 435;
             this.btnOCRBack.Text = "Back";
             this.btnOCRBack.UseVisualStyleBackColor = false;
             this.btnOCRBack.Click += new System.EventHandler(this.btnOCRBack_Click);
@@ -426,7 +467,7 @@ namespace Dalvonia.Forms
             this.btnOCRNext.Location = new System.Drawing.Point(710, 8);
             this.btnOCRNext.Name = "btnOCRNext";
             this.btnOCRNext.Size = new System.Drawing.Size(120, 34);
-            this.btnOCRNext.TabIndex = 434;
+            this.btnOCRNext.TabIndex = 436;
             this.btnOCRNext.Text = "Next";
             this.btnOCRNext.UseVisualStyleBackColor = false;
             this.btnOCRNext.Click += new System.EventHandler(this.btnOCRNext_Click);
@@ -453,7 +494,7 @@ namespace Dalvonia.Forms
             this.pnlCreateAccount.Location = new System.Drawing.Point(0, 0);
             this.pnlCreateAccount.Name = "pnlCreateAccount";
             this.pnlCreateAccount.Size = new System.Drawing.Size(850, 650);
-            this.pnlCreateAccount.TabIndex = 435;
+            this.pnlCreateAccount.TabIndex = 437;
             this.pnlCreateAccount.Visible = false;
             // 
             // pnlSignupHeader
@@ -464,7 +505,7 @@ namespace Dalvonia.Forms
             this.pnlSignupHeader.Location = new System.Drawing.Point(0, 0);
             this.pnlSignupHeader.Name = "pnlSignupHeader";
             this.pnlSignupHeader.Size = new System.Drawing.Size(850, 86);
-            this.pnlSignupHeader.TabIndex = 436;
+            this.pnlSignupHeader.TabIndex = 438;
             // 
             // lblSignupTitle
             // 
@@ -474,7 +515,7 @@ namespace Dalvonia.Forms
             this.lblSignupTitle.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.lblSignupTitle.Location = new System.Drawing.Point(23, 29);
             this.lblSignupTitle.Name = "lblSignupTitle";
-            this.lblSignupTitle.TabIndex = 437;
+            this.lblSignupTitle.TabIndex = 439;
             this.lblSignupTitle.Text = "Create an account";
             // 
             // btnGotoSignInPage
@@ -489,7 +530,7 @@ namespace Dalvonia.Forms
             this.btnGotoSignInPage.Location = new System.Drawing.Point(484, 28);
             this.btnGotoSignInPage.Name = "btnGotoSignInPage";
             this.btnGotoSignInPage.Size = new System.Drawing.Size(334, 44);
-            this.btnGotoSignInPage.TabIndex = 438;
+            this.btnGotoSignInPage.TabIndex = 440;
             this.btnGotoSignInPage.Text = "Already have an account? Sign in";
             this.btnGotoSignInPage.UseVisualStyleBackColor = false;
             this.btnGotoSignInPage.Click += new System.EventHandler(this.btnGotoSignInPage_Click);
@@ -501,7 +542,7 @@ namespace Dalvonia.Forms
             this.ImgSignupTitle.Location = new System.Drawing.Point(375, 100);
             this.ImgSignupTitle.Name = "ImgSignupTitle";
             this.ImgSignupTitle.Size = new System.Drawing.Size(100, 80);
-            this.ImgSignupTitle.TabIndex = 439;
+            this.ImgSignupTitle.TabIndex = 441;
             this.ImgSignupTitle.TabStop = false;
             // 
             // lblSignupFullName
@@ -510,7 +551,7 @@ namespace Dalvonia.Forms
             this.lblSignupFullName.Font = new System.Drawing.Font("Arial", 10F);
             this.lblSignupFullName.Location = new System.Drawing.Point(250, 190);
             this.lblSignupFullName.Name = "lblSignupFullName";
-            this.lblSignupFullName.TabIndex = 440;
+            this.lblSignupFullName.TabIndex = 442;
             this.lblSignupFullName.Text = "Full name";
             // 
             // txtSignupFullName
@@ -519,7 +560,7 @@ namespace Dalvonia.Forms
             this.txtSignupFullName.Location = new System.Drawing.Point(250, 210);
             this.txtSignupFullName.Name = "txtSignupFullName";
             this.txtSignupFullName.Size = new System.Drawing.Size(350, 26);
-            this.txtSignupFullName.TabIndex = 441;
+            this.txtSignupFullName.TabIndex = 443;
             this.txtSignupFullName.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SignUpKeyDown);
             // 
             // lblSignupEmail
@@ -528,7 +569,7 @@ namespace Dalvonia.Forms
             this.lblSignupEmail.Font = new System.Drawing.Font("Arial", 10F);
             this.lblSignupEmail.Location = new System.Drawing.Point(250, 245);
             this.lblSignupEmail.Name = "lblSignupEmail";
-            this.lblSignupEmail.TabIndex = 442;
+            this.lblSignupEmail.TabIndex = 444;
             this.lblSignupEmail.Text = "Email";
             // 
             // txtSignupEmail
@@ -537,7 +578,7 @@ namespace Dalvonia.Forms
             this.txtSignupEmail.Location = new System.Drawing.Point(250, 265);
             this.txtSignupEmail.Name = "txtSignupEmail";
             this.txtSignupEmail.Size = new System.Drawing.Size(350, 26);
-            this.txtSignupEmail.TabIndex = 443;
+            this.txtSignupEmail.TabIndex = 445;
             this.txtSignupEmail.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SignUpKeyDown);
             // 
             // lblSignUpPassword
@@ -546,7 +587,7 @@ namespace Dalvonia.Forms
             this.lblSignUpPassword.Font = new System.Drawing.Font("Arial", 10F);
             this.lblSignUpPassword.Location = new System.Drawing.Point(250, 300);
             this.lblSignUpPassword.Name = "lblSignUpPassword";
-            this.lblSignUpPassword.TabIndex = 444;
+            this.lblSignUpPassword.TabIndex = 446;
             this.lblSignUpPassword.Text = "Password";
             // 
             // txtSignupPassword
@@ -556,7 +597,7 @@ namespace Dalvonia.Forms
             this.txtSignupPassword.Location = new System.Drawing.Point(250, 320);
             this.txtSignupPassword.Name = "txtSignupPassword";
             this.txtSignupPassword.Size = new System.Drawing.Size(350, 26);
-            this.txtSignupPassword.TabIndex = 445;
+            this.txtSignupPassword.TabIndex = 447;
             this.txtSignupPassword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SignUpKeyDown);
             // 
             // lblSignupConfirmPassword
@@ -565,7 +606,7 @@ namespace Dalvonia.Forms
             this.lblSignupConfirmPassword.Font = new System.Drawing.Font("Arial", 10F);
             this.lblSignupConfirmPassword.Location = new System.Drawing.Point(250, 355);
             this.lblSignupConfirmPassword.Name = "lblSignupConfirmPassword";
-            this.lblSignupConfirmPassword.TabIndex = 446;
+            this.lblSignupConfirmPassword.TabIndex = 448;
             this.lblSignupConfirmPassword.Text = "Confirm password";
             // 
             // txtSignupConfirmPassword
@@ -575,7 +616,7 @@ namespace Dalvonia.Forms
             this.txtSignupConfirmPassword.Location = new System.Drawing.Point(250, 375);
             this.txtSignupConfirmPassword.Name = "txtSignupConfirmPassword";
             this.txtSignupConfirmPassword.Size = new System.Drawing.Size(350, 26);
-            this.txtSignupConfirmPassword.TabIndex = 447;
+            this.txtSignupConfirmPassword.TabIndex = 449;
             this.txtSignupConfirmPassword.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SignUpKeyDown);
             // 
             // ckbAcceptLicense
@@ -584,7 +625,7 @@ namespace Dalvonia.Forms
             this.ckbAcceptLicense.Font = new System.Drawing.Font("Arial", 10F);
             this.ckbAcceptLicense.Location = new System.Drawing.Point(250, 415);
             this.ckbAcceptLicense.Name = "ckbAcceptLicense";
-            this.ckbAcceptLicense.TabIndex = 448;
+            this.ckbAcceptLicense.TabIndex = 450;
             this.ckbAcceptLicense.Text = "I accept the";
             this.ckbAcceptLicense.CheckedChanged += new System.EventHandler(this.ckbAcceptLicense_CheckedChanged);
             // 
@@ -596,7 +637,7 @@ namespace Dalvonia.Forms
             this.lnkLicense.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
             this.lnkLicense.Location = new System.Drawing.Point(350, 416);
             this.lnkLicense.Name = "lnkLicense";
-            this.lnkLicense.TabIndex = 449;
+            this.lnkLicense.TabIndex = 451;
             this.lnkLicense.Text = "licence agreement";
             this.lnkLicense.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkLicense_LinkClicked);
             // 
@@ -609,7 +650,7 @@ namespace Dalvonia.Forms
             this.btnCreateAccount.Location = new System.Drawing.Point(250, 450);
             this.btnCreateAccount.Name = "btnCreateAccount";
             this.btnCreateAccount.Size = new System.Drawing.Size(350, 44);
-            this.btnCreateAccount.TabIndex = 450;
+            this.btnCreateAccount.TabIndex = 452;
             this.btnCreateAccount.Click += new System.EventHandler(this.btnCreateAccount_Click);
             this.btnCreateAccount.MouseEnter += new System.EventHandler(this.btnCreateAccount_MouseEnter);
             this.btnCreateAccount.MouseLeave += new System.EventHandler(this.btnCreateAccount_MouseLeave);
@@ -623,7 +664,7 @@ namespace Dalvonia.Forms
             this.lblBtnSignup.Location = new System.Drawing.Point(0, 0);
             this.lblBtnSignup.Name = "lblBtnSignup";
             this.lblBtnSignup.Size = new System.Drawing.Size(350, 44);
-            this.lblBtnSignup.TabIndex = 451;
+            this.lblBtnSignup.TabIndex = 453;
             this.lblBtnSignup.Text = "Create account";
             this.lblBtnSignup.Click += new System.EventHandler(this.btnCreateAccount_Click);
             this.lblBtnSignup.MouseEnter += new System.EventHandler(this.btnCreateAccount_MouseEnter);
@@ -636,7 +677,7 @@ namespace Dalvonia.Forms
             this.ImgSignupLoader.Location = new System.Drawing.Point(310, 10);
             this.ImgSignupLoader.Name = "ImgSignupLoader";
             this.ImgSignupLoader.Size = new System.Drawing.Size(24, 24);
-            this.ImgSignupLoader.TabIndex = 452;
+            this.ImgSignupLoader.TabIndex = 454;
             this.ImgSignupLoader.TabStop = false;
             this.ImgSignupLoader.Visible = false;
             // 
@@ -648,7 +689,7 @@ namespace Dalvonia.Forms
             this.pnlSignupFooter.Location = new System.Drawing.Point(0, 600);
             this.pnlSignupFooter.Name = "pnlSignupFooter";
             this.pnlSignupFooter.Size = new System.Drawing.Size(850, 50);
-            this.pnlSignupFooter.TabIndex = 453;
+            this.pnlSignupFooter.TabIndex = 455;
             // 
             // btnSignupRestore
             // 
@@ -661,7 +702,7 @@ namespace Dalvonia.Forms
             this.btnSignupRestore.Location = new System.Drawing.Point(20, 8);
             this.btnSignupRestore.Name = "btnSignupRestore";
             this.btnSignupRestore.Size = new System.Drawing.Size(120, 34);
-            this.btnSignupRestore.TabIndex = 454;
+            this.btnSignupRestore.TabIndex = 456;
             this.btnSignupRestore.Text = "Restore";
             this.btnSignupRestore.UseVisualStyleBackColor = false;
             this.btnSignupRestore.Click += new System.EventHandler(this.btnSignInRestore_Click);
@@ -677,7 +718,7 @@ namespace Dalvonia.Forms
             this.btnSignupClose.Location = new System.Drawing.Point(710, 8);
             this.btnSignupClose.Name = "btnSignupClose";
             this.btnSignupClose.Size = new System.Drawing.Size(120, 34);
-            this.btnSignupClose.TabIndex = 455;
+            this.btnSignupClose.TabIndex = 457;
             this.btnSignupClose.Text = "Later";
             this.btnSignupClose.UseVisualStyleBackColor = false;
             this.btnSignupClose.Click += new System.EventHandler(this.btnCencel_Click);
