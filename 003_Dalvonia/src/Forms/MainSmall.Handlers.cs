@@ -1,6 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Dalvonia.CommonTypes;
+using Dalvonia.Theme;
+using DalvoniaDataManager;
+using DalvoniaSharedLib;
+using ZetaLongPaths;
 
 namespace Dalvonia.Forms
 {
@@ -173,42 +178,50 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// Files and folders dropped on the list (or on its empty-list label) are added as if
-        /// picked with Add file / Add folder.
+        /// Files and folders dragged from the shell onto a path list (or onto its empty-list
+        /// label) are taken as a copy.
         /// </summary>
         private void gvPaths_DragEnter(object sender, DragEventArgs e)
         {
             e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
+        /// <summary>
+        /// Dropped paths are added the way Add file / Add folder add a picked path: the list is
+        /// rebuilt from the grid, each path is taken in its long form, a drive that may not be
+        /// backed up is refused with the same message, a listed path is not added twice, and the
+        /// sizes are counted again.
+        /// </summary>
         private void gvPaths_DragDrop(object sender, DragEventArgs e)
         {
             string[] paths = e.Data.GetData(DataFormats.FileDrop) as string[];
             if (paths == null)
                 return;
-            AddDroppedPaths(gvPaths, paths);
-        }
-
-        /// <summary>
-        /// Adds each dropped path that the list does not hold yet (first column, as the Add
-        /// buttons fill it) and marks the selection as changed.
-        /// </summary>
-        private void AddDroppedPaths(DataGridView grid, string[] paths)
-        {
-            foreach (string path in paths)
+            this._IsSaveRequired = true;
+            this._FilesFoldersList.Clear();
+            foreach (DataGridViewRow dataGridViewRow in this.gvPaths.Rows)
+                this._FilesFoldersList.Add(dataGridViewRow.Cells[0].Value.ToString());
+            foreach (string dropped in paths)
             {
-                bool listed = false;
-                foreach (DataGridViewRow row in grid.Rows)
+                string str = PathHelper.TrimLongPathSymbol(PathHelper.GetWindowsLongPathName(dropped));
+                if (!this.IsDriveAllowed(str))
                 {
-                    if (row.Cells[0].Value != null && string.Equals(row.Cells[0].Value.ToString(), path, StringComparison.OrdinalIgnoreCase))
-                        listed = true;
+                    ShowDriveNotSupported();
+                    continue;
                 }
-                if (!listed && IsDriveAllowed(path))
+                if (!this._FilesFoldersList.Contains(str))
                 {
-                    grid.Rows.Add(path);
-                    _IsSaveRequired = true;
+                    this.gvPaths.Rows.Add(new object[] { str });
+                    this._FilesFoldersList.Add(str);
                 }
             }
+            if (this._FilesFoldersList.Count > 0)
+            {
+                this.btnDataSelectionRemove.BackColor = ThemeLoader.GetColor(ColorIds.ButtonLightGreenColor);
+                this.btnDataSelectionRemove.Enabled = true;
+                this.lblNoPathsXP.Visible = false;
+            }
+            this.RestartScanDataSelection();
         }
 
         private void lblNoPathsXP_DragEnter(object sender, DragEventArgs e)
@@ -226,12 +239,51 @@ namespace Dalvonia.Forms
             gvPaths_DragEnter(sender, e);
         }
 
+        /// <summary>
+        /// Dropped paths join the cold storage list the way its Add file / Add folder buttons
+        /// build an entry: a file is one File path without subfolders, a folder (with a trailing
+        /// backslash) is a Directory path with subfolders; the entry is keyed by the hash of its
+        /// name, so a path already listed is not added twice.
+        /// </summary>
         private void gvPathsColdStorage_DragDrop(object sender, DragEventArgs e)
         {
             string[] paths = e.Data.GetData(DataFormats.FileDrop) as string[];
             if (paths == null)
                 return;
-            AddDroppedPaths(gvPathsColdStorage, paths);
+            this._IsSaveRequired = true;
+            foreach (string dropped in paths)
+            {
+                string str = PathHelper.TrimLongPathSymbol(PathHelper.GetWindowsLongPathName(dropped));
+                if (!this.IsDriveAllowed(str))
+                {
+                    ShowDriveNotSupported();
+                    continue;
+                }
+                bool isFolder = ZlpIOHelper.DirectoryExists(str);
+                string path = isFolder ? PathHelper.AddBS(str) : str;
+                ZDataObj.ZPath zpath = new ZDataObj.ZPath();
+                zpath.bIncludeSub = isFolder;
+                zpath.bIsSkipWatch = false;
+                zpath.stPath = path;
+                zpath.type = isFolder ? ZDataObj.ZPath.PathType.Directory : ZDataObj.ZPath.PathType.File;
+                ZDataObj zdataObj = new ZDataObj();
+                zdataObj.DataPaths.Add(zpath);
+                zdataObj.Mask.stMask = "";
+                zdataObj.Mask.type = ZDataObj.ZMask.MaskType.Include_Mask;
+                ColdStorageDataObject storageDataObject = new ColdStorageDataObject();
+                storageDataObject.Name = path;
+                storageDataObject.Path = path;
+                storageDataObject.dataType = DalvoniaData.Sync;
+                storageDataObject.dataObj.Add(zdataObj);
+                this._FilesFoldersListColdStorage[Platform.ComputeHash(storageDataObject.Name)] = storageDataObject;
+            }
+            this.UpdateColdStorageBindings();
+            if (this._FilesFoldersListColdStorage.Count > 0)
+            {
+                this.btnRemoveColdStorage.BackColor = ThemeLoader.GetColor(ColorIds.ButtonOrangeLightColor);
+                this.btnRemoveColdStorage.Enabled = true;
+                this.lblNoPathsXPColdStorage.Visible = false;
+            }
         }
 
         private void lblNoPathsXPColdStorage_DragEnter(object sender, DragEventArgs e)
@@ -242,6 +294,21 @@ namespace Dalvonia.Forms
         private void lblNoPathsXPColdStorage_DragDrop(object sender, DragEventArgs e)
         {
             gvPathsColdStorage_DragDrop(sender, e);
+        }
+
+        /// <summary>
+        /// The message the Add buttons show for a drive that may not be backed up.
+        /// </summary>
+        private void ShowDriveNotSupported()
+        {
+            string message = "IDS_DRIVE_NOT_SUPPORTED";
+            if (this._settingsObj.IsPolar())
+                message = "IDS_POLAR_DRIVE_NOT_SUPPORTED";
+            new SimpleErrorMessage(SimpleErrorMessage.SimpleError.UserSpecifiedError, GHelper.GetResourceString(message, true), SimpleErrorMessage.BlockMode.Blocking, SimpleErrorMessage.MessageButtons.ButtonsOk, null)
+            {
+                ShowInTaskbar = true,
+                StartPosition = FormStartPosition.CenterScreen
+            }.ShowDialog();
         }
         #endregion
 

@@ -27,12 +27,12 @@ namespace Dalvonia.Forms
             this.pnlStorageContainerMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imgStorage)).BeginInit();
             this.pnlDashStorageContainer.SuspendLayout();
-            this.pnlDashUsedbyYou.SuspendLayout();
             this.pnlSpaceUsedByOthersDash.SuspendLayout();
+            this.pnlDashUsedbyYou.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imgStorageCold)).BeginInit();
             this.pnlDashStorageContainerCold.SuspendLayout();
-            this.pnlDashUsedbyYouCold.SuspendLayout();
             this.pnlSpaceUsedByOthersDashCold.SuspendLayout();
+            this.pnlDashUsedbyYouCold.SuspendLayout();
             this.pnlSQLInfoContainer.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.SQLIconPic)).BeginInit();
             this.pnlSQLInfoInnerContainer.SuspendLayout();
@@ -463,119 +463,125 @@ namespace Dalvonia.Forms
             // 
             // pnlStorageContainerMain
             // 
+            this.pnlStorageContainerMain.Controls.Add(this.btnDashBuySpace);
             this.pnlStorageContainerMain.Controls.Add(this.lblDashUsedSizeCold);
             this.pnlStorageContainerMain.Controls.Add(this.pnlDashStorageContainerCold);
             this.pnlStorageContainerMain.Controls.Add(this.imgStorageCold);
-            this.pnlStorageContainerMain.Controls.Add(this.btnDashBuySpace);
             this.pnlStorageContainerMain.Controls.Add(this.lblDashUsedSize);
             this.pnlStorageContainerMain.Controls.Add(this.pnlDashStorageContainer);
             this.pnlStorageContainerMain.Controls.Add(this.imgStorage);
-            this.pnlStorageContainerMain.Location = new System.Drawing.Point(30, 380);
+            this.pnlStorageContainerMain.Location = new System.Drawing.Point(20, 380);
             this.pnlStorageContainerMain.Name = "pnlStorageContainerMain";
-            this.pnlStorageContainerMain.Size = new System.Drawing.Size(790, 80);
+            this.pnlStorageContainerMain.Size = new System.Drawing.Size(810, 70);
             this.pnlStorageContainerMain.TabIndex = 237;
             // 
             // imgStorage
             // 
             this.imgStorage.BackColor = System.Drawing.Color.Transparent;
-            this.imgStorage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.imgStorage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.imgStorage.Location = new System.Drawing.Point(0, 0);
             this.imgStorage.Name = "imgStorage";
-            this.imgStorage.Size = new System.Drawing.Size(36, 36);
+            this.imgStorage.Size = new System.Drawing.Size(28, 25);
             this.imgStorage.TabIndex = 238;
             this.imgStorage.TabStop = false;
             // 
             // pnlDashStorageContainer
             // 
-            this.pnlDashStorageContainer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
-            this.pnlDashStorageContainer.Controls.Add(this.pnlSpaceUsedByOthersDash);
+            this.pnlDashStorageContainer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(215)))), ((int)(((byte)(215)))), ((int)(((byte)(215)))));
             this.pnlDashStorageContainer.Controls.Add(this.pnlDashUsedbyYou);
-            this.pnlDashStorageContainer.Location = new System.Drawing.Point(46, 8);
+            this.pnlDashStorageContainer.Controls.Add(this.pnlSpaceUsedByOthersDash);
+            this.pnlDashStorageContainer.Location = new System.Drawing.Point(38, 0);
             this.pnlDashStorageContainer.Name = "pnlDashStorageContainer";
-            this.pnlDashStorageContainer.Size = new System.Drawing.Size(300, 14);
+            this.pnlDashStorageContainer.Size = new System.Drawing.Size(208, 27);
             this.pnlDashStorageContainer.TabIndex = 239;
-            // 
-            // pnlDashUsedbyYou
-            // 
-            this.pnlDashUsedbyYou.Location = new System.Drawing.Point(0, 0);
-            this.pnlDashUsedbyYou.Name = "pnlDashUsedbyYou";
-            this.pnlDashUsedbyYou.Size = new System.Drawing.Size(0, 14);
-            this.pnlDashUsedbyYou.TabIndex = 240;
             // 
             // pnlSpaceUsedByOthersDash
             // 
+            this.pnlSpaceUsedByOthersDash.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(153)))), ((int)(((byte)(43)))));
             this.pnlSpaceUsedByOthersDash.Location = new System.Drawing.Point(0, 0);
             this.pnlSpaceUsedByOthersDash.Name = "pnlSpaceUsedByOthersDash";
-            this.pnlSpaceUsedByOthersDash.Size = new System.Drawing.Size(0, 14);
-            this.pnlSpaceUsedByOthersDash.TabIndex = 241;
+            this.pnlSpaceUsedByOthersDash.Size = new System.Drawing.Size(0, 27);
+            this.pnlSpaceUsedByOthersDash.TabIndex = 240;
+            // 
+            // pnlDashUsedbyYou
+            // 
+            this.pnlDashUsedbyYou.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(114)))), ((int)(((byte)(198)))));
+            this.pnlDashUsedbyYou.Location = new System.Drawing.Point(0, 0);
+            this.pnlDashUsedbyYou.Name = "pnlDashUsedbyYou";
+            this.pnlDashUsedbyYou.Size = new System.Drawing.Size(0, 27);
+            this.pnlDashUsedbyYou.TabIndex = 241;
             // 
             // lblDashUsedSize
             // 
             this.lblDashUsedSize.AutoSize = true;
-            this.lblDashUsedSize.Font = new System.Drawing.Font("Arial", 9F);
-            this.lblDashUsedSize.Location = new System.Drawing.Point(46, 26);
+            this.lblDashUsedSize.Font = new System.Drawing.Font("Arial", 8F);
+            this.lblDashUsedSize.Location = new System.Drawing.Point(38, 31);
             this.lblDashUsedSize.Name = "lblDashUsedSize";
             this.lblDashUsedSize.TabIndex = 242;
             this.lblDashUsedSize.Text = "";
             // 
+            // imgStorageCold
+            // 
+            this.imgStorageCold.BackColor = System.Drawing.Color.Transparent;
+            this.imgStorageCold.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.imgStorageCold.Location = new System.Drawing.Point(269, 0);
+            this.imgStorageCold.Name = "imgStorageCold";
+            this.imgStorageCold.Size = new System.Drawing.Size(28, 25);
+            this.imgStorageCold.TabIndex = 243;
+            this.imgStorageCold.TabStop = false;
+            // 
+            // pnlDashStorageContainerCold
+            // 
+            this.pnlDashStorageContainerCold.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(215)))), ((int)(((byte)(215)))), ((int)(((byte)(215)))));
+            this.pnlDashStorageContainerCold.Controls.Add(this.pnlDashUsedbyYouCold);
+            this.pnlDashStorageContainerCold.Controls.Add(this.pnlSpaceUsedByOthersDashCold);
+            this.pnlDashStorageContainerCold.Location = new System.Drawing.Point(307, 0);
+            this.pnlDashStorageContainerCold.Name = "pnlDashStorageContainerCold";
+            this.pnlDashStorageContainerCold.Size = new System.Drawing.Size(208, 27);
+            this.pnlDashStorageContainerCold.TabIndex = 244;
+            // 
+            // pnlSpaceUsedByOthersDashCold
+            // 
+            this.pnlSpaceUsedByOthersDashCold.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(153)))), ((int)(((byte)(43)))));
+            this.pnlSpaceUsedByOthersDashCold.Location = new System.Drawing.Point(0, 0);
+            this.pnlSpaceUsedByOthersDashCold.Name = "pnlSpaceUsedByOthersDashCold";
+            this.pnlSpaceUsedByOthersDashCold.Size = new System.Drawing.Size(0, 27);
+            this.pnlSpaceUsedByOthersDashCold.TabIndex = 245;
+            // 
+            // pnlDashUsedbyYouCold
+            // 
+            this.pnlDashUsedbyYouCold.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(114)))), ((int)(((byte)(198)))));
+            this.pnlDashUsedbyYouCold.Location = new System.Drawing.Point(0, 0);
+            this.pnlDashUsedbyYouCold.Name = "pnlDashUsedbyYouCold";
+            this.pnlDashUsedbyYouCold.Size = new System.Drawing.Size(0, 27);
+            this.pnlDashUsedbyYouCold.TabIndex = 246;
+            // 
+            // lblDashUsedSizeCold
+            // 
+            this.lblDashUsedSizeCold.AutoSize = true;
+            this.lblDashUsedSizeCold.Font = new System.Drawing.Font("Arial", 8F);
+            this.lblDashUsedSizeCold.Location = new System.Drawing.Point(307, 31);
+            this.lblDashUsedSizeCold.Name = "lblDashUsedSizeCold";
+            this.lblDashUsedSizeCold.TabIndex = 247;
+            this.lblDashUsedSizeCold.Text = "";
+            // 
             // btnDashBuySpace
             // 
-            this.btnDashBuySpace.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnDashBuySpace.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDashBuySpace.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(237)))), ((int)(((byte)(58)))), ((int)(((byte)(60)))));
             this.btnDashBuySpace.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnDashBuySpace.FlatAppearance.BorderSize = 0;
             this.btnDashBuySpace.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnDashBuySpace.Font = new System.Drawing.Font("Arial", 12F);
             this.btnDashBuySpace.ForeColor = System.Drawing.Color.White;
-            this.btnDashBuySpace.Location = new System.Drawing.Point(250, 24);
+            this.btnDashBuySpace.Tag = 200;
+            this.btnDashBuySpace.Location = new System.Drawing.Point(610, 0);
             this.btnDashBuySpace.Name = "btnDashBuySpace";
-            this.btnDashBuySpace.Size = new System.Drawing.Size(96, 24);
-            this.btnDashBuySpace.TabIndex = 243;
-            this.btnDashBuySpace.Text = "Buy space";
+            this.btnDashBuySpace.Size = new System.Drawing.Size(200, 33);
+            this.btnDashBuySpace.TabIndex = 248;
+            this.btnDashBuySpace.Text = "Buy More Space";
             this.btnDashBuySpace.UseVisualStyleBackColor = false;
             this.btnDashBuySpace.Click += new System.EventHandler(this.btnDashBuySpace_Click);
-            // 
-            // imgStorageCold
-            // 
-            this.imgStorageCold.BackColor = System.Drawing.Color.Transparent;
-            this.imgStorageCold.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
-            this.imgStorageCold.Location = new System.Drawing.Point(400, 0);
-            this.imgStorageCold.Name = "imgStorageCold";
-            this.imgStorageCold.Size = new System.Drawing.Size(36, 36);
-            this.imgStorageCold.TabIndex = 244;
-            this.imgStorageCold.TabStop = false;
-            // 
-            // pnlDashStorageContainerCold
-            // 
-            this.pnlDashStorageContainerCold.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
-            this.pnlDashStorageContainerCold.Controls.Add(this.pnlSpaceUsedByOthersDashCold);
-            this.pnlDashStorageContainerCold.Controls.Add(this.pnlDashUsedbyYouCold);
-            this.pnlDashStorageContainerCold.Location = new System.Drawing.Point(446, 8);
-            this.pnlDashStorageContainerCold.Name = "pnlDashStorageContainerCold";
-            this.pnlDashStorageContainerCold.Size = new System.Drawing.Size(300, 14);
-            this.pnlDashStorageContainerCold.TabIndex = 245;
-            // 
-            // pnlDashUsedbyYouCold
-            // 
-            this.pnlDashUsedbyYouCold.Location = new System.Drawing.Point(0, 0);
-            this.pnlDashUsedbyYouCold.Name = "pnlDashUsedbyYouCold";
-            this.pnlDashUsedbyYouCold.Size = new System.Drawing.Size(0, 14);
-            this.pnlDashUsedbyYouCold.TabIndex = 246;
-            // 
-            // pnlSpaceUsedByOthersDashCold
-            // 
-            this.pnlSpaceUsedByOthersDashCold.Location = new System.Drawing.Point(0, 0);
-            this.pnlSpaceUsedByOthersDashCold.Name = "pnlSpaceUsedByOthersDashCold";
-            this.pnlSpaceUsedByOthersDashCold.Size = new System.Drawing.Size(0, 14);
-            this.pnlSpaceUsedByOthersDashCold.TabIndex = 247;
-            // 
-            // lblDashUsedSizeCold
-            // 
-            this.lblDashUsedSizeCold.AutoSize = true;
-            this.lblDashUsedSizeCold.Font = new System.Drawing.Font("Arial", 9F);
-            this.lblDashUsedSizeCold.Location = new System.Drawing.Point(446, 26);
-            this.lblDashUsedSizeCold.Name = "lblDashUsedSizeCold";
-            this.lblDashUsedSizeCold.TabIndex = 248;
-            this.lblDashUsedSizeCold.Text = "";
             // 
             // pnlSQLInfoContainer
             // 
@@ -955,17 +961,17 @@ namespace Dalvonia.Forms
             ((System.ComponentModel.ISupportInitialize)(this.SQLIconPic)).EndInit();
             this.pnlSQLInfoContainer.ResumeLayout(false);
             this.pnlSQLInfoContainer.PerformLayout();
-            this.pnlSpaceUsedByOthersDashCold.ResumeLayout(false);
-            this.pnlSpaceUsedByOthersDashCold.PerformLayout();
             this.pnlDashUsedbyYouCold.ResumeLayout(false);
             this.pnlDashUsedbyYouCold.PerformLayout();
+            this.pnlSpaceUsedByOthersDashCold.ResumeLayout(false);
+            this.pnlSpaceUsedByOthersDashCold.PerformLayout();
             this.pnlDashStorageContainerCold.ResumeLayout(false);
             this.pnlDashStorageContainerCold.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imgStorageCold)).EndInit();
-            this.pnlSpaceUsedByOthersDash.ResumeLayout(false);
-            this.pnlSpaceUsedByOthersDash.PerformLayout();
             this.pnlDashUsedbyYou.ResumeLayout(false);
             this.pnlDashUsedbyYou.PerformLayout();
+            this.pnlSpaceUsedByOthersDash.ResumeLayout(false);
+            this.pnlSpaceUsedByOthersDash.PerformLayout();
             this.pnlDashStorageContainer.ResumeLayout(false);
             this.pnlDashStorageContainer.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.imgStorage)).EndInit();

@@ -28,14 +28,14 @@ namespace Dalvonia.Forms
             this.pnlDStorageContainerMainOCR.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconOCR)).BeginInit();
             this.pnlSpaceOCR.SuspendLayout();
-            this.pnlSelectionSizeOCR.SuspendLayout();
-            this.pnlUsedByYouOCR.SuspendLayout();
             this.pnlUsedSizebyOthersOCR.SuspendLayout();
+            this.pnlUsedByYouOCR.SuspendLayout();
+            this.pnlSelectionSizeOCR.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconColdOCR)).BeginInit();
             this.pnlSpaceColdOCR.SuspendLayout();
-            this.pnlSelectionSizeColdOCR.SuspendLayout();
-            this.pnlUsedByYouColdOCR.SuspendLayout();
             this.pnlUsedSizebyOthersColdOCR.SuspendLayout();
+            this.pnlUsedByYouColdOCR.SuspendLayout();
+            this.pnlSelectionSizeColdOCR.SuspendLayout();
             this.pnlOCRFooter.SuspendLayout();
             this.pnlCreateAccount.SuspendLayout();
             this.pnlSignupHeader.SuspendLayout();
@@ -275,134 +275,146 @@ namespace Dalvonia.Forms
             // 
             // pnlDStorageContainerMainOCR
             // 
+            this.pnlDStorageContainerMainOCR.AutoSize = true;
             this.pnlDStorageContainerMainOCR.Controls.Add(this.lnkLearnMoreConflictedOCR);
             this.pnlDStorageContainerMainOCR.Controls.Add(this.lblConflectedItemsOCR);
+            this.pnlDStorageContainerMainOCR.Controls.Add(this.lblSizeTotalColdOCR);
             this.pnlDStorageContainerMainOCR.Controls.Add(this.pnlSpaceColdOCR);
             this.pnlDStorageContainerMainOCR.Controls.Add(this.ImgSpaceIconColdOCR);
+            this.pnlDStorageContainerMainOCR.Controls.Add(this.btnBuyMoreSpaceOCR);
+            this.pnlDStorageContainerMainOCR.Controls.Add(this.lblSizeTotalOCR);
             this.pnlDStorageContainerMainOCR.Controls.Add(this.pnlSpaceOCR);
             this.pnlDStorageContainerMainOCR.Controls.Add(this.ImgSpaceIconOCR);
-            this.pnlDStorageContainerMainOCR.Location = new System.Drawing.Point(30, 490);
+            this.pnlDStorageContainerMainOCR.Location = new System.Drawing.Point(24, 492);
             this.pnlDStorageContainerMainOCR.Name = "pnlDStorageContainerMainOCR";
-            this.pnlDStorageContainerMainOCR.Size = new System.Drawing.Size(790, 100);
+            this.pnlDStorageContainerMainOCR.Size = new System.Drawing.Size(800, 73);
             this.pnlDStorageContainerMainOCR.TabIndex = 418;
             // 
             // ImgSpaceIconOCR
             // 
-            this.ImgSpaceIconOCR.BackColor = System.Drawing.Color.Transparent;
-            this.ImgSpaceIconOCR.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.ImgSpaceIconOCR.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.ImgSpaceIconOCR.Location = new System.Drawing.Point(0, 0);
             this.ImgSpaceIconOCR.Name = "ImgSpaceIconOCR";
-            this.ImgSpaceIconOCR.Size = new System.Drawing.Size(36, 36);
+            this.ImgSpaceIconOCR.Size = new System.Drawing.Size(28, 25);
             this.ImgSpaceIconOCR.TabIndex = 419;
             this.ImgSpaceIconOCR.TabStop = false;
             // 
             // pnlSpaceOCR
             // 
-            this.pnlSpaceOCR.Controls.Add(this.btnBuyMoreSpaceOCR);
-            this.pnlSpaceOCR.Controls.Add(this.lblSizeTotalOCR);
+            this.pnlSpaceOCR.AutoSize = true;
+            this.pnlSpaceOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(215)))), ((int)(((byte)(215)))), ((int)(((byte)(215)))));
+            this.pnlSpaceOCR.MaximumSize = new System.Drawing.Size(0, 27);
             this.pnlSpaceOCR.Controls.Add(this.pnlSelectionSizeOCR);
-            this.pnlSpaceOCR.Location = new System.Drawing.Point(46, 0);
+            this.pnlSpaceOCR.Controls.Add(this.pnlUsedByYouOCR);
+            this.pnlSpaceOCR.Controls.Add(this.pnlUsedSizebyOthersOCR);
+            this.pnlSpaceOCR.Location = new System.Drawing.Point(36, 0);
             this.pnlSpaceOCR.Name = "pnlSpaceOCR";
-            this.pnlSpaceOCR.Size = new System.Drawing.Size(300, 60);
+            this.pnlSpaceOCR.Size = new System.Drawing.Size(283, 27);
             this.pnlSpaceOCR.TabIndex = 420;
-            // 
-            // pnlSelectionSizeOCR
-            // 
-            this.pnlSelectionSizeOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
-            this.pnlSelectionSizeOCR.Controls.Add(this.pnlUsedSizebyOthersOCR);
-            this.pnlSelectionSizeOCR.Controls.Add(this.pnlUsedByYouOCR);
-            this.pnlSelectionSizeOCR.Location = new System.Drawing.Point(0, 8);
-            this.pnlSelectionSizeOCR.Name = "pnlSelectionSizeOCR";
-            this.pnlSelectionSizeOCR.Size = new System.Drawing.Size(300, 14);
-            this.pnlSelectionSizeOCR.TabIndex = 421;
-            // 
-            // pnlUsedByYouOCR
-            // 
-            this.pnlUsedByYouOCR.Location = new System.Drawing.Point(0, 0);
-            this.pnlUsedByYouOCR.Name = "pnlUsedByYouOCR";
-            this.pnlUsedByYouOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedByYouOCR.TabIndex = 422;
             // 
             // pnlUsedSizebyOthersOCR
             // 
+            this.pnlUsedSizebyOthersOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(153)))), ((int)(((byte)(43)))));
             this.pnlUsedSizebyOthersOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedSizebyOthersOCR.Name = "pnlUsedSizebyOthersOCR";
-            this.pnlUsedSizebyOthersOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedSizebyOthersOCR.TabIndex = 423;
+            this.pnlUsedSizebyOthersOCR.Size = new System.Drawing.Size(104, 27);
+            this.pnlUsedSizebyOthersOCR.TabIndex = 421;
+            // 
+            // pnlUsedByYouOCR
+            // 
+            this.pnlUsedByYouOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(114)))), ((int)(((byte)(198)))));
+            this.pnlUsedByYouOCR.Location = new System.Drawing.Point(104, 0);
+            this.pnlUsedByYouOCR.Name = "pnlUsedByYouOCR";
+            this.pnlUsedByYouOCR.Size = new System.Drawing.Size(88, 27);
+            this.pnlUsedByYouOCR.TabIndex = 422;
+            // 
+            // pnlSelectionSizeOCR
+            // 
+            this.pnlSelectionSizeOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(50)))), ((int)(((byte)(145)))), ((int)(((byte)(215)))));
+            this.pnlSelectionSizeOCR.Location = new System.Drawing.Point(192, 0);
+            this.pnlSelectionSizeOCR.Name = "pnlSelectionSizeOCR";
+            this.pnlSelectionSizeOCR.Size = new System.Drawing.Size(88, 27);
+            this.pnlSelectionSizeOCR.TabIndex = 423;
             // 
             // lblSizeTotalOCR
             // 
             this.lblSizeTotalOCR.AutoSize = true;
-            this.lblSizeTotalOCR.Font = new System.Drawing.Font("Arial", 9F);
-            this.lblSizeTotalOCR.Location = new System.Drawing.Point(0, 26);
+            this.lblSizeTotalOCR.Font = new System.Drawing.Font("Arial", 8F);
+            this.lblSizeTotalOCR.Location = new System.Drawing.Point(36, 31);
             this.lblSizeTotalOCR.Name = "lblSizeTotalOCR";
             this.lblSizeTotalOCR.TabIndex = 424;
             this.lblSizeTotalOCR.Text = "";
             // 
             // btnBuyMoreSpaceOCR
             // 
-            this.btnBuyMoreSpaceOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(176)))), ((int)(((byte)(108)))));
+            this.btnBuyMoreSpaceOCR.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnBuyMoreSpaceOCR.AutoSize = true;
+            this.btnBuyMoreSpaceOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(237)))), ((int)(((byte)(58)))), ((int)(((byte)(60)))));
             this.btnBuyMoreSpaceOCR.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnBuyMoreSpaceOCR.FlatAppearance.BorderSize = 0;
             this.btnBuyMoreSpaceOCR.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnBuyMoreSpaceOCR.Font = new System.Drawing.Font("Arial", 12F);
             this.btnBuyMoreSpaceOCR.ForeColor = System.Drawing.Color.White;
-            this.btnBuyMoreSpaceOCR.Location = new System.Drawing.Point(200, 26);
+            this.btnBuyMoreSpaceOCR.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.btnBuyMoreSpaceOCR.Location = new System.Drawing.Point(540, 0);
             this.btnBuyMoreSpaceOCR.Name = "btnBuyMoreSpaceOCR";
-            this.btnBuyMoreSpaceOCR.Size = new System.Drawing.Size(96, 24);
+            this.btnBuyMoreSpaceOCR.Size = new System.Drawing.Size(200, 33);
             this.btnBuyMoreSpaceOCR.TabIndex = 425;
-            this.btnBuyMoreSpaceOCR.Text = "Buy space";
+            this.btnBuyMoreSpaceOCR.Text = "Buy More Space";
             this.btnBuyMoreSpaceOCR.UseVisualStyleBackColor = false;
             this.btnBuyMoreSpaceOCR.Click += new System.EventHandler(this.btnBuyMoreSpaceOCR_Click);
             // 
             // ImgSpaceIconColdOCR
             // 
-            this.ImgSpaceIconColdOCR.BackColor = System.Drawing.Color.Transparent;
-            this.ImgSpaceIconColdOCR.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
-            this.ImgSpaceIconColdOCR.Location = new System.Drawing.Point(400, 0);
+            this.ImgSpaceIconColdOCR.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.ImgSpaceIconColdOCR.Location = new System.Drawing.Point(0, 40);
             this.ImgSpaceIconColdOCR.Name = "ImgSpaceIconColdOCR";
-            this.ImgSpaceIconColdOCR.Size = new System.Drawing.Size(36, 36);
+            this.ImgSpaceIconColdOCR.Size = new System.Drawing.Size(28, 27);
             this.ImgSpaceIconColdOCR.TabIndex = 426;
             this.ImgSpaceIconColdOCR.TabStop = false;
             // 
             // pnlSpaceColdOCR
             // 
-            this.pnlSpaceColdOCR.Controls.Add(this.lblSizeTotalColdOCR);
+            this.pnlSpaceColdOCR.AutoSize = true;
+            this.pnlSpaceColdOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(215)))), ((int)(((byte)(215)))), ((int)(((byte)(215)))));
+            this.pnlSpaceColdOCR.MaximumSize = new System.Drawing.Size(0, 27);
             this.pnlSpaceColdOCR.Controls.Add(this.pnlSelectionSizeColdOCR);
-            this.pnlSpaceColdOCR.Location = new System.Drawing.Point(446, 0);
+            this.pnlSpaceColdOCR.Controls.Add(this.pnlUsedByYouColdOCR);
+            this.pnlSpaceColdOCR.Controls.Add(this.pnlUsedSizebyOthersColdOCR);
+            this.pnlSpaceColdOCR.Location = new System.Drawing.Point(36, 40);
             this.pnlSpaceColdOCR.Name = "pnlSpaceColdOCR";
-            this.pnlSpaceColdOCR.Size = new System.Drawing.Size(300, 60);
+            this.pnlSpaceColdOCR.Size = new System.Drawing.Size(283, 27);
             this.pnlSpaceColdOCR.TabIndex = 427;
-            // 
-            // pnlSelectionSizeColdOCR
-            // 
-            this.pnlSelectionSizeColdOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(230)))), ((int)(((byte)(230)))), ((int)(((byte)(230)))));
-            this.pnlSelectionSizeColdOCR.Controls.Add(this.pnlUsedSizebyOthersColdOCR);
-            this.pnlSelectionSizeColdOCR.Controls.Add(this.pnlUsedByYouColdOCR);
-            this.pnlSelectionSizeColdOCR.Location = new System.Drawing.Point(0, 8);
-            this.pnlSelectionSizeColdOCR.Name = "pnlSelectionSizeColdOCR";
-            this.pnlSelectionSizeColdOCR.Size = new System.Drawing.Size(300, 14);
-            this.pnlSelectionSizeColdOCR.TabIndex = 428;
-            // 
-            // pnlUsedByYouColdOCR
-            // 
-            this.pnlUsedByYouColdOCR.Location = new System.Drawing.Point(0, 0);
-            this.pnlUsedByYouColdOCR.Name = "pnlUsedByYouColdOCR";
-            this.pnlUsedByYouColdOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedByYouColdOCR.TabIndex = 429;
             // 
             // pnlUsedSizebyOthersColdOCR
             // 
+            this.pnlUsedSizebyOthersColdOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(153)))), ((int)(((byte)(43)))));
             this.pnlUsedSizebyOthersColdOCR.Location = new System.Drawing.Point(0, 0);
             this.pnlUsedSizebyOthersColdOCR.Name = "pnlUsedSizebyOthersColdOCR";
-            this.pnlUsedSizebyOthersColdOCR.Size = new System.Drawing.Size(0, 14);
-            this.pnlUsedSizebyOthersColdOCR.TabIndex = 430;
+            this.pnlUsedSizebyOthersColdOCR.Size = new System.Drawing.Size(104, 27);
+            this.pnlUsedSizebyOthersColdOCR.TabIndex = 428;
+            // 
+            // pnlUsedByYouColdOCR
+            // 
+            this.pnlUsedByYouColdOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(114)))), ((int)(((byte)(198)))));
+            this.pnlUsedByYouColdOCR.Location = new System.Drawing.Point(104, 0);
+            this.pnlUsedByYouColdOCR.Name = "pnlUsedByYouColdOCR";
+            this.pnlUsedByYouColdOCR.Size = new System.Drawing.Size(88, 27);
+            this.pnlUsedByYouColdOCR.TabIndex = 429;
+            // 
+            // pnlSelectionSizeColdOCR
+            // 
+            this.pnlSelectionSizeColdOCR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(50)))), ((int)(((byte)(145)))), ((int)(((byte)(215)))));
+            this.pnlSelectionSizeColdOCR.Location = new System.Drawing.Point(192, 0);
+            this.pnlSelectionSizeColdOCR.Name = "pnlSelectionSizeColdOCR";
+            this.pnlSelectionSizeColdOCR.Size = new System.Drawing.Size(88, 27);
+            this.pnlSelectionSizeColdOCR.TabIndex = 430;
             // 
             // lblSizeTotalColdOCR
             // 
             this.lblSizeTotalColdOCR.AutoSize = true;
-            this.lblSizeTotalColdOCR.Font = new System.Drawing.Font("Arial", 9F);
-            this.lblSizeTotalColdOCR.Location = new System.Drawing.Point(0, 26);
+            this.lblSizeTotalColdOCR.Font = new System.Drawing.Font("Arial", 8F);
+            this.lblSizeTotalColdOCR.Location = new System.Drawing.Point(156, 33);
             this.lblSizeTotalColdOCR.Name = "lblSizeTotalColdOCR";
             this.lblSizeTotalColdOCR.TabIndex = 431;
             this.lblSizeTotalColdOCR.Text = "";
@@ -411,7 +423,9 @@ namespace Dalvonia.Forms
             // 
             this.lblConflectedItemsOCR.AutoSize = true;
             this.lblConflectedItemsOCR.Font = new System.Drawing.Font("Arial", 9F);
-            this.lblConflectedItemsOCR.Location = new System.Drawing.Point(446, 62);
+            this.lblConflectedItemsOCR.BackColor = System.Drawing.Color.Transparent;
+            this.lblConflectedItemsOCR.MaximumSize = new System.Drawing.Size(728, 60);
+            this.lblConflectedItemsOCR.Location = new System.Drawing.Point(541, 30);
             this.lblConflectedItemsOCR.Name = "lblConflectedItemsOCR";
             this.lblConflectedItemsOCR.TabIndex = 432;
             this.lblConflectedItemsOCR.Text = "";
@@ -423,10 +437,10 @@ namespace Dalvonia.Forms
             this.lnkLearnMoreConflictedOCR.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lnkLearnMoreConflictedOCR.Font = new System.Drawing.Font("Arial", 10F);
             this.lnkLearnMoreConflictedOCR.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-            this.lnkLearnMoreConflictedOCR.Location = new System.Drawing.Point(640, 62);
+            this.lnkLearnMoreConflictedOCR.Location = new System.Drawing.Point(647, 28);
             this.lnkLearnMoreConflictedOCR.Name = "lnkLearnMoreConflictedOCR";
             this.lnkLearnMoreConflictedOCR.TabIndex = 433;
-            this.lnkLearnMoreConflictedOCR.Text = "Learn more";
+            this.lnkLearnMoreConflictedOCR.Text = "learn More";
             this.lnkLearnMoreConflictedOCR.Visible = false;
             this.lnkLearnMoreConflictedOCR.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkLearnMoreConflictedOCR_LinkClicked);
             // 
@@ -736,21 +750,21 @@ namespace Dalvonia.Forms
             this.pnlCreateAccount.PerformLayout();
             this.pnlOCRFooter.ResumeLayout(false);
             this.pnlOCRFooter.PerformLayout();
-            this.pnlUsedSizebyOthersColdOCR.ResumeLayout(false);
-            this.pnlUsedSizebyOthersColdOCR.PerformLayout();
-            this.pnlUsedByYouColdOCR.ResumeLayout(false);
-            this.pnlUsedByYouColdOCR.PerformLayout();
             this.pnlSelectionSizeColdOCR.ResumeLayout(false);
             this.pnlSelectionSizeColdOCR.PerformLayout();
+            this.pnlUsedByYouColdOCR.ResumeLayout(false);
+            this.pnlUsedByYouColdOCR.PerformLayout();
+            this.pnlUsedSizebyOthersColdOCR.ResumeLayout(false);
+            this.pnlUsedSizebyOthersColdOCR.PerformLayout();
             this.pnlSpaceColdOCR.ResumeLayout(false);
             this.pnlSpaceColdOCR.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconColdOCR)).EndInit();
-            this.pnlUsedSizebyOthersOCR.ResumeLayout(false);
-            this.pnlUsedSizebyOthersOCR.PerformLayout();
-            this.pnlUsedByYouOCR.ResumeLayout(false);
-            this.pnlUsedByYouOCR.PerformLayout();
             this.pnlSelectionSizeOCR.ResumeLayout(false);
             this.pnlSelectionSizeOCR.PerformLayout();
+            this.pnlUsedByYouOCR.ResumeLayout(false);
+            this.pnlUsedByYouOCR.PerformLayout();
+            this.pnlUsedSizebyOthersOCR.ResumeLayout(false);
+            this.pnlUsedSizebyOthersOCR.PerformLayout();
             this.pnlSpaceOCR.ResumeLayout(false);
             this.pnlSpaceOCR.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconOCR)).EndInit();

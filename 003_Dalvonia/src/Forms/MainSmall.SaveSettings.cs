@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
+using Dalvonia.CommonTypes;
 using Dalvonia.Scheduler;
+using DalvoniaSharedLib;
 
 namespace Dalvonia.Forms
 {
