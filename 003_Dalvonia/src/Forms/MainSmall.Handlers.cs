@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Dalvonia.CommonTypes;
@@ -186,17 +187,21 @@ namespace Dalvonia.Forms
             e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
         }
 
-        /// <summary>
-        /// Dropped paths are added the way Add file / Add folder add a picked path: the list is
-        /// rebuilt from the grid, each path is taken in its long form, a drive that may not be
-        /// backed up is refused with the same message, a listed path is not added twice, and the
-        /// sizes are counted again.
-        /// </summary>
         private void gvPaths_DragDrop(object sender, DragEventArgs e)
         {
             string[] paths = e.Data.GetData(DataFormats.FileDrop) as string[];
-            if (paths == null)
-                return;
+            if (paths != null)
+                AddPathsToSelection(paths);
+        }
+
+        /// <summary>
+        /// Adds paths to the files and folders list the way Add file / Add folder add a picked
+        /// path: the list is rebuilt from the grid, each path is taken in its long form, a drive
+        /// that may not be backed up is refused with the same message, a listed path is not added
+        /// twice, and the sizes are counted again.
+        /// </summary>
+        private void AddPathsToSelection(IEnumerable<string> paths)
+        {
             this._IsSaveRequired = true;
             this._FilesFoldersList.Clear();
             foreach (DataGridViewRow dataGridViewRow in this.gvPaths.Rows)
@@ -297,6 +302,30 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
+        /// Drop entry points of the WX-era drop targets (SmartSelectionDialog2): dropped files, or
+        /// dropped text with one path a line, join the files and folders list. The list control
+        /// the drop landed on is not needed for that.
+        /// </summary>
+        public void DoDrop(object owner, ICollection<string> fileNames)
+        {
+            if (fileNames != null)
+                AddPathsToSelection(fileNames);
+        }
+
+        public void DoDropText(object owner, string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return;
+            List<string> paths = new List<string>();
+            foreach (string line in text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (line.Trim().Length > 0)
+                    paths.Add(line.Trim());
+            }
+            AddPathsToSelection(paths);
+        }
+
+        /// <summary>
         /// The message the Add buttons show for a drive that may not be backed up.
         /// </summary>
         private void ShowDriveNotSupported()
@@ -320,6 +349,15 @@ namespace Dalvonia.Forms
         public static string FORCED_DIALOG_TITLE
         {
             get { return GHelper.GetResourceString("APP_TITLE"); }
+        }
+
+        /// <summary>
+        /// The icon the WX-era dialogs (HybridSettings, SmartSelectionDialog) set on their
+        /// window: the main cloud icon the WX tray uses (DalvoniaTaskBarIcon).
+        /// </summary>
+        public static WX.Icon MAIN_BACKUP_DIALOG_ICON
+        {
+            get { return WX.Xml.XmlResource.Get().LoadIcon("cloud.ico"); }
         }
 
         /// <summary>
