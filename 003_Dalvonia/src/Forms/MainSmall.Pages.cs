@@ -37,6 +37,8 @@ namespace Dalvonia.Forms
             List<BackupIntervalItem> fullScan = new List<BackupIntervalItem>();
             foreach (int hours in new int[] { 12, 24, 48, 72, 168 })
                 fullScan.Add(new BackupIntervalItem(hours * 60, GetIntervalString(hours * 60)));
+            if (ddlFullScanInterval.DataSource == null)
+                ddlFullScanInterval.Items.Clear();
             ddlFullScanInterval.DataSource = fullScan;
             ddlFullScanInterval.DisplayMember = "Name";
             ddlFullScanInterval.ValueMember = "Value";
@@ -90,9 +92,14 @@ namespace Dalvonia.Forms
             };
         }
 
+        /// <summary>
+        /// Binds a list in place of the designer's text items; those can only be cleared while no
+        /// DataSource is set.
+        /// </summary>
         private static void BindTimeItems(ComboBox box, List<TimeItem> items)
         {
-            box.Items.Clear();
+            if (box.DataSource == null)
+                box.Items.Clear();
             box.DataSource = items;
             box.DisplayMember = "Name";
             box.ValueMember = "Value";
