@@ -13,39 +13,10 @@ namespace Dalvonia.Forms
         /// </summary>
         private void InitializeComponentPart6()
         {
-            this.pnlDashboard.SuspendLayout();
-            this.pnlDashboardHeader.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.btnMenu)).BeginInit();
-            this.pnlProtectionContainer.SuspendLayout();
-            this.pnlProtectionLevel_1.SuspendLayout();
-            this.pnlProtectionLevel_2.SuspendLayout();
-            this.pnlProtectionLevel_3.SuspendLayout();
-            this.pnlWorkingStateContainer.SuspendLayout();
-            this.pnlRunningBlue.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgRunningLoader)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.imgMaxfileSizeWarning)).BeginInit();
-            this.pnlStorageContainerMain.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.imgStorage)).BeginInit();
-            this.pnlDashStorageContainer.SuspendLayout();
             this.pnlSpaceUsedByOthersDash.SuspendLayout();
             this.pnlDashUsedbyYou.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.imgStorageCold)).BeginInit();
-            this.pnlDashStorageContainerCold.SuspendLayout();
             this.pnlSpaceUsedByOthersDashCold.SuspendLayout();
             this.pnlDashUsedbyYouCold.SuspendLayout();
-            this.pnlSQLInfoContainer.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.SQLIconPic)).BeginInit();
-            this.pnlSQLInfoInnerContainer.SuspendLayout();
-            this.pnlDataSelectionButton.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgDataSelectionIcon)).BeginInit();
-            this.pnlOCRButton.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgOCRIcon)).BeginInit();
-            this.pnlSQLButton.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSQLIcon)).BeginInit();
-            this.pnlSettingsButton.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSettingsIcon)).BeginInit();
-            this.pnlRestoreButton.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgRestoreIcon)).BeginInit();
             // 
             // pnlDashboard
             // 
@@ -941,61 +912,14 @@ namespace Dalvonia.Forms
             this.lblRTextButton.MouseLeave += new System.EventHandler(this.lblRTextButton_MouseLeave);
             this.pnlDashboard.Controls.Add(this.imgPendingWarning);
             this.pnlDashboard.MouseMove += new System.Windows.Forms.MouseEventHandler(this.OnDashboardMouseMove);
-            ((System.ComponentModel.ISupportInitialize)(this.ImgRestoreIcon)).EndInit();
-            this.pnlRestoreButton.ResumeLayout(false);
-            this.pnlRestoreButton.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSettingsIcon)).EndInit();
-            this.pnlSettingsButton.ResumeLayout(false);
-            this.pnlSettingsButton.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSQLIcon)).EndInit();
-            this.pnlSQLButton.ResumeLayout(false);
-            this.pnlSQLButton.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgOCRIcon)).EndInit();
-            this.pnlOCRButton.ResumeLayout(false);
-            this.pnlOCRButton.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgDataSelectionIcon)).EndInit();
-            this.pnlDataSelectionButton.ResumeLayout(false);
-            this.pnlDataSelectionButton.PerformLayout();
-            this.pnlSQLInfoInnerContainer.ResumeLayout(false);
-            this.pnlSQLInfoInnerContainer.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.SQLIconPic)).EndInit();
-            this.pnlSQLInfoContainer.ResumeLayout(false);
-            this.pnlSQLInfoContainer.PerformLayout();
             this.pnlDashUsedbyYouCold.ResumeLayout(false);
             this.pnlDashUsedbyYouCold.PerformLayout();
             this.pnlSpaceUsedByOthersDashCold.ResumeLayout(false);
             this.pnlSpaceUsedByOthersDashCold.PerformLayout();
-            this.pnlDashStorageContainerCold.ResumeLayout(false);
-            this.pnlDashStorageContainerCold.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.imgStorageCold)).EndInit();
             this.pnlDashUsedbyYou.ResumeLayout(false);
             this.pnlDashUsedbyYou.PerformLayout();
             this.pnlSpaceUsedByOthersDash.ResumeLayout(false);
             this.pnlSpaceUsedByOthersDash.PerformLayout();
-            this.pnlDashStorageContainer.ResumeLayout(false);
-            this.pnlDashStorageContainer.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.imgStorage)).EndInit();
-            this.pnlStorageContainerMain.ResumeLayout(false);
-            this.pnlStorageContainerMain.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.imgMaxfileSizeWarning)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgRunningLoader)).EndInit();
-            this.pnlRunningBlue.ResumeLayout(false);
-            this.pnlRunningBlue.PerformLayout();
-            this.pnlWorkingStateContainer.ResumeLayout(false);
-            this.pnlWorkingStateContainer.PerformLayout();
-            this.pnlProtectionLevel_3.ResumeLayout(false);
-            this.pnlProtectionLevel_3.PerformLayout();
-            this.pnlProtectionLevel_2.ResumeLayout(false);
-            this.pnlProtectionLevel_2.PerformLayout();
-            this.pnlProtectionLevel_1.ResumeLayout(false);
-            this.pnlProtectionLevel_1.PerformLayout();
-            this.pnlProtectionContainer.ResumeLayout(false);
-            this.pnlProtectionContainer.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.btnMenu)).EndInit();
-            this.pnlDashboardHeader.ResumeLayout(false);
-            this.pnlDashboardHeader.PerformLayout();
-            this.pnlDashboard.ResumeLayout(false);
-            this.pnlDashboard.PerformLayout();
         }
     }
 }

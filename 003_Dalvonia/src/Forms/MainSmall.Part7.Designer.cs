@@ -19,30 +19,14 @@ namespace Dalvonia.Forms
         {
             this.btnAddFileOCR = new System.Windows.Forms.Button();
             this.btnAddFolderOCR = new System.Windows.Forms.Button();
-            this.pnlOCR.SuspendLayout();
-            this.pnlOCRHeader.SuspendLayout();
             this.pnlOCRAccentBar.SuspendLayout();
-            this.pnlOCRControls.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dgOCR)).BeginInit();
             this.pnlOCRSeparator.SuspendLayout();
-            this.pnlDStorageContainerMainOCR.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconOCR)).BeginInit();
-            this.pnlSpaceOCR.SuspendLayout();
             this.pnlUsedSizebyOthersOCR.SuspendLayout();
             this.pnlUsedByYouOCR.SuspendLayout();
             this.pnlSelectionSizeOCR.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconColdOCR)).BeginInit();
-            this.pnlSpaceColdOCR.SuspendLayout();
             this.pnlUsedSizebyOthersColdOCR.SuspendLayout();
             this.pnlUsedByYouColdOCR.SuspendLayout();
             this.pnlSelectionSizeColdOCR.SuspendLayout();
-            this.pnlOCRFooter.SuspendLayout();
-            this.pnlCreateAccount.SuspendLayout();
-            this.pnlSignupHeader.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSignupTitle)).BeginInit();
-            this.btnCreateAccount.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSignupLoader)).BeginInit();
-            this.pnlSignupFooter.SuspendLayout();
             // 
             // pnlOCR
             // 
@@ -736,51 +720,37 @@ namespace Dalvonia.Forms
             this.btnSignupClose.Text = "Later";
             this.btnSignupClose.UseVisualStyleBackColor = false;
             this.btnSignupClose.Click += new System.EventHandler(this.btnCencel_Click);
+            // 
+            // OCRColPath
+            // 
+            this.OCRColPath.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.OCRColPath.HeaderText = "Path";
+            this.OCRColPath.Name = "OCRColPath";
+            this.OCRColPath.ReadOnly = true;
+            // 
+            // Language
+            // 
+            this.Language.HeaderText = "Language";
+            this.Language.Name = "Language";
+            this.Language.Width = 150;
             this.Controls.Add(this.pnlOCR);
             this.Controls.Add(this.pnlAOSWelcomeScreen);
-            this.pnlSignupFooter.ResumeLayout(false);
-            this.pnlSignupFooter.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSignupLoader)).EndInit();
-            this.btnCreateAccount.ResumeLayout(false);
-            this.btnCreateAccount.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSignupTitle)).EndInit();
-            this.pnlSignupHeader.ResumeLayout(false);
-            this.pnlSignupHeader.PerformLayout();
-            this.pnlCreateAccount.ResumeLayout(false);
-            this.pnlCreateAccount.PerformLayout();
-            this.pnlOCRFooter.ResumeLayout(false);
-            this.pnlOCRFooter.PerformLayout();
             this.pnlSelectionSizeColdOCR.ResumeLayout(false);
             this.pnlSelectionSizeColdOCR.PerformLayout();
             this.pnlUsedByYouColdOCR.ResumeLayout(false);
             this.pnlUsedByYouColdOCR.PerformLayout();
             this.pnlUsedSizebyOthersColdOCR.ResumeLayout(false);
             this.pnlUsedSizebyOthersColdOCR.PerformLayout();
-            this.pnlSpaceColdOCR.ResumeLayout(false);
-            this.pnlSpaceColdOCR.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconColdOCR)).EndInit();
             this.pnlSelectionSizeOCR.ResumeLayout(false);
             this.pnlSelectionSizeOCR.PerformLayout();
             this.pnlUsedByYouOCR.ResumeLayout(false);
             this.pnlUsedByYouOCR.PerformLayout();
             this.pnlUsedSizebyOthersOCR.ResumeLayout(false);
             this.pnlUsedSizebyOthersOCR.PerformLayout();
-            this.pnlSpaceOCR.ResumeLayout(false);
-            this.pnlSpaceOCR.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ImgSpaceIconOCR)).EndInit();
-            this.pnlDStorageContainerMainOCR.ResumeLayout(false);
-            this.pnlDStorageContainerMainOCR.PerformLayout();
             this.pnlOCRSeparator.ResumeLayout(false);
             this.pnlOCRSeparator.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dgOCR)).EndInit();
-            this.pnlOCRControls.ResumeLayout(false);
-            this.pnlOCRControls.PerformLayout();
             this.pnlOCRAccentBar.ResumeLayout(false);
             this.pnlOCRAccentBar.PerformLayout();
-            this.pnlOCRHeader.ResumeLayout(false);
-            this.pnlOCRHeader.PerformLayout();
-            this.pnlOCR.ResumeLayout(false);
-            this.pnlOCR.PerformLayout();
         }
     }
 }
