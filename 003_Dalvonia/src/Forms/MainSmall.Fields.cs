@@ -18,7 +18,7 @@ namespace Dalvonia.Forms
         /// <summary>
         /// Released by InitForm when the window is ready; the constructor creates it set.
         /// </summary>
-        private System.Threading.ManualResetEvent EventInit;
+        public System.Threading.ManualResetEvent EventInit;
 
         /// <summary>
         /// Checks every two seconds whether the screen's working area changed.

@@ -363,7 +363,7 @@ namespace Dalvonia.Forms
         /// <summary>
         /// Brings the window to the front and gives it the focus.
         /// </summary>
-        private void FocusForm()
+        public void FocusForm()
         {
             if (this.InvokeRequired)
             {
