@@ -21,7 +21,7 @@ namespace Dalvonia.Forms
         /// Writes the values that btnSettingsSave_Click read off the settings page into the
         /// configuration, saves it and sets the scheduler tasks. Runs on its own thread, so it
         /// reads no control: the page shows its loader meanwhile and goes back to the dashboard
-        /// when the save is done. Times are stored as minutes after midnight, plus 720 for PM,
+        /// when the save is done (it stays open when the save fails). Times are stored as minutes after midnight, plus 720 for PM,
         /// the way LoadSettingsPage reads them back.
         /// </summary>
         private void SaveSettings(SettingValues values)
@@ -108,12 +108,12 @@ namespace Dalvonia.Forms
             }
             catch (Exception ex)
             {
+                // A failed save keeps the page open, so the values can be saved again.
                 CoreStaticMembers.ologger.LogException(ex.Message, ex);
-            }
-            finally
-            {
                 SwitchToSettingsIdleState();
+                return;
             }
+            SwitchToSettingsIdleState();
             GotoPage(Pages.PanelDashboard);
         }
 
