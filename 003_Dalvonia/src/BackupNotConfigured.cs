@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
 using Dalvonia.Forms;
-using Settings;
 
 namespace Dalvonia
 {
@@ -80,7 +79,7 @@ namespace Dalvonia
             this.ckbDontShow.Text = GHelper.GetResourceString("DONT_SHOW_THIS_AGAIN", true);
             // The checkbox is hidden only when the setting reads "0". Any other string, or null,
             // shows it.
-            this.ckbDontShow.Visible = (string)Settings.Settings.GetInstance().GetValue("AppConfig:ShowDNSTAInConfigToast", Settings.SettingsType.CLIENTSYSTEM_REGISTRY) != "0";
+            this.ckbDontShow.Visible = (string)Settings.GetInstance().GetValue("AppConfig:ShowDNSTAInConfigToast", Settings.SettingsType.CLIENTSYSTEM_REGISTRY) != "0";
         }
 
         private void LoadColor()
@@ -171,7 +170,7 @@ namespace Dalvonia
         {
             // Reads the setting again at load time, so the value current when the form loads wins
             // over the one from construction.
-            this.ckbDontShow.Visible = (string)Settings.Settings.GetInstance().GetValue("AppConfig:ShowDNSTAInConfigToast", Settings.SettingsType.CLIENTSYSTEM_REGISTRY) != "0";
+            this.ckbDontShow.Visible = (string)Settings.GetInstance().GetValue("AppConfig:ShowDNSTAInConfigToast", Settings.SettingsType.CLIENTSYSTEM_REGISTRY) != "0";
         }
     }
 }

@@ -29,7 +29,6 @@ using Dalvonia.ZDrive;
 using ZetaLongPaths;
 using DalvoniaSharedLib;
 using SharedLib;
-using Settings;
 using System.Linq;
 using Dalvonia.EventManagement;
 
@@ -57,7 +56,7 @@ namespace Dalvonia
             // toast may be shown.
             if (IsShowToast(errorCode))
             {
-                if (Settings.Settings.GetInstance()._Configurations.ShowNoConfigToast)
+                if (Settings.GetInstance()._Configurations.ShowNoConfigToast)
                 {
                     OpenToastDelayed(DalvoniaToast.Modes.BackupConfig, null);
                 }
@@ -71,8 +70,8 @@ namespace Dalvonia
                         {
                             case DalvoniaErrorCodes.ActivationState_ValidUser:
                             case DalvoniaErrorCodes.ActivationState_ValidComputer:
-                                CoreStaticMembers.ologger.LogToFile("IsBranded = " + Settings.Settings.GetInstance()._brandingVars.IsBranded.ToString() + ".");
-                                if (Settings.Settings.GetInstance()._brandingVars.IsBranded)   // check flag
+                                CoreStaticMembers.ologger.LogToFile("IsBranded = " + Settings.GetInstance()._brandingVars.IsBranded.ToString() + ".");
+                                if (Settings.GetInstance()._brandingVars.IsBranded)   // check flag
                                 {                                    
                                     // Convert.ToInt32 treats a null value as 0, so a missing
                                     // EditionMode skips the shortcut flow; a non-numeric value
@@ -94,7 +93,7 @@ namespace Dalvonia
                                         bool isNotFirstInstallShortcut = false;
                                         bool isShortcutFileExist = false;
 
-                                        using (RegistryKey isNotFirstInstall = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Shortcut\" + Settings.Settings.GetInstance().MainExecName))
+                                        using (RegistryKey isNotFirstInstall = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Shortcut\" + Settings.GetInstance().MainExecName))
                                         {
                                             if (isNotFirstInstall != null)
                                             {
@@ -115,7 +114,7 @@ namespace Dalvonia
                                                 bool CreateShortcutInRegistryVal = false;
                                                 bool IsCreateShortcutKeyFound = false;
 
-                                                using (RegistryKey isCreateShortcut = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.Settings.GetInstance().MainExecName))
+                                                using (RegistryKey isCreateShortcut = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.GetInstance().MainExecName))
                                                 {
                                                     if (isCreateShortcut != null)
                                                     {
@@ -168,7 +167,7 @@ namespace Dalvonia
                                                                 // answer keeps the prompt from reappearing on the
                                                                 // next activation, since only the value "1" triggers
                                                                 // it.
-                                                                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.Settings.GetInstance().MainExecName, true))
+                                                                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.GetInstance().MainExecName, true))
                                                                 {
                                                                     if (key != null)
                                                                         key.SetValue("CreateShortcut", "0");
@@ -233,7 +232,7 @@ namespace Dalvonia
                                                     oBackupManager.vAbortbackup();
                                                     bool isNowBackup = oBackupManager.IsRunBackupNow();
 
-                                                    oBackupManager.vStartBackup(isNowBackup && !Settings.Settings.GetInstance()._Configurations.EnableBackupInterval ? ScanType.Forced : ScanType.AllSchedule);
+                                                    oBackupManager.vStartBackup(isNowBackup && !Settings.GetInstance()._Configurations.EnableBackupInterval ? ScanType.Forced : ScanType.AllSchedule);
                                                     if (isNowBackup)
                                                     {
                                                         oBackupManager.vResumeBackup();
@@ -330,7 +329,7 @@ namespace Dalvonia
                                 // Same shortcut flow as for a valid user, but the prompt is shown
                                 // directly instead of on the next idle tick, and there is no check
                                 // of the Shortcut state key.
-                                if (Settings.Settings.GetInstance()._brandingVars.IsBranded)   // check flag
+                                if (Settings.GetInstance()._brandingVars.IsBranded)   // check flag
                                 {
                                     int editionMode = Convert.ToInt32(_settingsObj.GetValue("AppConfig:EditionMode"));
                                     bool createShortcuts = false;
@@ -349,7 +348,7 @@ namespace Dalvonia
                                         bool isCreateShortcut = false;
                                         bool IsCreateShortcutKeyFound = false;
 
-                                        using (RegistryKey checkCreateShortcut = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.Settings.GetInstance().MainExecName))
+                                        using (RegistryKey checkCreateShortcut = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.GetInstance().MainExecName))
                                         {
                                             if (checkCreateShortcut != null)
                                             {
@@ -386,7 +385,7 @@ namespace Dalvonia
                                                 {
                                                     CreateRegistryForShortcutState("0");
                                                 }
-                                                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.Settings.GetInstance().MainExecName, true))
+                                                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\" + Settings.GetInstance().MainExecName, true))
                                                 {
                                                         // Unlike the valid-user path, the key is not
                                                         // null-checked here; a missing or unwritable key
@@ -457,7 +456,7 @@ namespace Dalvonia
         {
             try
             {
-                string keyPath = @"Software\Microsoft\Windows\CurrentVersion\App Paths\Shortcut\" + Settings.Settings.GetInstance().MainExecName; // Registry path
+                string keyPath = @"Software\Microsoft\Windows\CurrentVersion\App Paths\Shortcut\" + Settings.GetInstance().MainExecName; // Registry path
                 
                 using (RegistryKey key = Registry.LocalMachine.CreateSubKey(keyPath))
 
@@ -489,8 +488,8 @@ namespace Dalvonia
         /// </summary>
         public static void ValidateAndCreateShortcut()
         {
-            string desktopPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Settings.Settings.GetInstance()._brandingVars.ProductName + ".lnk");
-            if (!ZlpIOHelper.FileExists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory), Settings.Settings.GetInstance()._brandingVars.ProductName + ".lnk")) &&
+            string desktopPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Settings.GetInstance()._brandingVars.ProductName + ".lnk");
+            if (!ZlpIOHelper.FileExists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDesktopDirectory), Settings.GetInstance()._brandingVars.ProductName + ".lnk")) &&
                 !ZlpIOHelper.FileExists(desktopPath))
             {
                 CreateShortcut();
@@ -504,7 +503,7 @@ namespace Dalvonia
                 // relies on the System attribute for its icon.
                 Directory.CreateDirectory(noZoneFolder).Attributes &= ~System.IO.FileAttributes.ReadOnly;
             
-                if (DalvoniaGUI.CreateIconedFolder(noZoneFolder, Path.Combine(Settings.Settings.GetInstance()._DalvoniaPaths.RootDirectory, "Images\\NoBackupZone.ico"), 0))
+                if (DalvoniaGUI.CreateIconedFolder(noZoneFolder, Path.Combine(Settings.GetInstance()._DalvoniaPaths.RootDirectory, "Images\\NoBackupZone.ico"), 0))
                 {
                     CoreStaticMembers.ologger.LogToFile("No-Zone Folder created successfully.");
 
@@ -525,13 +524,13 @@ namespace Dalvonia
             try
             {
                 Shortcut.IShellLink link = (Shortcut.IShellLink)new Shortcut.ShellLink();
-                link.SetDescription(Settings.Settings.GetInstance()._brandingVars.ProductName);
-                link.SetWorkingDirectory(Settings.Settings.GetInstance()._DalvoniaPaths.RootDirectory);
-                link.SetPath(Settings.Settings.GetInstance()._DalvoniaPaths.DalvoniaLauncherPath);
-                link.SetIconLocation(Path.Combine(Settings.Settings.GetInstance()._DalvoniaPaths.RootDirectory, "Cloud.ico"), 0);
+                link.SetDescription(Settings.GetInstance()._brandingVars.ProductName);
+                link.SetWorkingDirectory(Settings.GetInstance()._DalvoniaPaths.RootDirectory);
+                link.SetPath(Settings.GetInstance()._DalvoniaPaths.DalvoniaLauncherPath);
+                link.SetIconLocation(Path.Combine(Settings.GetInstance()._DalvoniaPaths.RootDirectory, "Cloud.ico"), 0);
                 link.SetArguments("-show");
                 var persistFile = (System.Runtime.InteropServices.ComTypes.IPersistFile)link;
-                string desktopPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Settings.Settings.GetInstance()._brandingVars.ProductName + ".lnk");
+                string desktopPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Settings.GetInstance()._brandingVars.ProductName + ".lnk");
                 persistFile.Save(desktopPath, false);
             }
             catch (Exception ex)
@@ -846,7 +845,7 @@ namespace Dalvonia
             try
             {
                 var r = new Regex(@"^http[s]?:\/\/[^\/]+");
-                string host = r.Match(Settings.Settings.GetInstance()._Configurations.OnlineServiceURL).Groups[0].Value;
+                string host = r.Match(Settings.GetInstance()._Configurations.OnlineServiceURL).Groups[0].Value;
                 DalvoniaSharedLib.Policy.WriteToRegistry(Registry.CurrentUser, @"Software\Microsoft\Windows\CurrentVersion\Explorer\GZMK", "URL", host);
             }
             catch (Exception)

@@ -31,6 +31,7 @@ using DalvoniaSharedLib;
 using PritaFen;
 
 using ZetaLongPaths;
+using SharedLib;
 
 namespace Dalvonia
 {

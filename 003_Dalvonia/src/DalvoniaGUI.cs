@@ -35,6 +35,7 @@ using Dalvonia.CommClient;
 using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
 using Dalvonia.CommonTypes.MachineInfo;
+using SharedLib;
 
 namespace Dalvonia
 {
@@ -378,7 +379,7 @@ namespace Dalvonia
             {
                 // This computes a throwaway hash to exercise the hashing dependency early. If it
                 // throws, the outer catch shows the generic missing-dependencies message.
-                string testHash = Dalvonia.CommonTypes.Platform.ComputeHashEx("test");
+                string testHash = Platforms.Platform.ComputeHashEx("test").ToString();
                 // The runtime's Minor value is read from the native registry view first, then from
                 // Wow6432Node. If neither has it, "0" is used, which fails the check below.
                 var slIt64 = Policy.ReadRegistery(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\x64", "Minor");

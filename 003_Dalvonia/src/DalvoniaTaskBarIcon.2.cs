@@ -10,7 +10,6 @@ using System.Timers;
 using System.Web.SessionState;
 using LogManager;
 using Platforms;
-using Settings;
 using WX;
 using DalvoniaCore;
 using DalvoniaSharedLib;
@@ -18,6 +17,7 @@ using DalvoniaWatcher;
 using System.Windows;
 using System.Security.Principal;
 using Dalvonia.CommonTypes;
+using SharedLib;
 
 namespace Dalvonia
 {
@@ -548,7 +548,7 @@ namespace Dalvonia
                 // falls before today's start.
                 DateTime dtNow = DateTime.Now.Date;  //Clear time
                 TimeSpan tims = new TimeSpan(7, 0, 0, 0);
-                Settings.Settings instance = Settings.Settings.GetInstance();
+                Settings instance = Settings.GetInstance();
                 string logsFolder = instance._DalvoniaPaths.LogsFolder;
 
                 //We keep the saved logs for only 7 days

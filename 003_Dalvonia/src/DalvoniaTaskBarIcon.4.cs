@@ -17,6 +17,7 @@ using DalvoniaSharedLib;
 using Platforms;
 using Process = System.Diagnostics.Process;
 using Dalvonia.Forms;
+using SharedLib;
 
 namespace Dalvonia
 {

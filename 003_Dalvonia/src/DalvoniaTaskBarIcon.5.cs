@@ -13,7 +13,6 @@ using Microsoft.Win32;
 using Platforms;
 using Platforms.Filesystem;
 using Platforms.Services;
-using Settings;
 using WX;
 using Dalvonia.BackupManager;
 using Dalvonia.BackupManager.Codes;
@@ -704,8 +703,8 @@ namespace Dalvonia
                 {
                     // File.Delete does not throw for a missing file. Other errors are ignored, so
                     // the restart is still requested.
-                    File.Delete(Settings._settingsClass.GetInstance()._DalvoniaPaths.HybridDBPath);
-                    File.Delete(Settings._settingsClass.GetInstance()._DalvoniaPaths.HybridConfigFile);
+                    File.Delete(Settings.GetInstance()._DalvoniaPaths.HybridDBPath);
+                    File.Delete(Settings.GetInstance()._DalvoniaPaths.HybridConfigFile);
                 }
                 catch (Exception)
                 {

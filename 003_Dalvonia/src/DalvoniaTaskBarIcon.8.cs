@@ -22,7 +22,6 @@ using Dalvonia.CommonTypes;
 using DalvoniaCore;
 using DalvoniaWatcher.Reporter;
 using DalvoniaWatcher.Monitor;
-using Settings;
 using DalvoniaWatcher.Reporter.Custom;
 using DalvoniaWatcher.Exceptions;
 
@@ -32,9 +31,9 @@ namespace Dalvonia
     {
         public static bool IsStartedBySchedule = false;
         public static bool IsForceShutdown = false;
-        private static Settings.Settings _Zoolzsettings = Settings.Settings.GetInstance();
+        private static Settings _Zoolzsettings = Settings.GetInstance();
 
-        public static Settings.Settings _settingsObj = Settings.Settings.GetInstance();
+        public static Settings _settingsObj = Settings.GetInstance();
         private static int nIconCounter = 0;
 
         private partial class UpdateTaskbarIconUIEvent<AssocieatedKey> : CommandEvent
@@ -238,16 +237,16 @@ namespace Dalvonia
             }
             // The activation state is both persisted through SetState and written to the in-memory
             // field so readers of either see the deleted state at once.
-            Settings.Settings.GetInstance().SetState(Settings.Settings.ActivationState.DELETED_NEED_ACTIVATION);
-            Settings.Settings.GetInstance()._State = Settings.Settings.ActivationState.DELETED_NEED_ACTIVATION;
+            Settings.GetInstance().SetState(Settings.ActivationState.DELETED_NEED_ACTIVATION);
+            Settings.GetInstance()._State = Settings.ActivationState.DELETED_NEED_ACTIVATION;
 
             try
             {
                 // The job folder is emptied under the machine-info lock so no other holder of that
                 // lock reads or writes machine data mid-deletion.
-                lock (Settings.Settings._machineInfoLock)
+                lock (Settings._machineInfoLock)
                 {
-                    PathHelper.EmptyDirectory(Settings.Settings.GetInstance()._DalvoniaPaths.JobFolder);
+                    PathHelper.EmptyDirectory(Settings.GetInstance()._DalvoniaPaths.JobFolder);
                 }
             }
             catch (Exception exFileHandling)
@@ -436,9 +435,9 @@ namespace Dalvonia
             {
                 // Low-space warnings are suppressed entirely when storage alerts are disabled
                 // online, regardless of when they were last shown.
-                if (Settings.Settings.GetInstance()._OnlineSettings.IsStorageAlertsEnabled == false)
+                if (Settings.GetInstance()._OnlineSettings.IsStorageAlertsEnabled == false)
                     return false;
-                spanTime = new TimeSpan(Settings.Settings.GetInstance().LowStorageWarningFrequencyHours, 0, 0);
+                spanTime = new TimeSpan(Settings.GetInstance().LowStorageWarningFrequencyHours, 0, 0);
             }
             // An error is due when its last-shown time is unset (DateTime.MinValue) or older than
             // the span; e.g. last shown 09:00 with a 12 h span becomes due again after 21:00.
@@ -773,7 +772,7 @@ namespace Dalvonia
             TaskScheduler.tspOlogger = CoreStaticMembers.ologger;
 
             Platforms.TaskSchedulerParams schedulerSettings = new TaskSchedulerParams();
-            Settings.Settings settings = Settings.Settings.GetInstance();
+            Settings settings = Settings.GetInstance();
             schedulerSettings.startBackupTaskName = settings.GetValue("AppConfig:WindowsStartBackupSchedulerTaskName", Settings.SettingsType.APP_CONFIG).ToString();
             schedulerSettings.endBackupTaskName = settings.GetValue("AppConfig:WindowsEndBackupSchedulerTaskName", Settings.SettingsType.APP_CONFIG).ToString();
             schedulerSettings.startThrottleTaskName = settings.GetValue("AppConfig:WindowsStartThrottleSchedulerTaskName", Settings.SettingsType.APP_CONFIG).ToString();

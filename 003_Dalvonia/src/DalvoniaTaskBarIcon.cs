@@ -28,6 +28,7 @@ using Dalvonia.BackupManager;
 using Dalvonia.DalvoniaWatcher;
 using Dalvonia.WinUpdater;
 using Dalvonia.MacUpdater;
+using SharedLib;
 
 
 namespace Dalvonia

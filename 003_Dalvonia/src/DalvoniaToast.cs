@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Threading;
 using Transitions;
 using Abhinaba.TransDlg;
-using Settings;
 
 
 namespace Dalvonia
@@ -441,8 +440,8 @@ namespace Dalvonia
                     // The time is stamped when the trial notice appears, not only when it is
                     // closed. This way the "last shown" time is saved even if the toast is
                     // dismissed some other way.
-                    Settings.Settings.GetInstance()._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow;
-                    Settings.Settings.GetInstance().SaveConfig();
+                    Settings.GetInstance()._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow;
+                    Settings.GetInstance().SaveConfig();
                     break;
             }
 
@@ -455,16 +454,16 @@ namespace Dalvonia
                 case Modes.BackupConfig:
                     // The saved flag is the inverse of the checkbox. Ticking "don't show again"
                     // stores false, and leaving it unticked re-enables the toast.
-                    Settings.Settings.GetInstance()._Configurations.ShowNoConfigToast = !_dontShowAgain;
-                    Settings.Settings.GetInstance().SaveConfig();
+                    Settings.GetInstance()._Configurations.ShowNoConfigToast = !_dontShowAgain;
+                    Settings.GetInstance().SaveConfig();
                     break;
                 case Modes.TrialExpired:
                     // The trial time is saved again only when the user pressed the close button,
                     // which pushes "last shown" to the moment of dismissal.
                     if (_userCloasedToast)
                     {
-                        Settings.Settings.GetInstance()._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow;
-                        Settings.Settings.GetInstance().SaveConfig();
+                        Settings.GetInstance()._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow;
+                        Settings.GetInstance().SaveConfig();
                     }
                     break;
             }

@@ -1496,7 +1496,7 @@ namespace Dalvonia.CommClient
 
                     // Check the policy file if there is already a set passcode or an uninstall lock:
                     // Activate the passcode based on the value in the registry:
-                    if (ZetaLongPaths.ZlpIOHelper.FileExists(DalvoniaSharedLib.Settings.GetInstance()._DalvoniaPaths.PolicyXMLPath))
+                    if (ZetaLongPaths.ZlpIOHelper.FileExists(Settings.GetInstance()._DalvoniaPaths.PolicyXMLPath))
                     {
                         // The Policy file exists
                         try

@@ -693,7 +693,7 @@ namespace Dalvonia.Forms
                     btnConfirmEmailClose.SuspendButtonize(true);
 
                     OnlineHandler.ResendAuthenticationEmail oResendLink = new OnlineHandler.ResendAuthenticationEmail();
-                    oResendLink.SetSettings(Dalvonia.CommonTypes.Settings.GetInstance());
+                    oResendLink.SetSettings(Dalvonia.Settings.GetInstance());
 
                     MachineInfo oMachineValues = new MachineInfo();
                     // The stored machine info supplies the request defaults. If TempCreds is set,

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using Settings;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using ZetaLongPaths;

@@ -11,7 +11,6 @@ using System.Xml.Schema;
 using DevNetGlobalCache;
 using Genie9Controls;
 using Scanner;
-using Settings;
 using Dalvonia.AccountsForms;
 using Dalvonia.BackupManager;
 using Dalvonia.CommClient;
@@ -68,7 +67,7 @@ public partial class MainSmall : System.Windows.Forms.Form
                     // The sync companion is driven only when all three checks hold: Intelli mode,
                     // a sync handler exists, and sync is installed. If any one fails, only the
                     // backup manager is touched.
-                    if (Settings.Settings.GetInstance().IsIntelli() && _syncHandler != null && Settings.Settings.GetInstance().IsSyncInstalled())
+                    if (Settings.GetInstance().IsIntelli() && _syncHandler != null && Settings.GetInstance().IsSyncInstalled())
                     {
                         _syncHandler.StartSync();
                     }
@@ -83,7 +82,7 @@ public partial class MainSmall : System.Windows.Forms.Form
                     DalvoniaGUI.oBackupManager.vPauseBackup();
                     // Uses the same three-part check as the other branch, so sync start and sync
                     // stop always follow the same conditions.
-                    if (Settings.Settings.GetInstance().IsIntelli() && _syncHandler != null && Settings.Settings.GetInstance().IsSyncInstalled())
+                    if (Settings.GetInstance().IsIntelli() && _syncHandler != null && Settings.GetInstance().IsSyncInstalled())
                     {
                         _syncHandler.StopSync();
                     }
@@ -287,7 +286,7 @@ public partial class MainSmall : System.Windows.Forms.Form
             // The tooltip always reads SAVE. The button's text and image depend on activation
             // state: SAVE while activation is pending, Next otherwise.
             toolTip1.SetToolTip(btnDataSelectionNext, GHelper.GetResourceString("SAVE", true));
-            if (_settingsObj._State == Settings.Settings.ActivationState.ActivationPending)
+            if (_settingsObj._State == Settings.ActivationState.ActivationPending)
             {
                 btnDataSelectionNext.Text = GHelper.GetResourceString("SAVE", true);
                 btnDataSelectionNext.Image = GHelper.GetResourceImage("IMG_DONE", this);

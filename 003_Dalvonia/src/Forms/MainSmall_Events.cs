@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
 using LogManager;
-using Settings;
 using System.Threading;
 using System.Security.Principal;
 using System.Linq;
@@ -241,7 +240,7 @@ namespace Dalvonia.Forms
                     return;
                 }
 
-                Settings.Settings _settings = Dalvonia.Settings.GetInstance();
+                Settings _settings = Dalvonia.Settings.GetInstance();
 
                 // Being a search-only user in the online settings always forces both flags on.
                 // Callers cannot unlock the menu for such a user by passing false.
@@ -252,7 +251,7 @@ namespace Dalvonia.Forms
                 oMachineInfo.bloadMachineInfoFromDisk();
                 // Until activation is in the OK state, the menu buttons and the current page are
                 // left exactly as they are.
-                if (oMachineInfo.ActState != Settings.Settings.ActivationState.ACT_STATE_OK)
+                if (oMachineInfo.ActState != Settings.ActivationState.ACT_STATE_OK)
                     return;
 
                 if (oMachineInfo.bIsHasPolicy)

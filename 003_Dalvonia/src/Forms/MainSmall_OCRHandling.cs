@@ -6,7 +6,6 @@ using System.Xml;
 using ZetaLongPaths;
 
 using FileBrowser;
-using Settings;
 
 using Dalvonia.Core.OCR;
 using Dalvonia.Forms.OCR;
@@ -320,7 +319,7 @@ namespace Dalvonia.Forms
 
                 // The storage name in the conflict text follows the edition: "hot" in Intelli
                 // mode, "instant" otherwise.
-                lblConflectedItemsOCR.Text = _ConflictNumberOfItems + " " + string.Format(GHelper.GetResourceString("ALREADY_INCLUDED", true), Settings.Settings.GetInstance().IsIntelli() ? GHelper.GetResourceString("HOT_STORAGE", true) : GHelper.GetResourceString("INSTANT_STORAGE", true));
+                lblConflectedItemsOCR.Text = _ConflictNumberOfItems + " " + string.Format(GHelper.GetResourceString("ALREADY_INCLUDED", true), Settings.GetInstance().IsIntelli() ? GHelper.GetResourceString("HOT_STORAGE", true) : GHelper.GetResourceString("INSTANT_STORAGE", true));
                 // The link sits 5 px right of the label and 1 px higher, so it must be placed
                 // after the label text, and so its width, is set.
                 lnkLearnMoreConflictedOCR.Location = new Point(lblConflectedItemsOCR.Right + 5, lblConflectedItemsOCR.Top - 1);
@@ -332,7 +331,7 @@ namespace Dalvonia.Forms
             }
 
             // enable/disable buy space button
-            int nMode = Convert.ToInt32((string)Settings.Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
+            int nMode = Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
             // Edition mode 1 never shows the buy-space button, whatever the usage.
             if (nMode != 1)
             {
@@ -416,12 +415,12 @@ namespace Dalvonia.Forms
             this.ocrBrowserTree.EnableContextMenu = false;
             this.ocrBrowserTree.StartUpDirectory = SpecialFolders.NONE;
             this.ocrBrowserTree.EnableContextMenu = false;
-            this.ocrBrowserTree.BrowseHiddenItems = Settings.Settings.GetInstance()._Configurations.AllowHiddenFiles;
-            this.ocrBrowserTree.EnableNetwork = Settings.Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup;
+            this.ocrBrowserTree.BrowseHiddenItems = Settings.GetInstance()._Configurations.AllowHiddenFiles;
+            this.ocrBrowserTree.EnableNetwork = Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup;
             this.ocrBrowserTree.PopulatingMessage = GHelper.GetResourceString("SHELL_CONTROL_TREE_LOADING", true);
             this.ocrBrowserTree.AllowDrop = true;
 
-            this.ocrBrowserTree.SetFileFilter(Settings.Settings.GetInstance()._OnlineSettings.OCRExtensions);
+            this.ocrBrowserTree.SetFileFilter(Settings.GetInstance()._OnlineSettings.OCRExtensions);
 
             this.ocrBrowserTree.ResetTree();
         }
@@ -440,19 +439,19 @@ namespace Dalvonia.Forms
             
             // Without network backup, the local-drive list must be loaded before browsing so that
             // non-local drives can be told apart. It is loaded only once.
-            if (!Settings.Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup && !LocalDrivesEnumHandler.IsListLoaded)
+            if (!Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup && !LocalDrivesEnumHandler.IsListLoaded)
             {
                 LocalDrivesEnumHandler.LoadLocalDrivesList(false);
             }
 
             _bIsFreeAccount = _settingsObj._OnlineSettings.IsFreeAccount; //free
             toolTip1.SetToolTip(ImgSpaceIconColdOCR, GHelper.GetResourceString("COLD_STORAGE", true));
-            toolTip1.SetToolTip(ImgSpaceIconOCR, Settings.Settings.GetInstance().IsIntelli() ? GHelper.GetResourceString("HOT_STORAGE", true) : GHelper.GetResourceString("INSTANT_STORAGE", true));
+            toolTip1.SetToolTip(ImgSpaceIconOCR, Settings.GetInstance().IsIntelli() ? GHelper.GetResourceString("HOT_STORAGE", true) : GHelper.GetResourceString("INSTANT_STORAGE", true));
 
             btnOCRBack.Visible = true;
 
             // enable/disable buy space button
-            Convert.ToInt32((string)Settings.Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
+            Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
             if (_bIsFreeAccount)
             {
                 if (_settingsObj._OnlineSettings.IsTrial && _settingsObj._OnlineSettings.planType == OnlineSettings.PlanType.UNLIMITED_TRIAL)

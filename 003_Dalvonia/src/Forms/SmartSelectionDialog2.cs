@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Settings;
 using System.Web;
 
 using WX;
@@ -181,7 +180,7 @@ namespace Dalvonia.Forms
         /// <summary>
         /// Settings instance.
         /// </summary>
-        Settings.Settings _settingsObj = Settings.Settings.GetInstance();
+        Settings _settingsObj = Settings.GetInstance();
 
         /// <summary>
         /// LIst of files to upload.

@@ -76,6 +76,27 @@ namespace Platforms
             return null;
         }
 
+        /// <summary>
+        /// 64-bit FNV-1a hash of a path or name, without regard to letter case (as Windows
+        /// compares paths); the key of the program's path tables.
+        /// </summary>
+        public static ulong ComputeHash(string sText)
+        {
+            return ComputeHashEx((sText ?? string.Empty).ToLowerInvariant());
+        }
+
+        /// <summary>64-bit FNV-1a hash of the text's UTF-8 bytes, letter case counting.</summary>
+        public static ulong ComputeHashEx(string sText)
+        {
+            ulong uHash = 14695981039346656037UL;
+            foreach (byte b in System.Text.Encoding.UTF8.GetBytes(sText ?? string.Empty))
+            {
+                uHash ^= b;
+                uHash *= 1099511628211UL;
+            }
+            return uHash;
+        }
+
         /// <summary>Runs a command, waits for it and gives its standard output; returns its exit code, -1 when it cannot start.</summary>
         public static int Execute(string sCommand, string sArguments, out string sOutput)
         {
