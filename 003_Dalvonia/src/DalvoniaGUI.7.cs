@@ -11,6 +11,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
+using SharedLib;
 using System.Xml.XPath;
 using System.Timers;
 using System.Linq;
@@ -31,7 +32,6 @@ using DalvoniaSharedLib;
 using PritaFen;
 
 using ZetaLongPaths;
-using SharedLib;
 
 namespace Dalvonia
 {

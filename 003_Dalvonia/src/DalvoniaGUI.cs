@@ -17,6 +17,7 @@ using System.Runtime.Versioning;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using System.Security.Principal;
+using SharedLib;
 using System.Threading;
 using System.Data;
 using System.Windows.Forms;
@@ -35,7 +36,6 @@ using Dalvonia.CommClient;
 using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
 using Dalvonia.CommonTypes.MachineInfo;
-using SharedLib;
 
 namespace Dalvonia
 {

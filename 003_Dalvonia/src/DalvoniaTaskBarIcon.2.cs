@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.ExceptionServices;
+using SharedLib;
 using System.Security.Cryptography;
 using System.Security.Permissions;
 using System.Threading;
@@ -17,7 +18,6 @@ using DalvoniaWatcher;
 using System.Windows;
 using System.Security.Principal;
 using Dalvonia.CommonTypes;
-using SharedLib;
 
 namespace Dalvonia
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using SharedLib;
 using System.Timers;
 using WX;
 using Color = System.Drawing.Color;
@@ -17,7 +18,6 @@ using DalvoniaSharedLib;
 using Platforms;
 using Process = System.Diagnostics.Process;
 using Dalvonia.Forms;
-using SharedLib;
 
 namespace Dalvonia
 {

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using SharedLib;
 using System.Runtime.InteropServices;
 using System.Net.NetworkInformation;
 using System.Runtime;
@@ -28,7 +29,6 @@ using Dalvonia.BackupManager;
 using Dalvonia.DalvoniaWatcher;
 using Dalvonia.WinUpdater;
 using Dalvonia.MacUpdater;
-using SharedLib;
 
 
 namespace Dalvonia
