@@ -31,6 +31,9 @@ namespace Dalvonia.CommonTypes
         public string Email = string.Empty;
         public string Password = string.Empty;
         public string MachineGUID = string.Empty;
+        public string MachineName = string.Empty;
+        /// <summary>The second e-mail address given at activation.</summary>
+        public string Email3 = string.Empty;
         public string SystemAccount = string.Empty;
         public string EncryptionPassword = string.Empty;
         public string HashedEncryptionPassword = string.Empty;

@@ -346,6 +346,23 @@ namespace Dalvonia
         }
 
         /// <summary>
+        /// Puts the account and computer credentials into this settings object, for the online
+        /// requests made with it. False when the e-mail, password or machine GUID is missing.
+        /// </summary>
+        public bool LoadOnlineSettings(string sEmail, string sPassword, string sMachineGUID, string sMachineName, string sSystemAccount, string sEncryptionPassword, string sEmail3 = "")
+        {
+            _OnlineSettings.Email = sEmail ?? string.Empty;
+            _OnlineSettings.Password = sPassword ?? string.Empty;
+            _OnlineSettings.MachineGUID = sMachineGUID ?? string.Empty;
+            _OnlineSettings.MachineName = sMachineName ?? string.Empty;
+            _OnlineSettings.SystemAccount = sSystemAccount ?? string.Empty;
+            _OnlineSettings.EncryptionPassword = sEncryptionPassword ?? string.Empty;
+            _OnlineSettings.Email3 = sEmail3 ?? string.Empty;
+            return !string.IsNullOrEmpty(_OnlineSettings.Email) && !string.IsNullOrEmpty(_OnlineSettings.Password)
+                && !string.IsNullOrEmpty(_OnlineSettings.MachineGUID);
+        }
+
+        /// <summary>
         /// Writes the user name and password that guard the local (hybrid) copy, or deletes the
         /// file when the protection is off.
         /// </summary>

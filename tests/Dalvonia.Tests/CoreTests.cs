@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// Points the program's data folder at a temporary folder; the shared settings instance is
+    /// moved there too, whoever made it first.
+    /// </summary>
+    static class CoreTestData
+    {
+        static readonly object s_oLock = new object();
+        static string s_sFolder;
+
+        public static Settings Use()
+        {
+            lock (s_oLock)
+            {
+                if (s_sFolder == null)
+                {
+                    s_sFolder = Path.Combine(Path.GetTempPath(), "dalvonia-core-" + Guid.NewGuid().ToString("N"));
+                    Environment.SetEnvironmentVariable(Settings.DATA_FOLDER_ENV, s_sFolder);
+                    Settings.GetInstance().LoadFeaturesXML();
+                }
+                return Settings.GetInstance();
+            }
+        }
+    }
+
+    public class SettingsTests
+    {
+        [Fact]
+        public void Config_state_and_account_are_read_back_by_a_new_instance()
+        {
+            Settings oSettings = CoreTestData.Use();
+            DateTime dFailed = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc);
+            oSettings._Configurations.LastFailedClientAccess = dFailed;
+            oSettings._Configurations.BlockLevelFiles.Add("mail.pst");
+            oSettings.SaveConfig();
+            Assert.True(oSettings.SetState(Settings.ActivationState.FullyActivated));
+            oSettings._OnlineSettings.Email = "user@example.org";
+            oSettings._OnlineSettings.ForcedCaps[1024] = 10;
+            oSettings.SaveUserInfo();
+
+            Settings oAgain = Settings.CreateNewInstance();
+
+            Assert.Equal(dFailed, oAgain._Configurations.LastFailedClientAccess);
+            Assert.Contains("mail.pst", oAgain._Configurations.BlockLevelFiles);
+            Assert.Equal(Settings.ActivationState.REGISTERED, oAgain._State);
+            Assert.Equal("user@example.org", oAgain._OnlineSettings.Email);
+            Assert.Equal(10UL, oAgain._OnlineSettings.ForcedCaps[1024]);
+            // The account holds the password: it is not kept as plain text.
+            Assert.DoesNotContain("user@example.org", File.ReadAllText(oSettings._DalvoniaPaths.UserInfoPath));
+        }
+
+        [Fact]
+        public void Features_file_beside_the_program_gives_values_and_paths()
+        {
+            Settings oSettings = CoreTestData.Use();
+
+            Assert.Equal("15", oSettings.GetValue("AppConfig:PINBypassMins", Settings.SettingsType.Configuration));
+            Assert.Null(oSettings.GetValue("AppConfig:NoSuchValue"));
+            Assert.Equal(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'), oSettings._DalvoniaPaths.RootDirectory.TrimEnd('/', '\\'));
+            Assert.StartsWith(Environment.GetEnvironmentVariable(Settings.DATA_FOLDER_ENV), oSettings._DalvoniaPaths.JobFolder);
+            Assert.True(Directory.Exists(oSettings._DalvoniaPaths.JobFolder));
+        }
+
+        [Fact]
+        public void Program_pictures_load_from_the_embedded_resources()
+        {
+            Assert.NotNull(Dalvonia.Properties.Resources.Smart_Selection_Back);
+        }
+    }
+
+    public class ExternalCommandsTests
+    {
+        [Fact]
+        public void Running_port_is_kept_in_the_job_folder()
+        {
+            Settings oSettings = CoreTestData.Use();
+            ExternalCommandsListner.DALVONIA_DATA_FOLDER_PATH = oSettings._DalvoniaPaths.JobFolder;
+            File.Delete(Path.Combine(oSettings._DalvoniaPaths.JobFolder, ExternalCommandsListner.PORT_INFO_FILE_NAME));
+            Assert.Equal(-1, ExternalCommandsListner.LoadRunningServerPort());
+            Assert.Throws<InvalidOperationException>(() => ExternalCommandsListner.SendClientMessageToServer("-Show"));
+
+            ExternalCommandsListner.SaveRunningPort(40123);
+
+            Assert.Equal(40123, ExternalCommandsListner.LoadRunningServerPort());
+        }
+
+        [Fact]
+        public void Command_reaches_the_port_of_the_running_copy()
+        {
+            Settings oSettings = CoreTestData.Use();
+            ExternalCommandsListner.DALVONIA_DATA_FOLDER_PATH = oSettings._DalvoniaPaths.JobFolder;
+            TcpListener oServer = new TcpListener(IPAddress.Loopback, 0);
+            oServer.Start();
+            try
+            {
+                ExternalCommandsListner.SaveRunningPort(((IPEndPoint)oServer.LocalEndpoint).Port);
+                Task<string> oReceived = Task.Run(() =>
+                {
+                    using (TcpClient oClient = oServer.AcceptTcpClient())
+                    using (MemoryStream oData = new MemoryStream())
+                    {
+                        oClient.GetStream().CopyTo(oData);
+                        return Encoding.Unicode.GetString(oData.ToArray());
+                    }
+                });
+
+                Assert.True(ExternalCommandsListner.SendClientMessageToServer("-Restore \"C:\\a\""));
+
+                Assert.True(oReceived.Wait(10000));
+                Assert.Equal("-Restore \"C:\\a\"", oReceived.Result);
+            }
+            finally
+            {
+                oServer.Stop();
+            }
+        }
+    }
+
+    public class UpdateRegistryTests
+    {
+        const string RUN_ONCE = @"Software\Microsoft\Windows\CurrentVersion\RunOnce";
+
+        [Fact]
+        public void Update_command_is_found_in_run_once_until_removed()
+        {
+            CoreTestData.Use();
+            Registry.CurrentUser.CreateSubKey(RUN_ONCE).Close();
+            try
+            {
+                Assert.True(UpdateRegistryManager.SetUpdateCommandInRegistry("\"C:\\\\Temp\\\\Setup.exe\" /update"));
+
+                // Quotes, doubled backslashes and letter case do not count.
+                Assert.True(UpdateRegistryManager.IsUpdateCommandExist("c:\\temp\\setup.exe /UPDATE"));
+                Assert.False(UpdateRegistryManager.IsUpdateCommandExist("C:\\Temp\\Other.exe /update"));
+
+                Assert.True(UpdateRegistryManager.RemoveUpdateCommandFromRegistry());
+                Assert.False(UpdateRegistryManager.IsUpdateCommandExist("C:\\Temp\\Setup.exe /update"));
+            }
+            finally
+            {
+                using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(RUN_ONCE, true))
+                    oKey.DeleteValue("Cloud Update", false);
+            }
+        }
+    }
+}
