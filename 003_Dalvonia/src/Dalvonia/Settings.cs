@@ -275,6 +275,31 @@ namespace Dalvonia
                 LoadUserInfo();
         }
 
+        /// <summary>
+        /// Reads every stored setting again (features, paths, config, state and, unless told
+        /// not to, the account) before the backup restarts, and points the program log at the
+        /// given file of the logs folder, on or off as the config says. 0 when done, -1 when a
+        /// file could not be read.
+        /// </summary>
+        public int nLoadGlobalSettings(string sLogFileName, bool bReloadUserInfo = true)
+        {
+            try
+            {
+                LoadFeaturesXML();
+                LoadConfigXML();
+                UpdatePaths();
+                LoadState();
+                if (bReloadUserInfo)
+                    LoadUserInfo();
+                CoreStaticMembers.SetLogFile(Path.Combine(_DalvoniaPaths.LogsFolder, sLogFileName), _Configurations.EnableLog);
+                return 0;
+            }
+            catch (Exception)
+            {
+                return -1;
+            }
+        }
+
         public void SaveConfig()
         {
             WriteXml(_DalvoniaPaths.ConfigPath, _Configurations);
