@@ -11,7 +11,6 @@ using System.Xml;
 using GenieLog;
 using Microsoft.Win32;
 using Platforms;
-using Settings;
 using WX;
 using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
@@ -695,8 +694,8 @@ namespace Dalvonia
                 {
                     // File.Delete does not throw for a missing file. Other errors are ignored, so
                     // the restart is still requested.
-                    File.Delete(Settings._settingsClass.GetInstance()._DalvoniaPaths.HybridDBPath);
-                    File.Delete(Settings._settingsClass.GetInstance()._DalvoniaPaths.HybridConfigFile);
+                    File.Delete(Settings.GetInstance()._DalvoniaPaths.HybridDBPath);
+                    File.Delete(Settings.GetInstance()._DalvoniaPaths.HybridConfigFile);
                 }
                 catch (Exception)
                 {
