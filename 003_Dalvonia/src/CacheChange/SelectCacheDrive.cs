@@ -12,6 +12,7 @@ using ZetaLongPaths;
 using ZetaLongPaths.Native;
 
 using Dalvonia.CommonTypes;
+using Platforms;
 
 namespace Dalvonia.CacheChange
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using NativeWifi;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
+using Platforms;
 
 namespace Dalvonia.Forms.Wifi
 {
