@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Runtime.ExceptionServices;
+using SharedLib;
 using System.Security.Cryptography;
 using System.Security.Permissions;
 using System.Threading;
 using System.Timers;
 using Platforms;
-using Settings;
 using WX;
 using DalvoniaSharedLib;
 using DalvoniaWatcher;
@@ -545,7 +545,7 @@ namespace Dalvonia
                 // falls before today's start.
                 DateTime dtNow = DateTime.Now.Date;  //Clear time
                 TimeSpan tims = new TimeSpan(7, 0, 0, 0);
-                Settings.Settings instance = Settings.Settings.GetInstance();
+                Settings instance = Settings.GetInstance();
                 string logsFolder = instance._DalvoniaPaths.LogsFolder;
 
                 //We keep the saved logs for only 7 days

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using SharedLib;
 using System.Timers;
 using WX;
 using Color = System.Drawing.Color;

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using SharedLib;
 using System.Runtime.InteropServices;
 using System.Net.NetworkInformation;
 using System.Runtime;
