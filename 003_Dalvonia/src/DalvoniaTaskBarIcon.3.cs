@@ -35,8 +35,6 @@ namespace Dalvonia
 
         #region member events
         #region Delegates
-        public delegate void OpenDashboardDelegate(Dalvonia.Forms.MainSmall.ViewModes mode);
-        private delegate bool StartRestoreDelegate(bool bInvokeOnMain, bool bContinueCSJob, bool bDelayStartREstore, bool RequestPassCode, string customeArgument);
         #endregion
 
         #region Delegates Handlers

@@ -480,7 +480,7 @@ namespace Dalvonia
 
 					if (!string.IsNullOrEmpty(_CommandLine["Restore"]))
 					{
-                        return DalvoniaErrorCodes.ERROR_APP_UNEXPECTED;
+                        return DalvoniaErrorCodes.GUI_STARTED_IN_RESTORE_MODE;
 					}
 
 					if (!string.IsNullOrEmpty(_CommandLine["StartThrottle"]))
@@ -594,8 +594,8 @@ namespace Dalvonia
 			//Always Register for menu
 			((WX.EvtHandler)WX.App.TheApp).AddEventListener(UpdateTaskbarIconUIEvent<String>.EVT_ID, OnUIContextEventReceived);
 
-			// 0 means init succeeded and the tray should keep running.
-			return 0;
+			// NONE means init succeeded and the tray should keep running.
+			return DalvoniaErrorCodes.NONE;
 		}
 
 		/// <summary>

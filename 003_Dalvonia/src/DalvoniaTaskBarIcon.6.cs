@@ -13,14 +13,8 @@ using System.Drawing;
 
 namespace Dalvonia
 {
-    public class DalvoniaTaskBarIcon : TaskBarIconWithDelegates
+    public partial class DalvoniaTaskBarIcon : TaskBarIconWithDelegates
     {
-        public static DalvoniaBackupManager oBackupManager;
-
-        public static Settings _settingsObj;
-
-        private static MainSmall _MainUI ;
-
         /// <summary>
         /// Handles the account-details reply. Each XML section is applied only when its root node
         /// exists, and every field is parsed in its own try block, so one bad value falls back to a

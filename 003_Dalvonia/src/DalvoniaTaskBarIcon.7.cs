@@ -784,7 +784,6 @@ namespace Dalvonia
 
         #region Update Manager
 
-        delegate bool ShowUpdateUIDelegate(string strMessage);
         static event ShowUpdateUIDelegate _eventShowUpdateUI;
 
 
