@@ -179,7 +179,7 @@ namespace Dalvonia
         private static readonly ManualResetEvent _processExitEvent = new ManualResetEvent(false);
         private static DateTime _healthCheckTime = DateTime.Now;
         private static object _backupManagerLock = new object();
-        private static object _BackupStatusLock = new object();
+        internal static object _BackupStatusLock = new object();
         private static DateTime TimeWhenUpdateFlagReceived = DateTime.MinValue;
         private static object ToastLock = new object();
         private static readonly object DashBoardLock = new object();

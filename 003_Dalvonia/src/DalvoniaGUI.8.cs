@@ -224,7 +224,7 @@ namespace Dalvonia
                     // Windows Forms.
                     if (_ThreadInvokeCESUI == null || !_ThreadInvokeCESUI.IsAlive)
                     {
-                        _ThreadInvokeCESUI = new Thread(() => StartCESThread());
+                        _ThreadInvokeCESUI = new Thread(() => StartCESWizard());
                         _ThreadInvokeCESUI.SetApartmentState(ApartmentState.STA);
                         _ThreadInvokeCESUI.Start();
                     }

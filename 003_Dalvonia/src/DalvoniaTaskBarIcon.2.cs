@@ -533,11 +533,6 @@ namespace Dalvonia
             }
         }
 
-        public static void CheckServerError()
-        {
-            ErrorHandler(DalvoniaErrorCodes.ERROR_SERVER_UPDATESETTINGS_LATEST, false);
-        }
-
         private void CleanLogs()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo(string.Empty);
@@ -790,7 +785,7 @@ namespace Dalvonia
             {
                 if(_AddQueueItemThread == null || !_AddQueueItemThread.IsAlive)
                 {
-                    _AddQueueItemThread = new Thread(() => AddQueueItem());
+                    _AddQueueItemThread = new Thread(() => DalvoniaGUI.AddQueueItem());
                     _AddQueueItemThread.Start();
                 }
                 else

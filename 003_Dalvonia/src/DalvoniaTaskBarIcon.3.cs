@@ -141,7 +141,7 @@ namespace Dalvonia
                     {
                         // The restore launcher runs on its own STA thread. While a previous launch
                         // thread is still alive, a new Restore request is ignored.
-                        _ThreadInvokeRestoreUI = new Thread(() => StartRestoreThread());
+                        _ThreadInvokeRestoreUI = new Thread(() => StartRestore(true, false));
                         _ThreadInvokeRestoreUI.SetApartmentState(ApartmentState.STA);
                         _ThreadInvokeRestoreUI.Start();
                     }
@@ -397,13 +397,6 @@ namespace Dalvonia
         }
         #endregion
 
-        [STAThread]
-        private static void StartRestoreThread()
-        {
-            bool res = StartRestore(true, false);
-            Console.WriteLine("^^ Starting restore results is: " + res);
-        }
-
         #region Custom Functions
 
         public static void start()
@@ -510,7 +503,7 @@ namespace Dalvonia
                
                 if (_AddQueueItemThread == null || !_AddQueueItemThread.IsAlive)
                 {
-                    _AddQueueItemThread = new Thread(() => AddQueueItem());
+                    _AddQueueItemThread = new Thread(() => DalvoniaGUI.AddQueueItem());
                     _AddQueueItemThread.Start();
                 }
                 else
@@ -648,7 +641,7 @@ namespace Dalvonia
                                         // is woken through the sync event instead.
                                         if (_AddQueueItemThread == null || !_AddQueueItemThread.IsAlive)
                                         {
-                                            _AddQueueItemThread = new Thread(() => AddQueueItem());
+                                            _AddQueueItemThread = new Thread(() => DalvoniaGUI.AddQueueItem());
                                             _AddQueueItemThread.Start();
                                         }
                                         else
@@ -817,6 +810,7 @@ namespace Dalvonia
             }
 
             oBackupManager = new DalvoniaBackupManager();
+            DalvoniaGUI.oBackupManager = oBackupManager;
 
             oBackupManager._actionProgress += new SharedEvents.ActionProgressDelegate(oBackupManager__actionProgress);
             oBackupManager._actionError += new SharedEvents.ActionErrorDelegate(oBackupManager__actionError);
@@ -826,7 +820,7 @@ namespace Dalvonia
             oBackupManager._SendUIStatus += new SharedEvents.BackupManagerSendUIStatusDelegate(OnBackupStatusUpdate);
             // _actionError has two subscribers, and both are called on each error.
             oBackupManager._actionError += new SharedEvents.ActionErrorDelegate(OnBackupError);
-            oBackupManager.CheckCache += OnBackupCacheCheck;
+            oBackupManager.CheckCache += DalvoniaGUI.OnBackupCacheCheck;
             // Without bStartBackup, the manager is only wired up and no scan is queued.
             if(bStartBackup)
                 oBackupManager.vStartBackup(ScanType.EScanTypeRunNow, true);
@@ -843,134 +837,6 @@ namespace Dalvonia
                 return false;
 
             return _MainUI.VerifyPolicyEncryption();
-        }
-
-        private static void OnBackupCacheCheck()
-        {
-            // The backup is aborted inside the lock before scanning, so no backup thread writes
-            // cache files while orphans are deleted. It is started again only after cleanup, and
-            // the health-check time is reset at that point.
-            lock (_backupManagerLock)
-            {
-                CoreStaticMembers.ologger.LogToFile("Check Cache Event received");
-                oBackupManager.vAbortbackup(false);
-                // The key is the bare file name without folder, so a cache file and a temp file
-                // with the same name pair with each other.
-                Dictionary<string, List<string>> allFiles = new Dictionary<string, List<string>>();
-                string[] cacheFiles = Directory.GetFiles(Settings.GetInstance()._DalvoniaPaths.BackupCacheDirectory);
-                string[] tempFiles = Directory.GetFiles(Settings.GetInstance()._DalvoniaPaths.DeDupTempFolderPath);
-
-                foreach (string file in cacheFiles)
-                {
-                    //remove ._gsxml and/or .gsxml variations
-                    string filePath = RemoveUnwantedExtensions(file);
-                    if(string.IsNullOrEmpty(filePath))
-                        filePath = file;
-                    string fileName = Path.GetFileNameWithoutExtension(filePath);
-                    if (string.IsNullOrEmpty(fileName))
-                    {
-                        continue;
-                    }
-                    List<string> existingFiles;
-
-                    if (allFiles.TryGetValue(fileName, out existingFiles))
-                    {
-                        if (existingFiles == null)
-                            existingFiles = new List<string>();
-
-                        existingFiles.Add(file);
-                        allFiles[fileName] = existingFiles;
-                    }
-                    else
-                    {
-                        existingFiles = new List<string>() { file };
-                        allFiles[fileName] = existingFiles;
-                    }
-                }
-
-                // Temp files go into the same dictionary as cache files, so a pair may span both
-                // folders.
-                foreach (string file in tempFiles)
-                {
-                    string filePath = RemoveUnwantedExtensions(file);
-                    if(string.IsNullOrEmpty(filePath))
-                        filePath = file;
-                    string fileName = Path.GetFileNameWithoutExtension(filePath);
-                    if (string.IsNullOrEmpty(fileName))
-                    {
-                        continue;
-                    }
-                    List<string> existingFiles;
-
-                    if (allFiles.TryGetValue(fileName, out existingFiles))
-                    {
-                        if (existingFiles == null)
-                            existingFiles = new List<string>();
-
-                        existingFiles.Add(file);
-                        allFiles[fileName] = existingFiles;
-                    }
-                    else
-                    {
-                        existingFiles = new List<string>() { file };
-                        allFiles[fileName] = existingFiles;
-                    }
-                }
-                foreach (KeyValuePair<string, List<string>> item in allFiles)
-                {
-                    // A base name found two or more times across the cache and dedup temp folders
-                    // counts as a matched pair and is kept. A name seen once is orphaned, and
-                    // every file under it is deleted. For example, "abc.dat" in the cache and
-                    // "abc.gsxml" in temp both map to "abc" and are kept, while a lone "xyz.gsxml"
-                    // is removed.
-                    if (item.Value.Count >= 2)
-                    {
-                        continue;
-                    }
-
-                    foreach (string file in item.Value)
-                    {
-                        CoreStaticMembers.ologger.LogError("Found a non paired file in cache: " + file);
-
-                        try
-                        {
-                            CoreStaticMembers.ologger.LogError("Deleting non paired file in cache: " + file);
-                            File.Delete(file);
-                        }
-                        catch (Exception e)
-                        {
-                            CoreStaticMembers.ologger.LogException("Failed deleting file: " + file, e);
-                        }
-                    }
-                }
-
-                CoreStaticMembers.ologger.LogToFile("Resetting online threads");
-                oBackupManager.vStartBackup(ScanType.EScanTypeRunNow, true);
-                oBackupManager.vStartBackupNow();
-                _healthCheckTime = DateTime.Now;
-            }
-        }
-
-        static string RemoveUnwantedExtensions(string path)
-        {
-            string pathWithoutExtension = path;
-            // The ".gsxml" test does not match a "._gsxml" name, because its last six characters
-            // are "_gsxml". The two branches never overlap.
-            if (path.EndsWith(".gsxml", true, CultureInfo.CurrentCulture))
-            {
-                int indexOfExtension = path.LastIndexOf(".gsxml");
-                // A check greater than zero leaves a path unchanged when it consists only of the
-                // suffix. An empty result then falls back to the original file in the callers.
-                if (indexOfExtension > 0)
-                    pathWithoutExtension = path.Remove(indexOfExtension, ".gsxml".Length);
-            }
-            else if (path.EndsWith("._gsxml", true, CultureInfo.CurrentCulture))
-            {
-                int indexOfExtension = path.LastIndexOf("._gsxml");
-                if (indexOfExtension > 0)
-                    pathWithoutExtension = path.Remove(indexOfExtension, "._gsxml".Length);
-            }
-            return pathWithoutExtension;
         }
 
 

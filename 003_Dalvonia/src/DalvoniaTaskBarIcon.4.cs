@@ -165,53 +165,6 @@ namespace Dalvonia
 		    return false;
         }
 
-        public static void ShowPendingFilesPublic(bool bShowTaskIcon = false)
-        {
-            ShowPendingFiles(bShowTaskIcon);
-        }
-
-        public static event ShowPendingFilesDelegate _eventShowPendingFiles;
-	    static void ShowPendingFiles(bool bShowTaskIcon = false)
-        {
-            // A dialog that already exists is reused. A visible one is brought to front, and a
-            // hidden one is shown modally again.
-            if(_PendingFilesDialog != null)
-            {
-                if (_PendingFilesDialog.Visible)
-                {
-                    _PendingFilesDialog.Raise();
-                    _PendingFilesDialog.Focus();
-                }
-                else
-                {
-                    _PendingFilesDialog.ShowModal();
-                }
-            }
-            else
-            {
-                _PendingFilesDialog = null;
-                Console.WriteLine("............. Create new Pending  dialog , then show");
-                // When the dashboard is visible the new dialog is parented to it and centred on
-                // it. Otherwise it has no parent and is centred on the screen.
-                if (_MainUI != null && _MainUI.Visible)
-                {
-                    Console.WriteLine("............. Main UI is not null, and Visible...");
-                    _PendingFilesDialog = new PendingFiles(_MainUI);
-                    _PendingFilesDialog.Size = new System.Drawing.Size(590, 412);
-                    _PendingFilesDialog.Layout();
-                    _PendingFilesDialog.CenterOnParent();
-                }
-                else
-                {
-                    _PendingFilesDialog = new PendingFiles(null);
-                    _PendingFilesDialog.Size = new System.Drawing.Size(590, 412);
-                    _PendingFilesDialog.Layout();
-                    _PendingFilesDialog.CentreOnScreen();
-                }
-                _PendingFilesDialog.ShowModal();
-            }
-		}
-
 		private static void oBackupManager__UserUpdateFlagsComplete(int nFlags)
 		{
 			UserFlags userFlags = new UserFlags(nFlags);

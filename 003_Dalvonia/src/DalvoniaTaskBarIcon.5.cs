@@ -241,56 +241,6 @@ namespace Dalvonia
             policyobj.GetPolicy();
         }
 
-        public static void AbortQueueItems()
-        {
-            CoreStaticMembers.ologger.LogToFile("Aborting adding queue items");
-            // Abort followed by Join blocks until the queue thread has actually ended, so nothing
-            // is still adding items when the policy is applied.
-            if (_AddQueueItemThread != null)
-            {
-                _AddQueueItemThread.Abort();
-                _AddQueueItemThread.Join();
-            }
-            CoreStaticMembers.ologger.LogToFile("Adding queue items aborted successfully");
-
-            // Resetting the event tells other processes that queue adding is no longer in
-            // progress, because the aborted thread never reached its own reset.
-            if (_eventCMSync != null)
-                _eventCMSync.Reset();
-        }
-
-        private static void AddQueueItem()
-        {
-            // Inform other process that we started adding queue items
-            if (_eventCMSync != null)
-                _eventCMSync.Set();
-
-            DataQueueHandler dataqOBJ = new DataQueueHandler(oBackupManager);
-            dataqOBJ.AddQueueItem();
-
-            // Inform other processes that we are done
-            if (_eventCMSync != null)
-                _eventCMSync.Reset();
-
-            // The backup is resumed only in interval mode, and only when it is neither stopped nor
-            // paused. An initializing backup is resumed but not started at once.
-            if (_settingsObj._Configurations.EnableBackupInterval)
-            {
-                if (oBackupManager != null)
-                {
-                    BackupManagerStatus manStatus = oBackupManager.GetBackupManagerStatus();
-                    if ((manStatus != BackupManagerStatus.STOPPED)
-                        && (manStatus != BackupManagerStatus.PAUSED)
-                        )
-                    {
-                        oBackupManager.vResumeBackup();
-                        if ((manStatus != BackupManagerStatus.INITIALIZING))
-                            oBackupManager.vStartBackupNow();
-                    }
-                }
-            }
-        }
-
         /// <summary>
         /// Compares the policy saved on disk with the new one. It must run before ApplyPolicy
         /// overwrites the saved file, or both documents would be equal. Every node read here must
@@ -586,7 +536,7 @@ namespace Dalvonia
                 CoreStaticMembers.ologger.LogToFile("Applying new policy");
                 // Queue adding is stopped before the policy is applied, so no items are queued
                 // under the old settings.
-                AbortQueueItems();
+                DalvoniaGUI.AbortQueueItems();
                 curPolicy.ApplyPolicy(NewPolicyXML, false, false);
                 Policy.ApplyOnRegistry(_settingsObj._Configurations.AllowBackupMarkers, _settingsObj._Configurations.EnableContextMenu);
             }
@@ -731,11 +681,6 @@ namespace Dalvonia
         }
 
         private static event ShowBalloonDelegate _evenShowBalloon;
-
-        public static void ShowRunningBalloonPublic()
-        {
-            _evenShowBalloon();
-        }
 
         private static void ShowRunningBalloon()
         {

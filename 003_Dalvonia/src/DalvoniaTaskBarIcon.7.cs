@@ -784,8 +784,6 @@ namespace Dalvonia
 
         #region Update Manager
 
-        static event ShowUpdateUIDelegate _eventShowUpdateUI;
-
 
 
         #endregion

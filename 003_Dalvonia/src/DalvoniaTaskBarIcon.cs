@@ -139,8 +139,6 @@ namespace Dalvonia
 
             eventShowError += new DalvoniaTaskBarIcon.ShowErrorDialogDelegate(ShowError);
             _eventOpenDash += new DalvoniaTaskBarIcon.OpenDashboardDelegate(OpenDashBoard);
-            _eventShowUpdateUI += new DalvoniaTaskBarIcon.ShowUpdateUIDelegate(ShowUpdateUI);
-            _eventShowPendingFiles += new DalvoniaTaskBarIcon.ShowPendingFilesDelegate(ShowPendingFiles);
             _eventResetOnlineError += new DalvoniaTaskBarIcon.ResetOnlineErrorDelegate(ResetOnlineError);
             _evenShowBalloon += new DalvoniaTaskBarIcon.ShowBalloonDelegate(ShowRunningBalloon);
             _eventStartRestore += new DalvoniaTaskBarIcon.StartRestoreDelegate(StartRestore);
@@ -159,7 +157,7 @@ namespace Dalvonia
                 // Starts the restore thread only if none is alive, so a second call never opens a
                 // second restore UI.
                 if (_ThreadInvokeRestoreUI == null || !_ThreadInvokeRestoreUI.IsAlive) {
-                    _ThreadInvokeRestoreUI = new Thread(() => StartRestoreThread());
+                    _ThreadInvokeRestoreUI = new Thread(() => StartRestore(true, false));
                     _ThreadInvokeRestoreUI.SetApartmentState(ApartmentState.STA);
                     _ThreadInvokeRestoreUI.Start();
                 }
@@ -435,7 +433,7 @@ namespace Dalvonia
                     {
                         if (IsServerLogonError())
                         {
-                            CheckServerError();
+                            DalvoniaGUI.CheckServerError();
 
                         }
                     }

@@ -81,7 +81,7 @@ namespace Dalvonia
         private Boolean bStop = true;
         private bool _bTest = false;
         private Object UIStatusLock = new Object();
-        private Object _BackupStatusLock = new Object();
+        private Object _BackupStatusLock = DalvoniaGUI._BackupStatusLock;
         DateTime _lastBallonShowed = new DateTime(0);
         private object _trialCheckLock = new object();
 
@@ -162,30 +162,6 @@ namespace Dalvonia
                 Command = MenuCommands.None;
             }
             public MenuCommands Command { get; set; }
-        }
-
-        private class BackupStatus
-        {
-            public BackupStatus()
-            {
-                OnlineError = DalvoniaErrorCodes.Success;
-                protectionLevel = ProtectionLevel.Semi_Protected;
-                PendingFilesCount = 0;
-                UsedSpace = 0;
-                TotalSpace = 0;
-                FileName = string.Empty;
-                FileProgressPercentage = 0;
-                ProgressState = BackupProgressState.Completed;
-            }
-
-            public DalvoniaErrorCodes OnlineError;
-            public ProtectionLevel protectionLevel;
-            public ulong PendingFilesCount;
-            public ulong UsedSpace;
-            public ulong TotalSpace;
-            public string FileName;
-            public UInt32 FileProgressPercentage;
-            public BackupProgressState ProgressState;
         }
 
         private delegate void TrayClickHandlerDelegate(object sender, EventArgs e);
@@ -2684,9 +2660,7 @@ namespace Dalvonia
 
         public void ResetOnlineError()
         {
-            // This locks on the status object itself, not on _BackupStatusLock, so it does not
-            // exclude the writers that use that lock.
-            lock(DalvoniaGUI._lastBackupStatus)
+            lock(_BackupStatusLock)
             {
                 DalvoniaGUI._lastBackupStatus.OnlineError = DalvoniaErrorCodes.Success;
             }
