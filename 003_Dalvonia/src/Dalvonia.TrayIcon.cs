@@ -157,7 +157,7 @@ namespace Dalvonia
         /// </summary>
         private delegate bool StartRestoreDelegate(bool bInvokeOnMain,bool ContinueCSJob, bool bDelayStartRestore, bool RequestPassCode, string customArg = "");
         public delegate void OpenDashboardDelegate(MainSmall.ViewModes mode);
-        private delegate void ShowErrorDialogDelegate(ErrorForm.ErrorType type);
+        private delegate void ShowErrorDialogDelegate(ErrorType type);
         private delegate void ShowBalloonDelegate();
         private delegate void ResetOnlineErrorDelegate();
         private delegate void OpenDashDelegate(object sender, WX.Event e);

@@ -561,7 +561,7 @@ namespace Dalvonia
         /// Only one remote-restore request runs at a time. A flag that arrives while one is still
         /// in flight is dropped, not queued.
         /// </summary>
-        private static void GetRemoteRestoreCommands()
+        internal static void GetRemoteRestoreCommands()
         {
             if ((_remoteRestoreThread != null) &&
                 _remoteRestoreThread.IsAlive)
@@ -737,21 +737,21 @@ namespace Dalvonia
         /// Deletes the zflg.bin marker and empties the whole logs folder, so non-forced logs in
         /// that folder are removed too.
         /// </summary>
-        private static void DeleteForcedLogs()
+        internal static void DeleteForcedLogs()
         {
             string forcedLogFileName = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "zflg.bin");
 
             ZlpIOHelper.DeleteFile(forcedLogFileName);
             DalvoniaSharedLib.PathHelper.EmptyDirectory(_settingsObj._DalvoniaPaths.LogsFolder);
         }
-        private static bool IsForcedLogs()
+        internal static bool IsForcedLogs()
         {
             string forcedLogFileName = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "zflg.bin");
 
             return ZlpIOHelper.FileExists(forcedLogFileName);
         }
 
-        private static void SaveForcedLogs()
+        internal static void SaveForcedLogs()
         {
             string forcedLogFileName = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "zflg.bin");
             ZlpFileInfo l_cFile = new ZlpFileInfo(forcedLogFileName);
@@ -763,7 +763,7 @@ namespace Dalvonia
                 stream.Close();
         }
 
-        private static DateTime GetForcedLogCreationDate()
+        internal static DateTime GetForcedLogCreationDate()
         {
             string forcedLogFileName = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "zflg.bin");
 
@@ -806,7 +806,7 @@ namespace Dalvonia
         /// If more than one flag file exists, the first match wins in this order: start-backup,
         /// then no-backup, then after-day.
         /// </summary>
-        private static UserFlags.FlagsNumbers GetForcedLogsFlags()
+        internal static UserFlags.FlagsNumbers GetForcedLogsFlags()
         {
             string forcedLogStartBackupFlag = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "fbl.bin");
             string forcedLogNoBackupFlag = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "nbl.bin");
@@ -824,7 +824,7 @@ namespace Dalvonia
             return UserFlags.FlagsNumbers.None;
         }
 
-        private static void DeleteForcedLogsFlags()
+        internal static void DeleteForcedLogsFlags()
         {
             string forcedLogStartBackupFlag = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "fbl.bin");
             string forcedLogNoBackupFlag = ZlpPathHelper.Combine(_settingsObj._DalvoniaPaths.JobFolder, "nbl.bin");

@@ -40,9 +40,9 @@ namespace Dalvonia
             // An empty culture name gives the invariant culture, so this thread formats values the
             // same way whatever the user's regional settings are.
             Thread.CurrentThread.CurrentCulture = new CultureInfo(string.Empty);
-            ErrorForm DF = new ErrorForm(ErrorType.PolicyRemoved) { ShowInTaskbar = true, StartPosition = FormStartPosition.CenterScreen };
+            Forms.ErrorForm DF = new Forms.ErrorForm(ErrorType.PolicyRemoved) { ShowInTaskbar = true, StartPosition = FormStartPosition.CenterScreen };
             var result = DF.ShowDialog();
-            if (result == DialogResult.OK && sysTray != null)
+            if (result == WX.ShowModalResults.OK && sysTray != null)
             {
                 sysTray.OpenDashExt(MainSmall.ViewModes.ModeSmartSelection);
             }

@@ -370,7 +370,7 @@ namespace Dalvonia
                     // chain.
                     if (!Settings.GetInstance().IsSystemBackup())
                     {
-                        sysTray.OpenDashExt(ViewModes.DetermineMode);
+                        sysTray.OpenDashExt(Forms.MainSmall.ViewModes.DetermineMode);
                         return;
                     }
                 }
@@ -952,7 +952,7 @@ namespace Dalvonia
 
             // A deployment install opens the activation mapping view. Otherwise the dashboard
             // decides the view.
-            OpenDashBoard(IsDeployment() ? ViewModes.MapForActivation : ViewModes.DetermineMode);
+            OpenDashBoard(IsDeployment() ? Forms.MainSmall.ViewModes.MapForActivation : Forms.MainSmall.ViewModes.DetermineMode);
 
             if (oBackupManager == null || !oBackupManager.IsBackupInitialized())
             {
@@ -976,7 +976,7 @@ namespace Dalvonia
                 return;
             }
 
-            ErrorType error = ErrorForm.GetErrorType(code);
+            ErrorType error = Forms.ErrorForm.GetErrorType(code);
 
             if (error != ErrorType.NotImplemented || code == DalvoniaErrorCodes.PasscodeRequired || code == DalvoniaErrorCodes.Permit_LowDiskSpace)
             {

@@ -127,10 +127,10 @@ namespace Dalvonia
         /// </summary>
         public static void ShowComplexActivationError(DalvoniaErrorCodes code)
         {
-            ErrorType errType = ErrorForm.GetErrorType(code);
+            ErrorType errType = Forms.ErrorForm.GetErrorType(code);
             if (errType != ErrorType.NotImplemented)
             {
-                ErrorForm err = new ErrorForm(errType);
+                Forms.ErrorForm err = new Forms.ErrorForm(errType);
                 err.StartPosition = FormStartPosition.CenterParent;
                 err.ShowDialog();
             }
@@ -174,7 +174,7 @@ namespace Dalvonia
 
             if (!isSameError)
             {
-                _errForm = new ErrorForm(type);
+                _errForm = new Forms.ErrorForm(type);
                 _errForm.WindowState = FormWindowState.Normal;
                 _errForm.BringToFront();
                 _errForm.Focus();

@@ -76,7 +76,7 @@ namespace Dalvonia
         public static int nLastPendingCount = 0;
         public static string slastProgressMessage = null;
         public static ProtectionLevel enumLastPL;
-        static ErrorForm _errForm;
+        static Forms.ErrorForm _errForm;
         static Dalvonia.CopyEncryptAndShipWizard.CESDashboardNotifications _cesErrForm;
 
         public static BackupStatusReport _reportManager;

@@ -725,7 +725,7 @@ namespace Dalvonia
 
         private static void CheckLogsFlags()
         {
-            UserFlags.FlagsNumbers forcedFlags = GetForcedLogsFlags();
+            UserFlags.FlagsNumbers forcedFlags = DalvoniaGUI.GetForcedLogsFlags();
             // LAST_LOG_FLAG means no forced log flag is set, so the log timer handler is not run.
             if (forcedFlags == UserFlags.FlagsNumbers.LAST_LOG_FLAG)
                 return;

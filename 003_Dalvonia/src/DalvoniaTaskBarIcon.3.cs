@@ -483,8 +483,8 @@ namespace Dalvonia
         }
         public void Close()
         {
-            if (!_MainUI.IsNull())
-                _MainUI.Destroy();
+            if (_MainUI != null)
+                _MainUI.Dispose();
         }
         #endregion
 
@@ -711,7 +711,7 @@ namespace Dalvonia
                                 // The first-backup phase is marked finished before the user flags
                                 // are refreshed.
                                 _IsFirstBackupThread = false;
-                                GetUserFlags(false, false);
+                                DalvoniaGUI.GetUserFlags(false, false);
                             }
 
                             break;
@@ -918,10 +918,10 @@ namespace Dalvonia
                     {
                         if (_MainUI != null)
                         {
-                            _MainUI.SetFocus();
-                            _MainUI.Raise();
+                            _MainUI.Focus();
+                            _MainUI.BringToFront();
                             _MainUI.Show();
-                            _MainUI.Iconize(false);
+                            _MainUI.WindowState = System.Windows.Forms.FormWindowState.Normal;
                         }
 
                         Settings _settings = Settings.GetInstance();
@@ -933,10 +933,10 @@ namespace Dalvonia
                     }
                     else
                     {
-                        _MainUI.SetFocus();
-                        _MainUI.Raise();
+                        _MainUI.Focus();
+                        _MainUI.BringToFront();
                         _MainUI.Show();
-                        _MainUI.Iconize(false);
+                        _MainUI.WindowState = System.Windows.Forms.FormWindowState.Normal;
                     }
                     return;
                 }
@@ -951,20 +951,20 @@ namespace Dalvonia
                     GC.Collect();
                     _MainUI = new MainSmall(null, null);
                     
-                    MenuBar _menuBar = new MenuBar();
-                    _MainUI.MenuBar = _menuBar;
+                    System.Windows.Forms.MenuStrip _menuBar = new System.Windows.Forms.MenuStrip();
+                    _MainUI.MainMenuStrip = _menuBar;
                 }
 
                 _MainUI.IsDead = false;
                 // Each new show resets the window to 850 by 650 and centres it.
-                _MainUI.SetSize(850, 650);
+                _MainUI.Size = new System.Drawing.Size(850, 650);
                 _MainUI.SetMode(mode);
-                _MainUI.CenterOnScreen();
-                _MainUI.SetFocus();
+                _MainUI.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+                _MainUI.Focus();
 
-                _MainUI.Raise();
+                _MainUI.BringToFront();
                 _MainUI.Show();
-                _MainUI.Iconize(false);
+                _MainUI.WindowState = System.Windows.Forms.FormWindowState.Normal;
             }
             return;
         }

@@ -72,7 +72,7 @@ namespace Dalvonia
                     {
                         _MainUI.SwitchMode(mode);
                     }
-                    _MainUI.Raise();
+                    _MainUI.BringToFront();
                     _MainUI.Focus();
                     return;
                 }
@@ -86,15 +86,15 @@ namespace Dalvonia
                     _MainUI = null;
                     System.GC.Collect();
                     _MainUI = new MainSmall(null, null);
-                    MenuBar MainMenubar = new MenuBar();
-                    _MainUI.MenuBar = MainMenubar;
+                    System.Windows.Forms.MenuStrip MainMenubar = new System.Windows.Forms.MenuStrip();
+                    _MainUI.MainMenuStrip = MainMenubar;
                 }
 
 
                 _MainUI.IsDead = false;
-                _MainUI.SetSize(850, 650);
+                _MainUI.Size = new System.Drawing.Size(850, 650);
                 _MainUI.SetMode(mode);
-                _MainUI.CenterOnScreen();
+                _MainUI.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                 _MainUI.Show();
             }
         }
@@ -172,7 +172,7 @@ namespace Dalvonia
 			// A software-updated flag triggers a full flag refresh. Otherwise the numeric flags
 			// are parsed locally from their decimal string.
 			if (userFlags.IsSoftwareUpdated)
-				GetUserFlags(true, false);
+				DalvoniaGUI.GetUserFlags(true, false);
 			else
 				ParseUserFlags(nFlags.ToString(), null, null, false, false, false);
 		}
@@ -676,12 +676,12 @@ namespace Dalvonia
 				if (eMode == eunmCPUMode.eunmAUTO)
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-					EvtMenu(i - 1, SitchCPUModes);
+					EvtMenu(i - 1, SwitchCPUModes);
 				}
 				else
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_SMART_MODE", true));
-					EvtMenu(i - 1, SitchCPUModes);
+					EvtMenu(i - 1, SwitchCPUModes);
 				}
 
             }
@@ -723,7 +723,7 @@ namespace Dalvonia
 
                 
 				itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-                EvtMenu(i - 1, SitchCPUModes);
+                EvtMenu(i - 1, SwitchCPUModes);
                 itemTurbo_Smart.Enabled = false;
                 ((Program)WX.App.TheApp).bSmartMode = true;
             }
@@ -768,7 +768,7 @@ namespace Dalvonia
                 EvtMenu(i-1, StartAnimationTimer);
 
                 menu.Append(i++, "Stop Animation");
-                EvtMenu(i - 1, WX_StopAnimationTimer);
+                EvtMenu(i - 1, StopAnimationTimer);
 
                 menu.Append(i++, "Set Warning State");
                 EvtMenu(i - 1, WarningIconHandler);

@@ -711,7 +711,7 @@ namespace Dalvonia
 
             // This is always false, so the dialog is always shown.
             bool bIsRemWindowVisible = false;
-            ErrorForm.ErrorType eErrType = ErrorForm.ErrorType.PolicyRemoved;
+            ErrorType eErrType = ErrorType.PolicyRemoved;
 
             if (!bIsRemWindowVisible)
             {
@@ -725,12 +725,12 @@ namespace Dalvonia
                     if (_MainUI != null && _MainUI.Visible)
                     {
                         System.Console.WriteLine("Create Error Form Instance with MainUI Parent");
-                        _errForm = new ErrorForm(_MainUI, eErrType);
+                        _errForm = new Forms.ErrorForm(null, eErrType);
                     }
                     else
                     {
                         System.Console.WriteLine("Create Error Form Instance with NULL Parent");
-                        _errForm = new ErrorForm(null, eErrType);
+                        _errForm = new Forms.ErrorForm(null, eErrType);
                     }
                 }
                 else
@@ -828,15 +828,15 @@ namespace Dalvonia
                 _logsElapsedTimer.Stop();
                 _logsElapsedTimer = null;
             }
-            if (IsForcedLogs())
+            if (DalvoniaGUI.IsForcedLogs())
             {
-                DeleteForcedLogs();
+                DalvoniaGUI.DeleteForcedLogs();
                 _settingsObj._Configurations.EnableLog = false;
                 _settingsObj.SaveConfig();
                 oBackupManager.vReloadLogSettings();
             }
 
-            DeleteForcedLogsFlags();
+            DalvoniaGUI.DeleteForcedLogsFlags();
         }
         #endregion
 
@@ -882,7 +882,7 @@ namespace Dalvonia
 
                     if (userFlags.IsRemoteRestore)
                     {
-                        GetRemoteRestoreCommands();
+                        DalvoniaGUI.GetRemoteRestoreCommands();
                     }
 
                     bool isResetMachineUsage = false;
@@ -969,7 +969,7 @@ namespace Dalvonia
                             }
                             else
                             {
-                                SetUpdateFlag(false);
+                                DalvoniaGUI.SetUpdateFlag(false);
                             }
                         }
                     }
@@ -977,7 +977,7 @@ namespace Dalvonia
                     if (userFlags.IsSendLogsNoBackup || userFlags.IsSendLogsStartBackup || userFlags.IsSendLogsAfterDay)
                     {
 
-                        UserFlags.FlagsNumbers forcedLogChanges = GetForcedLogsFlags();
+                        UserFlags.FlagsNumbers forcedLogChanges = DalvoniaGUI.GetForcedLogsFlags();
                         bool startLog = false;
                         // Logging is switched on only if it was off. startLog records this, so the
                         // backup is restarted only when a fresh log needs to capture it.
@@ -988,7 +988,7 @@ namespace Dalvonia
                             startLog = true;
 
                         }
-                        SaveForcedLogs();
+                        DalvoniaGUI.SaveForcedLogs();
 
                         oBackupManager.vReloadLogSettings();
 
@@ -1039,7 +1039,7 @@ namespace Dalvonia
                         oBackupManager.vAbortbackup(true);
                     }
 
-                    DateTime endDate = GetForcedLogCreationDate();
+                    DateTime endDate = DalvoniaGUI.GetForcedLogCreationDate();
                     // DateTime.MinValue means no forced-log session exists.
                     if (endDate > DateTime.MinValue)
                     {
@@ -1079,7 +1079,7 @@ namespace Dalvonia
                         // deleted and logging is turned off, even if sending failed.
                         if (minutes >= Settings.GetInstance().ForcedLogsKeepSpanInMinutes())
                         {
-                            DeleteForcedLogs();
+                            DalvoniaGUI.DeleteForcedLogs();
                             _settingsObj._Configurations.EnableLog = false;
                             _settingsObj.SaveConfig();
                             oBackupManager.vReloadLogSettings();

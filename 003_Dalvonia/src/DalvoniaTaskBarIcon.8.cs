@@ -125,12 +125,12 @@ namespace Dalvonia
                 return;
             }
 
-            ErrorForm.ErrorType type = ErrorForm.GetErrorType(code);
+            ErrorType type = Forms.ErrorForm.GetErrorType(code);
             CoreStaticMembers.ologger.LogToFile("Setting global online error code " + code.ToString());
             CoreStaticMembers.ologger.LogToFile("Online Error type:" + type.ToString());
             // Authentication-needed and CES low-space codes pass even though they have no error
             // form type, because they are handled here without ShowErrorDialog.
-            if (type != ErrorForm.ErrorType.NotImplemented || (code == DalvoniaErrorCodes.ERROR_SVR_AUTHENTICATION_NEEDED || code == DalvoniaErrorCodes.ERROR_LOW_SPACE_CES))
+            if (type != ErrorType.NotImplemented || (code == DalvoniaErrorCodes.ERROR_SVR_AUTHENTICATION_NEEDED || code == DalvoniaErrorCodes.ERROR_LOW_SPACE_CES))
             {
                 if (bForce)
                 {
@@ -597,7 +597,7 @@ namespace Dalvonia
         /// Shows the error form on the UI thread, reusing the open form when it already shows this
         /// type and replacing it otherwise.
         /// </summary>
-        private void ShowErrorInGUI(ErrorForm.ErrorType type)
+        private void ShowErrorInGUI(ErrorType type)
         {
             Console.WriteLine("ShowErrorInGUI ....");
 
@@ -622,14 +622,14 @@ namespace Dalvonia
                     if (_MainUI != null && _MainUI.Visible)
                     {
                         Console.WriteLine("Create Error Form Instance with MainUI Parent");
-                        _errForm = new ErrorForm(_MainUI, type);
+                        _errForm = new Forms.ErrorForm(null, type);
                         Console.WriteLine("Center to MainUI Parent");
                         _errForm.CenterOnParent();
                     }
                     else
                     {
                         Console.WriteLine("Create Error Form Instance with NULL Parent");
-                        _errForm = new ErrorForm(null, type);
+                        _errForm = new Forms.ErrorForm(null, type);
                         Console.WriteLine("Center On Screen");
                         _errForm.CenterOnScreen();
                     }
@@ -645,7 +645,7 @@ namespace Dalvonia
                 }
                 // The reset handler is added each time the form is shown, so a reused form
                 // accumulates subscriptions.
-                _errForm.eventResetError += new ErrorForm.ResetOnlineError(ResetOnlineErrorPublic);
+                _errForm.eventResetError += new Forms.ErrorForm.ResetOnlineError(ResetOnlineErrorPublic);
                 _errForm.ShowModal();
             }
         }
@@ -657,13 +657,13 @@ namespace Dalvonia
                 return;
 
             if(updateEvt.AssocieatedData != null)
-                ShowErrorInGUI((ErrorForm.ErrorType)updateEvt.AssocieatedData); 
+                ShowErrorInGUI((ErrorType)updateEvt.AssocieatedData); 
         }
 
         /// <summary>
         /// Marshals to the UI thread when needed, then shows the error form non-modally.
         /// </summary>
-        private static void ShowError(ErrorForm.ErrorType type)
+        private static void ShowError(ErrorType type)
         {
             Console.WriteLine("ShowError:: Now Will Add Pending Event for Show Error In GUI . with type : {0}", type);
 
@@ -695,19 +695,19 @@ namespace Dalvonia
                     if (_MainUI != null && _MainUI.Visible)
                     {
                         Console.WriteLine("Create Error Form Instance with MainUI Parent");
-                        _errForm = new ErrorForm(_MainUI, type);
+                        _errForm = new Forms.ErrorForm(null, type);
                         Console.WriteLine("Center to MainUI Parent");
                         _errForm.CenterOnParent();
                     }
                     else
                     {
                         Console.WriteLine("Create Error Form Instance with NULL Parent");
-                        _errForm = new ErrorForm(null, type);
+                        _errForm = new Forms.ErrorForm(null, type);
                         Console.WriteLine("Center On Screen");
                         _errForm.CentreOnScreen();
                     }
                     Console.WriteLine("Show Error Form Modal");
-                    _errForm.eventResetError += new ErrorForm.ResetOnlineError(ResetOnlineErrorPublic);
+                    _errForm.eventResetError += new Forms.ErrorForm.ResetOnlineError(ResetOnlineErrorPublic);
                     _errForm.Show(true);
                     Console.WriteLine("After Show Error Form Modal");
                 }
@@ -720,7 +720,7 @@ namespace Dalvonia
         /// <summary>
         /// Raises the show-error event; it must have a subscriber or the call throws.
         /// </summary>
-        public static void ShowErrorDialog(ErrorForm.ErrorType type)
+        public static void ShowErrorDialog(ErrorType type)
         {
             eventShowError(type);
         }

@@ -452,9 +452,9 @@ namespace Dalvonia
             MainSmall m = new MainSmall(null,null);
             
             m.Size = new System.Drawing.Size(850, 650);
-            m.MinSize = new System.Drawing.Size(850, 650);
-            m.Maximized = false;
-            m.MaxSize = new System.Drawing.Size(850, 650);
+            m.MinimumSize = new System.Drawing.Size(850, 650);
+            m.WindowState = System.Windows.Forms.FormWindowState.Normal;
+            m.MaximumSize = new System.Drawing.Size(850, 650);
 
             DalvoniaErrorCodes sysTryErrorCode = DalvoniaErrorCodes.NoError;
             // On Mac the last argument is false, and it is true on every other platform.

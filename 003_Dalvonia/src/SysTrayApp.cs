@@ -1771,7 +1771,7 @@ namespace Dalvonia
 
             lock(_lockOpenDash)
             {
-                DalvoniaGUI.OpenDash2(ViewModes.DetermineMode, false);
+                DalvoniaGUI.OpenDash2(MainSmall.ViewModes.DetermineMode, false);
             }
         }
 
@@ -1786,7 +1786,7 @@ namespace Dalvonia
             DalvoniaGUI.OpenToast2(mode, vars, true);
         }
 
-        public void OpenDashExt(Dalvonia.Forms.MainSmall.ViewModes mode = ViewModes.DetermineMode)
+        public void OpenDashExt(Dalvonia.Forms.MainSmall.ViewModes mode = MainSmall.ViewModes.DetermineMode)
         {
             if(this.InvokeRequired)
             {

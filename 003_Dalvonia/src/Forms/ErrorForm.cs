@@ -151,40 +151,6 @@ namespace Dalvonia.Forms
 
         #endregion
 
-        /// <summary>
-        /// Server codes are mapped to these panel types by GetErrorType. NotImplemented is set to
-        /// -1, and the following members count up from 0 in the order written. Inserting a member
-        /// shifts every value after it.
-        /// </summary>
-        public enum ErrorType
-        {
-            NotImplemented = -1,
-            AccountExpired,
-            AccountSuspended,
-            AccountQuotaExceeded,
-            UserSuspended,
-            InvalidUsername,
-            InvalidPassword,
-            UserQuotaExceeded,
-            MachineSuspended,
-            MachineDeleted,
-            MachineArchived,
-            ColdStorageFull,
-            InvalidConectionType,
-            SeatsExceeded,
-            PolicyRemoved,
-            BackupDisabled,
-            AccountExpiredGeneral,
-            SQLSeatsExceeded,
-            SQLNeedsActivation,
-            SQLMachineArchived,
-            ConfirmEmail,
-            ComputersExceeded,
-            ServersExceeded,
-            UserBlocked,
-
-        }
-
         #region controls for show EmailConfirm form instead of Error form
         private WX.StaticText lblConfirmEmailInfo;
         private WX.Panel btnResendEmailConfLink;
@@ -236,6 +202,13 @@ namespace Dalvonia.Forms
         /// GetMachineInfoUsingUIValues resets it before each lookup.
         /// </summary>
         private DalvoniaErrorCodes _lastServerURLError = DalvoniaErrorCodes.Invalid_Username;
+
+        /// <summary>
+        /// The form the WinForms front opens: no parent, so it is centred by StartPosition.
+        /// </summary>
+        public ErrorForm(ErrorType type) : this(null, type)
+        {
+        }
 
         //Create form with specified type
         public ErrorForm(WX.Window parent, ErrorType type)
@@ -866,7 +839,7 @@ namespace Dalvonia.Forms
         /// </summary>
         void ShowGeneralError(DalvoniaErrorCodes errorCode)
         {
-            string sError = DalvoniaTaskBarIcon.GetErrorStatus(errorCode);
+            string sError = DalvoniaGUI.GetErrorStatus(errorCode);
 
             // quick fix for the Authentication Error always appears instead of Invalid Username or Password
             if (errorCode == DalvoniaErrorCodes.Invalid_Username || errorCode == DalvoniaErrorCodes.Invalid_Password)
@@ -969,8 +942,8 @@ namespace Dalvonia.Forms
 
                         // The backup is aborted and then restarted with a modified-files scan, so
                         // work resumes at once under the accepted credentials.
-                        DalvoniaTaskBarIcon.oBackupManager.vAbortbackup(false);
-                        DalvoniaTaskBarIcon.oBackupManager.vStartBackup(ScanType.SCAN_MODIFIED_FILE, true);
+                        DalvoniaGUI.oBackupManager.vAbortbackup(false);
+                        DalvoniaGUI.oBackupManager.vStartBackup(ScanType.SCAN_MODIFIED_FILE, true);
                     }
                     //If we are in user quota exceeded state, it could also be caused becoz of how much storage
                     //	tidemark changed...thus we need to get plan capacity based on onlinesettings.totalstorage
@@ -1127,7 +1100,7 @@ namespace Dalvonia.Forms
                         // refreshed and the dialog is closed.
                         eventResetError();
 
-                        DalvoniaTaskBarIcon.GetUserFlags(true, false);
+                        DalvoniaGUI.GetUserFlags(true, false);
                         // If the user is already closing the dialog, the result is not shown.
                         if (!bFormClosing)
                         {

@@ -15,6 +15,7 @@ namespace Dalvonia.Forms
     {
         static WinFormToWXAdapterDialog s_this;
         public static int s_GUICreationThreadID;
+        static SynchronizationContext s_GUIContext;
 
         
         public new bool Visible
@@ -116,6 +117,7 @@ namespace Dalvonia.Forms
         {
             s_this = this;
             s_GUICreationThreadID = Thread.CurrentThread.ManagedThreadId;
+            s_GUIContext = SynchronizationContext.Current;
 
             AddEventListener(UpdateDataSelectionUIEvent<string>.EVT_ID, OnPostedEventTriggered);
         }
@@ -125,7 +127,7 @@ namespace Dalvonia.Forms
         /// True when the caller is not on the recorded interface thread. Such callers must go
         /// through Invoke or ExecuteInvoking.
         /// </summary>
-        protected bool InvokeRequired 
+        public bool InvokeRequired 
         {
             get
             {
@@ -146,6 +148,19 @@ namespace Dalvonia.Forms
                 UpdateDataSelectionUIEvent<string> oUpdToExecMethod = new UpdateDataSelectionUIEvent<string>(sMethod, objArrParams);
                 EventHandler.AddPendingEvent(oUpdToExecMethod);
             }
+        }
+
+        /// <summary>
+        /// Runs a delegate on the thread that built the most recent adapter dialog and waits for
+        /// it, as Control.Invoke does for WinForms callers.
+        /// </summary>
+        public object Invoke(Delegate method, params object[] args)
+        {
+            object oRetRes = null;
+            if (!InvokeRequired || s_GUIContext == null)
+                return method.DynamicInvoke(args);
+            s_GUIContext.Send(delegate { oRetRes = method.DynamicInvoke(args); }, null);
+            return oRetRes;
         }
 
         /// <summary>
