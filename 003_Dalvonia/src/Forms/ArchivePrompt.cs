@@ -13,7 +13,7 @@ namespace Dalvonia.Forms
     /// Dialog asking the user to archive a computer's backup; the request runs on a background
     /// thread and the result comes back through handler callbacks.
     /// </summary>
-    public class ArchivePrompt : Dalvonia.WinFormToWXAdapterDialog
+    public class ArchivePrompt : Dalvonia.Forms.WinFormToWXAdapterDialog
     {
         #region UIObjects
 

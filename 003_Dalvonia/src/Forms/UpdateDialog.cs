@@ -72,7 +72,7 @@ namespace Dalvonia.Forms
             InitializeComponent();
             Title = Dalvonia.Forms.MainSmall.FORCED_DIALOG_TITLE;
             btnLater.BackColor = Themer.COLOR_NAVIGATION_BTN_BLACK_BG;
-            if (Dalvonia.Platforms.Platform.IsMacRunning())
+            if (Platforms.Platform.IsMacRunning())
             {
                 this.btnUpdateOnRestart.Hide();
             }
@@ -232,7 +232,7 @@ namespace Dalvonia.Forms
                         this.lblUpdateInfo.Text = GHelper.GetResourceString("UPDATE_MESSAGE", true);
                         this.btnUpdateOnRestart.Label = GHelper.GetResourceString("UPDATE_REBOOT", true);
                         btnLater.ToolTip = new WX.ToolTip(GHelper.GetResourceString("UPDATE_LATER", true));
-                        this.ImgUpdate.Bitmap = (WX.Bitmap)Dalvonia.Forms.GHelper.GetResourceImage("UPDATE_BIG", this);
+                        this.ImgUpdate.Bitmap = (WX.Bitmap)GHelper.GetResourceImage("UPDATE_BIG", this);
                         this.lnkWhatsNew.Label = GHelper.GetResourceString("IDS_WHATS_NEW", true);
                         this.btnUpdateOnRestart.Visible = true;
                         this.btnLater.Visible = true;
@@ -243,7 +243,7 @@ namespace Dalvonia.Forms
                         this.lblUpdateInfo.Text = GHelper.GetResourceString("IDS_UPDATE_WARNING", true);
                         this.btnUpdateOnRestart.Visible = false;
                         this.btnLater.Visible = false;
-                        this.ImgUpdate.Bitmap = (WX.Bitmap)Dalvonia.Forms.GHelper.GetResourceImage("WARNING", this);
+                        this.ImgUpdate.Bitmap = (WX.Bitmap)GHelper.GetResourceImage("WARNING", this);
                         this.lnkWhatsNew.Label = GHelper.GetResourceString("IDS_WHATS_NEW", true);
                         break;
                     }
@@ -252,7 +252,7 @@ namespace Dalvonia.Forms
                         this.lblUpdateInfo.Text = GHelper.GetResourceString("IDS_UPDATE_WARNING_2", true);
                         this.btnUpdateOnRestart.Visible = false;
                         this.btnLater.Visible = false;
-                        this.ImgUpdate.Bitmap = (WX.Bitmap)Dalvonia.Forms.GHelper.GetResourceImage("WARNING", this);
+                        this.ImgUpdate.Bitmap = (WX.Bitmap)GHelper.GetResourceImage("WARNING", this);
                         this.lnkWhatsNew.Label = GHelper.GetResourceString("STREAM_MORE", true);
                         break;
                     }

@@ -665,9 +665,9 @@ namespace Dalvonia.Forms.Hybrid
 
             if (m_dlgHybridReindexProgress == null)
             {
-                m_dlgHybridReindexProgress = new HybridReindexProgress(this.Parent);
-                m_dlgHybridReindexProgress.Size = new Size(500, 300);
-                m_dlgHybridReindexProgress.Layout();
+                m_dlgHybridReindexProgress = new HybridReindexProgress();
+                m_dlgHybridReindexProgress.Size = new System.Drawing.Size(500, 300);
+                m_dlgHybridReindexProgress.PerformLayout();
             }
             // Blocks until the reindex dialog closes; the same dialog instance is reused on later
             // clicks.
@@ -693,8 +693,8 @@ namespace Dalvonia.Forms.Hybrid
         void lnkFilters_LinkClicked(object sender, Event e)
         {
             if (filtersDialog == null)
-                filtersDialog = new HybridFilters(this.Parent.Parent /* the panel is packed inside a scrollable panel */);
-            filtersDialog.CenterOnParent();
+                filtersDialog = new HybridFilters();
+            filtersDialog.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             filtersDialog.ShowDialog();
         }
         #endregion

@@ -61,6 +61,13 @@ namespace Dalvonia.Forms.Wifi
         Themer themer;
         private WX.Colour silverCol = new WX.Colour(192, 192, 192);
         /// <summary>
+        /// The form the dashboard opens: no parent, so it is placed by StartPosition.
+        /// </summary>
+        public WifiWhiteList() : this(null)
+        {
+        }
+
+        /// <summary>
         /// Fixes the size at 590 by 450 after the controls are bound, with the init handler
         /// registered before the dialog loads.
         /// </summary>
@@ -70,7 +77,7 @@ namespace Dalvonia.Forms.Wifi
             EvtInitDialog(OnInitDlg);
             bool b = XmlResource.Get().LoadDialog(this, parent, "WifiWhiteList");
             InitializeComponent();
-            Title = Dalvonia.MainSmall.FORCED_DIALOG_TITLE;
+            Title = MainSmall.FORCED_DIALOG_TITLE;
             Size = new Size(590, 450);
         }
         /// <summary>
@@ -213,17 +220,17 @@ namespace Dalvonia.Forms.Wifi
             Thread.CurrentThread.CurrentCulture = new CultureInfo(string.Empty);
             SetWorkingState();
 
-            DalvoniaTaskBarIcon.oBackupManager.vAbortbackup( false);
-            DalvoniaTaskBarIcon.oBackupManager.vStartBackup( ScanType.SCHEDULED, true);
+            DalvoniaGUI.oBackupManager.vAbortbackup( false);
+            DalvoniaGUI.oBackupManager.vStartBackup( ScanType.SCHEDULED, true);
             // After the scheduled start, an idle manager is told to run now and a running one is
             // paused.
-            if (DalvoniaTaskBarIcon.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Idle)
+            if (DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Idle)
             {
-                DalvoniaTaskBarIcon.oBackupManager.vStartBackupNow();
+                DalvoniaGUI.oBackupManager.vStartBackupNow();
             }
-            else if (DalvoniaTaskBarIcon.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Running)
+            else if (DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Running)
             {
-                DalvoniaTaskBarIcon.oBackupManager.vPauseBackup();
+                DalvoniaGUI.oBackupManager.vPauseBackup();
             }
 
             CloseDialog();
@@ -319,12 +326,12 @@ namespace Dalvonia.Forms.Wifi
 
         private void btnAddWifi_Click(object sender, Event e)
         {
-            AddWifi addWifiDialog = new AddWifi(this);
+            AddWifi addWifiDialog = new AddWifi();
             addWifiDialog.StartPosition = FormStartPosition.CenterParent;
             
-            ShowModalResults result = addWifiDialog.ShowDialog();
+            System.Windows.Forms.DialogResult result = addWifiDialog.ShowDialog();
 
-            if (result == ShowModalResults.OK)
+            if (result == System.Windows.Forms.DialogResult.OK)
             {
                 List<string> ssidslist = addWifiDialog.GetSelectedSSIDs();
                 if (ssidslist.Count == 0)
