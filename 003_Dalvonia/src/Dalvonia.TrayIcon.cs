@@ -108,7 +108,7 @@ namespace Dalvonia
             /// </summary>
             public void OnRunningEventhandler(object sender, WX.Event evt)
             {
-                if (  _MainUI.IsNull() ) { }
+                if (  _MainUI == null ) { }
 
                 MethodInfo mi = _MainUI.GetType().GetMethod(_methodName);
                 mi.Invoke(_MainUI, new Object[] { sender, evt });

@@ -116,6 +116,18 @@ namespace Dalvonia
             }
         }
 
+        internal static void oBackupManager__UserUpdateFlagsComplete(int nFlags)
+        {
+            UserFlags userFlags = new UserFlags(nFlags);
+
+            // A software-updated flag triggers a full flag refresh. Otherwise the numeric flags
+            // are parsed locally from their decimal string.
+            if (userFlags.IsSoftwareUpdated)
+                GetUserFlags(true, false);
+            else
+                ParseUserFlags(nFlags.ToString(), null, null, false, false, false);
+        }
+
         public static void CheckServerError()
         {
             ErrorHandler(DalvoniaErrorCodes.ERROR_SERVER_UPDATESETTINGS_LATEST, false);

@@ -597,7 +597,7 @@ namespace Dalvonia
         /// Restarting replaces any pending toast, so only the last requested mode is shown.
         /// BackupConfig waits 120000 ms (2 minutes), other modes 15000 ms (15 seconds).
         /// </summary>
-        public static void OpenToastDelayed(DalvoniaToast.Modes mode, DalvoniaToast.ToastVars vars)
+        public static void OpenToastDelayed(DalvoniaToast.Modes mode, DalvoniaToast.ToastVars vars = null)
         {
             if (_DelayNotificationTimer != null)
             {

@@ -568,7 +568,7 @@ namespace Dalvonia
                 oBackupManager.vReloadLogSettings();
             try
             {
-                _MainUI.Init();
+                _MainUI.InitForm();
                 GUIlogger.LogToFile("Activation error code: " + errorCode.ToString());
                 switch (errorCode)
                 {
@@ -815,7 +815,7 @@ namespace Dalvonia
             oBackupManager._actionProgress += new SharedEvents.ActionProgressDelegate(oBackupManager__actionProgress);
             oBackupManager._actionError += new SharedEvents.ActionErrorDelegate(oBackupManager__actionError);
             oBackupManager._actionComplete += new SharedEvents.ActionCompeleteDelegate(oBackupManager__actionComplete);
-            oBackupManager._UserUpdateFlagsComplete += new SharedEvents.UserFlagsUpdate(oBackupManager__UserUpdateFlagsComplete);
+            oBackupManager._UserUpdateFlagsComplete += new SharedEvents.UserFlagsUpdate(DalvoniaGUI.oBackupManager__UserUpdateFlagsComplete);
             oBackupManager._BackupProgress += new SharedEvents.BackupProgressDelegate(OnBackupProgress);
             oBackupManager._SendUIStatus += new SharedEvents.BackupManagerSendUIStatusDelegate(OnBackupStatusUpdate);
             // _actionError has two subscribers, and both are called on each error.

@@ -165,18 +165,6 @@ namespace Dalvonia
 		    return false;
         }
 
-		private static void oBackupManager__UserUpdateFlagsComplete(int nFlags)
-		{
-			UserFlags userFlags = new UserFlags(nFlags);
-
-			// A software-updated flag triggers a full flag refresh. Otherwise the numeric flags
-			// are parsed locally from their decimal string.
-			if (userFlags.IsSoftwareUpdated)
-				DalvoniaGUI.GetUserFlags(true, false);
-			else
-				ParseUserFlags(nFlags.ToString(), null, null, false, false, false);
-		}
-
 		private bool ParseCMDArgs(string[] args)
 		{
 			// Any parse exception is logged and turned into false. init then stops with

@@ -943,7 +943,7 @@ namespace Dalvonia
 
 
                             string sNewVer = string.Empty;
-                            UpdateManager.UpdateResult updateResult = UpdateManager.UpdateResult.DoNothing;
+                            Forms.Update.UpdateManager.UpdateResult updateResult = Forms.Update.UpdateManager.UpdateResult.DoNothing;
                             try
                             {
                                 updateResult = _UpdateManager.CheckUpdate(buildNo, ref sNewVer);
@@ -953,18 +953,18 @@ namespace Dalvonia
                                 Console.WriteLine("--- Exception while trying to call checkUpdate :\n{0}", ex);
                             }
 
-                            if (updateResult == UpdateManager.UpdateResult.NeedToDownload)
+                            if (updateResult == Forms.Update.UpdateManager.UpdateResult.NeedToDownload)
                             {
                                 _UpdateManager.DownloadUpdate(sUpdateURL, buildNo);
                             }
-                            else if (updateResult == UpdateManager.UpdateResult.RemindForUpdate)
+                            else if (updateResult == Forms.Update.UpdateManager.UpdateResult.RemindForUpdate)
                             {
                                 if (!string.IsNullOrEmpty(sNewVer))
                                 {
                                     Invoke("ShowUpdateUI", new object[] { sNewVer });
                                 }
                             }
-                            else if (updateResult == UpdateManager.UpdateResult.DownloadInProgress || updateResult == UpdateManager.UpdateResult.UpdateAvailableOffline)
+                            else if (updateResult == Forms.Update.UpdateManager.UpdateResult.DownloadInProgress || updateResult == Forms.Update.UpdateManager.UpdateResult.UpdateAvailableOffline)
                             {
                             }
                             else

@@ -24,7 +24,8 @@ namespace Dalvonia
             DailyUploadLimitExceeded,
             MonthlyUploadLimitExceeded,
             DailyColdUploadLimitExceeded,
-            MonthlyColdUploadLimitExceeded
+            MonthlyColdUploadLimitExceeded,
+            CoreCommunication
         };
 
         public class ToastVars
