@@ -279,7 +279,7 @@ namespace Dalvonia.CommClient
             LogToFile("Request Processed Successfully. Action: " + e.Action);
         }
 
-        private BackupStatusUI MakePretty(BackupStatusUI status)
+        private Forms.MainSmall.BackupStatusUI MakePretty(Forms.MainSmall.BackupStatusUI status)
         {
             //------------ Backup Manager Variables ---------------
             BackupManagerStatus enumState = DalvoniaGUI.oBackupManager.GetBackupManagerStatus();
@@ -343,7 +343,7 @@ namespace Dalvonia.CommClient
         public string GetBackupStatus(bool isoDates = false)
         {
             //------------ Client Screen Variables ---------------
-            BackupStatusUI _SysBackupStatus = MakePretty(DalvoniaGUI._lastBackupStatus);       //Data Used on the Small Screen
+            Forms.MainSmall.BackupStatusUI _SysBackupStatus = MakePretty(DalvoniaGUI._lastBackupStatus);       //Data Used on the Small Screen
             //-------------------------------------------------------------
 
             XmlDocument xdoc = new XmlDocument();
