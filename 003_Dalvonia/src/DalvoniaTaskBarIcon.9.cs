@@ -18,11 +18,6 @@ namespace Dalvonia
 
         private static event ResetOnlineErrorDelegate _eventResetOnlineError;
 
-        /// <summary>
-        /// The thread that first touched the class: Program builds the tray on the UI thread.
-        /// </summary>
-        private static readonly int s_nGUIThreadID = Thread.CurrentThread.ManagedThreadId;
-
         #endregion
 
         #region UI Thread
@@ -31,7 +26,7 @@ namespace Dalvonia
         {
             get
             {
-                return Thread.CurrentThread.ManagedThreadId != s_nGUIThreadID;
+                return Thread.CurrentThread.ManagedThreadId != s_GUICreationThreadID;
             }
         }
 

@@ -51,6 +51,13 @@ namespace Dalvonia.Forms
 
 
         /// <summary>
+        /// Like WindowState, kept for WinForms-style callers and not applied: a wx dialog's
+        /// taskbar entry follows its parent.
+        /// </summary>
+        public bool ShowInTaskbar { get; set; }
+
+
+        /// <summary>
         /// Blocks until the modal dialog ends and returns its result.
         /// </summary>
         public new ShowModalResults ShowDialog()
