@@ -102,7 +102,7 @@ namespace Dalvonia
             /// </summary>
             public void OnRunningEventhandler(object sender, WX.Event evt)
             {
-                if (  _MainUI.IsNull() ) { }
+                if (  _MainUI == null ) { }
 
                 MethodInfo mi = _MainUI.GetType().GetMethod(_methodName);
                 mi.Invoke(_MainUI, new Object[] { sender, evt });
@@ -151,7 +151,7 @@ namespace Dalvonia
         /// </summary>
         private delegate bool StartRestoreDelegate(bool bInvokeOnMain,bool ContinueCSJob, bool bDelayStartRestore, bool RequestPassCode, string customArg = "");
         public delegate void OpenDashboardDelegate(MainSmall.ViewModes mode);
-        private delegate void ShowErrorDialogDelegate(ErrorForm.ErrorType type);
+        private delegate void ShowErrorDialogDelegate(ErrorType type);
         private delegate void ShowBalloonDelegate();
         private delegate void ResetOnlineErrorDelegate();
         private delegate void OpenDashDelegate(object sender, WX.Event e);

@@ -74,7 +74,7 @@ namespace Dalvonia
         public static int nLastPendingCount = 0;
         public static string slastProgressMessage = null;
         public static ProtectionLevel enumLastPL;
-        static ErrorForm _errForm;
+        static Forms.ErrorForm _errForm;
         static Dalvonia.CopyEncryptAndShipWizard.CESDashboardNotifications _cesErrForm;
 
         public static BackupStatusReport _reportManager;
@@ -498,7 +498,7 @@ namespace Dalvonia
             // end of Main.
             sysTray.MakeIconVisible(false);
 
-            // init decides the run mode. Restore and CES start their own STA UI threads, NO_ERROR
+            // init decides the run mode. Restore and CES start their own STA UI threads, SUCCESS
             // continues normally, and any other code ends the process with -1.
             DalvoniaErrorCodes error = _GUI.init(args);
             _GUI.GUIlogger.LogToFile("Returned error code from init(): " + error.ToString(), LogActionStatus.Log, LogActionType.Log);
@@ -521,7 +521,7 @@ namespace Dalvonia
 
             m_evtTerminateSignal.Reset();
 
-            if (error == DalvoniaErrorCodes.EXIT_CODE_RESTORE)
+            if (error == DalvoniaErrorCodes.RUN_RESTORE)
             {
                 _appMode = AppMode.AppModeRestore;
                 ActivationManager aMan = new ActivationManager();
@@ -540,7 +540,7 @@ namespace Dalvonia
                     _ThreadInvokeRestoreUI.Start();
                 }
             }
-            else if (error == DalvoniaErrorCodes.EXIT_CODE_CES)
+            else if (error == DalvoniaErrorCodes.RUN_CES)
             {
                 _appMode = AppMode.AppModeCES;
                 ActivationManager aMan = new ActivationManager();
@@ -557,7 +557,7 @@ namespace Dalvonia
                     _ThreadInvokeCESUI.Start();
                 }
             }
-            else if (error == DalvoniaErrorCodes.NO_ERROR)
+            else if (error == DalvoniaErrorCodes.SUCCESS)
             {
                 ActivationManager aMan = new ActivationManager();
                 aMan._actionComplete += new ActionCompeleteDelegate(activationManager__actionComplete);

@@ -530,11 +530,6 @@ namespace Dalvonia
             }
         }
 
-        public static void CheckServerError()
-        {
-            ErrorHandler(DalvoniaErrorCodes.ERROR_SERVER_UPDATESETTINGS_LATEST, false);
-        }
-
         private void CleanLogs()
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo(string.Empty);
@@ -727,7 +722,7 @@ namespace Dalvonia
 
         private static void CheckLogsFlags()
         {
-            UserFlags.FlagsNumbers forcedFlags = GetForcedLogsFlags();
+            UserFlags.FlagsNumbers forcedFlags = DalvoniaGUI.GetForcedLogsFlags();
             // LAST_LOG_FLAG means no forced log flag is set, so the log timer handler is not run.
             if (forcedFlags == UserFlags.FlagsNumbers.LAST_LOG_FLAG)
                 return;
@@ -787,7 +782,7 @@ namespace Dalvonia
             {
                 if(_AddQueueItemThread == null || !_AddQueueItemThread.IsAlive)
                 {
-                    _AddQueueItemThread = new Thread(() => AddQueueItem());
+                    _AddQueueItemThread = new Thread(() => DalvoniaGUI.AddQueueItem());
                     _AddQueueItemThread.Start();
                 }
                 else

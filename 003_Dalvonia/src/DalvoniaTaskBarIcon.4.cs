@@ -71,7 +71,7 @@ namespace Dalvonia
                     {
                         _MainUI.SwitchMode(mode);
                     }
-                    _MainUI.Raise();
+                    _MainUI.BringToFront();
                     _MainUI.Focus();
                     return;
                 }
@@ -85,15 +85,15 @@ namespace Dalvonia
                     _MainUI = null;
                     System.GC.Collect();
                     _MainUI = new MainSmall(null, null);
-                    MenuBar MainMenubar = new MenuBar();
-                    _MainUI.MenuBar = MainMenubar;
+                    System.Windows.Forms.MenuStrip MainMenubar = new System.Windows.Forms.MenuStrip();
+                    _MainUI.MainMenuStrip = MainMenubar;
                 }
 
 
                 _MainUI.IsDead = false;
-                _MainUI.SetSize(850, 650);
+                _MainUI.Size = new System.Drawing.Size(850, 650);
                 _MainUI.SetMode(mode);
-                _MainUI.CenterOnScreen();
+                _MainUI.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                 _MainUI.Show();
             }
         }
@@ -163,65 +163,6 @@ namespace Dalvonia
 		    }
 		    return false;
         }
-
-        public static void ShowPendingFilesPublic(bool bShowTaskIcon = false)
-        {
-            ShowPendingFiles(bShowTaskIcon);
-        }
-
-        public static event ShowPendingFilesDelegate _eventShowPendingFiles;
-	    static void ShowPendingFiles(bool bShowTaskIcon = false)
-        {
-            // A dialog that already exists is reused. A visible one is brought to front, and a
-            // hidden one is shown modally again.
-            if(_PendingFilesDialog != null)
-            {
-                if (_PendingFilesDialog.Visible)
-                {
-                    _PendingFilesDialog.Raise();
-                    _PendingFilesDialog.Focus();
-                }
-                else
-                {
-                    _PendingFilesDialog.ShowModal();
-                }
-            }
-            else
-            {
-                _PendingFilesDialog = null;
-                Console.WriteLine("............. Create new Pending  dialog , then show");
-                // When the dashboard is visible the new dialog is parented to it and centred on
-                // it. Otherwise it has no parent and is centred on the screen.
-                if (_MainUI != null && _MainUI.Visible)
-                {
-                    Console.WriteLine("............. Main UI is not null, and Visible...");
-                    _PendingFilesDialog = new PendingFiles(_MainUI);
-                    _PendingFilesDialog.Size = new System.Drawing.Size(590, 412);
-                    _PendingFilesDialog.Layout();
-                    _PendingFilesDialog.CenterOnParent();
-                }
-                else
-                {
-                    _PendingFilesDialog = new PendingFiles(null);
-                    _PendingFilesDialog.Size = new System.Drawing.Size(590, 412);
-                    _PendingFilesDialog.Layout();
-                    _PendingFilesDialog.CentreOnScreen();
-                }
-                _PendingFilesDialog.ShowModal();
-            }
-		}
-
-		private static void oBackupManager__UserUpdateFlagsComplete(int nFlags)
-		{
-			UserFlags userFlags = new UserFlags(nFlags);
-
-			// A software-updated flag triggers a full flag refresh. Otherwise the numeric flags
-			// are parsed locally from their decimal string.
-			if (userFlags.IsSoftwareUpdated)
-				GetUserFlags(true, false);
-			else
-				ParseUserFlags(nFlags.ToString(), null, null, false, false, false);
-		}
 
 		private bool ParseCMDArgs(string[] args)
 		{
@@ -479,7 +420,7 @@ namespace Dalvonia
 
 					if (!string.IsNullOrEmpty(_CommandLine["Restore"]))
 					{
-                        return DalvoniaErrorCodes.ERROR_APP_UNEXPECTED;
+                        return DalvoniaErrorCodes.GUI_STARTED_IN_RESTORE_MODE;
 					}
 
 					if (!string.IsNullOrEmpty(_CommandLine["StartThrottle"]))
@@ -593,8 +534,8 @@ namespace Dalvonia
 			//Always Register for menu
 			((WX.EvtHandler)WX.App.TheApp).AddEventListener(UpdateTaskbarIconUIEvent<String>.EVT_ID, OnUIContextEventReceived);
 
-			// 0 means init succeeded and the tray should keep running.
-			return 0;
+			// NONE means init succeeded and the tray should keep running.
+			return DalvoniaErrorCodes.NONE;
 		}
 
 		/// <summary>
@@ -722,12 +663,12 @@ namespace Dalvonia
 				if (eMode == eunmCPUMode.eunmAUTO)
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-					EvtMenu(i - 1, SitchCPUModes);
+					EvtMenu(i - 1, SwitchCPUModes);
 				}
 				else
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_SMART_MODE", true));
-					EvtMenu(i - 1, SitchCPUModes);
+					EvtMenu(i - 1, SwitchCPUModes);
 				}
 
             }
@@ -769,7 +710,7 @@ namespace Dalvonia
 
                 
 				itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-                EvtMenu(i - 1, SitchCPUModes);
+                EvtMenu(i - 1, SwitchCPUModes);
                 itemTurbo_Smart.Enabled = false;
                 ((Program)WX.App.TheApp).bSmartMode = true;
             }
@@ -814,7 +755,7 @@ namespace Dalvonia
                 EvtMenu(i-1, StartAnimationTimer);
 
                 menu.Append(i++, "Stop Animation");
-                EvtMenu(i - 1, WX_StopAnimationTimer);
+                EvtMenu(i - 1, StopAnimationTimer);
 
                 menu.Append(i++, "Set Warning State");
                 EvtMenu(i - 1, WarningIconHandler);

@@ -700,7 +700,7 @@ namespace Dalvonia
 
             // This is always false, so the dialog is always shown.
             bool bIsRemWindowVisible = false;
-            ErrorForm.ErrorType eErrType = ErrorForm.ErrorType.PolicyRemoved;
+            ErrorType eErrType = ErrorType.PolicyRemoved;
 
             if (!bIsRemWindowVisible)
             {
@@ -714,12 +714,12 @@ namespace Dalvonia
                     if (_MainUI != null && _MainUI.Visible)
                     {
                         System.Console.WriteLine("Create Error Form Instance with MainUI Parent");
-                        _errForm = new ErrorForm(_MainUI, eErrType);
+                        _errForm = new Forms.ErrorForm(null, eErrType);
                     }
                     else
                     {
                         System.Console.WriteLine("Create Error Form Instance with NULL Parent");
-                        _errForm = new ErrorForm(null, eErrType);
+                        _errForm = new Forms.ErrorForm(null, eErrType);
                     }
                 }
                 else
@@ -773,9 +773,6 @@ namespace Dalvonia
 
         #region Update Manager
 
-        delegate bool ShowUpdateUIDelegate(string strMessage);
-        static event ShowUpdateUIDelegate _eventShowUpdateUI;
-
 
 
         #endregion
@@ -820,15 +817,15 @@ namespace Dalvonia
                 _logsElapsedTimer.Stop();
                 _logsElapsedTimer = null;
             }
-            if (IsForcedLogs())
+            if (DalvoniaGUI.IsForcedLogs())
             {
-                DeleteForcedLogs();
+                DalvoniaGUI.DeleteForcedLogs();
                 _settingsObj._Configurations.EnableLog = false;
                 _settingsObj.SaveConfig();
                 oBackupManager.vReloadLogSettings();
             }
 
-            DeleteForcedLogsFlags();
+            DalvoniaGUI.DeleteForcedLogsFlags();
         }
         #endregion
 
@@ -874,7 +871,7 @@ namespace Dalvonia
 
                     if (userFlags.IsRemoteRestore)
                     {
-                        GetRemoteRestoreCommands();
+                        DalvoniaGUI.GetRemoteRestoreCommands();
                     }
 
                     bool isResetMachineUsage = false;
@@ -935,7 +932,7 @@ namespace Dalvonia
 
 
                             string sNewVer = string.Empty;
-                            UpdateManager.UpdateResult updateResult = UpdateManager.UpdateResult.DoNothing;
+                            Forms.Update.UpdateManager.UpdateResult updateResult = Forms.Update.UpdateManager.UpdateResult.DoNothing;
                             try
                             {
                                 updateResult = _UpdateManager.CheckUpdate(buildNo, ref sNewVer);
@@ -945,23 +942,23 @@ namespace Dalvonia
                                 Console.WriteLine("--- Exception while trying to call checkUpdate :\n{0}", ex);
                             }
 
-                            if (updateResult == UpdateManager.UpdateResult.NeedToDownload)
+                            if (updateResult == Forms.Update.UpdateManager.UpdateResult.NeedToDownload)
                             {
                                 _UpdateManager.DownloadUpdate(sUpdateURL, buildNo);
                             }
-                            else if (updateResult == UpdateManager.UpdateResult.RemindForUpdate)
+                            else if (updateResult == Forms.Update.UpdateManager.UpdateResult.RemindForUpdate)
                             {
                                 if (!string.IsNullOrEmpty(sNewVer))
                                 {
                                     Invoke("ShowUpdateUI", new object[] { sNewVer });
                                 }
                             }
-                            else if (updateResult == UpdateManager.UpdateResult.DownloadInProgress || updateResult == UpdateManager.UpdateResult.UpdateAvailableOffline)
+                            else if (updateResult == Forms.Update.UpdateManager.UpdateResult.DownloadInProgress || updateResult == Forms.Update.UpdateManager.UpdateResult.UpdateAvailableOffline)
                             {
                             }
                             else
                             {
-                                SetUpdateFlag(false);
+                                DalvoniaGUI.SetUpdateFlag(false);
                             }
                         }
                     }
@@ -969,7 +966,7 @@ namespace Dalvonia
                     if (userFlags.IsSendLogsNoBackup || userFlags.IsSendLogsStartBackup || userFlags.IsSendLogsAfterDay)
                     {
 
-                        UserFlags.FlagsNumbers forcedLogChanges = GetForcedLogsFlags();
+                        UserFlags.FlagsNumbers forcedLogChanges = DalvoniaGUI.GetForcedLogsFlags();
                         bool startLog = false;
                         // Logging is switched on only if it was off. startLog records this, so the
                         // backup is restarted only when a fresh log needs to capture it.
@@ -980,7 +977,7 @@ namespace Dalvonia
                             startLog = true;
 
                         }
-                        SaveForcedLogs();
+                        DalvoniaGUI.SaveForcedLogs();
 
                         oBackupManager.vReloadLogSettings();
 
@@ -1031,7 +1028,7 @@ namespace Dalvonia
                         oBackupManager.vAbortbackup(true);
                     }
 
-                    DateTime endDate = GetForcedLogCreationDate();
+                    DateTime endDate = DalvoniaGUI.GetForcedLogCreationDate();
                     // DateTime.MinValue means no forced-log session exists.
                     if (endDate > DateTime.MinValue)
                     {
@@ -1071,7 +1068,7 @@ namespace Dalvonia
                         // deleted and logging is turned off, even if sending failed.
                         if (minutes >= Settings.GetInstance().ForcedLogsKeepSpanInMinutes())
                         {
-                            DeleteForcedLogs();
+                            DalvoniaGUI.DeleteForcedLogs();
                             _settingsObj._Configurations.EnableLog = false;
                             _settingsObj.SaveConfig();
                             oBackupManager.vReloadLogSettings();
