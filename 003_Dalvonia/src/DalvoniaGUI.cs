@@ -33,6 +33,7 @@ using Dalvonia.BackupManager;
 using Dalvonia.CommClient;
 using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
+using DevNet.Global.Cache;
 
 namespace Dalvonia
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
+using DevNet.Global.Cache;
 using Microsoft.Win32;
 
 namespace Dalvonia.CommonTypes
@@ -66,6 +67,20 @@ namespace Dalvonia.CommonTypes
                     mapped[drive.Name] = source;
             }
             return mapped;
+        }
+
+        /// <summary>The ready drives of one kind: fixed (physical) disks, network drives, or every logical drive.</summary>
+        public static List<DriveInfo> GetAvailableDisks(DiskDriveQueryType queryType)
+        {
+            switch (queryType)
+            {
+                case DiskDriveQueryType.Network:
+                    return GetDrives(DriveType.Network);
+                case DiskDriveQueryType.LogicalDrive:
+                    return GetDrives(DriveType.Fixed, DriveType.Network, DriveType.Removable, DriveType.CDRom, DriveType.Ram);
+                default:
+                    return GetLocalDrives();
+            }
         }
 
         private static List<DriveInfo> GetDrives(params DriveType[] types)
