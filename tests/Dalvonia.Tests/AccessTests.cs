@@ -33,26 +33,36 @@ namespace Dalvonia.Tests
                 get { return m_oDialogs.Count; }
             }
 
+            /// <summary>
+            /// Closes any other window first; the typing is posted, so that the message box it
+            /// may open runs its own loop outside this tick.
+            /// </summary>
             void OnTick(object sender, EventArgs e)
             {
                 List<Form> oOpen = new List<Form>();
                 foreach (Form oForm in Application.OpenForms)
                     oOpen.Add(oForm);
+                Form oDialog = oOpen.Find(f => f is Dalvonia.Forms.PIN);
+                bool bOthers = false;
                 foreach (Form oForm in oOpen)
                 {
-                    if (!(oForm is Dalvonia.Forms.PIN))
+                    if (oForm != oDialog)
                     {
                         oForm.Close();
-                        continue;
+                        bOthers = true;
                     }
-                    m_oDialogs.Add(oForm);
-                    if (m_bTyping || m_oCodes.Count == 0)
-                        continue;
-                    m_bTyping = true;
-                    oForm.Controls["txtPassCode"].Text = m_oCodes.Dequeue();
-                    ((Button)oForm.Controls["btnOK"]).PerformClick();
-                    m_bTyping = false;
                 }
+                if (oDialog == null || bOthers || m_bTyping || m_oCodes.Count == 0)
+                    return;
+                m_oDialogs.Add(oDialog);
+                m_bTyping = true;
+                string sCode = m_oCodes.Dequeue();
+                oDialog.BeginInvoke((MethodInvoker)delegate
+                {
+                    oDialog.Controls["txtPassCode"].Text = sCode;
+                    ((Button)oDialog.Controls["btnOK"]).PerformClick();
+                    m_bTyping = false;
+                });
             }
 
             public void Dispose()

@@ -95,7 +95,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Command_reaches_the_port_of_the_running_copy()
+        public async Task Command_reaches_the_port_of_the_running_copy()
         {
             Settings oSettings = CoreTestData.Use();
             ExternalCommandsListner.DALVONIA_DATA_FOLDER_PATH = oSettings._DalvoniaPaths.JobFolder;
@@ -116,8 +116,8 @@ namespace Dalvonia.Tests
 
                 Assert.True(ExternalCommandsListner.SendClientMessageToServer("-Restore \"C:\\a\""));
 
-                Assert.True(oReceived.Wait(10000));
-                Assert.Equal("-Restore \"C:\\a\"", oReceived.Result);
+                Assert.Same(oReceived, await Task.WhenAny(oReceived, Task.Delay(10000)));
+                Assert.Equal("-Restore \"C:\\a\"", await oReceived);
             }
             finally
             {

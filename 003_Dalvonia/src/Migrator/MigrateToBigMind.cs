@@ -4,7 +4,7 @@ using Microsoft.Win32.TaskScheduler;
 
 using Dalvonia.CommonTypes;
 using RestoreWorkers;
-using Dalvonia.Versioning;
+using DalvoniaSharedLib;
 using ZetaLongPaths;
 using Dalvonia;
 
