@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
+using System.Xml.Serialization;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using Platforms;
@@ -423,18 +424,32 @@ namespace Dalvonia
             File.WriteAllText(sPath, ToXml(oValue), Encoding.UTF8);
         }
 
+        /// <summary>
+        /// The stored parts as XML. The account holds dictionaries, which only the data-contract
+        /// serializer writes; the others use the XML serializer, which keeps the defaults of
+        /// fields an older file lacks.
+        /// </summary>
         static string ToXml<T>(T oValue)
         {
             StringBuilder oText = new StringBuilder();
             using (XmlWriter oWriter = XmlWriter.Create(oText, new XmlWriterSettings { Indent = true }))
-                new DataContractSerializer(typeof(T)).WriteObject(oWriter, oValue);
+            {
+                if (typeof(T) == typeof(OnlineSettings))
+                    new DataContractSerializer(typeof(T)).WriteObject(oWriter, oValue);
+                else
+                    new XmlSerializer(typeof(T)).Serialize(oWriter, oValue);
+            }
             return oText.ToString();
         }
 
         static T FromXml<T>(string sXml)
         {
             using (XmlReader oReader = XmlReader.Create(new StringReader(sXml)))
-                return (T)new DataContractSerializer(typeof(T)).ReadObject(oReader);
+            {
+                if (typeof(T) == typeof(OnlineSettings))
+                    return (T)new DataContractSerializer(typeof(T)).ReadObject(oReader);
+                return (T)new XmlSerializer(typeof(T)).Deserialize(oReader);
+            }
         }
 
         /// <summary>Saves the document, making its folder first.</summary>
