@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Microsoft.Win32;
-using DalvoniaSharedLib;
+using Dalvonia;
 using Dalvonia.CommonTypes;
 
 

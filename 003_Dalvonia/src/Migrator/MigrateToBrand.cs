@@ -4,7 +4,7 @@ using Microsoft.Win32.TaskScheduler;
 
 using Dalvonia.CommonTypes;
 using RestoreWorkers;
-using DalvoniaSharedLib;
+using Dalvonia.Versioning;
 using ZetaLongPaths;
 using Dalvonia;
 
