@@ -10,8 +10,8 @@ using Xunit;
 namespace Dalvonia.Tests
 {
     /// <summary>
-    /// Points the program's data folder at a temporary folder; the shared settings instance is
-    /// moved there too, whoever made it first.
+    /// Points the program's data folder at a temporary folder; the shared settings instance and
+    /// the program log are moved there too, whoever made them first.
     /// </summary>
     static class CoreTestData
     {
@@ -26,7 +26,7 @@ namespace Dalvonia.Tests
                 {
                     s_sFolder = Path.Combine(Path.GetTempPath(), "dalvonia-core-" + Guid.NewGuid().ToString("N"));
                     Environment.SetEnvironmentVariable(Settings.DATA_FOLDER_ENV, s_sFolder);
-                    Settings.GetInstance().LoadFeaturesXML();
+                    Assert.Equal(0, Settings.GetInstance().nLoadGlobalSettings("MainLog.txt"));
                 }
                 return Settings.GetInstance();
             }
@@ -133,7 +133,7 @@ namespace Dalvonia.Tests
         [Fact]
         public void Update_command_is_found_in_run_once_until_removed()
         {
-            CoreTestData.Use();
+            Settings oSettings = CoreTestData.Use();
             Registry.CurrentUser.CreateSubKey(RUN_ONCE).Close();
             try
             {
@@ -141,6 +141,8 @@ namespace Dalvonia.Tests
 
                 // Quotes, doubled backslashes and letter case do not count.
                 Assert.True(UpdateRegistryManager.IsUpdateCommandExist("c:\\temp\\setup.exe /UPDATE"));
+                // What it found is in the program log.
+                Assert.Contains("Found a match", File.ReadAllText(Path.Combine(oSettings._DalvoniaPaths.LogsFolder, "MainLog.txt")));
                 Assert.False(UpdateRegistryManager.IsUpdateCommandExist("C:\\Temp\\Other.exe /update"));
 
                 Assert.True(UpdateRegistryManager.RemoveUpdateCommandFromRegistry());

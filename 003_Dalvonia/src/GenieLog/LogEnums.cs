@@ -22,10 +22,10 @@ namespace GenieLog
     }
 
     /// <summary>
-    /// Kind of a log entry, ordered by weight: a logger writes only the typed entries at or above
-    /// its <see cref="LogSettings.MinLogLevel"/>; <see cref="Off"/> as the minimum writes nothing.
+    /// Kind of a log entry, ordered by weight (plain and progress lines lowest, errors highest): a
+    /// logger writes only the typed entries at or above its <see cref="LogSettings.MinLogLevel"/>;
+    /// <see cref="Off"/> as the minimum writes nothing. Spellings of one kind share its value.
     /// </summary>
-    [System.Flags]
     public enum LogActionType
     {
         None = 0,
@@ -36,9 +36,9 @@ namespace GenieLog
         LogActDEFAULT = DefaultType,
         INFO = DefaultType,
         PROGRESS = 2,
-        Running = 3,
-        ProgramStart = 4,
-        StateChange = 5,
+        StateChange = 3,
+        Running = 4,
+        ProgramStart = 5,
         ACTION = 6,
         Action = ACTION,
         LogActionCopy = 7,
