@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using Platforms;
 using System.Windows.Forms;
 
 using Dalvonia.FileBrowser;
