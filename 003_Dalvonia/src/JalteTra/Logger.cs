@@ -34,6 +34,5 @@ namespace JalteTra
     public static class LogActionType
     {
         public const GenieLog.LogActionType Copy = GenieLog.LogActionType.Copy;
-        public const GenieLog.LogActionType Error = GenieLog.LogActionType.Error;
     }
 }
