@@ -34,5 +34,14 @@ namespace JalteTra
     public static class LogActionType
     {
         public const GenieLog.LogActionType Copy = GenieLog.LogActionType.Copy;
+        public const GenieLog.LogActionType Error = GenieLog.LogActionType.Error;
+    }
+
+    /// <summary>
+    /// The entry statuses under the older front's name; they are <see cref="GenieLog.LogActionStatus"/> values.
+    /// </summary>
+    public static class LogActionStatus
+    {
+        public const GenieLog.LogActionStatus Failure = GenieLog.LogActionStatus.Failure;
     }
 }
