@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Dalvonia.CommonTypes;
+using Dalvonia.OnlineHandler;
+using DalvoniaSharedLib;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The online classes against the account server stand-in that tests/run.sh starts on the
+    /// address of the features (AppConfig:ServerPageName). Each test makes its own account.
+    /// </summary>
+    public class OnlineTests
+    {
+        /// <summary>The results an ActivationManager raised, last first.</summary>
+        class Results
+        {
+            public readonly List<DalvoniaErrorCodes> Completed = new List<DalvoniaErrorCodes>();
+            public readonly List<DalvoniaErrorCodes> Errors = new List<DalvoniaErrorCodes>();
+            public Dictionary<string, string> Param;
+
+            public Results(SharedEvents oEvents)
+            {
+                oEvents._actionComplete += (c, p) => { Completed.Insert(0, c); Param = p; };
+                oEvents._actionError += (c, p) => Errors.Insert(0, c);
+            }
+        }
+
+        static string NewEmail()
+        {
+            return "u" + Guid.NewGuid().ToString("N") + "@example.org";
+        }
+
+        static ActivationManager SignUp(string sEmail, out Results oResults)
+        {
+            CoreTestData.Use();
+            ActivationManager oManager = new ActivationManager();
+            oResults = new Results(oManager);
+            oManager.Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "pw1" }, { "Name", "User" } });
+            Assert.Empty(oResults.Errors);
+            Assert.Equal(DalvoniaErrorCodes.ActivationSuccessfullyDone, oResults.Completed[0]);
+            return oManager;
+        }
+
+        [Fact]
+        public void Sign_up_activates_this_computer_and_sign_in_lists_it()
+        {
+            string sEmail = NewEmail();
+            Results oResults;
+            ActivationManager oManager = SignUp(sEmail, out oResults);
+            MachineInfo oMachine = new MachineInfo();
+            Assert.True(oMachine.bloadMachineInfoFromDisk());
+            Assert.Equal(sEmail, oMachine.AccountEmail);
+            Assert.Equal(oResults.Param["GUID"], oMachine.MachineGUID);
+            Assert.Equal(sEmail, Settings.GetInstance()._OnlineSettings.Email);
+            Assert.True(Settings.GetInstance()._OnlineSettings.IsTrial);
+
+            oManager.GetServerURL(sEmail, "", "");
+            Assert.Equal(DalvoniaErrorCodes.MachineActivationInExistedMachine, oResults.Completed[0]);
+            oManager.ListMachines(sEmail, "pw1", "");
+            Assert.Equal(DalvoniaErrorCodes.ReceivedMachineInfo, oResults.Completed[0]);
+            Assert.Equal(oMachine.MachineGUID, oResults.Param["GUID"]);
+            Assert.Equal("1", oResults.Param["UsedComputers"]);
+            Assert.Equal(((int)OnlineSettings.PlanType.Trial).ToString(), oResults.Param["PlanType"]);
+        }
+
+        [Fact]
+        public void Wrong_password_unknown_account_and_taken_email_are_refused()
+        {
+            string sEmail = NewEmail();
+            Results oResults;
+            ActivationManager oManager = SignUp(sEmail, out oResults);
+            int nCompleted = oResults.Completed.Count;
+
+            oManager.ListMachines(sEmail, "wrong", "");
+            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_BAD_AUTHENTICATION, oResults.Errors[0]);
+            oManager.GetServerURL(NewEmail(), "", "");
+            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_WS_ACCOUNT_NOT_FOUND, oResults.Errors[0]);
+            oManager.Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "other" }, { "Name", "Other" } });
+            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_CREATE_USER_UNIQUE_INDEX, oResults.Errors[0]);
+            oManager.ActivateWithToken(sEmail, sEmail, "token");
+            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_INVALID_TOKEN, oResults.Errors[0]);
+            Assert.Equal(nCompleted, oResults.Completed.Count);
+        }
+
+        [Fact]
+        public void A_trial_holds_one_computer_until_it_is_archived()
+        {
+            string sEmail = NewEmail();
+            Results oResults;
+            ActivationManager oManager = SignUp(sEmail, out oResults);
+            Dictionary<string, string> oActivate = new Dictionary<string, string> { { "Email", sEmail }, { "Password", "pw1" }, { "ActType", "1" } };
+            oManager.Activate(oActivate);
+            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_NO_MORE_SEATS, oResults.Errors[0]);
+
+            MachineInfo oMachine = new MachineInfo();
+            Assert.True(oMachine.bloadMachineInfoFromDisk());
+            ArchiveMachine oArchive = new ArchiveMachine();
+            string sAnswer = null;
+            oArchive.OnlineHandlerActionCompleteEvent += s => sAnswer = s;
+            oArchive.vSendOnlineHandlerRequest(oMachine);
+            Assert.NotNull(sAnswer);
+            oManager.GetActivationState(DalvoniaErrorCodes.NO_ERROR);
+            Assert.Equal(DalvoniaErrorCodes.ActivationState_EmptyMachine, oResults.Completed[0]);
+
+            oManager.Activate(oActivate);
+            Assert.Equal(DalvoniaErrorCodes.ActivationSuccessfullyDone, oResults.Completed[0]);
+            oManager.GetActivationState(DalvoniaErrorCodes.NO_ERROR);
+            Assert.Equal(DalvoniaErrorCodes.ActivationState_InvalidPostData, oResults.Completed[0]);
+            Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
+            oManager.GetActivationState(DalvoniaErrorCodes.NO_ERROR);
+            Assert.Equal(DalvoniaErrorCodes.ActivationState_ValidComputer, oResults.Completed[0]);
+        }
+
+        [Fact]
+        public void Account_requests_of_the_computer_get_flags_details_and_a_refused_licence()
+        {
+            Results oSignup;
+            SignUp(NewEmail(), out oSignup);
+            MachineInfo oMachine = new MachineInfo();
+            Assert.True(oMachine.bloadMachineInfoFromDisk());
+
+            AccountManager oAccount = new AccountManager();
+            Results oResults = new Results(oAccount);
+            oAccount.GetUserFlags(true, false);
+            Assert.Equal(DalvoniaErrorCodes.ZERR_NOERR, oResults.Completed[0]);
+            Assert.Equal(0, int.Parse(oResults.Param["Flags"]));
+            Assert.True(bool.Parse(oResults.Param["IsOnce"]));
+            Assert.False(bool.Parse(oResults.Param["IsPasscodeRemoved"]));
+
+            UpdateMachineFlags oFlags = new UpdateMachineFlags();
+            oFlags.FlagNumber = 1L << 23;
+            oFlags.IsSet = true;
+            oFlags.vSendOnlineHandlerRequest(oMachine);
+            Assert.Equal(DalvoniaErrorCodes.Success, oFlags.ErrorCode);
+            oAccount.GetUserMachinesInfo(null);
+            XmlDocument oInfo = new XmlDocument();
+            oInfo.LoadXml(oResults.Param["UserInfo"]);
+            Assert.Equal("8388608", oInfo.SelectSingleNode("OnlineApi/Response/Message/root/Machines/Machine/Flags").InnerText);
+            Assert.Equal("0", oInfo.SelectSingleNode("OnlineApi/Response/Message/root/Plan/SubFreq").InnerText);
+
+            ActivateSQLMachine oSql = new ActivateSQLMachine();
+            DalvoniaErrorCodes eRefused = DalvoniaErrorCodes.Success;
+            oSql.OnlineHandlerErrorEvent += (c, s) => eRefused = c;
+            oSql.vSendOnlineHandlerRequest(oMachine);
+            Assert.Equal(DalvoniaErrorCodes.ERROR_SUBSCRIPTION, eRefused);
+
+            oMachine.AccountPassWord = "changed";
+            oAccount.GetUserMachinesInfo(oMachine);
+            Assert.Equal(DalvoniaErrorCodes.ONLINEHANDLER_INVALID_PASSOWRD, oResults.Errors[0]);
+        }
+    }
+}
