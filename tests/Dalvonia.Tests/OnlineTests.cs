@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using Microsoft.Win32;
 using Dalvonia.CommonTypes;
 using Dalvonia.OnlineHandler;
 using DalvoniaSharedLib;
@@ -80,8 +81,6 @@ namespace Dalvonia.Tests
             Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_WS_ACCOUNT_NOT_FOUND, oResults.Errors[0]);
             oManager.Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "other" }, { "Name", "Other" } });
             Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_CREATE_USER_UNIQUE_INDEX, oResults.Errors[0]);
-            oManager.ActivateWithToken(sEmail, sEmail, "token");
-            Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_INVALID_TOKEN, oResults.Errors[0]);
             Assert.Equal(nCompleted, oResults.Completed.Count);
         }
 
@@ -150,6 +149,44 @@ namespace Dalvonia.Tests
             oMachine.AccountPassWord = "changed";
             oAccount.GetUserMachinesInfo(oMachine);
             Assert.Equal(DalvoniaErrorCodes.ONLINEHANDLER_INVALID_PASSOWRD, oResults.Errors[0]);
+        }
+        [Fact]
+        public void Deployment_settings_from_the_registry_go_to_a_token_activation_that_is_refused()
+        {
+            const string DEPLOYMENT_KEY = @"Software\Microsoft\Windows\CurrentVersion\CloudBackup";
+            CoreTestData.Use();
+            string sEmail = "deploy." + Guid.NewGuid().ToString("N") + "@example.org";
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(DEPLOYMENT_KEY))
+            {
+                oKey.SetValue("Token", "T-1");
+                oKey.SetValue("EmailType", "1");
+                oKey.SetValue("PasswordType", "1");
+                oKey.SetValue("Email", sEmail);
+                oKey.SetValue("Password", "secret");
+                oKey.SetValue("InstantLimit", "20");
+            }
+            try
+            {
+                ADDeployment.DeploymentConfiguration oConfig = new ADDeployment.DeploymentConfiguration();
+                Assert.True(oConfig.ParseADM(0));
+                Assert.Equal(sEmail, oConfig.AccountEmail);
+                // The deployment's password is the e-mail, cut to 32 characters.
+                Assert.Equal(sEmail.Substring(0, 32), oConfig.PreDefinedPassword);
+                Assert.Equal(20UL, oConfig.InstantLimitGB);
+
+                ActivationManager oManager = new ActivationManager();
+                Results oResults = new Results(oManager);
+                oManager.ActivateWithToken(oConfig.AccountEmail, oConfig.PreDefinedPassword, oConfig.AccountToken, oConfig.PolicyName, oConfig.InstantLimitGB, oConfig.ColdLimitGB);
+                Assert.Equal(DalvoniaErrorCodes.DALVONIA_CMD_INVALID_TOKEN, oResults.Errors[0]);
+
+                using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(DEPLOYMENT_KEY, true))
+                    oKey.SetValue("EmailType", "x");
+                Assert.False(new ADDeployment.DeploymentConfiguration().ParseADM(0));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(DEPLOYMENT_KEY, false);
+            }
         }
     }
 }
