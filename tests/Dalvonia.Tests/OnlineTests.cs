@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Dalvonia.CommClient;
 using System.Xml;
 using Microsoft.Win32;
 using Dalvonia.CommonTypes;
 using Dalvonia.OnlineHandler;
 using DalvoniaSharedLib;
+using TestListener.TcpClient;
 using Xunit;
 
 namespace Dalvonia.Tests
@@ -186,6 +191,36 @@ namespace Dalvonia.Tests
             finally
             {
                 Registry.CurrentUser.DeleteSubKeyTree(DEPLOYMENT_KEY, false);
+            }
+        }
+        [Fact]
+        public void Sync_commands_go_to_the_sync_helper_as_JSON_and_its_answer_comes_back()
+        {
+            CoreTestData.Use();
+            new TCPCommunicator();
+            SyncCommHandler oHandler = new SyncCommHandler();
+            BaseResponse oAnswer = null;
+            ManualResetEvent oAnswered = new ManualResetEvent(false);
+            oHandler.SyncResponse += r => { oAnswer = r; oAnswered.Set(); };
+            using (TcpClient oHelper = new TcpClient())
+            {
+                oHelper.Connect("127.0.0.1", 5555);
+                NetworkStream oStream = oHelper.GetStream();
+                // The link is up once the program has accepted the helper.
+                for (int i = 0; i < 50 && !oStream.DataAvailable; i++)
+                {
+                    oHandler.StartSync();
+                    Thread.Sleep(100);
+                }
+                byte[] aCommand = new byte[256];
+                int nRead = oStream.Read(aCommand, 0, aCommand.Length);
+                Assert.Equal("{\"action\":\"start_sync\"}", Encoding.UTF8.GetString(aCommand, 0, nRead).Split('}')[0] + "}");
+
+                byte[] aReply = Encoding.UTF8.GetBytes("{\"action\":\"start_sync\",\"error\":\"\"}");
+                oStream.Write(aReply, 0, aReply.Length);
+                Assert.True(oAnswered.WaitOne(5000));
+                Assert.Equal("start_sync", oAnswer.action);
+                Assert.Equal("", oAnswer.error);
             }
         }
     }
