@@ -223,5 +223,30 @@ namespace Dalvonia.Tests
                 Assert.Equal("", oAnswer.error);
             }
         }
+        [Fact]
+        public void Policy_passcode_reaches_the_config_and_a_mandatory_update_holds_for_its_version_only()
+        {
+            Settings oSettings = CoreTestData.Use();
+            try
+            {
+                Policy.CreatePassCodeEntry("4321", false);
+                Assert.True(oSettings._Configurations.EnablePassCode);
+                Assert.Equal("4321", Settings.CreateNewInstance()._Configurations.PassCode);
+                Assert.Equal(GHelper.GetSHA("4321"), Policy.ReadRegistery(Registry.CurrentUser, Policy.ProductRegistryPath, "PassCode"));
+                Policy.RemovePassCodeEntry();
+                Assert.Null(Policy.ReadRegistery(Registry.CurrentUser, Policy.ProductRegistryPath, "PassCode"));
+
+                Assert.True(Policy.CreateMandatoryUpdateLock("1.2.3.4"));
+                Assert.True(Policy.IsMandatoryUpdate("1.2.3.4"));
+                Assert.False(Policy.IsMandatoryUpdate("1.2.3.5"));
+            }
+            finally
+            {
+                oSettings._Configurations.EnablePassCode = false;
+                oSettings._Configurations.PassCode = string.Empty;
+                oSettings.SaveConfig();
+                Registry.CurrentUser.DeleteSubKeyTree(Policy.ProductRegistryPath, false);
+            }
+        }
     }
 }
