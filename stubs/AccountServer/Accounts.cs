@@ -201,7 +201,7 @@ namespace AccountServer
                 new XElement("ColdCapacity", 0),
                 new XElement("MaximumFileSize", TRIAL_CAPACITY),
                 new XElement("Mobiles", 0),
-                new XElement("IsStorageDevicesLimited", 0));
+                new XElement("IsStorageDevicesLimited", "False"));
         }
 
         static XElement MachineNode(XElement oMachine)

@@ -204,8 +204,22 @@ namespace Dalvonia.Tests
             oHandler.SyncResponse += r => { oAnswer = r; oAnswered.Set(); };
             using (TcpClient oHelper = new TcpClient())
             {
-                oHelper.Connect("127.0.0.1", 5555);
+                // The program listens from a thread of its own: the helper tries until it is up.
+                for (int i = 0; !oHelper.Connected; i++)
+                {
+                    try
+                    {
+                        oHelper.Connect("127.0.0.1", 5555);
+                    }
+                    catch (SocketException)
+                    {
+                        if (i == 50)
+                            throw;
+                        Thread.Sleep(100);
+                    }
+                }
                 NetworkStream oStream = oHelper.GetStream();
+                oStream.ReadTimeout = 5000;
                 // The link is up once the program has accepted the helper.
                 for (int i = 0; i < 50 && !oStream.DataAvailable; i++)
                 {
