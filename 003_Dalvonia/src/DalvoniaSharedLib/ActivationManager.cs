@@ -92,10 +92,11 @@ namespace DalvoniaSharedLib
         /// with the account's computers: MachineActivationInExistedMachine. An unknown account is
         /// refused with DALVONIA_CMD_WS_ACCOUNT_NOT_FOUND.
         /// </summary>
-        public void GetServerURL(string sEmail, string sAccountToken, string sPassword)
+        public void GetServerURL(string sEmail, string sPassword, string sAccountToken)
         {
             Dictionary<string, string> oFields = new Dictionary<string, string>();
             oFields["Email"] = sEmail;
+            oFields["Password"] = sPassword;
             oFields["Token"] = sAccountToken;
             if (LookupServer(oFields))
                 RaiseActionComplete(DalvoniaErrorCodes.MachineActivationInExistedMachine, null);
