@@ -151,9 +151,15 @@ namespace Dalvonia.Tests
             oSql.vSendOnlineHandlerRequest(oMachine);
             Assert.Equal(DalvoniaErrorCodes.ERROR_SUBSCRIPTION, eRefused);
 
+            // A refused flags request reaches the same handler, with the code and an empty Flags.
             oMachine.AccountPassWord = "changed";
-            oAccount.GetUserMachinesInfo(oMachine);
-            Assert.Equal(DalvoniaErrorCodes.ONLINEHANDLER_INVALID_PASSOWRD, oResults.Errors[0]);
+            oMachine.vSaveMachineInfo();
+            DalvoniaErrorCodes eSync = DalvoniaErrorCodes.InternalException;
+            oAccount._syncCompleted += c => eSync = c;
+            oAccount.GetUserFlags(false, true);
+            Assert.Equal(DalvoniaErrorCodes.ONLINEHANDLER_INVALID_PASSOWRD, oResults.Completed[0]);
+            Assert.Equal("", oResults.Param["Flags"]);
+            Assert.Equal(DalvoniaErrorCodes.ONLINEHANDLER_INVALID_PASSOWRD, eSync);
         }
         [Fact]
         public void Deployment_settings_from_the_registry_go_to_a_token_activation_that_is_refused()

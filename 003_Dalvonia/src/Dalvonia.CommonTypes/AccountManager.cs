@@ -34,12 +34,15 @@ namespace Dalvonia.CommonTypes
         /// <summary>
         /// Asks for the user flags. Done: _actionComplete with ZERR_NOERR and Flags, BuildNumber,
         /// URL, IsCapacityAlmostFull, IsColdCapacityAlmostFull, IsPasscodeRemoved,
-        /// NotifyWithNotification and IsOnce; refused: _actionComplete with the error and IsOnce.
+        /// NotifyWithNotification and IsOnce; refused: _actionComplete with the error, IsOnce and
+        /// an empty Flags.
         /// A request the user asked for also raises _syncCompleted.
         /// </summary>
         public void GetUserFlags(bool isOnce, bool isByUserRequest)
         {
+            // The handlers log param["Flags"] before they look at the code: a refusal carries it empty.
             Dictionary<string, string> oParam = new Dictionary<string, string>();
+            oParam["Flags"] = string.Empty;
             oParam["IsOnce"] = isOnce.ToString();
             DalvoniaErrorCodes eCode;
             MachineInfo oMachineInfo = OnlineRequest.LoadMachineInfo();
