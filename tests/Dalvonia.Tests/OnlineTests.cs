@@ -268,5 +268,29 @@ namespace Dalvonia.Tests
                 Registry.CurrentUser.DeleteSubKeyTree(Policy.ProductRegistryPath, false);
             }
         }
+        [Fact]
+        public void An_applied_policy_sets_the_config_and_is_what_the_next_one_is_compared_with()
+        {
+            Settings oSettings = CoreTestData.Use();
+            Policy oPolicy = new Policy();
+            oPolicy.ResetPolicy();
+            XmlDocument oNew = new XmlDocument();
+            oNew.LoadXml("<Policy><Settings><ScheduleStartTime>60</ScheduleStartTime><ThrottleEnabled>1</ThrottleEnabled><BackupInterval>x</BackupInterval></Settings></Policy>");
+            Assert.Equal(PolicyErrors.Deleted, oPolicy.ComparePolicies(oNew.OuterXml));
+
+            int nInterval = oSettings._Configurations.BackupInterval;
+            oPolicy.ApplyPolicy(oNew, false, false);
+            Settings oAgain = Settings.CreateNewInstance();
+            Assert.Equal(60, oAgain._Configurations.ScheduleStartTime);
+            Assert.True(oAgain._Configurations.ThrottleEnabled);
+            Assert.Equal(nInterval, oAgain._Configurations.BackupInterval);
+
+            Assert.Equal(PolicyErrors.NO_CHANGES, oPolicy.ComparePolicies(oNew.OuterXml));
+            Assert.Equal(PolicyErrors.Modified, oPolicy.ComparePolicies(oNew.OuterXml.Replace(">60<", ">120<")));
+            oPolicy.ResetPolicy();
+            oSettings._Configurations.ScheduleStartTime = -1;
+            oSettings._Configurations.ThrottleEnabled = false;
+            oSettings.SaveConfig();
+        }
     }
 }

@@ -148,6 +148,43 @@ namespace DalvoniaSharedLib
             return oOld.DocumentElement.OuterXml == oNew.DocumentElement.OuterXml ? PolicyErrors.NO_CHANGES : PolicyErrors.Modified;
         }
 
+        /// <summary>
+        /// Makes the policy the machine's: writes it as the policy file (which the next policy is
+        /// compared with) and copies each value of its Settings whose name is a config field
+        /// (ScheduleStartTime, ThrottleEnabled, BackupInterval ...) into the config, then saves the
+        /// config. Switches are "1"/"0" (or true/false). The two flags, false for both callers,
+        /// change nothing here.
+        /// </summary>
+        public void ApplyPolicy(XmlDocument oPolicyXML, bool bFirstFlag, bool bSecondFlag)
+        {
+            Settings oSettings = Settings.GetInstance();
+            Settings.SaveXml(oPolicyXML, oSettings._DalvoniaPaths.PolicyXMLPath);
+            XmlNode oValues = oPolicyXML.SelectSingleNode("Policy/Settings");
+            if (oValues == null)
+                return;
+            foreach (XmlNode oValue in oValues.ChildNodes)
+            {
+                if (oValue.NodeType != XmlNodeType.Element)
+                    continue;
+                System.Reflection.FieldInfo oField = typeof(Configurations).GetField(oValue.Name);
+                if (oField == null)
+                    continue;
+                string sText = oValue.InnerText.Trim();
+                try
+                {
+                    if (oField.FieldType == typeof(bool))
+                        oField.SetValue(oSettings._Configurations, sText == "1" || string.Equals(sText, "true", StringComparison.OrdinalIgnoreCase));
+                    else if (oField.FieldType == typeof(string) || oField.FieldType.IsPrimitive)
+                        oField.SetValue(oSettings._Configurations, Convert.ChangeType(sText, oField.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
+                catch (Exception)
+                {
+                    Dalvonia.CommonTypes.CoreStaticMembers.ologger.LogError("Policy value " + oValue.Name + " is not a " + oField.FieldType.Name + ": " + sText);
+                }
+            }
+            oSettings.SaveConfig();
+        }
+
         /// <summary>Drops the machine's policy file: the next policy from the server counts as a new one.</summary>
         public void ResetPolicy()
         {
