@@ -116,6 +116,18 @@ namespace Dalvonia.Tests
             Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
             oManager.GetActivationState(DalvoniaErrorCodes.NO_ERROR);
             Assert.Equal(DalvoniaErrorCodes.ActivationState_ValidComputer, oResults.Completed[0]);
+
+            // A server that cannot be reached: the connection is lost.
+            Settings.GetInstance()._Configurations.OnlineServiceURL = "http://127.0.0.1:1/";
+            try
+            {
+                oManager.GetActivationState(DalvoniaErrorCodes.NO_ERROR);
+                Assert.Equal(DalvoniaErrorCodes.ActivationState_LostConnection, oResults.Completed[0]);
+            }
+            finally
+            {
+                Settings.GetInstance()._Configurations.OnlineServiceURL = string.Empty;
+            }
         }
 
         [Fact]
