@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Dalvonia.BackupManager;
+using DalvoniaSharedLib;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The backup engine as DalvoniaGUI.InitializeBackupManager makes and wires it: a selection of
+    /// two folders saved as the dashboard saves it, a filter, a temporary destination.
+    /// </summary>
+    public class EngineTests : IDisposable
+    {
+        readonly Settings m_oSettings;
+        readonly string m_sRoot;
+        readonly string m_sDocs;
+        readonly string m_sPhotos;
+        readonly DalvoniaBackupManager m_oManager = new DalvoniaBackupManager();
+        readonly AutoResetEvent m_evtComplete = new AutoResetEvent(false);
+        int m_nCompleted;
+
+        public EngineTests()
+        {
+            m_oSettings = CoreTestData.Use();
+            m_sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-engine-" + Guid.NewGuid().ToString("N"));
+            m_sDocs = Directory.CreateDirectory(Path.Combine(m_sRoot, "Docs")).FullName;
+            m_sPhotos = Directory.CreateDirectory(Path.Combine(m_sRoot, "Photos")).FullName;
+            m_oSettings.BackupDestinationFolder = Path.Combine(m_sRoot, "Store");
+            m_oSettings._Configurations.EnableBackupInterval = true;
+            m_oSettings._Configurations.EnableAutoExclude = false;
+            Settings.DalvoniaPaths oPaths = m_oSettings._DalvoniaPaths;
+            foreach (string sFile in new[] { oPaths.DBPath, Path.Combine(oPaths.JobFolder, "PendingFiles.xml"), Path.Combine(oPaths.JobFolder, "FailedFiles.xml") })
+                File.Delete(sFile);
+            File.WriteAllText(oPaths.DataSelectionPath,
+                "<DataSelection><Item path=\"" + m_sDocs + "\" selected=\"true\" /><Item path=\"" + m_sPhotos + "\" selected=\"true\" /></DataSelection>");
+            File.WriteAllText(oPaths.FiltersPath, "<Filters><Filter Path=\"$ALL$\" Mask=\"*.tmp\" MaskType=\"2\" isRegEx=\"0\" ID=\"1\" /></Filters>");
+            m_oManager._actionComplete += (eCode, param) =>
+            {
+                Interlocked.Increment(ref m_nCompleted);
+                m_evtComplete.Set();
+            };
+        }
+
+        public void Dispose()
+        {
+            m_oManager.vAbortbackup(true);
+            m_oSettings.BackupDestinationFolder = null;
+            File.Delete(m_oSettings._DalvoniaPaths.DataSelectionPath);
+            File.Delete(m_oSettings._DalvoniaPaths.FiltersPath);
+            Directory.Delete(m_sRoot, true);
+        }
+
+        string Stored(string sPath)
+        {
+            return DalvoniaBackupManager.StorePath(m_oSettings.BackupDestinationFolder, sPath);
+        }
+
+        static bool WaitFor(Func<bool> bCondition)
+        {
+            for (int i = 0; i < 200 && !bCondition(); i++)
+                Thread.Sleep(50);
+            return bCondition();
+        }
+
+        [Fact]
+        public void Selection_is_backed_up_less_the_filter_and_a_change_goes_on_the_next_run()
+        {
+            string sLetter = Path.Combine(m_sDocs, "letter.txt");
+            string sPhoto = Path.Combine(Directory.CreateDirectory(Path.Combine(m_sPhotos, "2026")).FullName, "beach.jpg");
+            File.WriteAllText(sLetter, "dear");
+            File.WriteAllText(sPhoto, "jpeg");
+            File.WriteAllText(Path.Combine(m_sDocs, "scratch.tmp"), "temp");
+
+            m_oManager.vStartBackup(ScanType.Full, true);
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.Equal("dear", File.ReadAllText(Stored(sLetter)));
+            Assert.Equal("jpeg", File.ReadAllText(Stored(sPhoto)));
+            Assert.False(File.Exists(Stored(Path.Combine(m_sDocs, "scratch.tmp"))));
+            Assert.Equal(2, m_oManager.GetTotalBackupCount());
+            Assert.Equal(0, m_oManager.GetTotalFailedFilesCount());
+            Assert.True(WaitFor(() => m_oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
+
+            File.WriteAllText(sLetter, "dear friend");
+            File.SetLastWriteTimeUtc(sLetter, DateTime.UtcNow.AddMinutes(1));
+            m_oManager.vStartBackupNow();
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.Equal("dear friend", File.ReadAllText(Stored(sLetter)));
+            Assert.Equal(1, m_oManager.GetBackupRunCountSoFar(false));
+            Assert.Equal(2, m_oManager.GetTotalBackupCount());
+        }
+
+        /// <summary>Files large enough for a pass to be caught while copying the first one.</summary>
+        List<string> MakeFiles(int nCount)
+        {
+            List<string> oFiles = new List<string>();
+            byte[] data = new byte[512 * 1024];
+            for (int i = 0; i < nCount; i++)
+            {
+                string sFile = Path.Combine(i % 2 == 0 ? m_sDocs : m_sPhotos, "file" + i + ".bin");
+                File.WriteAllBytes(sFile, data);
+                oFiles.Add(sFile);
+            }
+            return oFiles;
+        }
+
+        /// <summary>Pauses the pass when it starts copying, from the engine's own progress event.</summary>
+        void PauseOnFirstCopy()
+        {
+            int nPaused = 0;
+            m_oManager._BackupProgress += oInfo =>
+            {
+                if (oInfo.enumProgressState == BackupProgressState.Copying && Interlocked.Exchange(ref nPaused, 1) == 0)
+                    m_oManager.vPauseBackup();
+            };
+        }
+
+        [Fact]
+        public void Pause_holds_a_running_backup_and_resume_finishes_it()
+        {
+            List<string> oFiles = MakeFiles(6);
+            PauseOnFirstCopy();
+
+            m_oManager.vStartBackup(ScanType.Normal, true);
+
+            Assert.True(WaitFor(() => m_oManager.GetBackupManagerStatus() == BackupManagerStatus.Paused));
+            Thread.Sleep(500);
+            Assert.Equal(0, m_oManager.GetTotalBackupCount());
+            Assert.Equal(0, m_nCompleted);
+
+            m_oManager.vResumeBackup();
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.Equal(oFiles.Count, m_oManager.GetTotalBackupCount());
+            Assert.All(oFiles, sFile => Assert.True(File.Exists(Stored(sFile))));
+        }
+
+        [Fact]
+        public void Abort_stops_a_running_backup_and_keeps_the_rest_pending()
+        {
+            List<string> oFiles = MakeFiles(6);
+            PauseOnFirstCopy();
+            m_oManager.vStartBackup(ScanType.Normal, true);
+            Assert.True(WaitFor(() => m_oManager.GetBackupManagerStatus() == BackupManagerStatus.Paused));
+
+            m_oManager.vAbortbackup(true);
+
+            Assert.Equal(BackupManagerStatus.Idle, m_oManager.GetBackupManagerStatus());
+            Assert.False(m_oManager.IsBackupInitialized());
+            Assert.Equal(0, m_nCompleted);
+            Assert.Equal(0, m_oManager.GetTotalBackupCount());
+            // The file broken off leaves no part behind.
+            Assert.Empty(Directory.GetFiles(m_oSettings.BackupDestinationFolder, "*.part", SearchOption.AllDirectories));
+            m_oManager.DumpPendingFiles();
+            string sPending = File.ReadAllText(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "PendingFiles.xml"));
+            Assert.All(oFiles, sFile => Assert.Contains(sFile, sPending));
+        }
+    }
+}
