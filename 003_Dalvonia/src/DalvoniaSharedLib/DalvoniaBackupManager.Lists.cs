@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 using Dalvonia;
@@ -314,7 +315,7 @@ namespace DalvoniaSharedLib
         private void CopyToHybrid(string sPath, string sStored)
         {
             string sFolder = HybridFolder;
-            if (sFolder == null)
+            if (sFolder == null || !HybridFiltersTake(sPath))
                 return;
             try
             {
@@ -326,6 +327,45 @@ namespace DalvoniaSharedLib
             {
                 CoreStaticMembers.ologger.LogException("Failed copying to the local copy: " + sPath, ex);
             }
+        }
+
+        /// <summary>
+        /// The filters of the local copy (HybridFilters.xml, when EnableHybridFilters): a filter
+        /// applies to the files under its folder ("$$ALL$$": every file). With a mask, an include
+        /// filter keeps only the files the mask matches and an exclude filter leaves them out;
+        /// without one, an exclude filter leaves its folder out.
+        /// </summary>
+        private bool HybridFiltersTake(string sPath)
+        {
+            if (!m_oSettings._Configurations.EnableHybridFilters)
+                return true;
+            XmlDocument oDoc = LoadXml(m_oSettings._DalvoniaPaths.HybridFiltersPath);
+            if (oDoc == null)
+                return true;
+            string sName = Path.GetFileName(sPath);
+            foreach (XmlElement oFilter in oDoc.DocumentElement.SelectNodes("Filter"))
+            {
+                string sScope = oFilter.InnerText;
+                if (sScope != Dalvonia.Forms.Hybrid.HybridFilter.ALL_FILES
+                    && !sPath.StartsWith(PathHelper.AddBS(sScope), StringComparison.OrdinalIgnoreCase))
+                    continue;
+                string sMask = oFilter.GetAttribute("Mask");
+                if (string.IsNullOrEmpty(sMask))
+                {
+                    if (oFilter.GetAttribute("Type") == "0")
+                        return false;
+                    continue;
+                }
+                bool bMatch = false;
+                if (oFilter.GetAttribute("IsRegEx") == "1")
+                    bMatch = Regex.IsMatch(sName, sMask, RegexOptions.IgnoreCase);
+                else
+                    foreach (string sPart in sMask.Split(new[] { ';', ',', '|' }, StringSplitOptions.RemoveEmptyEntries))
+                        bMatch |= Regex.IsMatch(sName, "^" + Regex.Escape(sPart.Trim()).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase);
+                if (bMatch != (oFilter.GetAttribute("MaskType") == "1"))
+                    return false;
+            }
+            return true;
         }
 
         /// <summary>
