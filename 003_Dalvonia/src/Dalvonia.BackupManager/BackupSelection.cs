@@ -8,7 +8,8 @@ namespace Dalvonia.BackupManager
 {
     /// <summary>
     /// What the backup takes: the paths the dashboard saved (DataSelection.xml, written by
-    /// Genie_ShellTreeList.SaveSelection, and the queued changes of Job/QueueGUI.xml), less the
+    /// Genie_ShellTreeList.SaveSelection; the items of the data policy, Data.xml; and the queued
+    /// changes of Job/QueueGUI.xml), less the
     /// filters of Filters.xml and the auto-exclude rules (AutoExclude.xml, AutoExcludeEx.xml).
     /// </summary>
     internal class BackupSelection
@@ -50,6 +51,7 @@ namespace Dalvonia.BackupManager
             BackupSelection oSelection = new BackupSelection();
             Settings.DalvoniaPaths oPaths = oSettings._DalvoniaPaths;
             oSelection.ReadItems(oPaths.DataSelectionPath, "DataSelection/Item", "selected", "true");
+            oSelection.ReadItems(oPaths.DataXMLPath, "Data/Item", "exclude", null);
             oSelection.ReadItems(Path.Combine(oPaths.JobFolder, "QueueGUI.xml"), "Data/Item", "exclude", null);
             oSelection.ReadFilters(oPaths.FiltersPath);
             if (oSettings._Configurations.EnableAutoExclude)

@@ -24,6 +24,8 @@ namespace DalvoniaSharedLib
         {
             public long nSize;
             public long nWriteTimeUtc;
+            /// <summary>Kept in the archive (cold storage) too (DBVersioningManager.MigrateCS).</summary>
+            public bool bCold;
         }
 
         private readonly Dictionary<string, IndexEntry> m_oIndex = new Dictionary<string, IndexEntry>(StringComparer.OrdinalIgnoreCase);
@@ -65,6 +67,7 @@ namespace DalvoniaSharedLib
                     IndexEntry oEntry = new IndexEntry();
                     long.TryParse(oFile.GetAttribute("size"), out oEntry.nSize);
                     long.TryParse(oFile.GetAttribute("time"), out oEntry.nWriteTimeUtc);
+                    oEntry.bCold = oFile.GetAttribute("cs") == "1";
                     m_oIndex[oFile.GetAttribute("path")] = oEntry;
                 }
             }
@@ -84,6 +87,8 @@ namespace DalvoniaSharedLib
                     oFile.SetAttribute("path", oPair.Key);
                     oFile.SetAttribute("size", oPair.Value.nSize.ToString());
                     oFile.SetAttribute("time", oPair.Value.nWriteTimeUtc.ToString());
+                    if (oPair.Value.bCold)
+                        oFile.SetAttribute("cs", "1");
                     oRoot.AppendChild(oFile);
                 }
             }

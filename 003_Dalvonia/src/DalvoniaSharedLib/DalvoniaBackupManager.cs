@@ -561,7 +561,9 @@ namespace DalvoniaSharedLib
                 CopyToHybrid(sPath, sTarget);
                 lock (m_oIndex)
                 {
-                    m_oIndex[sPath] = new IndexEntry { nSize = oSource.Length, nWriteTimeUtc = oSource.LastWriteTimeUtc.Ticks };
+                    IndexEntry oOld;
+                    m_oIndex.TryGetValue(sPath, out oOld);
+                    m_oIndex[sPath] = new IndexEntry { nSize = oSource.Length, nWriteTimeUtc = oSource.LastWriteTimeUtc.Ticks, bCold = oOld != null && oOld.bCold };
                 }
                 lock (m_oFailed)
                 {
