@@ -42,12 +42,12 @@ namespace Dalvonia.SQLBackupManager
             Last = 4
         }
 
-        /// <summary>A message box over the SQL pages.</summary>
+        /// <summary>The program's message box.</summary>
         public static class MsgBoxCustom
         {
             public static DialogResult Show(string sText, string sCaption, MessageBoxButtons eButtons, MessageBoxIcon eIcon, MessageBoxDefaultButton eDefault)
             {
-                return MessageBox.Show(sText, sCaption, eButtons, eIcon, eDefault);
+                return GHelper.GMessageBox(sText, sCaption, eButtons, eIcon, eDefault);
             }
         }
     }

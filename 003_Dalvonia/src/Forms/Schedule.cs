@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
+using static Dalvonia.Scheduler.WindowsTaskScheduler;
 
 
 #endregion
