@@ -35,6 +35,7 @@ namespace DalvoniaSharedLib
         private readonly ManualResetEvent m_mreFailedFiles = new ManualResetEvent(false);
         private DateTime m_dtLastRun = DateTime.MinValue;
         private volatile bool m_bLMFRunning;
+        private volatile bool m_bPendingLoaded;
         private volatile bool m_bAbortHybridReIndex;
 
         private string PendingFilePath
@@ -211,6 +212,9 @@ namespace DalvoniaSharedLib
         /// <summary>Writes the queue to Job/PendingFiles.xml, for the next start and the pending files list.</summary>
         public void DumpPendingFiles()
         {
+            // Before the worker has read the saved queue, the saved one stands.
+            if (!m_bPendingLoaded)
+                return;
             XmlDocument oDoc = new XmlDocument();
             XmlElement oRoot = oDoc.CreateElement("PendingFiles");
             oDoc.AppendChild(oRoot);
@@ -228,6 +232,7 @@ namespace DalvoniaSharedLib
 
         private void LoadPending()
         {
+            m_bPendingLoaded = true;
             XmlDocument oDoc = LoadXml(PendingFilePath);
             if (oDoc == null)
                 return;

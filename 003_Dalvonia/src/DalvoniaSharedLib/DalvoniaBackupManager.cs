@@ -64,6 +64,7 @@ namespace DalvoniaSharedLib
         private volatile bool m_bInitializing;
         private volatile bool m_bInitialized;
         private volatile bool m_bRunNow;
+        private volatile bool m_bRunNowPass;
         private volatile bool m_bInPass;
         private volatile bool m_bDestinationMissing;
         private long m_nRunCount;
@@ -124,7 +125,7 @@ namespace DalvoniaSharedLib
         /// <summary>True while a pass asked for by vStartBackupNow waits or runs.</summary>
         public bool IsRunBackupNow()
         {
-            return m_bRunNow;
+            return m_bRunNow || m_bRunNowPass;
         }
 
         /// <summary>Holds the running pass before its next file (or next block of a file).</summary>
@@ -339,8 +340,11 @@ namespace DalvoniaSharedLib
                         m_evtWake.WaitOne(1000);
                     if (Aborted)
                         break;
-                    RunPass(eScan);
+                    // A later vStartBackupNow asks for one more pass.
+                    m_bRunNowPass = m_bRunNow;
                     m_bRunNow = false;
+                    RunPass(eScan);
+                    m_bRunNowPass = false;
                     eScan = ScanType.Normal;
                 }
             }
