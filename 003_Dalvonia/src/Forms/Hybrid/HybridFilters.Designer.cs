@@ -11,6 +11,7 @@ namespace Dalvonia.Forms.Hybrid
 
 	using CommonTypes;
 	using DalvoniaSharedLib;
+	using Platforms;
 
 	public class HybridFilters : Form
 	{
