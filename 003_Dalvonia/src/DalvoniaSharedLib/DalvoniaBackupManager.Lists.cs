@@ -92,8 +92,8 @@ namespace DalvoniaSharedLib
                         oFile.SetAttribute("cs", "1");
                     oRoot.AppendChild(oFile);
                 }
+                Settings.SaveXml(oDoc, m_oSettings._DalvoniaPaths.DBPath);
             }
-            Settings.SaveXml(oDoc, m_oSettings._DalvoniaPaths.DBPath);
         }
 
         /// <summary>
@@ -206,10 +206,15 @@ namespace DalvoniaSharedLib
         {
             foreach (string sPath in oFiles)
                 RemovePending(sPath);
+            DumpPendingFiles();
             SendUIStatus();
         }
 
-        /// <summary>Writes the queue to Job/PendingFiles.xml, for the next start and the pending files list.</summary>
+        /// <summary>
+        /// Writes the queue to Job/PendingFiles.xml (&lt;PendingFiles&gt;&lt;File path="..." /&gt;&lt;/PendingFiles&gt;),
+        /// which the pending files list shows and the next start reads back; the engine writes it
+        /// after each scan and pass too.
+        /// </summary>
         public void DumpPendingFiles()
         {
             // Before the worker has read the saved queue, the saved one stands.
@@ -226,8 +231,8 @@ namespace DalvoniaSharedLib
                     oFile.SetAttribute("path", sPath);
                     oRoot.AppendChild(oFile);
                 }
+                Settings.SaveXml(oDoc, PendingFilePath);
             }
-            Settings.SaveXml(oDoc, PendingFilePath);
         }
 
         private void LoadPending()
@@ -271,8 +276,8 @@ namespace DalvoniaSharedLib
                     oFile.SetAttribute("error", oPair.Value ?? string.Empty);
                     oRoot.AppendChild(oFile);
                 }
+                Settings.SaveXml(oDoc, FailedFilePath);
             }
-            Settings.SaveXml(oDoc, FailedFilePath);
         }
 
         /// <summary>The files that failed, read again from Job/FailedFiles.xml.</summary>

@@ -428,10 +428,13 @@ namespace DalvoniaSharedLib
                     Scan(sDestination, IsFullScan(eScan));
                 if (Aborted)
                     return;
+                // The pending files list reads the queue from its file.
+                DumpPendingFiles();
                 SendUIStatus();
                 CopyPending(sDestination);
                 SaveIndex();
                 SaveFailed();
+                DumpPendingFiles();
                 if (Aborted)
                 {
                     ReportProgress(BackupProgressState.BackupCancelled, null, 0, 0);
