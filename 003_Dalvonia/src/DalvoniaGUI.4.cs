@@ -19,7 +19,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.ServiceProcess;
-using Dalvonia.WebBrowser;
 using Dalvonia.Migrator;
 using Transitions;
 using Microsoft.Win32;
