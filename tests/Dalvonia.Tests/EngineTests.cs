@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using Dalvonia.BackupManager;
+using Dalvonia.Scheduler;
+using Dalvonia.SQLBackupManager;
 using DalvoniaSharedLib;
 using Xunit;
 
@@ -50,6 +53,9 @@ namespace Dalvonia.Tests
             m_oSettings.BackupDestinationFolder = null;
             File.Delete(m_oSettings._DalvoniaPaths.DataSelectionPath);
             File.Delete(m_oSettings._DalvoniaPaths.FiltersPath);
+            File.Delete(m_oSettings._DalvoniaPaths.AutoExcludeXMLPath);
+            File.Delete(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "QueueGUI.xml"));
+            m_oSettings._Configurations.EnableAutoExclude = true;
             Directory.Delete(m_sRoot, true);
         }
 
@@ -158,6 +164,100 @@ namespace Dalvonia.Tests
             m_oManager.DumpPendingFiles();
             string sPending = File.ReadAllText(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "PendingFiles.xml"));
             Assert.All(oFiles, sFile => Assert.Contains(sFile, sPending));
+        }
+
+        [Fact]
+        public void Auto_exclude_rules_and_files_removed_from_the_queue_stay_out()
+        {
+            string sCache = Directory.CreateDirectory(Path.Combine(m_sDocs, "cache")).FullName;
+            File.WriteAllText(Path.Combine(sCache, "page.htm"), "x");
+            File.WriteAllText(Path.Combine(m_sPhotos, "thumbs.db"), "x");
+            File.WriteAllText(Path.Combine(m_sPhotos, "removed.jpg"), "x");
+            File.WriteAllText(Path.Combine(m_sPhotos, "kept.jpg"), "x");
+            m_oSettings._Configurations.EnableAutoExclude = true;
+            File.WriteAllText(m_oSettings._DalvoniaPaths.AutoExcludeXMLPath, "<Data>" +
+                "<Item path=\"" + sCache + Path.DirectorySeparatorChar + "\" type=\"1\" includeSub=\"1\" exclude=\"1\" />" +
+                "<Item path=\"\" mask=\"*.db\" type=\"0\" includeSub=\"1\" exclude=\"1\" /></Data>");
+            // What IgnoreFile writes when the user removes a file from the queue.
+            File.WriteAllText(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "QueueGUI.xml"),
+                "<Data><Item type=\"1\" path=\"" + Path.Combine(m_sPhotos, "removed.jpg") + "\" exclude=\"1\" /></Data>");
+
+            m_oManager.vStartBackup(ScanType.Normal, true);
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.True(File.Exists(Stored(Path.Combine(m_sPhotos, "kept.jpg"))));
+            Assert.Equal(1, m_oManager.GetTotalBackupCount());
+        }
+
+        [Fact]
+        public void A_destination_that_cannot_be_made_is_reported_and_nothing_completes()
+        {
+            File.WriteAllText(Path.Combine(m_sDocs, "letter.txt"), "dear");
+            string sBlocked = Path.Combine(m_sRoot, "blocked");
+            File.WriteAllText(sBlocked, "a file where the store's folder should be");
+            m_oSettings.BackupDestinationFolder = Path.Combine(sBlocked, "Store");
+            DalvoniaErrorCodes eError = DalvoniaErrorCodes.NO_ERROR;
+            AutoResetEvent evtError = new AutoResetEvent(false);
+            m_oManager._actionError += (eCode, param) =>
+            {
+                eError = eCode;
+                evtError.Set();
+            };
+
+            m_oManager.vStartBackup(ScanType.Normal, true);
+
+            Assert.True(evtError.WaitOne(10000));
+            Assert.Equal(DalvoniaErrorCodes.BackupSetLocationNotFound, eError);
+            Assert.Equal(0, m_nCompleted);
+            Assert.Equal(0, m_oManager.GetTotalBackupCount());
+        }
+
+        [Fact]
+        public void Queued_additions_join_the_saved_selection()
+        {
+            string sMusic = Directory.CreateDirectory(Path.Combine(m_sRoot, "Music")).FullName;
+            File.WriteAllText(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "Queue.xml"),
+                "<Data><Item path=\"" + sMusic + "\" exclude=\"0\" /><Item path=\"" + m_sPhotos + "\" exclude=\"1\" /></Data>");
+
+            new DataQueueHandler(m_oManager).AddQueueItem();
+
+            string sSelection = File.ReadAllText(m_oSettings._DalvoniaPaths.DataSelectionPath);
+            Assert.Contains("path=\"" + sMusic + "\" selected=\"true\"", sSelection);
+            Assert.Contains("path=\"" + m_sPhotos + "\" selected=\"false\"", sSelection);
+            Assert.Contains(sMusic, File.ReadAllText(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "QueueGUI.xml")));
+            Assert.False(File.Exists(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "Queue.xml")));
+        }
+    }
+
+    public class SQLJobSettingsTests
+    {
+        [Fact]
+        public void A_job_saved_as_the_dashboard_saves_it_is_read_back_with_its_schedules()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sJobID = Guid.NewGuid().ToString();
+            XmlDocument oDoc = new XmlDocument();
+            oDoc.LoadXml("<BackupJob><JobID>" + sJobID + "</JobID><TempLocation>D:\\Dalvonia_SQLBackup</TempLocation>" +
+                "<IsColdStorage>False</IsColdStorage><RunNow>True</RunNow><Servers><Server Name=\"PC\\SQLEXPRESS\">" +
+                "<Database>Sales</Database><Database>Stock</Database></Server></Servers></BackupJob>");
+            new BkpScheduleComp { RunWeekly = true, WeeklyHours = 11, WeeklyMins = 30, WeeklyAMPM = SharedClass.enumAMPM.PM, IsWTue = true }.vSaveXML(oDoc);
+            new BkpScheduleTrans { Trans = true, RunDailyTrans = true, RunDailyHoursTrans = 6 }.vSaveXML(oDoc);
+            oDoc.Save(oSettings._DalvoniaPaths.SQLJobSettingsPath + sJobID + ".xml");
+
+            new Dalvonia.SQLBackupManager.SQLBackupManager().vLoadXMLfiles(oSettings._DalvoniaPaths.SQLJobSettingsPath, true);
+
+            List<BkpScheduleClass> oJob = Dalvonia.SQLBackupManager.SQLBackupManager.LstAllJobs[sJobID];
+            Assert.Equal(2, oJob.Count);
+            BkpScheduleComp oComp = (BkpScheduleComp)oJob[0];
+            Assert.Equal(SharedClass.BackupType.COMPLETE, oComp.BkpType);
+            Assert.True(oComp.RunWeekly && oComp.IsWTue && oComp.RunNow);
+            Assert.Equal(SharedClass.enumAMPM.PM, oComp.WeeklyAMPM);
+            Assert.Equal(new[] { "Sales", "Stock" }, oComp.ServerDBs["PC\\SQLEXPRESS"]);
+            Assert.Equal("D:\\Dalvonia_SQLBackup", oComp.Location);
+            BkpScheduleTrans oTrans = (BkpScheduleTrans)oJob[1];
+            Assert.Equal(SharedClass.BackupType.LOG, oTrans.BkpType);
+            Assert.Equal(6, oTrans.RunDailyHoursTrans);
+            Assert.Equal(23 * 60 + 30, new SQLTaskScheduler().MinutesAfterMidnight(oComp.WeeklyHours, oComp.WeeklyMins, oComp.WeeklyAMPM));
         }
     }
 }
