@@ -54,6 +54,7 @@ namespace Dalvonia.Tests
             File.Delete(m_oSettings._DalvoniaPaths.DataSelectionPath);
             File.Delete(m_oSettings._DalvoniaPaths.FiltersPath);
             File.Delete(m_oSettings._DalvoniaPaths.AutoExcludeXMLPath);
+            File.Delete(m_oSettings._DalvoniaPaths.DataXMLPath);
             File.Delete(Path.Combine(m_oSettings._DalvoniaPaths.JobFolder, "QueueGUI.xml"));
             m_oSettings._Configurations.EnableAutoExclude = true;
             Directory.Delete(m_sRoot, true);
@@ -167,8 +168,13 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Auto_exclude_rules_and_files_removed_from_the_queue_stay_out()
+        public void Auto_exclude_rules_queue_removals_and_item_masks_leave_files_out()
         {
+            string sOffice = Directory.CreateDirectory(Path.Combine(m_sRoot, "Profile")).FullName;
+            File.WriteAllText(Path.Combine(sOffice, "budget.doc"), "x");
+            File.WriteAllText(Path.Combine(sOffice, "notes.txt"), "x");
+            // A kind of data in the data policy: the profile, its office files only.
+            File.WriteAllText(m_oSettings._DalvoniaPaths.DataXMLPath, "<Data><Item path=\"" + sOffice + "\" mask=\"*.doc;*.xls\" /></Data>");
             string sCache = Directory.CreateDirectory(Path.Combine(m_sDocs, "cache")).FullName;
             File.WriteAllText(Path.Combine(sCache, "page.htm"), "x");
             File.WriteAllText(Path.Combine(m_sPhotos, "thumbs.db"), "x");
@@ -186,7 +192,8 @@ namespace Dalvonia.Tests
 
             Assert.True(m_evtComplete.WaitOne(10000));
             Assert.True(File.Exists(Stored(Path.Combine(m_sPhotos, "kept.jpg"))));
-            Assert.Equal(1, m_oManager.GetTotalBackupCount());
+            Assert.True(File.Exists(Stored(Path.Combine(sOffice, "budget.doc"))));
+            Assert.Equal(2, m_oManager.GetTotalBackupCount());
         }
 
         [Fact]

@@ -8,8 +8,9 @@ namespace Dalvonia.BackupManager
 {
     /// <summary>
     /// What the backup takes: the paths the dashboard saved (DataSelection.xml, written by
-    /// Genie_ShellTreeList.SaveSelection; the items of the data policy, Data.xml; and the queued
-    /// changes of Job/QueueGUI.xml), less the
+    /// Genie_ShellTreeList.SaveSelection; the items of the data policy, Data.xml, where an item
+    /// with a mask takes only the files it matches; and the queued changes of Job/QueueGUI.xml),
+    /// less the
     /// filters of Filters.xml and the auto-exclude rules (AutoExclude.xml, AutoExcludeEx.xml).
     /// </summary>
     internal class BackupSelection
@@ -38,6 +39,8 @@ namespace Dalvonia.BackupManager
 
         // Path -> taken in (true) or left out (false); a path without an entry follows its parent.
         private readonly Dictionary<string, bool> m_oItems = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+        // Items that take only the files their mask matches (a kind of data: "*.doc;*.docx" under the profile).
+        private readonly Dictionary<string, List<Regex>> m_oItemMasks = new Dictionary<string, List<Regex>>(StringComparer.OrdinalIgnoreCase);
         private readonly List<FilterRule> m_oFilters = new List<FilterRule>();
         private readonly List<ExcludeRule> m_oExcludes = new List<ExcludeRule>();
 
@@ -80,7 +83,11 @@ namespace Dalvonia.BackupManager
                 bool bTaken = sTakenValue != null
                     ? string.Equals(sValue, sTakenValue, StringComparison.OrdinalIgnoreCase)
                     : sValue != "1";
-                m_oItems[Normalize(sPath)] = bTaken;
+                sPath = Normalize(sPath);
+                m_oItems[sPath] = bTaken;
+                string sMask = Attr(oNode, "mask");
+                if (bTaken && !string.IsNullOrEmpty(sMask))
+                    m_oItemMasks[sPath] = Masks(sMask);
             }
         }
 
@@ -101,9 +108,7 @@ namespace Dalvonia.BackupManager
                     if (bRegEx)
                         oRule.oMasks.Add(new Regex(sMask, RegexOptions.IgnoreCase));
                     else
-                        foreach (string sPart in sMask.Split(new[] { ';', ',', '|' }, StringSplitOptions.RemoveEmptyEntries))
-                            if (sPart.Trim().Length > 0)
-                                oRule.oMasks.Add(Wildcard(sPart.Trim()));
+                        oRule.oMasks.AddRange(Masks(sMask));
                 }
                 oRule.bInclude = Attr(oNode, "MaskType") == "0";
                 long nValue;
@@ -220,14 +225,22 @@ namespace Dalvonia.BackupManager
             return IsTaken(sPath) && File.Exists(sPath) && Accepts(new FileInfo(sPath));
         }
 
-        /// <summary>The nearest entry at or above the path decides.</summary>
+        /// <summary>
+        /// The nearest entry at or above the path decides; an entry with a mask takes only the
+        /// files the mask matches.
+        /// </summary>
         private bool IsTaken(string sPath)
         {
             for (string sCurrent = sPath; !string.IsNullOrEmpty(sCurrent); sCurrent = Path.GetDirectoryName(sCurrent))
             {
                 bool bTaken;
                 if (m_oItems.TryGetValue(sCurrent, out bTaken))
+                {
+                    List<Regex> oMasks;
+                    if (bTaken && sCurrent != sPath && m_oItemMasks.TryGetValue(sCurrent, out oMasks) && !Directory.Exists(sPath))
+                        return oMasks.Exists(r => r.IsMatch(Path.GetFileName(sPath)));
                     return bTaken;
+                }
             }
             return false;
         }
@@ -296,6 +309,16 @@ namespace Dalvonia.BackupManager
         {
             string sPrefix = sFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? sFolder : sFolder + Path.DirectorySeparatorChar;
             return sPath.StartsWith(sPrefix, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The wildcards of a mask ("*.doc;*.docx", also split at ',' and '|').</summary>
+        private static List<Regex> Masks(string sMask)
+        {
+            List<Regex> oMasks = new List<Regex>();
+            foreach (string sPart in sMask.Split(new[] { ';', ',', '|' }, StringSplitOptions.RemoveEmptyEntries))
+                if (sPart.Trim().Length > 0)
+                    oMasks.Add(Wildcard(sPart.Trim()));
+            return oMasks;
         }
 
         private static Regex Wildcard(string sMask)
