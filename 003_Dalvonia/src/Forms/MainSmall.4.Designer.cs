@@ -15,7 +15,6 @@ using System.ServiceModel;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
-using SQLManager;
 using ServersControl;
 using Transitions;
 using System.Management;
