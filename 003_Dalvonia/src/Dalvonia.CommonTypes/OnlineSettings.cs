@@ -18,7 +18,8 @@ namespace Dalvonia.CommonTypes
             Advanced = 2,
             RegularYearly = 3,
             Unlimited = 4,
-            Unlimited_premium = 5
+            Unlimited_premium = 5,
+            UNLIMITED_TRIAL = Unlimited
         }
 
         [Flags]

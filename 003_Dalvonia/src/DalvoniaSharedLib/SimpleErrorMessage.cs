@@ -24,6 +24,7 @@ namespace DalvoniaSharedLib
             ConnectionError,
             FrameworkError,
             UserSpecifiedError,
+            PolarBuyDevices,
         }
 
         public enum BlockMode
@@ -35,12 +36,14 @@ namespace DalvoniaSharedLib
         public enum MessageButtons
         {
             ButtonsOk,
+            ButtonsRetryCancel,
         }
 
         private readonly Form _parent;
         private readonly BlockMode _blockMode;
         private string _lastData = string.Empty;
         private int _linkId = -1;
+        private DialogResult _okResult = DialogResult.OK;
 
         public SimpleErrorMessage(SimpleError error, string data, BlockMode mode, MessageButtons buttons, GenieLog.Logger logger = null)
             : this(null, error, data, mode, buttons, logger)
@@ -58,6 +61,8 @@ namespace DalvoniaSharedLib
             btnOk.Text = GHelper.GetResourceString("ID_OK", true);
             Text = GHelper.GetResourceString("APP_TITLE", true);
             Icon = (Icon)GHelper.GetResourceImage("CLOUD_MAIN", this);
+            if (buttons == MessageButtons.ButtonsRetryCancel)
+                AddRetryCancel();
             // A non-blocking message stays above the windows it reports on until OK is pressed.
             TopMost = mode == BlockMode.NonBlock;
             LoadColors();
@@ -179,8 +184,30 @@ namespace DalvoniaSharedLib
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
+            DialogResult = _okResult;
             Close();
+        }
+
+        /// <summary>The OK button becomes Retry (answering Retry) and a Cancel button sits beside it.</summary>
+        private void AddRetryCancel()
+        {
+            _okResult = DialogResult.Retry;
+            btnOk.Text = GHelper.GetResourceString("IDS_RETRY", true);
+            btnOk.Left = 60;
+            btnCancel = new Button
+            {
+                Name = "btnCancel",
+                Text = GHelper.GetResourceString("CANCEL", true),
+                Font = btnOk.Font,
+                Size = btnOk.Size,
+                Location = new Point(210, btnOk.Top),
+                FlatStyle = FlatStyle.Flat,
+                Cursor = Cursors.Hand,
+                DialogResult = DialogResult.Cancel
+            };
+            btnCancel.FlatAppearance.BorderSize = 0;
+            Controls.Add(btnCancel);
+            CancelButton = btnCancel;
         }
 
         protected override void Dispose(bool disposing)
@@ -244,5 +271,7 @@ namespace DalvoniaSharedLib
         private LinkLabel lnkInfo;
 
         private Button btnOk;
+
+        private Button btnCancel;
     }
 }

@@ -578,7 +578,7 @@ namespace Dalvonia.Forms
             // Only Success writes the milestone. Every other code is ignored.
             if (errorCode != DalvoniaSharedLib.DalvoniaErrorCodes.Success)
                 return;
-            ActivationManager.WriteCOFMileStone();
+            DalvoniaSharedLib.ActivationManager.WriteCOFMileStone();
         }
 
         private void btnBackkup_Click(object sender, EventArgs e)
@@ -879,7 +879,7 @@ namespace Dalvonia.Forms
                     List<string> list = new List<string>();
                     foreach (DalvoniaDataManager.ColdStorageDataObject storageDataObject in this._FilesFoldersListColdStorage.Values)
                     {
-                        if (storageDataObject.dataType == DalvoniaSharedLib.DataSelectionType.VirtualDrives)
+                        if (storageDataObject.dataType == DalvoniaDataManager.DalvoniaData.Sync)
                         {
                             foreach (DalvoniaDataManager.ZDataObj zdataObj in storageDataObject.dataObj)
                             {

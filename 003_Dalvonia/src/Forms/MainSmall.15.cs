@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 
 using ZetaLongPaths;
 using DalvoniaSharedLib;
+using Platforms;
 
 namespace Dalvonia.Forms
 {
@@ -35,8 +36,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("desktop", StringComparison.OrdinalIgnoreCase))
                         {
                             #region desktop
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DESKTOP);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DESKTOP).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -64,8 +65,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("mail", StringComparison.OrdinalIgnoreCase))
                         {
                             #region mail
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MAIL);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MAIL).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -84,8 +85,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("documents", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Documents
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DOCUMENTS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DOCUMENTS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -104,8 +105,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("bookmarks", StringComparison.OrdinalIgnoreCase))
                         {
                             #region BookMarks
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKMARKS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKMARKS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -124,8 +125,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Photos", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Photos
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.PHOTOS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.PHOTOS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -144,8 +145,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Music", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Music
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MUSIC);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MUSIC).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -164,8 +165,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Videos", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Videos
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.VIDEOS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.VIDEOS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -184,8 +185,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Office", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Office
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.OFFICE);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.OFFICE).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -204,8 +205,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Financial", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Financial
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.FINANCIAL);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.FINANCIAL).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -224,8 +225,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Books", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Books
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -244,8 +245,8 @@ namespace Dalvonia.Forms
                         if (checkBoxAutoSelect.Key.Equals("Miscellaneous", StringComparison.OrdinalIgnoreCase))
                         {
                             #region Miscelaneous
-                            DalvoniaDataManager zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MISCELLANEOUS);
+                            DalvoniaDataManager.DalvoniaDataManager zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MISCELLANEOUS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -484,7 +485,7 @@ namespace Dalvonia.Forms
                 // _coldStorageSS is used as a bit set of DalvoniaData categories, and each test
                 // checks one flag. A value of zero adds no category items.
                 if (_coldStorageSS != 0)
-                {DalvoniaDataManager zdataMgr;
+                {DalvoniaDataManager.DalvoniaDataManager zdataMgr;
                     #region Desktop
                     // Category items are built the same way as FilterList entries above:
                     // lowercased, folders with a trailing separator, and an extension mask only
@@ -492,8 +493,8 @@ namespace Dalvonia.Forms
                     if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.DESKTOP) == DalvoniaDataManager.DalvoniaData.DESKTOP)
                     {
                         
-                        zdataMgr = new DalvoniaDataManager();
-                        DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DESKTOP);
+                        zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                        DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DESKTOP).ToArray();
                         foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                             foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                 if (!string.IsNullOrEmpty(zPath.stPath))
@@ -514,8 +515,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MAIL) == DalvoniaDataManager.DalvoniaData.MAIL)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MAIL);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MAIL).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -534,8 +535,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.DOCUMENTS) == DalvoniaDataManager.DalvoniaData.DOCUMENTS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DOCUMENTS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.DOCUMENTS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -554,8 +555,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKMARKS) == DalvoniaDataManager.DalvoniaData.BOOKMARKS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKMARKS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKMARKS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -574,8 +575,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.PHOTOS) == DalvoniaDataManager.DalvoniaData.PHOTOS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.PHOTOS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.PHOTOS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -594,8 +595,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MUSIC) == DalvoniaDataManager.DalvoniaData.MUSIC)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MUSIC);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MUSIC).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -614,8 +615,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.VIDEOS) == DalvoniaDataManager.DalvoniaData.VIDEOS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.VIDEOS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.VIDEOS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -634,8 +635,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.OFFICE) == DalvoniaDataManager.DalvoniaData.OFFICE)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.OFFICE);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.OFFICE).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -654,8 +655,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.FINANCIAL) == DalvoniaDataManager.DalvoniaData.FINANCIAL)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.FINANCIAL);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.FINANCIAL).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -674,8 +675,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKS) == DalvoniaDataManager.DalvoniaData.BOOKS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.BOOKS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))
@@ -694,8 +695,8 @@ namespace Dalvonia.Forms
                         else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MISCELLANEOUS) == DalvoniaDataManager.DalvoniaData.MISCELLANEOUS)
                     {
                             
-                            zdataMgr = new DalvoniaDataManager();
-                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MISCELLANEOUS);
+                            zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
+                            DalvoniaDataManager.ZDataObj[] zDataObjs = zdataMgr.GetDataObject(DalvoniaDataManager.DalvoniaData.MISCELLANEOUS).ToArray();
                             foreach (DalvoniaDataManager.ZDataObj zDataObj in zDataObjs)
                                 foreach (DalvoniaDataManager.ZDataObj.ZPath zPath in zDataObj.DataPaths)
                                     if (!string.IsNullOrEmpty(zPath.stPath))

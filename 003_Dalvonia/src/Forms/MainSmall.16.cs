@@ -20,6 +20,7 @@ using Dalvonia.FileBrowser;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
+using Platforms;
 
 namespace Dalvonia.Forms
 {
@@ -144,7 +145,7 @@ namespace Dalvonia.Forms
                     List<string> datasetPaths = new List<string>();
                     foreach (var cold in _FilesFoldersListColdStorage.Values)
                     {
-                        if (cold.dataType == DalvoniaDataManager.DataTypes.Custom)
+                        if (cold.dataType == DalvoniaDataManager.DalvoniaData.Sync)
                         {
                             foreach (var data in cold.dataObj)
                             {

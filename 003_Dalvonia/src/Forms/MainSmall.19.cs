@@ -13,6 +13,7 @@ using Dalvonia.Theme;
 using DalvoniaDataManager;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
+using Platforms;
 
 namespace Dalvonia.Forms
 {

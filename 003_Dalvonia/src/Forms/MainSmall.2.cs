@@ -638,7 +638,7 @@ namespace Dalvonia.Forms
                 TopMost = true;
                 Focus();
                 Activate();
-                Dalvonia.GuiCompany.GMessageBox.Win32.SetForegroundWindow(Handle);
+                GMessageBox.Win32.SetForegroundWindow(Handle);
                 // z order back to normal
                 TopMost = false;
                 Focus();
@@ -672,7 +672,7 @@ namespace Dalvonia.Forms
             }
 
             /*************************to be form fore gound*************************************/
-            Dalvonia.GuiCompany.GMessageBox.Win32.SetForegroundWindow(this.Handle);
+            GMessageBox.Win32.SetForegroundWindow(this.Handle);
             TopMost = true;
 
             switch (_CurrentMode)
@@ -771,7 +771,7 @@ namespace Dalvonia.Forms
 
             if (!IsDeployment())
             {
-                Dalvonia.GuiCompany.GMessageBox.Win32.SetForegroundWindow(this.Handle);
+                GMessageBox.Win32.SetForegroundWindow(this.Handle);
             }
             else
                 Visible = false;

@@ -24,7 +24,7 @@ namespace Dalvonia.Forms
             {
                 // The archive prompt shows the larger of the cold and instant used space as the
                 // size of the machine being replaced.
-                ArchivePrompt prompt = new ArchivePrompt(_backedUpMachine.ComputerName, (_backedUpMachine.UsedSpaceColde > _backedUpMachine.UsedSpaceInstant) ? _backedUpMachine.UsedSpaceColde : _backedUpMachine.UsedSpaceInstant, _backedUpMachine.LastActivity) {
+                Dalvonia.ArchiveForms.ArchivePrompt prompt = new Dalvonia.ArchiveForms.ArchivePrompt(_backedUpMachine.ComputerName, (_backedUpMachine.UsedSpaceColde > _backedUpMachine.UsedSpaceInstant) ? _backedUpMachine.UsedSpaceColde : _backedUpMachine.UsedSpaceInstant, _backedUpMachine.LastActivity) {
                     MachineInfo = new MachineInfo { 
                         AccountEmail = _signinEmail,
                         AccountPassWord = _signinPassword,

@@ -7,6 +7,7 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Forms;
 using ZetaLongPaths;
 using System.IO;
+using Platforms;
 
 namespace Dalvonia.Forms
 {
@@ -21,7 +22,7 @@ namespace Dalvonia.Forms
         private void ApplyColdSSData(DalvoniaDataManager.DalvoniaData newData)
         {
             // One manager instance supplies the data object for every category in this pass.
-            DalvoniaDataManager dm = new DalvoniaDataManager();
+            DalvoniaDataManager.DalvoniaDataManager dm = new DalvoniaDataManager.DalvoniaDataManager();
 
             // The category counts as selected only when all of its bits are set in newData. If
             // newData is zero, every block takes its removal branch and all smart-selection

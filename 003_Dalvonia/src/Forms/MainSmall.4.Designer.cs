@@ -21,6 +21,7 @@ using System.Management;
 using System.Data.SqlClient;
 using ZetaLongPaths;
 using Dalvonia.CommonTypes;
+using Platforms;
 
 namespace Dalvonia.Forms
 {

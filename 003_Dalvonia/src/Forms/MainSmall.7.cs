@@ -874,7 +874,7 @@ namespace Dalvonia.Forms
                             var TempSpeed = Speed;
                             // When a throttle applies, a measured speed above the limit, or a
                             // speed of 0, is shown as the throttle limit.
-                            if (_settingsObj._Configurations.ThrottleSpeedBytes < TempSpeed || Speed == 0)
+                            if ((ulong)_settingsObj._Configurations.ThrottleSpeedBytes < TempSpeed || Speed == 0)
                                 Speed = (ulong)_settingsObj._Configurations.ThrottleSpeedBytes;
                             else
                                 Speed = TempSpeed;
@@ -887,7 +887,7 @@ namespace Dalvonia.Forms
                         // with a ratio of -0.05 shows as 950,000. The ratio is always negative, so
                         // the subtract branch is taken.
                         Random rand = new Random();
-                        int currentCpuMode = DalvoniaGUI.oBackupManager.vGetCurrentCPUMode();
+                        int currentCpuMode = (int)DalvoniaGUI.oBackupManager.vGetCurrentCPUMode();
 
                         double ratio = 0;
                         if (Settings.GetInstance()._Configurations.EnableMultiThreadedUpload)

@@ -15,6 +15,7 @@ using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 using ZetaLongPaths;
+using Platforms;
 
 namespace Dalvonia.Forms
 {

@@ -7,6 +7,7 @@ using Dalvonia.Theme;
 using DalvoniaDataManager;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
+using Platforms;
 
 namespace Dalvonia.Forms
 {

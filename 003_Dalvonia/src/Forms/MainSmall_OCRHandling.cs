@@ -331,7 +331,7 @@ namespace Dalvonia.Forms
             }
 
             // enable/disable buy space button
-            int nMode = Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
+            int nMode = Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", Settings.SettingsType.INT));
             // Edition mode 1 never shows the buy-space button, whatever the usage.
             if (nMode != 1)
             {
@@ -413,7 +413,7 @@ namespace Dalvonia.Forms
         private void InitTree()
         {
             this.ocrBrowserTree.EnableContextMenu = false;
-            this.ocrBrowserTree.StartUpDirectory = SpecialFolders.NONE;
+            this.ocrBrowserTree.StartUpDirectory = Dalvonia.FileBrowser.SpecialFolders.NONE;
             this.ocrBrowserTree.EnableContextMenu = false;
             this.ocrBrowserTree.BrowseHiddenItems = Settings.GetInstance()._Configurations.AllowHiddenFiles;
             this.ocrBrowserTree.EnableNetwork = Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup;
@@ -451,7 +451,7 @@ namespace Dalvonia.Forms
             btnOCRBack.Visible = true;
 
             // enable/disable buy space button
-            Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", SettingsType.INT));
+            Convert.ToInt32((string)Settings.GetInstance().GetValue("AppConfig:EditionMode", Settings.SettingsType.INT));
             if (_bIsFreeAccount)
             {
                 if (_settingsObj._OnlineSettings.IsTrial && _settingsObj._OnlineSettings.planType == OnlineSettings.PlanType.UNLIMITED_TRIAL)
