@@ -10,7 +10,7 @@ namespace Dalvonia.Forms.Hybrid
 {
   public partial class HybridFiltersSettings : Form
   {
-    HybridFilter _initialFilter, _filter;
+    HybridFilter _initialFilter = new HybridFilter(), _filter;
 
     public HybridFiltersSettings()
     {
