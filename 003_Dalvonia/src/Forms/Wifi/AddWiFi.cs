@@ -48,14 +48,6 @@ namespace Dalvonia.Forms.Wifi
             Dalvonia.Theme.ThemeLoader.ThemeChanged += new EventHandler(OnThemeChanged);
         }
 
-        /// <summary>
-        /// Opened from a dialog of the older front. That dialog is no WinForms window, so it cannot
-        /// own this one: ShowDialog takes the active window as the owner.
-        /// </summary>
-        public AddWifi(WX.Window parent) : this()
-        {
-        }
-
         #endregion
 
         private void OnThemeChanged(object sender, EventArgs e)
