@@ -1,9 +1,7 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
-using System.Threading;
 using Dalvonia.CommonTypes;
 
 namespace Dalvonia.Forms
@@ -22,7 +20,7 @@ namespace Dalvonia.Forms
         private readonly string m_sArchiveURL;
         private readonly string m_sTargetFolder;
         private volatile bool m_bAborted;
-        private WebClient m_oClient;
+        private WebRequest m_oRequest;
 
         public ImportArchiveManager(string sArchiveURL, string sTargetFolder)
         {
@@ -87,34 +85,46 @@ namespace Dalvonia.Forms
         public void AbortArchive()
         {
             m_bAborted = true;
-            WebClient oClient = m_oClient;
-            if (oClient != null)
-                oClient.CancelAsync();
+            WebRequest oRequest = m_oRequest;
+            if (oRequest != null)
+                oRequest.Abort();
         }
 
         private bool Download(string sArchive)
         {
             if (m_bAborted || string.IsNullOrEmpty(m_sArchiveURL))
                 return false;
-            using (ManualResetEvent oDone = new ManualResetEvent(false))
-            using (WebClient oClient = new WebClient())
+            WebRequest oRequest = WebRequest.Create(m_sArchiveURL);
+            m_oRequest = oRequest;
+            try
             {
-                Exception oError = null;
-                bool bCancelled = false;
-                oClient.DownloadProgressChanged += (s, e) => RaiseProgress(e.ProgressPercentage * 90 / 100);
-                oClient.DownloadFileCompleted += (s, e) =>
+                using (WebResponse oResponse = oRequest.GetResponse())
+                using (Stream oInput = oResponse.GetResponseStream())
+                using (FileStream oOutput = File.Create(sArchive))
                 {
-                    oError = e.Error;
-                    bCancelled = e.Cancelled;
-                    oDone.Set();
-                };
-                m_oClient = oClient;
-                oClient.DownloadFileAsync(new Uri(m_sArchiveURL), sArchive);
-                oDone.WaitOne();
-                m_oClient = null;
-                if (oError != null)
-                    CoreStaticMembers.ologger.LogException("Failed downloading the backup's settings", oError);
-                return oError == null && !bCancelled && !m_bAborted;
+                    long nLength = oResponse.ContentLength;
+                    long nRead = 0;
+                    byte[] aBuffer = new byte[81920];
+                    int nCount;
+                    while (!m_bAborted && (nCount = oInput.Read(aBuffer, 0, aBuffer.Length)) > 0)
+                    {
+                        oOutput.Write(aBuffer, 0, nCount);
+                        nRead += nCount;
+                        if (nLength > 0)
+                            RaiseProgress((int)(nRead * 90 / nLength));
+                    }
+                }
+                return !m_bAborted;
+            }
+            catch (Exception ex)
+            {
+                if (!m_bAborted)
+                    CoreStaticMembers.ologger.LogException("Failed downloading the backup's settings", ex);
+                return false;
+            }
+            finally
+            {
+                m_oRequest = null;
             }
         }
 
