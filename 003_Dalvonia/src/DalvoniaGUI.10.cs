@@ -241,6 +241,7 @@ namespace Dalvonia
             AppModeNormal = 0,
             AppModeRestore = 1,
             AppModeCES = 2,
+            Standard = AppModeNormal,
         }
 
         public delegate void CloseDashboardDelegate();

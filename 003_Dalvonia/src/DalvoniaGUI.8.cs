@@ -41,6 +41,7 @@ using Microsoft.Win32.TaskScheduler;
 using Task = Microsoft.Win32.TaskScheduler.Task;
 
 using Dalvonia.BackupManager;
+using Platforms;
 namespace Dalvonia
 {
     partial class DalvoniaGUI : SharedEvents

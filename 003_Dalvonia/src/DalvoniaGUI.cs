@@ -34,6 +34,7 @@ using Dalvonia.CommClient;
 using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
 using DevNet.Global.Cache;
+using static Dalvonia.CommonTypes.MachineInfo;
 
 namespace Dalvonia
 {

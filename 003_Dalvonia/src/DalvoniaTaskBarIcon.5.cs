@@ -16,6 +16,7 @@ using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
 using DalvoniaSharedLib;
+using static Dalvonia.Settings;
 
 #endregion
 

@@ -214,7 +214,7 @@ namespace Dalvonia
         private void OnExternalCommandReceived(string sCMD)
         {
             Console.WriteLine("\n\n**** External Command received : {0}\n\n", sCMD);
-            this.ExecuteAction(sCMD);
+            ExecuteAction(sCMD);
         }
 
         private void OnSessionEvent(object sender, WX.Event ev)

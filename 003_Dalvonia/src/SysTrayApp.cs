@@ -23,6 +23,7 @@ using Dalvonia.OnlineHandler;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using Timer = System.Timers.Timer;
+using Platforms;
 
 namespace Dalvonia
 {

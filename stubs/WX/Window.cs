@@ -278,6 +278,12 @@ namespace WX
             m_ctrl.Enabled = false;
         }
 
+        /// <summary>The native handle of the window (its control's).</summary>
+        public IntPtr GetHandle()
+        {
+            return m_ctrl.Handle;
+        }
+
         public void SetFocus()
         {
             m_ctrl.Focus();

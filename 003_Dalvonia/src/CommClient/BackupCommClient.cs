@@ -19,6 +19,7 @@ using System.IO;
 using System.Threading;
 using System.Security.Cryptography;
 using Dalvonia.BackupManager;
+using Platforms;
 
 namespace Dalvonia.CommClient
 {

@@ -70,6 +70,15 @@ namespace Dalvonia.CommonTypes
                 handler(eCode);
         }
 
+        /// <summary>
+        /// Asks for the user flags as above for the program that runs oBackupManager; the
+        /// handlers of _actionComplete act on it with the flags.
+        /// </summary>
+        public void GetUserFlags(bool isOnce, bool isByUserRequest, DalvoniaBackupManager oBackupManager)
+        {
+            GetUserFlags(isOnce, isByUserRequest);
+        }
+
         /// <summary>Stops a flags request under way.</summary>
         public void AbortFlags()
         {

@@ -99,6 +99,12 @@ namespace Dalvonia
         {
             return MessageBox.Show(sText, sCaption, eButtons, eIcon, eDefault);
         }
+
+        /// <summary>The message box of the wx windows: buttons and icon from eStyle.</summary>
+        public static WX.ShowModalResults GMessageBox(string sText, string sCaption, WX.WindowStyles eStyle)
+        {
+            return WX.MessageDialog.MessageBox(sText, sCaption, eStyle);
+        }
         #endregion
 
         #region Formatting

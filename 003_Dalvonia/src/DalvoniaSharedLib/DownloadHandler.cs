@@ -36,6 +36,16 @@ namespace DalvoniaSharedLib
         private readonly ManualResetEvent _abortEvent = new ManualResetEvent(false);
         private readonly ManualResetEvent _idleEvent = new ManualResetEvent(true);
         private int _nFilesDone;
+        private Dalvonia.Settings _settings;
+
+        /// <summary>
+        /// The settings whose throttle (while it is on, ThrottleSpeedBytes a second) the
+        /// downloads keep to.
+        /// </summary>
+        public void SetSettings(Dalvonia.Settings settings)
+        {
+            _settings = settings;
+        }
 
         /// <summary>Download the files of one call in parallel instead of one after another.</summary>
         public bool MultiThreadedDownload { get; set; }
@@ -108,6 +118,7 @@ namespace DalvoniaSharedLib
                     long total = response.ContentLength;
                     long transferred = 0;
                     byte[] buffer = new byte[BUFFER_SIZE];
+                    System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
                     using (FileStream target = new FileStream(tempPath, FileMode.Create, FileAccess.Write))
                     {
                         int read;
@@ -118,6 +129,12 @@ namespace DalvoniaSharedLib
                             target.Write(buffer, 0, read);
                             transferred += read;
                             RaiseProgress(Path.GetFileName(file.sDownloadDestination), transferred, total, read, file.fileID);
+                            if (_settings != null && _settings._Configurations.IsThrottleEnabledNow && _settings._Configurations.ThrottleSpeedBytes > 0)
+                            {
+                                long due = transferred * 1000 / _settings._Configurations.ThrottleSpeedBytes - clock.ElapsedMilliseconds;
+                                if (due > 0)
+                                    _abortEvent.WaitOne((int)Math.Min(due, int.MaxValue));
+                            }
                         }
                     }
 

@@ -72,7 +72,7 @@ namespace Dalvonia.Forms
             InitializeComponent();
             Title = Dalvonia.Forms.MainSmall.FORCED_DIALOG_TITLE;
             btnLater.BackColor = Themer.COLOR_NAVIGATION_BTN_BLACK_BG;
-            if (Dalvonia.Platforms.Platform.IsMacRunning())
+            if (Platforms.Platform.IsMacRunning())
             {
                 this.btnUpdateOnRestart.Hide();
             }

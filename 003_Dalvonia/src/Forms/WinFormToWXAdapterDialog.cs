@@ -67,6 +67,14 @@ namespace Dalvonia.Forms
         }
 
 
+        public IntPtr Handle
+        {
+            get
+            {
+                return GetHandle();
+            }
+        }
+
         public new void Focus()
         {
             this.SetFocus();

@@ -37,7 +37,7 @@ namespace Platforms
             return ePlatform == PlatformID.Unix || ePlatform == PlatformID.MacOSX;
         }
 
-        public static string AppendBS(string sPath)
+        public static string AppendBS(this string sPath)
         {
             return DalvoniaSharedLib.PathHelper.AddBS(sPath);
         }

@@ -319,10 +319,10 @@ namespace Dalvonia.Forms.Wifi
 
         private void btnAddWifi_Click(object sender, Event e)
         {
-            AddWifi addWifiDialog = new AddWifi(this);
+            AddWifi addWifiDialog = new AddWifi();
             addWifiDialog.StartPosition = FormStartPosition.CenterParent;
             
-            ShowModalResults result = addWifiDialog.ShowDialog();
+            ShowModalResults result = addWifiDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK ? ShowModalResults.OK : ShowModalResults.Cancel;
 
             if (result == ShowModalResults.OK)
             {
