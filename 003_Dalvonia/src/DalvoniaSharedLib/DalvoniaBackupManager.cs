@@ -69,6 +69,9 @@ namespace DalvoniaSharedLib
         private volatile bool m_bDestinationMissing;
         private long m_nRunCount;
         private long m_nRunFailed;
+        private long m_nRunBytes;
+        // Bytes a second of the last pass; below 0 until one has sent something.
+        private double m_dSpeed = -1;
         private DateTime m_dtLastUploadProgress = DateTime.MinValue;
 
         #endregion
@@ -284,7 +287,10 @@ namespace DalvoniaSharedLib
             oStatus.nPendingFilesCount = nPending;
             oStatus.nTotalFileBackedUp = GetTotalBackupCount();
             oStatus.dtiLastBackupRun = m_dtLastRun;
-            oStatus.dtiNextBackupRun = NextRunTime();
+            // Without a backup interval the next pass is not known (it comes from the schedule).
+            DateTime dtNext = NextRunTime();
+            oStatus.dtiNextBackupRun = dtNext == DateTime.MaxValue ? DateTime.MinValue : (dtNext == DateTime.MinValue ? DateTime.Now : dtNext);
+            oStatus.dSpeedinBytes = m_dSpeed;
             oStatus.enumCurrentPLevel = oStatus.nTotalFileBackedUp == 0 ? ProtectionLevel.NO_PROTECTION_LEVEL
                 : (nPending == 0 && !IsAnyItemFailed() ? ProtectionLevel.FULL_PROTECTION_LEVEL : ProtectionLevel.PARTIAL_PROTECTION_LEVEL);
             BackupManagerSendUIStatusDelegate handler = _SendUIStatus;
@@ -398,6 +404,8 @@ namespace DalvoniaSharedLib
         private void RunPass(ScanType eScan)
         {
             m_bInPass = true;
+            DateTime dtStart = DateTime.UtcNow;
+            Interlocked.Exchange(ref m_nRunBytes, 0);
             Interlocked.Exchange(ref m_nRunCount, 0);
             Interlocked.Exchange(ref m_nRunFailed, 0);
             if (m_eStatus != BackupManagerStatus.Paused)
@@ -441,6 +449,9 @@ namespace DalvoniaSharedLib
                     return;
                 }
                 m_dtLastRun = DateTime.Now;
+                double dSeconds = (DateTime.UtcNow - dtStart).TotalSeconds;
+                if (Interlocked.Read(ref m_nRunBytes) > 0 && dSeconds > 0)
+                    m_dSpeed = Interlocked.Read(ref m_nRunBytes) / dSeconds;
                 SaveIndex();
                 ReportProgress(BackupProgressState.Completed, null, 100, (int)Interlocked.Read(ref m_nRunCount));
                 SendUIStatus();
@@ -547,10 +558,13 @@ namespace DalvoniaSharedLib
                     byte[] buffer = new byte[COPY_BUFFER_SIZE];
                     long nLength = oIn.Length, nCopied = 0;
                     int nRead;
+                    System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
                     while ((nRead = oIn.Read(buffer, 0, buffer.Length)) > 0)
                     {
                         oOut.Write(buffer, 0, nRead);
                         nCopied += nRead;
+                        Interlocked.Add(ref m_nRunBytes, nRead);
+                        Throttle(nCopied, oWatch);
                         ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, nFile);
                         if (!WaitIfPaused() && m_bForceAbort)
                             break;
@@ -607,6 +621,21 @@ namespace DalvoniaSharedLib
                 Interlocked.Increment(ref m_nRunFailed);
                 return !Aborted;
             }
+        }
+
+        /// <summary>
+        /// While throttling is on (IsThrottleEnabledNow with a speed), waits until the bytes sent
+        /// of the file keep to ThrottleSpeedBytes a second.
+        /// </summary>
+        private void Throttle(long nCopied, System.Diagnostics.Stopwatch oWatch)
+        {
+            Configurations oConfig = m_oSettings._Configurations;
+            if (!oConfig.IsThrottleEnabledNow || oConfig.ThrottleSpeedBytes <= 0)
+                return;
+            long nDueMs = nCopied * 1000 / oConfig.ThrottleSpeedBytes;
+            long nWaitMs = nDueMs - oWatch.ElapsedMilliseconds;
+            if (nWaitMs > 0)
+                Thread.Sleep((int)Math.Min(nWaitMs, 5000));
         }
 
         /// <summary>
