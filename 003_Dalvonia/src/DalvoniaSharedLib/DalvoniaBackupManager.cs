@@ -342,7 +342,9 @@ namespace DalvoniaSharedLib
                     if (m_eStatus != BackupManagerStatus.Paused)
                         SetStatus(BackupManagerStatus.Sleeping);
                     SendUIStatus();
-                    while (!Aborted && !m_bRunNow && DateTime.Now < NextRunTime())
+                    // Started without a scan (NonScan: the policy or licence went), it waits for
+                    // vStartBackupNow rather than for the interval.
+                    while (!Aborted && !m_bRunNow && (eScan == ScanType.NonScan || DateTime.Now < NextRunTime()))
                         m_evtWake.WaitOne(1000);
                     if (Aborted)
                         break;
