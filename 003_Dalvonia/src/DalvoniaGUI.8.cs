@@ -196,7 +196,7 @@ namespace Dalvonia
                     // Windows Forms.
                     if (_ThreadInvokeCESUI == null || !_ThreadInvokeCESUI.IsAlive)
                     {
-                        _ThreadInvokeCESUI = new Thread(() => StartCESThread());
+                        _ThreadInvokeCESUI = new Thread(() => StartCESWizard());
                         _ThreadInvokeCESUI.SetApartmentState(ApartmentState.STA);
                         _ThreadInvokeCESUI.Start();
                     }
@@ -342,7 +342,7 @@ namespace Dalvonia
                     // chain.
                     if (!Settings.GetInstance().IsSystemBackup())
                     {
-                        sysTray.OpenDashExt(ViewModes.DetermineMode);
+                        sysTray.OpenDashExt(Forms.MainSmall.ViewModes.DetermineMode);
                         return;
                     }
                 }
@@ -924,7 +924,7 @@ namespace Dalvonia
 
             // A deployment install opens the activation mapping view. Otherwise the dashboard
             // decides the view.
-            OpenDashBoard(IsDeployment() ? ViewModes.MapForActivation : ViewModes.DetermineMode);
+            OpenDashBoard(IsDeployment() ? Forms.MainSmall.ViewModes.MapForActivation : Forms.MainSmall.ViewModes.DetermineMode);
 
             if (oBackupManager == null || !oBackupManager.IsBackupInitialized())
             {
@@ -948,7 +948,7 @@ namespace Dalvonia
                 return;
             }
 
-            ErrorType error = ErrorForm.GetErrorType(code);
+            ErrorType error = Forms.ErrorForm.GetErrorType(code);
 
             if (error != ErrorType.NotImplemented || code == DalvoniaErrorCodes.PasscodeRequired || code == DalvoniaErrorCodes.Permit_LowDiskSpace)
             {

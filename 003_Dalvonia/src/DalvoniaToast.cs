@@ -23,7 +23,8 @@ namespace Dalvonia
             DailyUploadLimitExceeded,
             MonthlyUploadLimitExceeded,
             DailyColdUploadLimitExceeded,
-            MonthlyColdUploadLimitExceeded
+            MonthlyColdUploadLimitExceeded,
+            CoreCommunication
         };
 
         public class ToastVars

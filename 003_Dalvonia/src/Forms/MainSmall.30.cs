@@ -13,7 +13,6 @@ using Microsoft.Win32;
     using System.Timers;
     using System.Windows.Forms;
     using Dalvonia.CommonTypes;
-    using DalvoniaGUI.Banner;
     using DalvoniaSharedLib;
 public partial class MainSmall : Form
 {
@@ -563,33 +562,6 @@ public partial class MainSmall : Form
     }
 
     /// <summary>
-    /// Pairs a display name with an int value.
-    /// </summary>
-    private class TimeItem
-    {
-        private int _Value;
-        private string _Name;
-
-        public TimeItem(int value, string name)
-        {
-            Name = name;
-            Value = value;
-        }
-
-        public string Name
-        {
-            get { return _Name; }
-            set { _Name = value; }
-        }
-
-        public int Value
-        {
-            get { return _Value; }
-            set { _Value = value; }
-        }
-    }
-
-    /// <summary>
     /// Same name-and-value pair as TimeItem. This constructor sets the backing fields directly.
     /// </summary>
     private class BackupIntervalItem
@@ -743,6 +715,8 @@ public partial class MainSmall : Form
         PanelSQLDatabases = 16,
         PanelSQLSchedule = 17,
         PanelWelcomeAOS = 18,
+        PanelProtectionSettings = PanelSecurity,
+        PanelPasscodePrefrences = PanelSecurity,
     }
 
     /// <summary>
@@ -755,7 +729,6 @@ public partial class MainSmall : Form
         ProcessPerMonitorDPIAware = 2,
     }
 
-    private delegate void RefreshViewDelegate();
     private delegate void ResetArchiveProgressDelegate();
     private delegate void ScanTimerElapsedDelegate(object sender, ElapsedEventArgs e);
     private delegate void SetContinueBackupIdleDelegate();
