@@ -15,13 +15,13 @@ using System.ServiceModel;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
-using SQLManager;
 using ServersControl;
 using Transitions;
 using System.Management;
 using System.Data.SqlClient;
 using ZetaLongPaths;
 using Dalvonia.CommonTypes;
+using Platforms;
 
 namespace Dalvonia.Forms
 {
