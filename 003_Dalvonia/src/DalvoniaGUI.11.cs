@@ -288,7 +288,8 @@ namespace Dalvonia
         /// </summary>
         public static bool IsInteractive()
         {
-            return Environment.UserInteractive;
+            // Mono answers UserInteractive false everywhere; there a session with a display is interactive.
+            return Environment.UserInteractive || (Platforms.Platform.IsNixRunning() && !String.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")));
         }
 
         /// <summary>

@@ -379,6 +379,9 @@ namespace Dalvonia
                 // This computes a throwaway hash to exercise the hashing dependency early. If it
                 // throws, the outer catch shows the generic missing-dependencies message.
                 string testHash = Platforms.Platform.ComputeHashEx("test").ToString();
+                // Off Windows the native calls run in the stand-in built on the C library: no VC runtime to look for.
+                if (Platforms.Platform.IsNixRunning())
+                    return true;
                 // The runtime's Minor value is read from the native registry view first, then from
                 // Wow6432Node. If neither has it, "0" is used, which fails the check below.
                 var slIt64 = Policy.ReadRegistery(Microsoft.Win32.Registry.LocalMachine, @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\x64", "Minor");
