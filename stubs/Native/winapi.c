@@ -1,7 +1,7 @@
 /*
  * Stands in for the Windows DLL entry points that 003_Dalvonia calls through DllImport:
  *   shell32.dll   CommandLineToArgvW, SetCurrentProcessExplicitAppUserModelID
- *   user32.dll    ExitWindowsEx, SetForegroundWindow, SetProcessDPIAware, GetLastInputInfo
+ *   user32.dll    ExitWindowsEx, SetForegroundWindow, SendMessage, SetProcessDPIAware, GetLastInputInfo
  *   SHCore.dll    SetProcessDpiAwareness, GetProcessDpiAwareness
  *   advapi32.dll  SetNamedSecurityInfoW, ConvertStringSidToSid
  *   dwmapi.dll    DwmExtendFrameIntoClientArea, DwmSetWindowAttribute
@@ -259,6 +259,18 @@ int ExitWindowsEx(int uFlags, int dwReason)
 int SetForegroundWindow(void *hWnd)
 {
     return hWnd != NULL;
+}
+
+/* The windows here are mono's, whose messages the native side cannot reach: the message (a
+ * WM_PAINT to repaint at once) is not delivered and the answer is 0; the window paints itself
+ * on its own turn. */
+intptr_t SendMessage(void *hWnd, int Msg, intptr_t wParam, intptr_t lParam)
+{
+    (void)hWnd;
+    (void)Msg;
+    (void)wParam;
+    (void)lParam;
+    return 0;
 }
 
 /* -1 until the process sets it; then 0 unaware, 1 system aware, 2 per-monitor aware. It is set once. */

@@ -276,6 +276,7 @@ namespace Dalvonia.Forms
             this.KeyPreview = true;
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PreviewKey);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainSmall_FormClosing);
+            this.Load += new System.EventHandler(this.FormLoad);
             this.Shown += new System.EventHandler(this.FormShown);
             this.SizeChanged += new System.EventHandler(this.MainSmall_SizeChanged);
             this.VisibleChanged += new System.EventHandler(this.MainSmall_VisibleChanged);

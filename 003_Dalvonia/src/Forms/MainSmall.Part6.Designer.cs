@@ -58,6 +58,7 @@ namespace Dalvonia.Forms
             this.pnlDashboard.Name = "pnlDashboard";
             this.pnlDashboard.Size = new System.Drawing.Size(850, 650);
             this.pnlDashboard.TabIndex = 200;
+            this.pnlDashboard.Visible = false;
             // 
             // pnlDashboardHeader
             // 
