@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Dalvonia.Forms;
 using Dalvonia.Forms.Hybrid;
+using DalvoniaDataManager;
 using Xunit;
 
 namespace Dalvonia.Tests
@@ -16,6 +20,57 @@ namespace Dalvonia.Tests
         static T Get<T>(object oForm, string sName)
         {
             return (T)oForm.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oForm);
+        }
+
+        /// <summary>The dashboard as DalvoniaGUI.OpenDashBoard makes it, its window made.</summary>
+        static MainSmall OpenDashboard()
+        {
+            CoreTestData.Use();
+            MainSmall oForm = new MainSmall { TrueClose = false, IsDead = false };
+            oForm.InitForm();
+            IntPtr hWnd = oForm.Handle;
+            return oForm;
+        }
+
+        /// <summary>Runs a handler of the dashboard the way its control's event does.</summary>
+        static void Raise(MainSmall oForm, string sHandler, object oSender, EventArgs oArgs)
+        {
+            typeof(MainSmall).GetMethod(sHandler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, new[] { oSender, oArgs });
+            Application.DoEvents();
+        }
+
+        /// <summary>Lets the window's messages run until the condition holds (at most 15 s).</summary>
+        static bool PumpUntil(Func<bool> bDone)
+        {
+            Stopwatch oClock = Stopwatch.StartNew();
+            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(15))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return bDone();
+        }
+
+        /// <summary>While the action runs, a timer hands every other window that opens to oOnDialog (once each).</summary>
+        static void WithDialogs(Action<Form> oOnDialog, Action oAction, Form oKeep)
+        {
+            HashSet<Form> oSeen = new HashSet<Form>();
+            using (Timer oTimer = new Timer { Interval = 200 })
+            {
+                oTimer.Tick += delegate
+                {
+                    List<Form> lstOpen = new List<Form>();
+                    foreach (Form oOpen in Application.OpenForms)
+                        lstOpen.Add(oOpen);
+                    foreach (Form oOpen in lstOpen)
+                    {
+                        if (oOpen != oKeep && oOpen.Visible && oSeen.Add(oOpen))
+                            oOnDialog(oOpen);
+                    }
+                };
+                oTimer.Start();
+                oAction();
+            }
         }
 
         /// <summary>Presses the button while a timer closes every other window (the message boxes it opens).</summary>
@@ -79,6 +134,63 @@ namespace Dalvonia.Tests
                 Assert.True(ClickClosingOthers(oDialog, "btnSave") > 0);
                 Assert.NotEqual(DialogResult.OK, oDialog.DialogResult);
                 Assert.Null(oDialog.NewFilter);
+            }
+        }
+    
+
+        [Fact]
+        public void Folders_dropped_on_the_data_selection_are_sized()
+        {
+            string sFolder = Path.Combine(Path.GetTempPath(), "dalvonia-ds-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(sFolder, "sub"));
+            File.WriteAllBytes(Path.Combine(sFolder, "a.doc"), new byte[10]);
+            File.WriteAllBytes(Path.Combine(sFolder, "sub", "b.txt"), new byte[20]);
+            using (MainSmall oForm = OpenDashboard())
+            {
+                Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup = true;
+                DataObject oData = new DataObject(DataFormats.FileDrop, new[] { sFolder });
+                Raise(oForm, "gvPaths_DragDrop", null, new DragEventArgs(oData, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+
+                Assert.True(PumpUntil(() => Get<ulong>(oForm, "_FilesFoldersSize") == 30UL));
+                Assert.Equal(30UL, Get<ulong>(oForm, "_FilesFoldersSize"));
+            }
+            Directory.Delete(sFolder, true);
+        }
+
+        [Fact]
+        public void Editing_a_smart_category_keeps_its_extensions_and_sizes_again()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                WithDialogs(oDialog =>
+                {
+                    SmartDataPopup oPopup = oDialog as SmartDataPopup;
+                    if (oPopup == null)
+                        return;
+                    oPopup.txtExtensions.Text = "*.abc;*.def";
+                    oPopup.btnSave.PerformClick();
+                }, () => Raise(oForm, "OnEditSS", Get<Control>(oForm, "btnEditOffice"), EventArgs.Empty), oForm);
+
+                Assert.Equal("*.abc;*.def", SmartDataOverrides.GetMask(DalvoniaData.Office));
+                Assert.NotNull(Get<object>(oForm, "ScanerObj"));
+                SmartDataOverrides.SetMask(DalvoniaData.Office, null);
+            }
+        }
+
+        [Fact]
+        public void Google_sign_in_says_it_is_not_available()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                List<string> lstShown = new List<string>();
+                WithDialogs(oDialog =>
+                {
+                    foreach (Control oControl in oDialog.Controls)
+                        lstShown.Add(oControl.Text);
+                    oDialog.Close();
+                }, () => Raise(oForm, "btnGoogleSignin_Click", null, EventArgs.Empty), oForm);
+
+                Assert.Contains(GHelper.GetResourceString("IDS_NOT_AVAILABLE", true), lstShown);
             }
         }
     }
