@@ -193,5 +193,72 @@ namespace Dalvonia.Tests
                 Assert.Contains(GHelper.GetResourceString("IDS_NOT_AVAILABLE", true), lstShown);
             }
         }
+    
+
+        [Fact]
+        public void Policy_encryption_keeps_the_users_password_and_cancel_refuses()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sOld = oSettings._OnlineSettings.EncryptionPassword, sOldHash = oSettings._OnlineSettings.HashedEncryptionPassword;
+            using (MainSmall oForm = OpenDashboard())
+            {
+                bool bVerified = false;
+                WithDialogs(oDialog =>
+                {
+                    PolicyEncryption oPolicy = (PolicyEncryption)oDialog;
+                    oPolicy.txtSOPassword.Text = "secret12";
+                    oPolicy.txtSOConfirmPassword.Text = "secret12";
+                    oPolicy.btnSave.PerformClick();
+                }, () => bVerified = oForm.VerifyPolicyEncryption(), oForm);
+                Assert.True(bVerified);
+                Assert.Equal("secret12", oSettings._OnlineSettings.EncryptionPassword);
+                Assert.Equal(GHelper.GetSHA("secret12"), oSettings._OnlineSettings.HashedEncryptionPassword);
+
+                WithDialogs(oDialog => ((PolicyEncryption)oDialog).btnCancel.PerformClick(), () => bVerified = oForm.VerifyPolicyEncryption(), oForm);
+                Assert.False(bVerified);
+            }
+            oSettings._OnlineSettings.EncryptionPassword = sOld;
+            oSettings._OnlineSettings.HashedEncryptionPassword = sOldHash;
+        }
+
+        [Fact]
+        public void Continuing_the_other_computers_backup_imports_its_settings_and_takes_its_id()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sMachineInfo = oSettings._DalvoniaPaths.MachineInfoPath;
+            string sOldMachineInfo = File.Exists(sMachineInfo) ? File.ReadAllText(sMachineInfo) : null;
+            Settings.ActivationState eOldState = oSettings._State;
+            string sArchive = Path.Combine(Path.GetTempPath(), "dalvonia-import-" + Guid.NewGuid().ToString("N") + ".zip");
+            using (System.IO.Compression.ZipArchive oZip = System.IO.Compression.ZipFile.Open(sArchive, System.IO.Compression.ZipArchiveMode.Create))
+            using (StreamWriter oWriter = new StreamWriter(oZip.CreateEntry("ImportedSelection.xml").Open()))
+                oWriter.Write("<DataSelection/>");
+            try
+            {
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    Type tMachine = typeof(MainSmall).GetNestedType("BackupMahine", BindingFlags.Public | BindingFlags.NonPublic) ?? typeof(MainSmall).Assembly.GetType("Dalvonia.Forms.BackupMahine");
+                    object oMachine = Activator.CreateInstance(tMachine);
+                    tMachine.GetField("ArchiveURL").SetValue(oMachine, new Uri(sArchive).AbsoluteUri);
+                    tMachine.GetField("MachineGUID").SetValue(oMachine, "other-computer-guid");
+                    typeof(MainSmall).GetField("_backedUpMachine", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, oMachine);
+                    typeof(MainSmall).GetField("_signinEmail", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, "user@example.org");
+
+                    oSettings.SetState(Settings.ActivationState.Activated);
+                    Raise(oForm, "btnContinueBackup_Click", null, EventArgs.Empty);
+
+                    Assert.True(PumpUntil(() => oSettings._State == Settings.ActivationState.FullyActivated));
+                    Assert.Equal("<DataSelection/>", File.ReadAllText(Path.Combine(oSettings._DalvoniaPaths.DataFolderPath, "ImportedSelection.xml")));
+                    Assert.Equal("other-computer-guid", Dalvonia.CommonTypes.OnlineRequest.LoadMachineInfo().MachineGUID);
+                    PumpUntil(() => false == Get<System.Threading.Thread>(oForm, "_importBackupThread").IsAlive);
+                }
+            }
+            finally
+            {
+                if (sOldMachineInfo != null)
+                    File.WriteAllText(sMachineInfo, sOldMachineInfo);
+                oSettings.SetState(eOldState);
+                File.Delete(sArchive);
+            }
+        }
     }
 }
