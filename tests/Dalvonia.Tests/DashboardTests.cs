@@ -260,5 +260,35 @@ namespace Dalvonia.Tests
                 File.Delete(sArchive);
             }
         }
+    
+
+        [Fact]
+        public void The_archive_list_is_read_back_from_the_policy_file()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sPolicy = oSettings._DalvoniaPaths.PolicyXMLPath;
+            string sOld = File.Exists(sPolicy) ? File.ReadAllText(sPolicy) : null;
+            try
+            {
+                File.WriteAllText(sPolicy, "<Policy><Data><ColdStorage ss=\"" + (int)DalvoniaData.Music + "\">"
+                    + "<item name=\"/data/old/\" type=\"" + (int)DalvoniaData.Sync + "\">/data/old/</item></ColdStorage></Data></Policy>");
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    typeof(MainSmall).GetMethod("LoadColdStorageItems", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, null);
+
+                    Dictionary<ulong, ColdStorageDataObject> oCold = Get<Dictionary<ulong, ColdStorageDataObject>>(oForm, "_FilesFoldersListColdStorage");
+                    Assert.Equal(2, oCold.Count);
+                    Assert.Contains(oCold.Values, o => o.Path == "/data/old/" && o.dataType == DalvoniaData.Sync && o.dataObj[0].DataPaths[0].bIncludeSub);
+                    Assert.Equal(DalvoniaData.Music, Get<DalvoniaData>(oForm, "_coldStorageSS"));
+                }
+            }
+            finally
+            {
+                if (sOld != null)
+                    File.WriteAllText(sPolicy, sOld);
+                else
+                    File.Delete(sPolicy);
+            }
+        }
     }
 }

@@ -99,20 +99,27 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// Fills the archive (cold storage) list with the archive items of the policy file (its
-        /// itemCS nodes): a path that ends with a separator is a folder, any other a file.
+        /// Fills the archive (cold storage) list from the policy file's ColdStorage node (as
+        /// Policy.ApplyDataonPolicy writes it): its chosen files and folders (items of type Sync;
+        /// a path ending with a separator is a folder) and the smart categories of its ss flags.
         /// </summary>
         private void LoadColdStorageItems()
         {
             _FilesFoldersListColdStorage.Clear();
+            XmlNode coldNode = null;
             if (ZetaLongPaths.ZlpIOHelper.FileExists(_settingsObj._DalvoniaPaths.PolicyXMLPath))
             {
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.Load(_settingsObj._DalvoniaPaths.PolicyXMLPath);
-                foreach (XmlNode selectNode in xmlDocument.SelectNodes("Policy/Data/CustomItems/itemCS"))
+                coldNode = xmlDocument.SelectSingleNode("Policy/Data/ColdStorage");
+            }
+            if (coldNode != null)
+            {
+                foreach (XmlNode selectNode in coldNode.SelectNodes("item"))
                 {
                     string path = selectNode.InnerText;
-                    if (string.IsNullOrEmpty(path))
+                    int type;
+                    if (string.IsNullOrEmpty(path) || selectNode.Attributes["type"] == null || !int.TryParse(selectNode.Attributes["type"].Value, out type) || (DalvoniaData)type != DalvoniaData.Sync)
                         continue;
                     bool isFolder = path.EndsWith("\\") || path.EndsWith("/");
                     ZDataObj zdataObj = new ZDataObj();
@@ -126,6 +133,9 @@ namespace Dalvonia.Forms
                     storageDataObject.dataObj.Add(zdataObj);
                     _FilesFoldersListColdStorage[Platform.ComputeHash(storageDataObject.Name)] = storageDataObject;
                 }
+                int coldSS;
+                if (coldNode.Attributes["ss"] != null && int.TryParse(coldNode.Attributes["ss"].Value, out coldSS))
+                    ApplyColdSSData((DalvoniaData)coldSS);
             }
             UpdateColdStorageBindings();
             lblNoPathsXPColdStorage.Visible = _FilesFoldersListColdStorage.Count == 0;
