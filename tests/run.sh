@@ -1,32 +1,12 @@
 #!/usr/bin/env bash
-# Installs what the machine lacks (mono, Xvfb), builds the solution and runs every test under mono.
+# Installs what the machine lacks and builds (build.sh), then runs every test under mono.
 # Ends with the line "N passed, N failed".
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
-missing=()
-command -v mono >/dev/null 2>&1 || missing+=(mono-complete)
-command -v xvfb-run >/dev/null 2>&1 || missing+=(xvfb)
-command -v xauth >/dev/null 2>&1 || missing+=(xauth)
-if [ ${#missing[@]} -gt 0 ]; then
-    export DEBIAN_FRONTEND=noninteractive
-    apt-get update -qq
-    apt-get install -y -qq "${missing[@]}" >/dev/null
-fi
-
-dotnet build Dalvonia.sln -nologo -v quiet
-# The account server stand-in (stubs/AccountServer), on the port of the client's AppConfig:ServerPageName,
-# with a temporary accounts folder; started only when nothing listens there, stopped at the end.
-port="$(sed -n 's#.*<ServerPageName>http://127\.0\.0\.1:\([0-9]*\)/.*#\1#p' 003_Dalvonia/Res/Features.xml)"
-port="${port:-8080}"
-listening() { (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; }
-server_pid=""
-if ! listening; then
-    accounts="$(mktemp -d)"
-    mono stubs/AccountServer/bin/Debug/net48/AccountServer.exe "$accounts" "$port" >"$accounts/server.log" 2>&1 &
-    server_pid=$!
-    for _ in $(seq 50); do listening && break; sleep 0.2; done
-fi
+bash build.sh
+# The account server stand-in, with a temporary accounts folder, when nothing listens on its port.
+server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$(mktemp -d)")"
 trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' EXIT
 
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
