@@ -59,7 +59,7 @@ namespace Dalvonia
                         remainingDays = (int)remindDays;
                         // More than 12 hours left beyond the whole days counts as one more day,
                         // e.g. 2.6 days left shows 3.
-                        if (remained.TotalHours > 12d)
+                        if (remained.Hours > 12)
                             ++remainingDays;
                         return true;
                     }

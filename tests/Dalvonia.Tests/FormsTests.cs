@@ -55,11 +55,20 @@ namespace Dalvonia.Tests
             using (TrialReminderToast oToast = new TrialReminderToast(TrialReminderToast.Mode.TrialExpired, 5))
                 Assert.Equal(string.Format(GHelper.GetResourceString("IDS_TRIAL_WILL_EXPIRE", true), 5), Get<Label>(oToast, "lblInfo").Text);
 
-            // An ended trial is reminded again, with no days left: the toast says it expired.
+            // Five days and two hours before the end (the features file's 7|2: a reminder every 3.5 days within the last
+            // week) the trial is reminded once 3.5 days have passed since the last reminder.
+            int nDays;
             oSettings._OnlineSettings.IsTrial = true;
+            oSettings._OnlineSettings.registrationEndDate = DateTime.UtcNow.AddDays(5).AddHours(2);
+            oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-1);
+            Assert.False(TrialExpiredReminder.IsShowTrialReminder(out nDays));
+            oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-4);
+            Assert.True(TrialExpiredReminder.IsShowTrialReminder(out nDays));
+            Assert.Equal(5, nDays);
+
+            // An ended trial is reminded again, with no days left: the toast says it expired.
             oSettings._OnlineSettings.registrationEndDate = DateTime.UtcNow.AddDays(-1);
             oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-2);
-            int nDays;
             Assert.True(TrialExpiredReminder.IsShowTrialReminder(out nDays));
             using (TrialReminderToast oToast = new TrialReminderToast(TrialReminderToast.Mode.TrialExpired, nDays))
             {
