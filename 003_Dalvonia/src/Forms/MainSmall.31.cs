@@ -56,7 +56,7 @@ namespace Dalvonia.Forms {
             ModeActivationEnter = ModeActivateWithToken,
             MapForActivation = ModeActivateWithToken,
             Deployment = ModeActivateWithToken,
-            None = DetermineMode
+            None = ModeAuthenitcation
         }
 
         private delegate void VoidDelegateNoParams();
