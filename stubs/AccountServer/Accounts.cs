@@ -135,6 +135,8 @@ namespace AccountServer
                     case "UpdateMachineFlags": return ForMachine(oFields, (a, m) => UpdateMachineFlags(a, m, oFields));
                     case "ChangeEmail": return ForMachine(oFields, (a, m) => ChangeEmail(a, oFields));
                     case "UploadLogs": return ForMachine(oFields, (a, m) => UploadLogs(a, m, oFields));
+                    case "BackupStatusReport": return ForMachine(oFields, (a, m) => StatusReport(a, m, oFields));
+                    case "UpdatePassword": return UpdatePassword(oFields);
                     // Licences and paid features: a trial that is not paid holds none.
                     case "ActivateSQLMachine":
                     case "RegisterStorageDevice":
@@ -335,6 +337,39 @@ namespace AccountServer
                 return Reply(DalvoniaErrorCodes.DALVONIA_CMD_CREATE_USER_UNIQUE_INDEX);
             File.Delete(AccountPath((string)oAccount.Element("Email")));
             oAccount.SetElementValue("Email", sNewEmail);
+            Save(oAccount);
+            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
+        }
+
+        /// <summary>Keeps a status report of the computer's backup (the fields the client sends), under the computer's Reports.</summary>
+        string StatusReport(XElement oAccount, XElement oMachine, Dictionary<string, string> oFields)
+        {
+            XElement oReports = oMachine.Element("Reports");
+            if (oReports == null)
+                oMachine.Add(oReports = new XElement("Reports"));
+            oReports.Add(new XElement("Report", oFields.Where(f => f.Key.StartsWith("Report") || f.Key.StartsWith("Pending") || f.Key.StartsWith("Job") || f.Key.StartsWith("Total"))
+                .Select(f => new XAttribute(f.Key, f.Value))));
+            Save(oAccount);
+            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
+        }
+
+        /// <summary>
+        /// The computer sends the account password again (its password was changed elsewhere): an active
+        /// computer of the account has the password it sends saved as the account's.
+        /// </summary>
+        string UpdatePassword(Dictionary<string, string> oFields)
+        {
+            XElement oAccount = Load(Field(oFields, "Email"));
+            if (oAccount == null)
+                return Reply(DalvoniaErrorCodes.Invalid_Username);
+            XElement oMachine = FindMachine(oAccount, Field(oFields, "MachineGUID"));
+            if (oMachine == null)
+                return Reply(DalvoniaErrorCodes.Machine_DELETED);
+            if ((string)oMachine.Attribute("Archived") == "1")
+                return Reply(DalvoniaErrorCodes.Machine_ARCHIVED);
+            if (Field(oFields, "Password").Length == 0)
+                return Reply(DalvoniaErrorCodes.DALVONIA_CMD_BAD_AUTHENTICATION);
+            oAccount.SetElementValue("PasswordHash", Hash(Field(oFields, "Password")));
             Save(oAccount);
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
         }

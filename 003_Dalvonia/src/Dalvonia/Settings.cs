@@ -164,7 +164,7 @@ namespace Dalvonia
         #region Paths
         /// <summary>
         /// Sets every path: the program folder from the executable, the rest under the data folder.
-        /// Creates the data, job and logs folders.
+        /// Creates the data, job, logs and status reports folders.
         /// </summary>
         public void UpdatePaths()
         {
@@ -203,7 +203,7 @@ namespace Dalvonia
             p.PendingSQLBackupDBPath = p.JobFolder + "PendingSQLBackup.db";
             p.SQLJobSettingsPath = d + "SQLJobSettings.xml";
             p.SQLServerAuthenticationXmlPath = d + "SQLServerAuthentication.dat";
-            p.BackupStatusReportsPath = PathHelper.AddBS(d + "StatusReports");
+            p.BackupStatusReportsPath = PathHelper.AddBS(d + "StatusReports") + "_bkrep.xml";
             p.PauseStateFile = d + "Pause.state";
             p.TempCredentialsPath = d + "TempCredentials.dat";
             p.CSRestoreJobPath = PathHelper.AddBS(d + "RestoreJobs");
@@ -231,6 +231,7 @@ namespace Dalvonia
                 Directory.CreateDirectory(p.DataFolderPath);
                 Directory.CreateDirectory(p.JobFolder);
                 Directory.CreateDirectory(p.LogsFolder);
+                Directory.CreateDirectory(Path.GetDirectoryName(p.BackupStatusReportsPath));
             }
             catch (Exception)
             {
