@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dalvonia.BackupManager;
+using Dalvonia.CommonTypes;
+using Dalvonia.Forms;
+using DalvoniaSharedLib;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The user's jobs as DalvoniaGUI joins them: the dashboard's own sign-up and sign-in handlers
+    /// against the account server stand-in (started by tests/run.sh), the tray's pause/resume handler
+    /// on the engine DalvoniaGUI.InitializeBackupManager makes. The data folder is CoreTestData's
+    /// temporary one; the files an activation writes are put back afterwards.
+    /// </summary>
+    public class JobTests
+    {
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static T Get<T>(object oForm, string sName)
+        {
+            return (T)oForm.GetType().GetField(sName, ANY).GetValue(oForm);
+        }
+
+        /// <summary>The dashboard as DalvoniaGUI.OpenDashBoard shows it (its Shown handler wires the account requests).</summary>
+        static MainSmall OpenDashboard()
+        {
+            CoreTestData.Use();
+            if (DalvoniaGUI.oBackupManager == null)
+                DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            MainSmall oForm = new MainSmall { TrueClose = true, IsDead = false };
+            oForm.InitForm();
+            oForm.SetMode(MainSmall.ViewModes.ModeAuthenitcation);
+            oForm.Show();
+            Application.DoEvents();
+            return oForm;
+        }
+
+        static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
+        {
+            Stopwatch oClock = Stopwatch.StartNew();
+            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return bDone();
+        }
+
+        /// <summary>The text of a message box (mono's MessageBoxForm keeps it in msgbox_text), else the form's text.</summary>
+        static string MessageOf(Form oForm)
+        {
+            FieldInfo oField = oForm.GetType().GetField("msgbox_text", ANY);
+            return oField != null ? (string)oField.GetValue(oForm) : oForm.Text;
+        }
+
+        /// <summary>Runs the handler, then pumps until bDone while a timer closes every other window that opens (a modal one too); returns their messages.</summary>
+        static List<string> Run(MainSmall oForm, string sHandler, Func<List<string>, bool> bDone)
+        {
+            List<string> lstMessages = new List<string>();
+            using (System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                oTimer.Tick += delegate
+                {
+                    List<Form> lstOpen = new List<Form>();
+                    foreach (Form oOpen in Application.OpenForms)
+                        lstOpen.Add(oOpen);
+                    foreach (Form oOpen in lstOpen)
+                    {
+                        if (oOpen != oForm && oOpen.Visible)
+                        {
+                            lstMessages.Add(MessageOf(oOpen));
+                            oOpen.Close();
+                        }
+                    }
+                };
+                oTimer.Start();
+                typeof(MainSmall).GetMethod(sHandler, ANY).Invoke(oForm, new object[] { oForm, EventArgs.Empty });
+                PumpUntil(() => bDone(lstMessages));
+            }
+            return lstMessages;
+        }
+
+        /// <summary>The page the dashboard shows (MainSmall.Pages is private to it).</summary>
+        static string PageOf(MainSmall oForm)
+        {
+            return Get<object>(oForm, "_CurrentPage").ToString();
+        }
+
+        /// <summary>Keeps the data folder's account files and state and puts them back after the action.</summary>
+        static void KeepingActivation(Action oAction)
+        {
+            Settings oSettings = CoreTestData.Use();
+            Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
+            string[] aFiles = { p.MachineInfoPath, p.StatePath, p.UserInfoPath, p.ConfigPath };
+            Dictionary<string, byte[]> oKept = new Dictionary<string, byte[]>();
+            foreach (string sFile in aFiles)
+                oKept[sFile] = File.Exists(sFile) ? File.ReadAllBytes(sFile) : null;
+            Settings.ActivationState eState = oSettings._State;
+            try
+            {
+                oAction();
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, byte[]> oFile in oKept)
+                {
+                    if (oFile.Value == null)
+                        File.Delete(oFile.Key);
+                    else
+                        File.WriteAllBytes(oFile.Key, oFile.Value);
+                }
+                oSettings.SetState(eState);
+            }
+        }
+
+        [Fact]
+        public void A_new_account_activates_this_computer_and_its_wrong_password_is_refused()
+        {
+            string sEmail = "job-" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.org";
+            KeepingActivation(() =>
+            {
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    Get<TextBox>(oForm, "txtSignupFullName").Text = "Job Tester";
+                    Get<TextBox>(oForm, "txtSignupEmail").Text = sEmail;
+                    Get<TextBox>(oForm, "txtSignupPassword").Text = "secret-1";
+                    Get<TextBox>(oForm, "txtSignupConfirmPassword").Text = "secret-1";
+                    Get<CheckBox>(oForm, "ckbAcceptLicense").Checked = true;
+
+                    List<string> lstShown = Run(oForm, "btnCreateAccount_Click", l => PageOf(oForm) == "PanelDataSelection");
+
+                    Assert.Empty(lstShown);
+                    Assert.Equal("PanelDataSelection", PageOf(oForm));
+                    Assert.Equal(sEmail, LoadEmail());
+                    // The data selection page loads when its slide ends.
+                    PumpUntil(() => false, 2);
+                }
+
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    Get<TextBox>(oForm, "Emailtxt").Text = sEmail;
+                    Get<TextBox>(oForm, "Passwordtxt").Text = "not-the-secret";
+                    List<string> lstShown = Run(oForm, "SigninBtn_Click", l => l.Count > 0);
+
+                    Assert.Equal(new[] { MainSmall.GetActivationErrorCodeString(DalvoniaSharedLib.DalvoniaErrorCodes.DALVONIA_CMD_BAD_AUTHENTICATION) }, lstShown);
+                }
+            });
+        }
+
+        static string LoadEmail()
+        {
+            MachineInfo oInfo = new MachineInfo();
+            oInfo.bloadMachineInfoFromDisk();
+            return oInfo.AccountEmail;
+        }
+    
+        [Fact]
+        public void The_tray_pauses_and_resumes_the_backup()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-job-" + Guid.NewGuid().ToString("N"));
+            string sDocs = Directory.CreateDirectory(Path.Combine(sRoot, "Docs")).FullName;
+            File.WriteAllText(Path.Combine(sDocs, "letter.txt"), "dear");
+            oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
+            File.WriteAllText(oSettings._DalvoniaPaths.DataSelectionPath, "<DataSelection><Item path=\"" + sDocs + "\" selected=\"true\" /></DataSelection>");
+            DalvoniaBackupManager oKept = DalvoniaGUI.oBackupManager;
+            DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                oManager.vStartBackup(ScanType.Full, true);
+                Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
+                SysTrayApp oTray = new SysTrayApp();
+
+                oTray.OnPauseResume(oTray, EventArgs.Empty);
+                Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.PAUSED, 10));
+                Assert.True(PumpUntil(() => !Get<bool>(oTray, "bPausingResuming"), 10));
+
+                oTray.OnPauseResume(oTray, EventArgs.Empty);
+                Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
+            }
+            finally
+            {
+                oManager.vAbortbackup(true);
+                DalvoniaGUI.oBackupManager = oKept;
+                oSettings.BackupDestinationFolder = null;
+                File.Delete(oSettings._DalvoniaPaths.DataSelectionPath);
+                Directory.Delete(sRoot, true);
+            }
+        }
+    }
+}
