@@ -15,9 +15,10 @@ namespace Dalvonia.Tests
 {
     /// <summary>
     /// The user's jobs as DalvoniaGUI joins them: the dashboard's own sign-up and sign-in handlers
-    /// against the account server stand-in (started by tests/run.sh), the tray's pause/resume handler
-    /// on the engine DalvoniaGUI.InitializeBackupManager makes. The data folder is CoreTestData's
-    /// temporary one; the files an activation writes are put back afterwards.
+    /// against the account server stand-in (started by tests/run.sh); the tray's run-now and
+    /// pause/resume handlers on the engine DalvoniaGUI.InitializeBackupManager makes and wires, and the
+    /// status it reports. The data folder is CoreTestData's temporary one; the files an activation
+    /// writes are put back afterwards.
     /// </summary>
     public class JobTests
     {
@@ -161,22 +162,69 @@ namespace Dalvonia.Tests
             return oInfo.AccountEmail;
         }
     
-        [Fact]
-        public void The_tray_pauses_and_resumes_the_backup()
+        /// <summary>
+        /// The engine as DalvoniaGUI.InitializeBackupManager makes, wires and starts it, with the tray it
+        /// reports to, on a selected folder holding one file; the action runs once the first pass is done.
+        /// </summary>
+        static void WithEngine(Action<SysTrayApp, string, string> oAction)
         {
             Settings oSettings = CoreTestData.Use();
             string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-job-" + Guid.NewGuid().ToString("N"));
             string sDocs = Directory.CreateDirectory(Path.Combine(sRoot, "Docs")).FullName;
             File.WriteAllText(Path.Combine(sDocs, "letter.txt"), "dear");
             oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
-            File.WriteAllText(oSettings._DalvoniaPaths.DataSelectionPath, "<DataSelection><Item path=\"" + sDocs + "\" selected=\"true\" /></DataSelection>");
-            DalvoniaBackupManager oKept = DalvoniaGUI.oBackupManager;
-            DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            oSettings._Configurations.EnableAutoExclude = false;
+            Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
+            foreach (string sFile in new[] { p.DBPath, Path.Combine(p.JobFolder, "PendingFiles.xml"), Path.Combine(p.JobFolder, "FailedFiles.xml") })
+                File.Delete(sFile);
+            File.WriteAllText(p.DataSelectionPath, "<DataSelection><Item path=\"" + sDocs + "\" selected=\"true\" /></DataSelection>");
+            DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
+            SysTrayApp oKeptTray = DalvoniaGUI.sysTray;
+            SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp();
             try
             {
-                oManager.vStartBackup(ScanType.Full, true);
-                Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
-                SysTrayApp oTray = new SysTrayApp();
+                DalvoniaGUI.InitializeBackupManager(true);
+                Assert.True(PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
+                oAction(oTray, sDocs, oSettings.BackupDestinationFolder);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager.vAbortbackup(true);
+                DalvoniaGUI.oBackupManager = oKeptManager;
+                DalvoniaGUI.sysTray = oKeptTray;
+                oSettings.BackupDestinationFolder = null;
+                oSettings._Configurations.EnableAutoExclude = true;
+                File.Delete(p.DataSelectionPath);
+                File.Delete(p.DataXMLPath);
+                File.Delete(Path.Combine(p.JobFolder, "QueueGUI.xml"));
+                Directory.Delete(sRoot, true);
+            }
+        }
+
+        [Fact]
+        public void Run_now_from_the_tray_backs_up_a_new_file_and_the_status_counts_it()
+        {
+            WithEngine((oTray, sDocs, sStore) =>
+            {
+                Assert.Equal("dear", File.ReadAllText(DalvoniaBackupManager.StorePath(sStore, Path.Combine(sDocs, "letter.txt"))));
+                string sNew = Path.Combine(sDocs, "notes.txt");
+                File.WriteAllText(sNew, "new");
+
+                oTray.OnRunNow(oTray, EventArgs.Empty);
+
+                Assert.True(PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew)), 10));
+                Assert.Equal("new", File.ReadAllText(DalvoniaBackupManager.StorePath(sStore, sNew)));
+                Assert.True(PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 2, 10));
+                Assert.Equal(0UL, DalvoniaGUI._lastBackupStatus.PendingFilesCount);
+            });
+        }
+
+        [Fact]
+        public void The_tray_pauses_and_resumes_the_backup()
+        {
+            WithEngine((oTray, sDocs, sStore) =>
+            {
+                DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager;
 
                 oTray.OnPauseResume(oTray, EventArgs.Empty);
                 Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.PAUSED, 10));
@@ -184,15 +232,7 @@ namespace Dalvonia.Tests
 
                 oTray.OnPauseResume(oTray, EventArgs.Empty);
                 Assert.True(PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
-            }
-            finally
-            {
-                oManager.vAbortbackup(true);
-                DalvoniaGUI.oBackupManager = oKept;
-                oSettings.BackupDestinationFolder = null;
-                File.Delete(oSettings._DalvoniaPaths.DataSelectionPath);
-                Directory.Delete(sRoot, true);
-            }
+            });
         }
     }
 }
