@@ -18,7 +18,8 @@ namespace Dalvonia.BackupManager
             ThrottleStop
         }
 
-        public ReportType Type { get; set; }
+        /// <summary>A new report has no type yet ((ReportType)(-1)): BackupStatusReport queues none for it.</summary>
+        public ReportType Type { get; set; } = (ReportType)(-1);
 
         public DateTime ReportDateUTC { get; set; }
 
