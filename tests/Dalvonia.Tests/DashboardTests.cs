@@ -40,7 +40,7 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>Lets the window's messages run until the condition holds (at most 15 s).</summary>
-        static bool PumpUntil(Func<bool> bDone)
+        internal static bool PumpUntil(Func<bool> bDone)
         {
             Stopwatch oClock = Stopwatch.StartNew();
             while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(15))
@@ -74,7 +74,7 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>Presses the button while a timer closes every other window (the message boxes it opens).</summary>
-        static int ClickClosingOthers(Form oForm, string sButton)
+        internal static int ClickClosingOthers(Form oForm, string sButton)
         {
             int nClosed = 0;
             using (Timer oTimer = new Timer { Interval = 200 })
@@ -173,6 +173,21 @@ namespace Dalvonia.Tests
 
                 Assert.Equal("*.abc;*.def", SmartDataOverrides.GetMask(DalvoniaData.Office));
                 Assert.NotNull(Get<object>(oForm, "ScanerObj"));
+                SmartDataOverrides.SetMask(DalvoniaData.Office, null);
+            }
+        }
+
+        [Fact]
+        public void A_saved_smart_mask_changes_the_category_places()
+        {
+            CoreTestData.Use();
+            SmartDataOverrides.SetMask(DalvoniaData.Office, "*.abc");
+            try
+            {
+                Assert.Equal("*.abc", new DalvoniaDataManager.DalvoniaDataManager().GetDataObject(DalvoniaData.Office)[0].Mask.stMask);
+            }
+            finally
+            {
                 SmartDataOverrides.SetMask(DalvoniaData.Office, null);
             }
         }

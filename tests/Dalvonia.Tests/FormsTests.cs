@@ -23,7 +23,7 @@ namespace Dalvonia.Tests
     public class FormsTests
     {
         /// <summary>A control (or other field) of a form, by its designer name.</summary>
-        static T Get<T>(object oForm, string sName)
+        internal static T Get<T>(object oForm, string sName)
         {
             for (Type t = oForm.GetType(); t != null; t = t.BaseType)
             {
@@ -35,14 +35,14 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>Shows the form and lets it finish showing (its Shown handlers run).</summary>
-        static T Open<T>(T oForm) where T : Form
+        internal static T Open<T>(T oForm) where T : Form
         {
             oForm.Show();
             Application.DoEvents();
             return oForm;
         }
 
-        static void Click(Form oForm, string sButton)
+        internal static void Click(Form oForm, string sButton)
         {
             Get<Button>(oForm, sButton).PerformClick();
             Application.DoEvents();

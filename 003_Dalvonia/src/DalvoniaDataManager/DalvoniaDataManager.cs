@@ -73,6 +73,7 @@ namespace DalvoniaDataManager
                     case DalvoniaData.Sync: oData = Folders(null, Dalvonia.Settings.GetInstance()._DalvoniaPaths.SyncedFolderPath); break;
                     default: continue;
                 }
+                SmartDataOverrides.Apply(eKind, new List<ZDataObj> { oData });
                 oResult.Add(oData);
             }
             return oResult;
