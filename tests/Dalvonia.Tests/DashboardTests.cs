@@ -52,7 +52,7 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>While the action runs, a timer hands every other window that opens to oOnDialog (once each).</summary>
-        static void WithDialogs(Action<Form> oOnDialog, Action oAction, Form oKeep)
+        internal static void WithDialogs(Action<Form> oOnDialog, Action oAction, Form oKeep)
         {
             HashSet<Form> oSeen = new HashSet<Form>();
             using (Timer oTimer = new Timer { Interval = 200 })

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using Dalvonia.CacheChange;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
 using DalvoniaSharedLib;
@@ -15,6 +18,33 @@ namespace Dalvonia.Tests
     /// </summary>
     public class SettingsFormsTests
     {
+        /// <summary>Presses the button and gives the texts of the message boxes it opened (closed from a timer).</summary>
+        static List<string> ClickReading(Form oForm, string sButton)
+        {
+            List<string> lstShown = new List<string>();
+            DashboardTests.WithDialogs(oDialog =>
+            {
+                // Mono's message box draws its text, kept in a field of its own.
+                foreach (FieldInfo oField in oDialog.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                {
+                    if (oField.FieldType == typeof(string))
+                        lstShown.Add((string)oField.GetValue(oDialog));
+                }
+                Texts(oDialog, lstShown);
+                oDialog.Close();
+            }, () => Click(oForm, sButton), oForm);
+            return lstShown;
+        }
+
+        static void Texts(Control oParent, List<string> lstShown)
+        {
+            foreach (Control oControl in oParent.Controls)
+            {
+                lstShown.Add(oControl.Text);
+                Texts(oControl, lstShown);
+            }
+        }
+
         [Fact]
         public void Encryption_password_is_saved_only_when_both_boxes_match()
         {
@@ -50,6 +80,7 @@ namespace Dalvonia.Tests
                 Open(oDialog);
                 DataGridView gvFiles = Get<DataGridView>(oDialog, "gvBLFiles");
                 int nRows = gvFiles.Rows.Count;
+                Get<TextBox>(oDialog, "txtFile").Text = sFile + ".missing";
                 Assert.Equal(1, DashboardTests.ClickClosingOthers(oDialog, "btnAdd"));
                 Get<TextBox>(oDialog, "txtFile").Text = sFile;
                 Click(oDialog, "btnAdd");
@@ -100,6 +131,46 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.oBackupManager = null;
                 File.Delete(sQueue);
             }
+        }
+
+        [Fact]
+        public void Cache_drive_lists_the_drives_and_refuses_the_current_one()
+        {
+            CoreTestData.Use();
+            using (SelectCacheDrive oDialog = new SelectCacheDrive())
+            {
+                Open(oDialog);
+                DataGridView dgDrives = Get<DataGridView>(oDialog, "dgDrives");
+                Assert.True(DashboardTests.PumpUntil(() => dgDrives.Rows.Count > 0 && Get<Button>(oDialog, "btnDriveSave").Enabled));
+                Assert.Equal("/", dgDrives.Rows[0].Cells[0].Value);
+                // Every root here starts as the cache folder's does: the same drive, refused with a message.
+                dgDrives.Rows[0].Selected = true;
+                Assert.Contains(GHelper.GetResourceString("IDS_CACHE_DRIVE_SAME", true), ClickReading(oDialog, "btnDriveSave"));
+                Assert.True(oDialog.Visible);
+            }
+        }
+
+        [Fact]
+        public void Backup_not_configured_toast_keeps_dont_show_again()
+        {
+            Settings oSettings = CoreTestData.Use();
+            oSettings._Configurations.ShowNoConfigToast = true;
+            using (DalvoniaToast oToast = new DalvoniaToast(DalvoniaToast.Modes.BackupConfig))
+            {
+                Open(oToast);
+                CheckBox ckbDontShow = (CheckBox)oToast.Controls.Find("ckbDontShow", true)[0];
+                Assert.Equal(GHelper.GetResourceString("DONT_SHOW_THIS_AGAIN", true), ckbDontShow.Text);
+                ckbDontShow.Checked = true;
+                foreach (Control oControl in ckbDontShow.Parent.Controls)
+                {
+                    if (oControl is Button && oControl.Text == "X")
+                        ((Button)oControl).PerformClick();
+                }
+                Assert.False(oToast.Visible);
+            }
+            Assert.False(Settings.CreateNewInstance()._Configurations.ShowNoConfigToast);
+            oSettings._Configurations.ShowNoConfigToast = true;
+            oSettings.SaveConfig();
         }
     }
 }
