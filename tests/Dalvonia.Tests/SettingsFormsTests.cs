@@ -6,6 +6,7 @@ using System.Xml;
 using Dalvonia.CacheChange;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
+using Dalvonia.Forms.Hybrid;
 using DalvoniaSharedLib;
 using Xunit;
 using static Dalvonia.Tests.FormsTests;
@@ -171,6 +172,37 @@ namespace Dalvonia.Tests
             Assert.False(Settings.CreateNewInstance()._Configurations.ShowNoConfigToast);
             oSettings._Configurations.ShowNoConfigToast = true;
             oSettings.SaveConfig();
+        }
+
+        [Fact]
+        public void Hybrid_reindex_lists_the_hybrid_folder_and_closes_at_100_percent()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(sFolder, "sub"));
+            File.WriteAllText(Path.Combine(sFolder, "a.txt"), "abc");
+            File.WriteAllText(Path.Combine(sFolder, "sub", "b.txt"), "de");
+            oSettings._Configurations.EnbaleHybridBackup = true;
+            oSettings._Configurations.HybridBackupFolder = sFolder;
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                using (HybridReindexProgress oDialog = new HybridReindexProgress())
+                {
+                    Open(oDialog);
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                    Assert.Equal("100%", Get<Label>(oDialog, "lblProgressPercentage").Text);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.HybridDBPath);
+                Assert.Equal(2, oDoc.SelectNodes("HybridIndex/File").Count);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager = null;
+                oSettings._Configurations.EnbaleHybridBackup = false;
+                Directory.Delete(sFolder, true);
+            }
         }
     }
 }
