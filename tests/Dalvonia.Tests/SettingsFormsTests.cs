@@ -167,7 +167,8 @@ namespace Dalvonia.Tests
                     if (oControl is Button && oControl.Text == "X")
                         ((Button)oControl).PerformClick();
                 }
-                Assert.False(oToast.Visible);
+                // The toast fades out before it closes.
+                Assert.True(DashboardTests.PumpUntil(() => !oToast.Visible));
             }
             Assert.False(Settings.CreateNewInstance()._Configurations.ShowNoConfigToast);
             oSettings._Configurations.ShowNoConfigToast = true;
