@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -7,6 +8,7 @@ using Dalvonia.CacheChange;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
 using Dalvonia.Forms.Hybrid;
+using Dalvonia.Forms.SQLRunNow;
 using DalvoniaSharedLib;
 using Xunit;
 using static Dalvonia.Tests.FormsTests;
@@ -22,6 +24,12 @@ namespace Dalvonia.Tests
         /// <summary>Presses the button and gives the texts of the message boxes it opened (closed from a timer).</summary>
         static List<string> ClickReading(Form oForm, string sButton)
         {
+            return Reading(oForm, () => Click(oForm, sButton));
+        }
+
+        /// <summary>Runs the action and gives the texts of the other windows it opened (closed from a timer).</summary>
+        static List<string> Reading(Form oForm, Action oAction)
+        {
             List<string> lstShown = new List<string>();
             DashboardTests.WithDialogs(oDialog =>
             {
@@ -33,7 +41,7 @@ namespace Dalvonia.Tests
                 }
                 Texts(oDialog, lstShown);
                 oDialog.Close();
-            }, () => Click(oForm, sButton), oForm);
+            }, oAction, oForm);
             return lstShown;
         }
 
@@ -203,6 +211,35 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.oBackupManager = null;
                 oSettings._Configurations.EnbaleHybridBackup = false;
                 Directory.Delete(sFolder, true);
+            }
+        }
+
+        [Fact]
+        public void Sql_activation_is_refused_and_the_dialog_is_ready_again()
+        {
+            Settings oSettings = CoreTestData.Use();
+            new MachineInfo { AccountEmail = "owner@example.org" }.vSaveMachineInfo();
+            try
+            {
+                using (MSSQLActivation oDialog = new MSSQLActivation())
+                {
+                    Open(oDialog);
+                    Button btnActivate = Get<Button>(oDialog, "btnActivate");
+                    // The licence is not paid: the server refuses, a message says so.
+                    Assert.NotEmpty(Reading(oDialog, () =>
+                    {
+                        Click(oDialog, "btnActivate");
+                        Assert.True(DashboardTests.PumpUntil(() => btnActivate.Enabled));
+                    }));
+                    Assert.True(oDialog.Visible);
+                    Assert.False(OnlineRequest.LoadMachineInfo().IsSqlActivated);
+                    Click(oDialog, "btnCancel");
+                    Assert.Equal(DialogResult.Cancel, oDialog.DialogResult);
+                }
+            }
+            finally
+            {
+                File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
             }
         }
     }
