@@ -242,5 +242,40 @@ namespace Dalvonia.Tests
                 File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
             }
         }
+
+        [Fact]
+        public void A_filter_needs_a_rule_and_is_saved_and_listed()
+        {
+            Settings oSettings = CoreTestData.Use();
+            File.Delete(oSettings._DalvoniaPaths.FiltersPath);
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                using (Filters oFilters = Open(new Filters()))
+                using (AddEditFilters oDialog = new AddEditFilters(new List<string>()) { Owner = oFilters })
+                {
+                    // As Filters' add button opens it, shown here without its modal loop.
+                    Open(oDialog);
+                    Get<RadioButton>(oDialog, "rdbAllSelections").Checked = true;
+                    Assert.Contains(GHelper.GetResourceString("IDS_NO_FILTERS_SPECIFIED", true), ClickReading(oDialog, "btnSave"));
+
+                    Get<CheckBox>(oDialog, "ckbMaskFilter").Checked = true;
+                    Get<RadioButton>(oDialog, "rdbExclude").Checked = true;
+                    Get<TextBox>(oDialog, "txtExclude").Text = "*.tmp";
+                    Click(oDialog, "btnSave");
+                    Assert.False(oDialog.Visible);
+                    Assert.Equal("*.tmp", oFilters.gvFilters.Rows[0].Cells[1].Value);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.FiltersPath);
+                Assert.Equal("$ALL$", oDoc.SelectSingleNode("Filters/Filter[@Mask='*.tmp']/@Path").Value);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager.vAbortbackup(false);
+                DalvoniaGUI.oBackupManager = null;
+                File.Delete(oSettings._DalvoniaPaths.FiltersPath);
+            }
+        }
     }
 }
