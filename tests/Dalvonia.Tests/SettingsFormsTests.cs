@@ -277,5 +277,33 @@ namespace Dalvonia.Tests
                 File.Delete(oSettings._DalvoniaPaths.FiltersPath);
             }
         }
+
+        [Fact]
+        public void Schedule_needs_a_day_and_saves_the_days()
+        {
+            Settings oSettings = CoreTestData.Use();
+            using (Schedule oDialog = new Schedule())
+            {
+                Open(oDialog);
+                Get<RadioButton>(oDialog, "rdbSchedule").Checked = true;
+                Get<CheckBox>(oDialog, "ckbEnableScheduleEnd").Checked = false;
+                foreach (string sDay in new[] { "cbkMon", "cbkTue", "cbkWed", "cbkThu", "cbkFri", "cbkSat", "cbkSun" })
+                    Get<CheckBox>(oDialog, sDay).Checked = false;
+                Assert.Contains(GHelper.GetResourceString("PLEASE_SELECT_DAYS", true), ClickReading(oDialog, "btnSave"));
+                Assert.True(oDialog.Visible);
+
+                Get<CheckBox>(oDialog, "cbkMon").Checked = true;
+                Get<CheckBox>(oDialog, "cbkWed").Checked = true;
+                Click(oDialog, "btnSave");
+                Assert.False(oDialog.Visible);
+            }
+            DaysOfWeek oDays = new DaysOfWeek(0);
+            oDays.vAddDay(DaysOfWeek.enumDaysOfTheWeek.enumDaysOfWeek_Monday);
+            oDays.vAddDay(DaysOfWeek.enumDaysOfTheWeek.enumDaysOfWeek_Wednesday);
+            Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+            Assert.False(oSaved.EnableBackupInterval);
+            Assert.Equal(oDays.DaysofWeek, oSaved.ScheduleDays);
+            Assert.Equal(-1, oSaved.ScheduleEndTime);
+        }
     }
 }

@@ -88,7 +88,8 @@ namespace Platforms
 
         public void vRemoveTask(string sTaskName)
         {
-            if (string.IsNullOrEmpty(sTaskName))
+            // The Task Scheduler is Windows' own: elsewhere its library fails on its finalizer thread.
+            if (string.IsNullOrEmpty(sTaskName) || Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return;
             try
             {
@@ -106,6 +107,8 @@ namespace Platforms
 
         static void Register(TaskSchedulerParams p, string sName, int nMinutes, int nDays, string sArgument)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             try
             {
                 using (MSTS.TaskService ts = new MSTS.TaskService())
