@@ -305,5 +305,39 @@ namespace Dalvonia.Tests
             Assert.Equal(oDays.DaysofWeek, oSaved.ScheduleDays);
             Assert.Equal(-1, oSaved.ScheduleEndTime);
         }
+
+        [Fact]
+        public void Auto_exclude_refuses_wildcards_and_saves_a_folder_rule()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(sFolder);
+            try
+            {
+                using (Preferences oPreferences = Open(new Preferences()))
+                using (AddAutoExclude oDialog = new AddAutoExclude(oPreferences))
+                {
+                    Open(oDialog);
+                    Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = "/tmp/*.log";
+                    Assert.Contains(GHelper.GetResourceString("IDS_INVALID_AE_RULE", true), ClickReading(oDialog, "btnAutoExcludeSave"));
+                    Assert.True(oDialog.Visible);
+
+                    Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = sFolder;
+                    Get<TextBox>(oDialog, "txtDesc").Text = "scratch";
+                    Click(oDialog, "btnAutoExcludeSave");
+                    Assert.False(oDialog.Visible);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+                XmlNode oItem = oDoc.SelectSingleNode("Data/Item[@Desc='scratch']");
+                Assert.Equal(sFolder + Path.DirectorySeparatorChar, oItem.Attributes["path"].Value);
+                Assert.Equal("1", oItem.Attributes["type"].Value);
+            }
+            finally
+            {
+                Directory.Delete(sFolder);
+                File.Delete(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+            }
+        }
     }
 }
