@@ -103,17 +103,33 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Add_block_level_file_shows_its_picker_and_closes_on_cancel()
+        public void Add_block_level_file_takes_the_picked_file_and_closes_on_cancel()
         {
             CoreTestData.Use();
+            string sFile = Path.GetTempFileName();
             using (AddBlockLevelFiles oDialog = new AddBlockLevelFiles(null))
             {
                 Open(oDialog);
                 Assert.Equal(GHelper.GetResourceString("ADD_BLOCK_LEVEL_FILE", true), Get<Label>(oDialog, "lblTitle").Text);
-                Assert.Equal(GHelper.GetResourceString("ADD_FILE", true), Get<Button>(oDialog, "btnBrowseFile").Text);
+                // The file picker: its file name box typed and Open pressed.
+                DashboardTests.WithDialogs(oPicker =>
+                {
+                    foreach (Control oControl in oPicker.Controls)
+                    {
+                        if (oControl.GetType() == typeof(ComboBox) && ((ComboBox)oControl).DropDownStyle == ComboBoxStyle.DropDown)
+                            oControl.Text = sFile;
+                    }
+                    foreach (Control oControl in oPicker.Controls)
+                    {
+                        if (oControl is Button && oControl.Text == "Open")
+                            ((Button)oControl).PerformClick();
+                    }
+                }, () => Click(oDialog, "btnBrowseFile"), oDialog);
+                Assert.Equal(sFile, Get<TextBox>(oDialog, "txtFile").Text);
                 Click(oDialog, "btnCancel");
                 Assert.False(oDialog.Visible);
             }
+            File.Delete(sFile);
         }
 
         [Fact]
