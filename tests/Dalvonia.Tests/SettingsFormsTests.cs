@@ -1,0 +1,359 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Dalvonia.CacheChange;
+using Dalvonia.CommonTypes;
+using Dalvonia.Forms;
+using Dalvonia.Forms.Hybrid;
+using Dalvonia.Forms.SQLRunNow;
+using DalvoniaSharedLib;
+using Xunit;
+using static Dalvonia.Tests.FormsTests;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The settings dialogs opened through their own code under Xvfb: their job done once and
+    /// one mistake their code checks, with the message boxes closed from a timer.
+    /// </summary>
+    public class SettingsFormsTests
+    {
+        /// <summary>Presses the button and gives the texts of the message boxes it opened (closed from a timer).</summary>
+        static List<string> ClickReading(Form oForm, string sButton)
+        {
+            return Reading(oForm, () => Click(oForm, sButton));
+        }
+
+        /// <summary>Runs the action and gives the texts of the other windows it opened (closed from a timer).</summary>
+        static List<string> Reading(Form oForm, Action oAction)
+        {
+            List<string> lstShown = new List<string>();
+            DashboardTests.WithDialogs(oDialog =>
+            {
+                // Mono's message box draws its text, kept in a field of its own.
+                foreach (FieldInfo oField in oDialog.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                {
+                    if (oField.FieldType == typeof(string))
+                        lstShown.Add((string)oField.GetValue(oDialog));
+                }
+                Texts(oDialog, lstShown);
+                oDialog.Close();
+            }, oAction, oForm);
+            return lstShown;
+        }
+
+        static void Texts(Control oParent, List<string> lstShown)
+        {
+            foreach (Control oControl in oParent.Controls)
+            {
+                lstShown.Add(oControl.Text);
+                Texts(oControl, lstShown);
+            }
+        }
+
+        [Fact]
+        public void Encryption_password_is_saved_only_when_both_boxes_match()
+        {
+            Settings oSettings = CoreTestData.Use();
+            new MachineInfo { AccountEmail = "owner@example.org" }.vSaveMachineInfo();
+            using (EncryptionPassword oDialog = new EncryptionPassword())
+            {
+                Open(oDialog);
+                Get<RadioButton>(oDialog, "rdbSOOwnPassword").Checked = true;
+                Get<TextBox>(oDialog, "txtSOPassword").Text = "secret1";
+                Get<TextBox>(oDialog, "txtSOConfirmPassword").Text = "secret2";
+                Assert.Equal(1, DashboardTests.ClickClosingOthers(oDialog, "btnSave"));
+                Assert.True(oDialog.Visible);
+                Assert.True(string.IsNullOrEmpty(OnlineRequest.LoadMachineInfo().EncryptionPassWord));
+
+                Get<TextBox>(oDialog, "txtSOConfirmPassword").Text = "secret1";
+                Click(oDialog, "btnSave");
+                Assert.False(oDialog.Visible);
+            }
+            Assert.Equal("secret1", OnlineRequest.LoadMachineInfo().EncryptionPassWord);
+            Assert.Equal(GHelper.GetSHA("secret1"), oSettings._OnlineSettings.HashedEncryptionPassword);
+            oSettings._OnlineSettings.EncryptionPassword = oSettings._OnlineSettings.HashedEncryptionPassword = string.Empty;
+            File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
+        }
+
+        [Fact]
+        public void Block_level_files_take_an_existing_file_once()
+        {
+            CoreTestData.Use();
+            string sFile = Path.GetTempFileName();
+            using (BlockLevelFiles oDialog = new BlockLevelFiles())
+            {
+                Open(oDialog);
+                DataGridView gvFiles = Get<DataGridView>(oDialog, "gvBLFiles");
+                int nRows = gvFiles.Rows.Count;
+                Get<TextBox>(oDialog, "txtFile").Text = sFile + ".missing";
+                Assert.Equal(1, DashboardTests.ClickClosingOthers(oDialog, "btnAdd"));
+                Get<TextBox>(oDialog, "txtFile").Text = sFile;
+                Click(oDialog, "btnAdd");
+                Assert.Equal(sFile, gvFiles.Rows[nRows].Cells["Files"].Value);
+                Assert.Equal(string.Empty, Get<TextBox>(oDialog, "txtFile").Text);
+                Get<TextBox>(oDialog, "txtFile").Text = sFile;
+                Assert.Equal(1, DashboardTests.ClickClosingOthers(oDialog, "btnAdd"));
+                Assert.Equal(nRows + 1, gvFiles.Rows.Count);
+            }
+            File.Delete(sFile);
+        }
+
+        [Fact]
+        public void Add_block_level_file_takes_the_picked_file_and_closes_on_cancel()
+        {
+            CoreTestData.Use();
+            string sFile = Path.GetTempFileName();
+            using (AddBlockLevelFiles oDialog = new AddBlockLevelFiles(null))
+            {
+                Open(oDialog);
+                Assert.Equal(GHelper.GetResourceString("ADD_BLOCK_LEVEL_FILE", true), Get<Label>(oDialog, "lblTitle").Text);
+                // The file picker: its file name box typed and Open pressed.
+                DashboardTests.WithDialogs(oPicker =>
+                {
+                    foreach (Control oControl in oPicker.Controls)
+                    {
+                        if (oControl.GetType() == typeof(ComboBox) && ((ComboBox)oControl).DropDownStyle == ComboBoxStyle.DropDown)
+                            oControl.Text = sFile;
+                    }
+                    foreach (Control oControl in oPicker.Controls)
+                    {
+                        if (oControl is Button && oControl.Text == "Open")
+                            ((Button)oControl).PerformClick();
+                    }
+                }, () => Click(oDialog, "btnBrowseFile"), oDialog);
+                Assert.Equal(sFile, Get<TextBox>(oDialog, "txtFile").Text);
+                Click(oDialog, "btnCancel");
+                Assert.False(oDialog.Visible);
+            }
+            File.Delete(sFile);
+        }
+
+        [Fact]
+        public void Removing_a_pending_file_marks_it_excluded_in_the_queue_list()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sQueue = Path.Combine(oSettings._DalvoniaPaths.JobFolder, "QueueGUI.xml");
+            File.Delete(sQueue);
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                using (IgnoreFile oDialog = new IgnoreFile("/home/locked.pst"))
+                {
+                    Open(oDialog);
+                    Click(oDialog, "btnRemove");
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(sQueue);
+                Assert.Equal("1", oDoc.SelectSingleNode("Data/Item[@path='/home/locked.pst']/@exclude").Value);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager = null;
+                File.Delete(sQueue);
+            }
+        }
+
+        [Fact]
+        public void Cache_drive_lists_the_drives_and_refuses_the_current_one()
+        {
+            CoreTestData.Use();
+            using (SelectCacheDrive oDialog = new SelectCacheDrive())
+            {
+                Open(oDialog);
+                DataGridView dgDrives = Get<DataGridView>(oDialog, "dgDrives");
+                Assert.True(DashboardTests.PumpUntil(() => dgDrives.Rows.Count > 0 && Get<Button>(oDialog, "btnDriveSave").Enabled));
+                Assert.Equal("/", dgDrives.Rows[0].Cells[0].Value);
+                // Every root here starts as the cache folder's does: the same drive, refused with a message.
+                dgDrives.Rows[0].Selected = true;
+                Assert.Contains(GHelper.GetResourceString("IDS_CACHE_DRIVE_SAME", true), ClickReading(oDialog, "btnDriveSave"));
+                Assert.True(oDialog.Visible);
+            }
+        }
+
+        [Fact]
+        public void Backup_not_configured_toast_keeps_dont_show_again()
+        {
+            Settings oSettings = CoreTestData.Use();
+            oSettings._Configurations.ShowNoConfigToast = true;
+            using (DalvoniaToast oToast = new DalvoniaToast(DalvoniaToast.Modes.BackupConfig))
+            {
+                Open(oToast);
+                CheckBox ckbDontShow = (CheckBox)oToast.Controls.Find("ckbDontShow", true)[0];
+                Assert.Equal(GHelper.GetResourceString("DONT_SHOW_THIS_AGAIN", true), ckbDontShow.Text);
+                ckbDontShow.Checked = true;
+                foreach (Control oControl in ckbDontShow.Parent.Controls)
+                {
+                    if (oControl is Button && oControl.Text == "X")
+                        ((Button)oControl).PerformClick();
+                }
+                // The toast fades out before it closes.
+                Assert.True(DashboardTests.PumpUntil(() => !oToast.Visible));
+            }
+            Assert.False(Settings.CreateNewInstance()._Configurations.ShowNoConfigToast);
+            oSettings._Configurations.ShowNoConfigToast = true;
+            oSettings.SaveConfig();
+        }
+
+        [Fact]
+        public void Hybrid_reindex_lists_the_hybrid_folder_and_closes_at_100_percent()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(sFolder, "sub"));
+            File.WriteAllText(Path.Combine(sFolder, "a.txt"), "abc");
+            File.WriteAllText(Path.Combine(sFolder, "sub", "b.txt"), "de");
+            oSettings._Configurations.EnbaleHybridBackup = true;
+            oSettings._Configurations.HybridBackupFolder = sFolder;
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                using (HybridReindexProgress oDialog = new HybridReindexProgress())
+                {
+                    Open(oDialog);
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                    Assert.Equal("100%", Get<Label>(oDialog, "lblProgressPercentage").Text);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.HybridDBPath);
+                Assert.Equal(2, oDoc.SelectNodes("HybridIndex/File").Count);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager = null;
+                oSettings._Configurations.EnbaleHybridBackup = false;
+                Directory.Delete(sFolder, true);
+            }
+        }
+
+        [Fact]
+        public void Sql_activation_is_refused_and_the_dialog_is_ready_again()
+        {
+            Settings oSettings = CoreTestData.Use();
+            new MachineInfo { AccountEmail = "owner@example.org" }.vSaveMachineInfo();
+            try
+            {
+                using (MSSQLActivation oDialog = new MSSQLActivation())
+                {
+                    Open(oDialog);
+                    Button btnActivate = Get<Button>(oDialog, "btnActivate");
+                    // The licence is not paid: the server refuses, a message says so.
+                    Assert.NotEmpty(Reading(oDialog, () =>
+                    {
+                        Click(oDialog, "btnActivate");
+                        Assert.True(DashboardTests.PumpUntil(() => btnActivate.Enabled));
+                    }));
+                    Assert.True(oDialog.Visible);
+                    Assert.False(OnlineRequest.LoadMachineInfo().IsSqlActivated);
+                    Click(oDialog, "btnCancel");
+                    Assert.Equal(DialogResult.Cancel, oDialog.DialogResult);
+                }
+            }
+            finally
+            {
+                File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
+            }
+        }
+
+        [Fact]
+        public void A_filter_needs_a_rule_and_is_saved_and_listed()
+        {
+            Settings oSettings = CoreTestData.Use();
+            File.Delete(oSettings._DalvoniaPaths.FiltersPath);
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                using (Filters oFilters = Open(new Filters()))
+                using (AddEditFilters oDialog = new AddEditFilters(new List<string>()) { Owner = oFilters })
+                {
+                    // As Filters' add button opens it, shown here without its modal loop.
+                    Open(oDialog);
+                    Get<RadioButton>(oDialog, "rdbAllSelections").Checked = true;
+                    Assert.Contains(GHelper.GetResourceString("IDS_NO_FILTERS_SPECIFIED", true), ClickReading(oDialog, "btnSave"));
+
+                    Get<CheckBox>(oDialog, "ckbMaskFilter").Checked = true;
+                    Get<RadioButton>(oDialog, "rdbExclude").Checked = true;
+                    Get<TextBox>(oDialog, "txtExclude").Text = "*.tmp";
+                    Click(oDialog, "btnSave");
+                    Assert.False(oDialog.Visible);
+                    Assert.Equal("*.tmp", oFilters.gvFilters.Rows[0].Cells[1].Value);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.FiltersPath);
+                Assert.Equal("$ALL$", oDoc.SelectSingleNode("Filters/Filter[@Mask='*.tmp']/@Path").Value);
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager.vAbortbackup(false);
+                DalvoniaGUI.oBackupManager = null;
+                File.Delete(oSettings._DalvoniaPaths.FiltersPath);
+            }
+        }
+
+        [Fact]
+        public void Schedule_needs_a_day_and_saves_the_days()
+        {
+            Settings oSettings = CoreTestData.Use();
+            using (Schedule oDialog = new Schedule())
+            {
+                Open(oDialog);
+                Get<RadioButton>(oDialog, "rdbSchedule").Checked = true;
+                Get<CheckBox>(oDialog, "ckbEnableScheduleEnd").Checked = false;
+                foreach (string sDay in new[] { "cbkMon", "cbkTue", "cbkWed", "cbkThu", "cbkFri", "cbkSat", "cbkSun" })
+                    Get<CheckBox>(oDialog, sDay).Checked = false;
+                Assert.Contains(GHelper.GetResourceString("PLEASE_SELECT_DAYS", true), ClickReading(oDialog, "btnSave"));
+                Assert.True(oDialog.Visible);
+
+                Get<CheckBox>(oDialog, "cbkMon").Checked = true;
+                Get<CheckBox>(oDialog, "cbkWed").Checked = true;
+                Click(oDialog, "btnSave");
+                Assert.False(oDialog.Visible);
+            }
+            DaysOfWeek oDays = new DaysOfWeek(0);
+            oDays.vAddDay(DaysOfWeek.enumDaysOfTheWeek.enumDaysOfWeek_Monday);
+            oDays.vAddDay(DaysOfWeek.enumDaysOfTheWeek.enumDaysOfWeek_Wednesday);
+            Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+            Assert.False(oSaved.EnableBackupInterval);
+            Assert.Equal(oDays.DaysofWeek, oSaved.ScheduleDays);
+            Assert.Equal(-1, oSaved.ScheduleEndTime);
+        }
+
+        [Fact]
+        public void Auto_exclude_refuses_wildcards_and_saves_a_folder_rule()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(sFolder);
+            try
+            {
+                using (Preferences oPreferences = Open(new Preferences()))
+                using (AddAutoExclude oDialog = new AddAutoExclude(oPreferences))
+                {
+                    Open(oDialog);
+                    Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = "/tmp/*.log";
+                    Assert.Contains(GHelper.GetResourceString("IDS_INVALID_AE_RULE", true), ClickReading(oDialog, "btnAutoExcludeSave"));
+                    Assert.True(oDialog.Visible);
+
+                    Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = sFolder;
+                    Get<TextBox>(oDialog, "txtDesc").Text = "scratch";
+                    Click(oDialog, "btnAutoExcludeSave");
+                    Assert.False(oDialog.Visible);
+                }
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+                XmlNode oItem = oDoc.SelectSingleNode("Data/Item[@Desc='scratch']");
+                Assert.Equal(sFolder + Path.DirectorySeparatorChar, oItem.Attributes["path"].Value);
+                Assert.Equal("1", oItem.Attributes["type"].Value);
+            }
+            finally
+            {
+                Directory.Delete(sFolder);
+                File.Delete(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+            }
+        }
+    }
+}
