@@ -61,13 +61,7 @@ namespace Dalvonia.CopyEncryptAndShipWizard
             BackColor = ThemeLoader.GetColor(ColorIds.Light_Bk_Color);
             ForeColor = ThemeLoader.GetColor(ColorIds.Light_Fore_Color);
             lblInfo.ForeColor = ForeColor;
-            foreach (Button button in new[] { btnShip, btnClose })
-            {
-                button.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-                button.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-                button.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-                button.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
-            }
+            ThemeLoader.ApplyConsoleButtonColors(btnShip, btnClose);
         }
 
         private void InitFormFonts()

@@ -92,13 +92,7 @@ namespace Dalvonia.CopyEncryptAndShipWizard
             lblStatus.ForeColor = ForeColor;
             lvDrives.BackColor = BackColor;
             lvDrives.ForeColor = ForeColor;
-            foreach (Button button in new[] { btnStart, btnCancel })
-            {
-                button.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-                button.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-                button.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-                button.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
-            }
+            ThemeLoader.ApplyConsoleButtonColors(btnStart, btnCancel);
         }
 
         private void InitFormFonts()

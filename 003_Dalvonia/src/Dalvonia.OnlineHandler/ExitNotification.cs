@@ -43,13 +43,7 @@ namespace Dalvonia.OnlineHandler
             ForeColor = ThemeLoader.GetColor(ColorIds.Light_Fore_Color);
             lblInfo.ForeColor = ForeColor;
             ckbDontShow.ForeColor = ForeColor;
-            foreach (Button button in new[] { btnExit, btnCancel })
-            {
-                button.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-                button.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-                button.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-                button.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
-            }
+            ThemeLoader.ApplyConsoleButtonColors(btnExit, btnCancel);
         }
 
         private void InitFormFonts()

@@ -128,10 +128,7 @@ namespace DalvoniaSharedLib
             lvFiles.BackColor = BackColor;
             lvFiles.ForeColor = ForeColor;
             lnkRefresh.LinkColor = ThemeLoader.GetColor(ColorIds.LinkColor);
-            btnDone.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-            btnDone.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-            btnDone.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-            btnDone.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
+            ThemeLoader.ApplyConsoleButtonColors(btnDone);
         }
 
         private void InitFormFonts()

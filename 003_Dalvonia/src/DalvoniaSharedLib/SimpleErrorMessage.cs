@@ -117,10 +117,7 @@ namespace DalvoniaSharedLib
             lblInfo.BackColor = BackColor;
             lblInfo.ForeColor = ForeColor;
             lnkInfo.LinkColor = ThemeLoader.GetColor(ColorIds.LinkColor);
-            btnOk.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-            btnOk.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-            btnOk.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-            btnOk.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
+            ThemeLoader.ApplyConsoleButtonColors(btnOk);
         }
 
         private void InitFormFonts()

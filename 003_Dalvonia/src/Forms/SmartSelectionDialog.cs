@@ -97,13 +97,7 @@ namespace Dalvonia.Forms
             lblTitle.ForeColor = ForeColor;
             clbCategories.BackColor = BackColor;
             clbCategories.ForeColor = ForeColor;
-            foreach (Button button in new[] { btnSave, btnCancel })
-            {
-                button.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-                button.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-                button.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-                button.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
-            }
+            ThemeLoader.ApplyConsoleButtonColors(btnSave, btnCancel);
         }
 
         private void InitFormFonts()

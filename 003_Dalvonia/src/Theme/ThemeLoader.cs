@@ -84,6 +84,21 @@ namespace Dalvonia.Theme
         }
 
         /// <summary>
+        /// Gives buttons the console button colours (normal, text, hover, pressed) the small
+        /// dialogs use.
+        /// </summary>
+        public static void ApplyConsoleButtonColors(params ButtonBase[] buttons)
+        {
+            foreach (ButtonBase button in buttons)
+            {
+                button.BackColor = GetColor(ColorIds.btn_Console_BkColor_Normal);
+                button.ForeColor = GetColor(ColorIds.btn_Console_TextColor_Normal);
+                button.FlatAppearance.MouseOverBackColor = GetColor(ColorIds.btn_Console_BkColor_Over);
+                button.FlatAppearance.MouseDownBackColor = GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
+            }
+        }
+
+        /// <summary>
         /// Gives the control and every control inside it the theme's colours by kind: the window
         /// its background and text (which plain labels and panels inherit), buttons (but not the
         /// see-through picture buttons), input boxes, links, lists and grids their own. Colours a

@@ -102,13 +102,7 @@ namespace Dalvonia.Forms.SQLRunNow
             BackColor = ThemeLoader.GetColor(ColorIds.Light_Bk_Color);
             ForeColor = ThemeLoader.GetColor(ColorIds.Light_Fore_Color);
             lblError.ForeColor = ThemeLoader.GetColor(ColorIds.Red);
-            foreach (Button button in new[] { btnOk, btnCancel })
-            {
-                button.BackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Normal);
-                button.ForeColor = ThemeLoader.GetColor(ColorIds.btn_Console_TextColor_Normal);
-                button.FlatAppearance.MouseOverBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_Over);
-                button.FlatAppearance.MouseDownBackColor = ThemeLoader.GetColor(ColorIds.btn_Console_BkColor_ActiveTab);
-            }
+            ThemeLoader.ApplyConsoleButtonColors(btnOk, btnCancel);
         }
 
         private void InitFormFonts()
