@@ -206,7 +206,9 @@ namespace Dalvonia.Tests
         {
             WithEngine((oTray, sDocs, sStore) =>
             {
-                Assert.Equal("dear", File.ReadAllText(DalvoniaBackupManager.StorePath(sStore, Path.Combine(sDocs, "letter.txt"))));
+                string sLetter = DalvoniaBackupManager.StorePath(sStore, Path.Combine(sDocs, "letter.txt"));
+                Assert.True(PumpUntil(() => File.Exists(sLetter) && DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1, 10));
+                Assert.Equal("dear", File.ReadAllText(sLetter));
                 string sNew = Path.Combine(sDocs, "notes.txt");
                 File.WriteAllText(sNew, "new");
 
