@@ -174,6 +174,7 @@ namespace Dalvonia.Tests
             File.WriteAllText(Path.Combine(sDocs, "letter.txt"), "dear");
             oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
             oSettings._Configurations.EnableAutoExclude = false;
+            oSettings._Configurations.EnableBackupInterval = true;
             Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
             foreach (string sFile in new[] { p.DBPath, Path.Combine(p.JobFolder, "PendingFiles.xml"), Path.Combine(p.JobFolder, "FailedFiles.xml") })
                 File.Delete(sFile);
