@@ -355,5 +355,55 @@ namespace Dalvonia.Tests
                 File.Delete(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
             }
         }
+
+        [Fact]
+        public void Copy_cache_moves_the_cache_folders_and_saves_the_new_place()
+        {
+            Settings oSettings = CoreTestData.Use();
+            bool bInterval = oSettings._Configurations.EnableBackupInterval;
+            oSettings._Configurations.EnableBackupInterval = false;
+            oSettings._Configurations.CacheFolder = string.Empty;
+            oSettings.UpdatePaths();
+            Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
+            Directory.CreateDirectory(p.BackupCacheDirectory);
+            Directory.CreateDirectory(p.ThumbsCacheFolderPath);
+            string sOldBlock = Path.Combine(p.BackupCacheDirectory, "block.cache");
+            File.WriteAllText(sOldBlock, "block");
+            File.WriteAllText(Path.Combine(p.ThumbsCacheFolderPath, "thumb.png"), "thumb");
+            // As SelectCacheDrive makes it on another drive: the cache folder of the drive, one for each user.
+            string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-cache-" + Guid.NewGuid().ToString("N"));
+            string sCacheDir = Directory.CreateDirectory(Path.Combine(sRoot, oSettings.DalvoniaCacheDirName, Environment.UserName)).FullName;
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                CopyCache.Result eResult;
+                using (CopyCache oDialog = new CopyCache(sCacheDir))
+                {
+                    oDialog.ShowDialog();
+                    eResult = oDialog.GetResult();
+                }
+                Assert.Equal(CopyCache.Result.Success, eResult);
+                Assert.False(File.Exists(sOldBlock));
+
+                // A new start reads the new place and finds the cache there.
+                Settings oAgain = Settings.CreateNewInstance();
+                Assert.Equal(sCacheDir, oAgain._Configurations.CacheFolder);
+                Assert.Equal("block", File.ReadAllText(Path.Combine(oAgain._DalvoniaPaths.BackupCacheDirectory, "block.cache")));
+                Assert.Equal("thumb", File.ReadAllText(Path.Combine(oAgain._DalvoniaPaths.ThumbsCacheFolderPath, "thumb.png")));
+                // The engine stopped for the move runs again.
+                Assert.True(DashboardTests.PumpUntil(() => DalvoniaGUI.oBackupManager.IsBackupInitialized()));
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager.vAbortbackup(true);
+                DalvoniaGUI.oBackupManager.vAbortSQLbackup(true, false);
+                DalvoniaGUI.oBackupManager = null;
+                oSettings._Configurations.CacheFolder = string.Empty;
+                oSettings._Configurations.EnableBackupInterval = bInterval;
+                oSettings.SaveConfig();
+                oSettings.UpdatePaths();
+                Directory.Delete(sRoot, true);
+            }
+        }
     }
 }

@@ -212,19 +212,20 @@ namespace Dalvonia
             p.DalvoniaLauncherPath = p.RootDirectory + "DalvoniaLauncher.exe";
 
             string sCache = string.IsNullOrEmpty(_Configurations.CacheFolder) ? d + "Cache" : _Configurations.CacheFolder;
+            // One folder for each cache under the cache folder, by the names CopyCache moves them to.
             string c = PathHelper.AddBS(sCache);
-            p.BackupCacheDirectory = c;
-            p.SQLBackupCacheDirectory = PathHelper.AddBS(c + "SQL");
+            p.BackupCacheDirectory = PathHelper.AddBS(c + "BackupCache");
+            p.SQLBackupCacheDirectory = PathHelper.AddBS(p.BackupCacheDirectory + "SQL");
             p.OnlineTempPath = PathHelper.AddBS(c + "OnlineTemp");
-            p.CESSignTemp = PathHelper.AddBS(c + "CESSign");
-            p.CESTempFolder = PathHelper.AddBS(c + "CESTemp");
-            p.DeDupTempFolderPath = PathHelper.AddBS(c + "DeDup");
-            p.FoldersTempFolderPath = PathHelper.AddBS(c + "Folders");
-            p.RAWImagesCach = PathHelper.AddBS(c + "RAW");
-            p.RSyncTempFolder = PathHelper.AddBS(c + "RSync");
-            p.ThumbsCacheFolderPath = PathHelper.AddBS(c + "Thumbs");
-            p.VSSCache = PathHelper.AddBS(c + "VSS");
-            p.xDeltaTempFolder = PathHelper.AddBS(c + "xDelta");
+            p.CESSignTemp = PathHelper.AddBS(c + "CSESignTemp");
+            p.CESTempFolder = PathHelper.AddBS(c + "CSETemp");
+            p.DeDupTempFolderPath = PathHelper.AddBS(c + "DeDupTemp");
+            p.FoldersTempFolderPath = PathHelper.AddBS(c + "FoldersCache");
+            p.RAWImagesCach = PathHelper.AddBS(c + "RAWTemp");
+            p.RSyncTempFolder = PathHelper.AddBS(c + "SigSync");
+            p.ThumbsCacheFolderPath = PathHelper.AddBS(c + "ThumbsCache");
+            p.VSSCache = PathHelper.AddBS(c + "VSSCache");
+            p.xDeltaTempFolder = PathHelper.AddBS(c + "XDTemp");
 
             try
             {
