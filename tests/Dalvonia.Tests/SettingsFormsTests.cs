@@ -356,6 +356,158 @@ namespace Dalvonia.Tests
             }
         }
 
+        /// <summary>Runs the action and presses the button named sAnswer in each other window it opens (the Yes of a question).</summary>
+        static void Answering(Form oForm, string sAnswer, Action oAction)
+        {
+            DashboardTests.WithDialogs(oDialog =>
+            {
+                foreach (Control oControl in oDialog.Controls)
+                {
+                    if (oControl is Button && oControl.Text == sAnswer)
+                        ((Button)oControl).PerformClick();
+                }
+            }, oAction, oForm);
+        }
+
+        [Fact]
+        public void Block_level_files_done_saves_a_changed_list_and_starts_the_engine_again()
+        {
+            Settings oSettings = CoreTestData.Use();
+            List<string> lstKept = oSettings._Configurations.BlockLevelFiles;
+            bool bInterval = oSettings._Configurations.EnableBackupInterval;
+            oSettings._Configurations.BlockLevelFiles = new List<string>();
+            // The engine started again waits for a run-now: no pass runs in this test.
+            oSettings._Configurations.EnableBackupInterval = false;
+            string sFile = Path.GetTempFileName();
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                // Nothing changed: the dialog just closes, the engine is left as it was.
+                using (BlockLevelFiles oDialog = Open(new BlockLevelFiles()))
+                {
+                    Click(oDialog, "btnDone");
+                    Assert.False(oDialog.Visible);
+                }
+                Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+
+                using (BlockLevelFiles oDialog = Open(new BlockLevelFiles()))
+                {
+                    Get<TextBox>(oDialog, "txtFile").Text = sFile;
+                    Click(oDialog, "btnAdd");
+                    Click(oDialog, "btnDone");
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                }
+                Assert.Equal(new[] { sFile }, Settings.CreateNewInstance()._Configurations.BlockLevelFiles);
+                Assert.True(DashboardTests.PumpUntil(() => DalvoniaGUI.oBackupManager.IsBackupInitialized()));
+                Assert.Equal(BackupManagerStatus.Sleeping, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager.vAbortbackup(true);
+                DalvoniaGUI.oBackupManager.vAbortSQLbackup(true, false);
+                DalvoniaGUI.oBackupManager = null;
+                oSettings._Configurations.BlockLevelFiles = lstKept;
+                oSettings._Configurations.EnableBackupInterval = bInterval;
+                oSettings.SaveConfig();
+                File.Delete(sFile);
+            }
+        }
+
+        [Fact]
+        public void Skipping_a_stuck_file_leaves_it_queued_for_the_next_pass()
+        {
+            Settings oSettings = CoreTestData.Use();
+            Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
+            string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-skip-" + Guid.NewGuid().ToString("N"));
+            string sDocs = Directory.CreateDirectory(Path.Combine(sRoot, "Docs")).FullName;
+            string sStore = Path.Combine(sRoot, "Store");
+            string sLetter = Path.Combine(sDocs, "letter.txt"), sStuck = Path.Combine(sDocs, "mail.pst");
+            File.WriteAllText(sLetter, "dear");
+            File.WriteAllText(sStuck, "locked");
+            string sPending = Path.Combine(p.JobFolder, "PendingFiles.xml");
+            foreach (string sFile in new[] { p.DBPath, sPending, Path.Combine(p.JobFolder, "FailedFiles.xml") })
+                File.Delete(sFile);
+            File.WriteAllText(p.DataSelectionPath, "<DataSelection><Item path=\"" + sDocs + "\" selected=\"true\" /></DataSelection>");
+            bool bInterval = oSettings._Configurations.EnableBackupInterval, bAutoExclude = oSettings._Configurations.EnableAutoExclude;
+            oSettings._Configurations.EnableBackupInterval = false;
+            oSettings._Configurations.EnableAutoExclude = false;
+            oSettings.BackupDestinationFolder = sStore;
+            DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                oManager.vStartBackup();
+                using (IgnoreFile oDialog = Open(new IgnoreFile(sStuck)))
+                {
+                    Click(oDialog, "btnSkip");
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                }
+
+                // The pass sends the other file and leaves the skipped one in the queue.
+                oManager.vStartBackupNow();
+                Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sLetter))
+                    && oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
+                Assert.False(File.Exists(DalvoniaBackupManager.StorePath(sStore, sStuck)));
+                XmlDocument oDoc = new XmlDocument();
+                oDoc.Load(sPending);
+                Assert.Equal(sStuck, oDoc.SelectSingleNode("PendingFiles/File/@path").Value);
+                Assert.Equal(1, oDoc.SelectNodes("PendingFiles/File").Count);
+
+                // The next pass takes it.
+                oManager.vStartBackupNow();
+                Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sStuck))));
+            }
+            finally
+            {
+                oManager.vAbortbackup(true);
+                DalvoniaGUI.oBackupManager = null;
+                oSettings.BackupDestinationFolder = null;
+                oSettings._Configurations.EnableBackupInterval = bInterval;
+                oSettings._Configurations.EnableAutoExclude = bAutoExclude;
+                foreach (string sFile in new[] { p.DataSelectionPath, p.DBPath, sPending, Path.Combine(p.JobFolder, "FailedFiles.xml") })
+                    File.Delete(sFile);
+                Directory.Delete(sRoot, true);
+            }
+        }
+
+        [Fact]
+        public void Cancelling_the_hybrid_reindex_stops_it_before_the_index_is_written()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(sFolder);
+            foreach (string sName in new[] { "a.txt", "b.txt", "c.txt" })
+                File.WriteAllText(Path.Combine(sFolder, sName), sName);
+            File.Delete(oSettings._DalvoniaPaths.HybridDBPath);
+            oSettings._Configurations.EnbaleHybridBackup = true;
+            oSettings._Configurations.EnabledHybridPasswordProtection = false;
+            oSettings._Configurations.HybridBackupFolder = sFolder;
+            DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            // The re-index is held after its first file until Cancel has asked the engine to stop.
+            FieldInfo oAbort = typeof(DalvoniaBackupManager).GetField("m_bAbortHybridReIndex", BindingFlags.Instance | BindingFlags.NonPublic);
+            oManager.HybridReindexProgressEvent += (nPercentage, nFiles, nSize) =>
+            {
+                DateTime dtEnd = DateTime.UtcNow.AddSeconds(15);
+                while (!(bool)oAbort.GetValue(oManager) && DateTime.UtcNow < dtEnd)
+                    System.Threading.Thread.Sleep(20);
+            };
+            try
+            {
+                using (HybridReindexProgress oDialog = Open(new HybridReindexProgress()))
+                {
+                    Answering(oDialog, "Yes", () => Click(oDialog, "btnCancel"));
+                    Assert.True(DashboardTests.PumpUntil(() => !oDialog.Visible));
+                    Assert.Equal("33%", Get<Label>(oDialog, "lblProgressPercentage").Text);
+                }
+                Assert.False(File.Exists(oSettings._DalvoniaPaths.HybridDBPath));
+            }
+            finally
+            {
+                DalvoniaGUI.oBackupManager = null;
+                oSettings._Configurations.EnbaleHybridBackup = false;
+                Directory.Delete(sFolder, true);
+            }
+        }
+
         [Fact]
         public void Copy_cache_moves_the_cache_folders_and_saves_the_new_place()
         {
