@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
@@ -554,6 +555,85 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.EnableBackupInterval = bInterval;
                 oSettings.SaveConfig();
                 oSettings.UpdatePaths();
+                Directory.Delete(sRoot, true);
+            }
+        }
+
+        [Fact]
+        public void Closing_copy_cache_during_the_copy_aborts_it_and_keeps_the_old_place()
+        {
+            Settings oSettings = CoreTestData.Use();
+            Configurations oConfig = oSettings._Configurations;
+            Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
+            oConfig.CacheFolder = string.Empty;
+            oSettings.SaveConfig();
+            oSettings.UpdatePaths();
+            string sOldBlock = Path.Combine(Directory.CreateDirectory(p.BackupCacheDirectory).FullName, "block.cache");
+            File.WriteAllText(sOldBlock, "block");
+            // A backup sending a 192 KB file at 64 KB a second: CopyCache waits for it to stop before copying.
+            string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-abort-" + Guid.NewGuid().ToString("N"));
+            string sDocs = Directory.CreateDirectory(Path.Combine(sRoot, "Docs")).FullName;
+            File.WriteAllBytes(Path.Combine(sDocs, "big.bin"), new byte[192 * 1024]);
+            foreach (string sFile in new[] { p.DBPath, Path.Combine(p.JobFolder, "PendingFiles.xml"), Path.Combine(p.JobFolder, "FailedFiles.xml") })
+                File.Delete(sFile);
+            File.WriteAllText(p.DataSelectionPath, "<DataSelection><Item path=\"" + sDocs + "\" selected=\"true\" /></DataSelection>");
+            bool bInterval = oConfig.EnableBackupInterval, bAutoExclude = oConfig.EnableAutoExclude;
+            oConfig.EnableBackupInterval = oConfig.EnableAutoExclude = false;
+            oConfig.IsThrottleEnabledNow = true;
+            oConfig.ThrottleSpeedBytes = 64 * 1024;
+            oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
+            string sCacheDir = Directory.CreateDirectory(Path.Combine(sRoot, oSettings.DalvoniaCacheDirName, Environment.UserName)).FullName;
+            DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            try
+            {
+                oManager.vStartBackup();
+                oManager.vStartBackupNow();
+                Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Running));
+                CopyCache.Result eResult;
+                using (CopyCache oDialog = new CopyCache(sCacheDir))
+                {
+                    // Once the abort is under way the dialog waits for the copy's thread, which shows a
+                    // message of its own as it stops: that one is closed from another thread.
+                    System.Threading.Thread oCloser = new System.Threading.Thread(() =>
+                    {
+                        DateTime dtEnd = DateTime.UtcNow.AddSeconds(15);
+                        while (oDialog.GetResult() != CopyCache.Result.Aborted && DateTime.UtcNow < dtEnd)
+                            System.Threading.Thread.Sleep(50);
+                        while (!oDialog.IsDisposed && DateTime.UtcNow < dtEnd)
+                        {
+                            System.Threading.Thread.Sleep(100);
+                            foreach (Form oOpen in new List<Form>(Application.OpenForms.Cast<Form>()))
+                            {
+                                if (oOpen != oDialog && oOpen.Visible)
+                                    oOpen.BeginInvoke((Action)oOpen.Close);
+                            }
+                        }
+                    }) { IsBackground = true };
+                    oCloser.Start();
+                    // Closed while the copy is running, and the question answered Yes.
+                    oDialog.Shown += delegate { oDialog.BeginInvoke((Action)oDialog.Close); };
+                    Answering(oDialog, "Yes", () => oDialog.ShowDialog());
+                    eResult = oDialog.GetResult();
+                }
+                Assert.Equal(CopyCache.Result.Aborted, eResult);
+                Assert.Empty(Directory.GetFileSystemEntries(sCacheDir));
+                Assert.Equal("block", File.ReadAllText(sOldBlock));
+                Assert.Equal(string.Empty, Settings.CreateNewInstance()._Configurations.CacheFolder);
+            }
+            finally
+            {
+                // The stopped pass finishes its file (now at full speed) before the folders go.
+                oConfig.IsThrottleEnabledNow = false;
+                oConfig.ThrottleSpeedBytes = 0;
+                DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(oSettings.BackupDestinationFolder, Path.Combine(sDocs, "big.bin"))));
+                oManager.vAbortbackup(true);
+                oManager.vAbortSQLbackup(true, false);
+                DalvoniaGUI.oBackupManager = null;
+                oConfig.EnableBackupInterval = bInterval;
+                oConfig.EnableAutoExclude = bAutoExclude;
+                oSettings.BackupDestinationFolder = null;
+                foreach (string sFile in new[] { p.DataSelectionPath, p.DBPath, Path.Combine(p.JobFolder, "PendingFiles.xml"), Path.Combine(p.JobFolder, "FailedFiles.xml"), sOldBlock })
+                    File.Delete(sFile);
                 Directory.Delete(sRoot, true);
             }
         }
