@@ -1,7 +1,8 @@
 /*
  * Stands in for the Windows DLL entry points that 003_Dalvonia calls through DllImport:
  *   shell32.dll   CommandLineToArgvW, SetCurrentProcessExplicitAppUserModelID
- *   user32.dll    ExitWindowsEx, SetForegroundWindow, SendMessage, SetProcessDPIAware, GetLastInputInfo
+ *   user32.dll    ExitWindowsEx, SetForegroundWindow, FindWindow, SendMessage, SetProcessDPIAware,
+ *                 GetLastInputInfo
  *   SHCore.dll    SetProcessDpiAwareness, GetProcessDpiAwareness
  *   advapi32.dll  SetNamedSecurityInfoW, ConvertStringSidToSid
  *   dwmapi.dll    DwmExtendFrameIntoClientArea, DwmSetWindowAttribute
@@ -24,7 +25,15 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <time.h>
+#include <pthread.h>
+#include <stddef.h>
+#include <stdio.h>
+#include <sys/mman.h>
+#include <sys/socket.h>
+#include <sys/uio.h>
+#include <sys/un.h>
 #include <unistd.h>
 
 typedef uint16_t WCHAR;
@@ -261,18 +270,6 @@ int SetForegroundWindow(void *hWnd)
     return hWnd != NULL;
 }
 
-/* The windows here are mono's, whose messages the native side cannot reach: the message (a
- * WM_PAINT to repaint at once) is not delivered and the answer is 0; the window paints itself
- * on its own turn. */
-intptr_t SendMessage(void *hWnd, int Msg, intptr_t wParam, intptr_t lParam)
-{
-    (void)hWnd;
-    (void)Msg;
-    (void)wParam;
-    (void)lParam;
-    return 0;
-}
-
 /* -1 until the process sets it; then 0 unaware, 1 system aware, 2 per-monitor aware. It is set once. */
 static int s_dpiAwareness = -1;
 
@@ -318,9 +315,12 @@ static uint32_t tick_count(void)
 
 static uint32_t s_loadTick;
 
+static void start_copydata_listener(void);
+
 __attribute__((constructor)) static void on_load(void)
 {
     s_loadTick = tick_count();
+    start_copydata_listener();
 }
 
 /* XScreenSaverInfo of libXss, declared here so no X headers are needed to build. */
@@ -392,6 +392,388 @@ int GetLastInputInfo(LASTINPUTINFO *plii)
     idle = x_idle_ms();
     plii->dwTime = idle < 0 ? s_loadTick : tick_count() - (uint32_t)idle;
     return 1;
+}
+
+/* ---- user32: window messages between programs ------------------------------------------------- */
+
+/*
+ * On Windows, FindWindow finds another program's top-level window by its title, and SendMessage with
+ * WM_COPYDATA copies a COPYDATASTRUCT into that program, whose window procedure gets a pointer valid in
+ * its own memory. Here the windows are mono's X11 windows. A mono Form's Handle is its client window,
+ * the only child of the X window that carries the title, and mono's X11 driver hands a ClientMessage of
+ * type _SWF_PostMessageAtom (data: hwnd, message, wParam, lParam) to the window procedure of hwnd.
+ * So every process that loads this library listens on the abstract Unix socket
+ * "winapi-copydata-<pid>" (same user only). The sender asks the X server (X-Resource extension) for the
+ * pid of the window's owner and writes the text there; that process's listener copies it into its own
+ * memory below 2 GB (a ClientMessage carries 32-bit values) and posts WM_COPYDATA to its window.
+ * SendMessage answers 1 when the text was handed over and 0 when not; the window procedure's own answer
+ * is not carried back. Other messages (MainSmall's WM_PAINT to repaint at once) are not delivered
+ * and answer 0; the window paints itself on its own turn.
+ */
+
+#define WM_COPYDATA 0x004A
+
+typedef unsigned long XID;
+
+typedef struct
+{
+    intptr_t dwData;
+    int32_t cbData;
+    void *lpData;
+} COPYDATASTRUCT;
+
+/* What the sender writes to the listener, followed by cbData bytes. */
+typedef struct
+{
+    uint32_t window;
+    int32_t wParam;
+    int64_t dwData;
+    int32_t cbData;
+} CopyDataHead;
+
+/* The XClientMessageEvent of Xlib in an XEvent-sized buffer, so no X headers are needed to build. */
+typedef union
+{
+    struct
+    {
+        int type;
+        unsigned long serial;
+        int send_event;
+        void *display;
+        XID window;
+        XID message_type;
+        int format;
+        long l[5];
+    } c;
+    long pad[24];
+} XClientEvent;
+
+static struct
+{
+    void *(*OpenDisplay)(const char *);
+    int (*CloseDisplay)(void *);
+    XID (*DefaultRootWindow)(void *);
+    int (*QueryTree)(void *, XID, XID *, XID *, XID **, unsigned int *);
+    int (*GetWindowProperty)(void *, XID, XID, long, long, int, XID, XID *, int *, unsigned long *,
+                             unsigned long *, unsigned char **);
+    XID (*InternAtom)(void *, const char *, int);
+    int (*SendEvent)(void *, XID, int, long, XClientEvent *);
+    int (*Sync)(void *, int);
+    int (*Free)(void *);
+    void *(*SetErrorHandler)(void *);
+} X;
+static int s_xLoaded;
+
+static void load_x11_once(void)
+{
+    void *lib = dlopen("libX11.so.6", RTLD_LAZY);
+
+#define LOAD_X(f) (*(void **)&X.f = lib ? dlsym(lib, "X" #f) : NULL)
+    s_xLoaded = LOAD_X(OpenDisplay) && LOAD_X(CloseDisplay) && LOAD_X(DefaultRootWindow) && LOAD_X(QueryTree)
+        && LOAD_X(GetWindowProperty) && LOAD_X(InternAtom) && LOAD_X(SendEvent) && LOAD_X(Sync)
+        && LOAD_X(Free) && LOAD_X(SetErrorHandler);
+#undef LOAD_X
+}
+
+/* libX11 loaded once; 0 when it is not there. */
+static int load_x11(void)
+{
+    static pthread_once_t s_once = PTHREAD_ONCE_INIT;
+    pthread_once(&s_once, load_x11_once);
+    return s_xLoaded;
+}
+
+/* An X error (a window that went away while it was read) is skipped, not fatal. */
+static int ignore_x_error(void *dpy, void *error)
+{
+    (void)dpy;
+    (void)error;
+    return 0;
+}
+
+/* True when the text property atomName of w is text (for WM_CLASS: its second part, the class). */
+static int x_property_is(void *dpy, XID w, const char *atomName, const char *text, int classPart)
+{
+    XID atom = X.InternAtom(dpy, atomName, 1), type;
+    int format, match = 0;
+    unsigned long n, after;
+    unsigned char *data = NULL;
+    const char *s;
+
+    if (!atom || X.GetWindowProperty(dpy, w, atom, 0, 1024, 0, 0, &type, &format, &n, &after, &data) != 0)
+        return 0;
+    if (data && format == 8)
+    {
+        s = (const char *)data;
+        if (classPart)
+            s = strlen(s) + 1 < n ? s + strlen(s) + 1 : "";
+        match = strcasecmp(s, text) == 0;
+    }
+    if (data)
+        X.Free(data);
+    return match;
+}
+
+/* The first window under w, searched level by level to the given depth, with that class and title. */
+static XID x_find(void *dpy, XID w, const char *className, const char *windowName, int depth)
+{
+    XID root, parent, *kids = NULL, found = 0;
+    unsigned int n = 0, i;
+
+    if (!X.QueryTree(dpy, w, &root, &parent, &kids, &n))
+        return 0;
+    for (i = 0; i < n && !found; i++)
+        if ((!windowName || x_property_is(dpy, kids[i], "_NET_WM_NAME", windowName, 0)
+                || x_property_is(dpy, kids[i], "WM_NAME", windowName, 0))
+            && (!className || x_property_is(dpy, kids[i], "WM_CLASS", className, 1)))
+            found = kids[i];
+    for (i = 0; i < n && !found && depth > 1; i++)
+        found = x_find(dpy, kids[i], className, windowName, depth - 1);
+    if (kids)
+        X.Free(kids);
+    return found;
+}
+
+/*
+ * The top-level window with this class (WM_CLASS) and title, either NULL for any, compared without
+ * case; window-manager frames are looked through. The answer is the handle mono gives that Form: the
+ * titled window's only child, else the titled window. 0 when there is none or no display.
+ */
+int FindWindow(const char *lpClassName, const char *lpWindowName)
+{
+    void *dpy, *oldHandler;
+    XID found, root, parent, *kids = NULL;
+    unsigned int n = 0;
+
+    if (!getenv("DISPLAY") || !load_x11() || !(dpy = X.OpenDisplay(NULL)))
+        return 0;
+    oldHandler = X.SetErrorHandler((void *)ignore_x_error);
+    found = x_find(dpy, X.DefaultRootWindow(dpy), lpClassName, lpWindowName, 3);
+    if (found && X.QueryTree(dpy, found, &root, &parent, &kids, &n) && n == 1)
+        found = kids[0];
+    if (kids)
+        X.Free(kids);
+    X.Sync(dpy, 0);
+    X.SetErrorHandler(oldHandler);
+    X.Sync(dpy, 0);
+    X.CloseDisplay(dpy);
+    return (int)found;
+}
+
+/* xcb's extension and request descriptions, as libxcb declares them. */
+typedef struct
+{
+    const char *name;
+    int global_id;
+} XcbExtension;
+
+typedef struct
+{
+    size_t count;
+    XcbExtension *ext;
+    uint8_t opcode;
+    uint8_t isvoid;
+} XcbRequest;
+
+/* The pid of the X client that created window w (X-Resource QueryClientIds with the PID mask), or 0. */
+static long x_window_pid(uint32_t w)
+{
+    static XcbExtension s_xres = { "X-Resource", 0 };
+    void *xcb = dlopen("libxcb.so.1", RTLD_LAZY);
+    void *(*connect_)(const char *, int *);
+    int (*has_error)(void *);
+    unsigned int (*send_request)(void *, int, struct iovec *, const XcbRequest *);
+    void *(*wait_for_reply)(void *, unsigned int, void **);
+    void (*disconnect)(void *);
+    uint32_t body[4] = { 0, 1, w, 2 };   /* header (xcb fills it), one spec: client of w, PID mask */
+    struct iovec iov[3];
+    XcbRequest req = { 1, &s_xres, 4, 0 };   /* minor opcode 4: QueryClientIds */
+    void *c, *error = NULL;
+    uint8_t *reply = NULL, *p;
+    uint32_t count;
+    unsigned int seq;
+    long pid = 0;
+
+    if (!xcb)
+        return 0;
+    *(void **)&connect_ = dlsym(xcb, "xcb_connect");
+    *(void **)&has_error = dlsym(xcb, "xcb_connection_has_error");
+    *(void **)&send_request = dlsym(xcb, "xcb_send_request");
+    *(void **)&wait_for_reply = dlsym(xcb, "xcb_wait_for_reply");
+    *(void **)&disconnect = dlsym(xcb, "xcb_disconnect");
+    if (!connect_ || !has_error || !send_request || !wait_for_reply || !disconnect)
+        return 0;
+    c = connect_(NULL, NULL);
+    iov[2].iov_base = body;
+    iov[2].iov_len = sizeof(body);
+    /* xcb uses the two iovecs before the request for itself; 1 is XCB_REQUEST_CHECKED */
+    if (!has_error(c) && (seq = send_request(c, 1, iov + 2, &req)) != 0)
+        reply = wait_for_reply(c, seq, &error);
+    if (reply)
+    {
+        /* 32-byte header with the count at 8, then per id: client, mask, value length in bytes, value */
+        memcpy(&count, reply + 8, 4);
+        for (p = reply + 32; count--; p += 12 + ((uint32_t *)p)[2])
+            if (((uint32_t *)p)[1] == 2 && ((uint32_t *)p)[2] == 4)
+                pid = ((uint32_t *)p)[3];
+    }
+    free(reply);
+    free(error);
+    disconnect(c);
+    return pid;
+}
+
+static socklen_t copydata_address(struct sockaddr_un *addr, long pid)
+{
+    int n;
+
+    memset(addr, 0, sizeof(*addr));
+    addr->sun_family = AF_UNIX;
+    n = snprintf(addr->sun_path + 1, sizeof(addr->sun_path) - 1, "winapi-copydata-%ld", pid);
+    return (socklen_t)(offsetof(struct sockaddr_un, sun_path) + 1 + (size_t)n);
+}
+
+static int io_all(int fd, void *buf, size_t n, int writing)
+{
+    ssize_t done;
+
+    while (n)
+    {
+        done = writing ? send(fd, buf, n, MSG_NOSIGNAL) : recv(fd, buf, n, 0);
+        if (done < 0 && errno == EINTR)
+            continue;
+        if (done <= 0)
+            return 0;
+        buf = (char *)buf + done;
+        n -= (size_t)done;
+    }
+    return 1;
+}
+
+static int send_copydata(uint32_t window, int32_t wParam, const COPYDATASTRUCT *cds)
+{
+    CopyDataHead head = { window, wParam, cds->dwData, cds->lpData && cds->cbData > 0 ? cds->cbData : 0 };
+    struct sockaddr_un addr;
+    socklen_t len;
+    char ok = 0;
+    long pid;
+    int fd;
+
+    if (!window || (pid = x_window_pid(window)) <= 0 || (fd = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0)) < 0)
+        return 0;
+    len = copydata_address(&addr, pid);
+    if (connect(fd, (struct sockaddr *)&addr, len) == 0 && io_all(fd, &head, sizeof(head), 1)
+        && io_all(fd, cds->lpData, (size_t)head.cbData, 1) && io_all(fd, &ok, 1, 0) && ok != 1)
+        ok = 0;
+    close(fd);
+    return ok == 1;
+}
+
+/* hWnd and wParam are 32-bit on the C# side, so only their low halves are read. */
+intptr_t SendMessage(void *hWnd, int Msg, intptr_t wParam, intptr_t lParam)
+{
+    if (Msg == WM_COPYDATA && lParam)
+        return send_copydata((uint32_t)(uintptr_t)hWnd, (int32_t)wParam, (const COPYDATASTRUCT *)lParam);
+    return 0;
+}
+
+/* Posts WM_COPYDATA with cds to window, through this process's own X connection to mono's queue. */
+static int post_copydata(uint32_t window, int32_t wParam, COPYDATASTRUCT *cds)
+{
+    static void *s_dpy;
+    static XID s_postAtom;
+    XClientEvent ev;
+    int ok;
+
+    if (!s_dpy && load_x11() && (s_dpy = X.OpenDisplay(NULL)))
+        s_postAtom = X.InternAtom(s_dpy, "_SWF_PostMessageAtom", 0);
+    if (!s_dpy)
+        return 0;
+    memset(&ev, 0, sizeof(ev));
+    ev.c.type = 33;   /* ClientMessage */
+    ev.c.window = window;
+    ev.c.message_type = s_postAtom;
+    ev.c.format = 32;
+    ev.c.l[0] = (long)window;
+    ev.c.l[1] = WM_COPYDATA;
+    ev.c.l[2] = wParam;
+    ev.c.l[3] = (long)(intptr_t)cds;
+    ok = X.SendEvent(s_dpy, window, 0, 0, &ev);
+    X.Sync(s_dpy, 0);
+    return ok != 0;
+}
+
+/*
+ * Takes one sender at a time. Each text lives in its own block until eight later ones have come, long
+ * after the window procedure has read it.
+ */
+static void *copydata_listener(void *arg)
+{
+    static COPYDATASTRUCT *s_blocks[8];
+    static size_t s_sizes[8];
+    static int s_next;
+    int server = (int)(intptr_t)arg, fd;
+    struct ucred peer;
+    socklen_t peerLen;
+    CopyDataHead head;
+    COPYDATASTRUCT *cds;
+    size_t size;
+    char ok;
+
+    for (;;)
+    {
+        if ((fd = accept4(server, NULL, NULL, SOCK_CLOEXEC)) < 0)
+        {
+            if (errno == EINTR || errno == ECONNABORTED)
+                continue;
+            return NULL;
+        }
+        ok = 0;
+        peerLen = sizeof(peer);
+        if (getsockopt(fd, SOL_SOCKET, SO_PEERCRED, &peer, &peerLen) == 0 && peer.uid == getuid()
+            && io_all(fd, &head, sizeof(head), 0) && head.cbData >= 0)
+        {
+            size = sizeof(COPYDATASTRUCT) + (size_t)head.cbData;
+            cds = mmap(NULL, size, PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
+            if (cds != MAP_FAILED)
+            {
+                cds->dwData = (intptr_t)head.dwData;
+                cds->cbData = head.cbData;
+                cds->lpData = head.cbData ? (void *)(cds + 1) : NULL;
+                if (io_all(fd, cds + 1, (size_t)head.cbData, 0) && post_copydata(head.window, head.wParam, cds))
+                {
+                    ok = 1;
+                    if (s_blocks[s_next])
+                        munmap(s_blocks[s_next], s_sizes[s_next]);
+                    s_blocks[s_next] = cds;
+                    s_sizes[s_next] = size;
+                    s_next = (s_next + 1) % 8;
+                }
+                else
+                    munmap(cds, size);
+            }
+        }
+        io_all(fd, &ok, 1, 1);
+        close(fd);
+    }
+}
+
+static void start_copydata_listener(void)
+{
+    struct sockaddr_un addr;
+    socklen_t len = copydata_address(&addr, (long)getpid());
+    pthread_t thread;
+    int fd;
+
+    if (!getenv("DISPLAY") || (fd = socket(AF_UNIX, SOCK_STREAM | SOCK_CLOEXEC, 0)) < 0)
+        return;
+    if (bind(fd, (struct sockaddr *)&addr, len) != 0 || listen(fd, 8) != 0
+        || pthread_create(&thread, NULL, copydata_listener, (void *)(intptr_t)fd) != 0)
+    {
+        close(fd);
+        return;
+    }
+    pthread_detach(thread);
 }
 
 /* ---- advapi32 --------------------------------------------------------------------------------- */
