@@ -412,6 +412,9 @@ int GetLastInputInfo(LASTINPUTINFO *plii)
  */
 
 #define WM_COPYDATA 0x004A
+#ifndef MAP_32BIT
+#define MAP_32BIT 0   /* where there is no such flag, the address hint asks for low memory */
+#endif
 
 typedef unsigned long XID;
 
@@ -734,7 +737,12 @@ static void *copydata_listener(void *arg)
             && io_all(fd, &head, sizeof(head), 0) && head.cbData >= 0)
         {
             size = sizeof(COPYDATASTRUCT) + (size_t)head.cbData;
-            cds = mmap(NULL, size, PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
+            cds = mmap((void *)0x40000000, size, PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
+            if (cds != MAP_FAILED && (uintptr_t)cds + size > 0x7FFFFFFF)
+            {
+                munmap(cds, size);
+                cds = MAP_FAILED;
+            }
             if (cds != MAP_FAILED)
             {
                 cds->dwData = (intptr_t)head.dwData;
