@@ -666,8 +666,8 @@ static int send_copydata(uint32_t window, int32_t wParam, const COPYDATASTRUCT *
         return 0;
     len = copydata_address(&addr, pid);
     if (connect(fd, (struct sockaddr *)&addr, len) == 0 && io_all(fd, &head, sizeof(head), 1)
-        && io_all(fd, cds->lpData, (size_t)head.cbData, 1) && io_all(fd, &ok, 1, 0) && ok != 1)
-        ok = 0;
+        && io_all(fd, cds->lpData, (size_t)head.cbData, 1))
+        io_all(fd, &ok, 1, 0);
     close(fd);
     return ok == 1;
 }
