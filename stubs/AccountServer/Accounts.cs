@@ -121,8 +121,9 @@ namespace AccountServer
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS));
                     case "GetUserFlags": return ForMachine(oFields, UserFlags);
                     case "GetUserMachinesInfo": return ForMachine(oFields, UserInfo);
+                    // No account here is under a policy (its details say PolicyID 0): there is none to send.
                     case "GetPolicy":
-                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Policy", new XElement("Settings"))));
+                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.DataNotFound));
                     case "GetDeletedFiles":
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Files")));
                     case "GetHashURL":

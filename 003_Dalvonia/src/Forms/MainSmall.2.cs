@@ -420,7 +420,7 @@ namespace Dalvonia.Forms
         }
         /// <summary>
         /// Sets the starting panel, page and mode from the stored activation state. Any state not
-        /// handled leaves all three fields unchanged.
+        /// listed gets the dashboard, as in DetermineViewModeBasic (a new form has no panel yet).
         /// </summary>
         private void DetermineViewMode()
         {
@@ -428,6 +428,7 @@ namespace Dalvonia.Forms
             switch (_settingsObj._State)
             {
                 case Settings.ActivationState.TYPE_SPACE:
+                default:
                     {
                         _CurrentPanel = GetPage(Pages.PanelDashboard);
                         _CurrentPage = Pages.PanelDashboard;
