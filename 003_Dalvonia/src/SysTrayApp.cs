@@ -315,8 +315,8 @@ namespace Dalvonia
                 _ClickTimer.Enabled = false;
                 _ClickTimer.Elapsed += new ElapsedEventHandler(ClickTimeOut);
 
-                // A timer that checks battery status every 5 minutes
-                if ( System.Windows.Forms.SystemInformation.PowerStatus.BatteryChargeStatus != System.Windows.Forms.BatteryChargeStatus.NoSystemBattery )
+                // A timer that checks battery status every 5 minutes (mono has no power status: it throws there)
+                if ( !Platforms.Platform.IsNixRunning() && System.Windows.Forms.SystemInformation.PowerStatus.BatteryChargeStatus != System.Windows.Forms.BatteryChargeStatus.NoSystemBattery )
                 {
                     _BatteryStatusTimer = new System.Timers.Timer();
                     _BatteryStatusTimer.Interval = 300000;

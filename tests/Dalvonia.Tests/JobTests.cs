@@ -95,7 +95,7 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>Keeps the data folder's account files and state and puts them back after the action.</summary>
-        static void KeepingActivation(Action oAction)
+        internal static void KeepingActivation(Action oAction)
         {
             Settings oSettings = CoreTestData.Use();
             Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
@@ -191,6 +191,7 @@ namespace Dalvonia.Tests
             finally
             {
                 DalvoniaGUI.oBackupManager.vAbortbackup(true);
+                TrayJobTests.StopStatusLoop();
                 DalvoniaGUI.oBackupManager = oKeptManager;
                 DalvoniaGUI.sysTray = oKeptTray;
                 oSettings.BackupDestinationFolder = null;

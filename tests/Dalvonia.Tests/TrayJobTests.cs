@@ -1,0 +1,426 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dalvonia.CommonTypes;
+using Dalvonia.Forms;
+using DalvoniaSharedLib;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The tray icon's menu jobs and the toasts as DalvoniaGUI.Main joins them: the tray with its
+    /// window, icon and menu, the handlers Main puts on DalvoniaGUI's events, the items clicked.
+    /// </summary>
+    public class TrayJobTests
+    {
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static T Field<T>(object oFrom, string sName)
+        {
+            Type t = oFrom as Type ?? oFrom.GetType();
+            return (T)t.GetField(sName, ANY).GetValue(oFrom is Type ? null : oFrom);
+        }
+
+        static void SetField(Type t, string sName, object oValue)
+        {
+            t.GetField(sName, ANY).SetValue(null, oValue);
+        }
+
+        static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
+        {
+            Stopwatch oClock = Stopwatch.StartNew();
+            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return bDone();
+        }
+
+        /// <summary>The handlers DalvoniaGUI.Main puts on its events (added, or taken off again).</summary>
+        static void WireAsMain(bool bAdd)
+        {
+            string[,] aWiring = {
+                { "eventShowError", "ShowError" }, { "eventCESShowError", "ShowCESNotification" }, { "_eventOpenDash", "OpenDashBoard" },
+                { "_eventOpenToast", "OpenToastNotification" }, { "_eventShowUpdateUI", "ShowUpdateUI" }, { "_eventShowPendingFiles", "ShowPendingFiles" },
+                { "_eventResetOnlineError", "ResetOnlineError" }, { "_evenShowBalloon", "ShowRunningBalloon" }, { "_eventStartRestore", "StartRestore" },
+                { "_eventStartCES", "StartCESWizard" } };
+            for (int i = 0; i < aWiring.GetLength(0); i++)
+            {
+                EventInfo oEvent = typeof(DalvoniaGUI).GetEvent(aWiring[i, 0], ANY);
+                Type[] aArgs = oEvent.EventHandlerType.GetMethod("Invoke").GetParameters().Select(p => p.ParameterType).ToArray();
+                Delegate oHandler = Delegate.CreateDelegate(oEvent.EventHandlerType, typeof(DalvoniaGUI).GetMethod(aWiring[i, 1], ANY, null, aArgs, null));
+                (bAdd ? oEvent.GetAddMethod(true) : oEvent.GetRemoveMethod(true)).Invoke(null, new object[] { oHandler });
+            }
+            AccountManager oAccount = Field<AccountManager>(typeof(DalvoniaGUI), "_accountManager");
+            SharedEvents.ActionCompeleteDelegate oFlags = (SharedEvents.ActionCompeleteDelegate)Delegate.CreateDelegate(typeof(SharedEvents.ActionCompeleteDelegate), typeof(DalvoniaGUI).GetMethod("accountManager__actionComplete", ANY));
+            if (bAdd)
+                oAccount._actionComplete += oFlags;
+            else
+                oAccount._actionComplete -= oFlags;
+        }
+
+        /// <summary>
+        /// The tray as DalvoniaGUI.Main makes it (its window, icon and menu) over an engine that is
+        /// not started, no passcode; afterwards the windows the jobs opened are closed and the
+        /// settings (in memory and the config file), the state and the statics are put back.
+        /// </summary>
+        static void WithTray(Action<SysTrayApp> oAction)
+        {
+            Settings oSettings = CoreTestData.Use();
+            Action oRestoreConfig = Keep(oSettings._Configurations);
+            Action oRestoreOnline = Keep(oSettings._OnlineSettings);
+            string sConfigFile = oSettings._DalvoniaPaths.ConfigPath;
+            byte[] aConfigFile = System.IO.File.Exists(sConfigFile) ? System.IO.File.ReadAllBytes(sConfigFile) : null;
+            Settings.ActivationState eState = oSettings._State;
+            ulong nPending = DalvoniaGUI._lastBackupStatus.PendingFilesCount;
+            List<Form> lstBefore = Application.OpenForms.Cast<Form>().ToList();
+            oSettings._Configurations.EnablePassCode = false;
+            // What DalvoniaGUI.init sets first: the settings and the interface log.
+            Settings oKeptSettings = Field<Settings>(typeof(DalvoniaGUI), "_settingsObj");
+            SetField(typeof(DalvoniaGUI), "_settingsObj", oSettings);
+            GenieLog.Logger oKeptLog = DalvoniaGUI._GUI.GUIlogger;
+            typeof(DalvoniaGUI).GetMethod("InitLog", ANY).Invoke(DalvoniaGUI._GUI, null);
+            SysTrayApp oKeptTray = DalvoniaGUI.sysTray;
+            DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
+            DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp();
+            IntPtr hWnd = oTray.Handle;
+            oTray.InitTrayIcon();
+            WireAsMain(true);
+            try
+            {
+                oAction(oTray);
+            }
+            finally
+            {
+                WireAsMain(false);
+                DalvoniaGUI.CloseDashboard();
+                foreach (Form oForm in Application.OpenForms.Cast<Form>().Except(lstBefore).Where(o => o != oTray).ToList())
+                    oForm.Dispose();
+                foreach (string sForm in new[] { "_MainUI", "_ToastUI", "_PendingFilesDialog" })
+                    SetField(typeof(DalvoniaGUI), sForm, null);
+                System.Timers.Timer oTrialTimer = Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired");
+                if (oTrialTimer != null)
+                    oTrialTimer.Stop();
+                SetField(typeof(SysTrayApp), "_CheckTrialExpired", null);
+                StopStatusLoop();
+                oTray.Dispose();
+                DalvoniaGUI.sysTray = oKeptTray;
+                DalvoniaGUI.oBackupManager = oKeptManager;
+                DalvoniaGUI.KillApp = false;
+                DalvoniaGUI.IsForceShutdown = false;
+                DalvoniaGUI._lastBackupStatus.PendingFilesCount = nPending;
+                SetField(typeof(DalvoniaGUI), "_settingsObj", oKeptSettings);
+                DalvoniaGUI._GUI.GUIlogger = oKeptLog;
+                oRestoreConfig();
+                oRestoreOnline();
+                if (aConfigFile == null)
+                    System.IO.File.Delete(sConfigFile);
+                else
+                    System.IO.File.WriteAllBytes(sConfigFile, aConfigFile);
+                oSettings.SetState(eState);
+            }
+        }
+
+        /// <summary>Keeps the values of the settings object's fields; the action puts them back into the object the settings hold then.</summary>
+        static Action Keep<T>(T oValues)
+        {
+            FieldInfo[] aFields = typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            object[] aKept = aFields.Select(f => f.GetValue(oValues)).ToArray();
+            return () =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                object oNow = typeof(T) == typeof(Configurations) ? (object)oSettings._Configurations : oSettings._OnlineSettings;
+                for (int i = 0; i < aFields.Length; i++)
+                    aFields[i].SetValue(oNow, aKept[i]);
+            };
+        }
+
+        /// <summary>Stops the status loop of the last tray made (a static of SysTrayApp; the program's exit aborts it in SysTrayApp_FormClosing).</summary>
+        internal static void StopStatusLoop()
+        {
+            Thread oLoop = Field<Thread>(typeof(SysTrayApp), "_StatusUpdateThread");
+            if (oLoop != null)
+                oLoop.Abort();
+        }
+
+        /// <summary>The menu as it is built when it opens: "text" of each item, "(off)" when disabled, a submenu's items in brackets.</summary>
+        static List<string> OpenMenu(SysTrayApp oTray)
+        {
+            ContextMenuStrip oMenu = Field<ContextMenuStrip>(oTray, "trayMenu");
+            typeof(SysTrayApp).GetMethod("InitMenuEntries", ANY).Invoke(oTray, new object[] { oMenu, new System.ComponentModel.CancelEventArgs() });
+            return oMenu.Items.Cast<ToolStripItem>().Select(Describe).ToList();
+        }
+
+        static string Describe(ToolStripItem oItem)
+        {
+            string s = oItem.Text + (oItem.Enabled ? "" : " (off)");
+            ToolStripMenuItem oSub = oItem as ToolStripMenuItem;
+            if (oSub != null && oSub.DropDownItems.Count > 0)
+                s += " [" + string.Join(", ", oSub.DropDownItems.Cast<ToolStripItem>().Select(Describe)) + "]";
+            return s;
+        }
+
+        static ToolStripItem Item(SysTrayApp oTray, string sText)
+        {
+            ContextMenuStrip oMenu = Field<ContextMenuStrip>(oTray, "trayMenu");
+            foreach (ToolStripItem oItem in oMenu.Items)
+            {
+                if (oItem.Text == sText)
+                    return oItem;
+                ToolStripMenuItem oSub = oItem as ToolStripMenuItem;
+                if (oSub != null)
+                    foreach (ToolStripItem oSubItem in oSub.DropDownItems)
+                        if (oSubItem.Text == sText)
+                            return oSubItem;
+            }
+            throw new ArgumentException("no menu item " + sText);
+        }
+
+        static string S(string sId)
+        {
+            return GHelper.GetResourceString(sId);
+        }
+
+        /// <summary>What the dashboard shows (MainSmall's page and mode are private to it).</summary>
+        static string PageOf(MainSmall oForm)
+        {
+            return Field<object>(oForm, "_CurrentPage") + " " + oForm.GetMode();
+        }
+
+        [Fact]
+        public void The_menu_offers_the_backup_jobs_in_the_NEW_state_only_and_counts_the_pending_files()
+        {
+            WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                oSettings._Configurations.EnableAppExit = true;
+                oSettings._OnlineSettings.TotalSpaceUser = 0;
+                oSettings._OnlineSettings.TotalSpaceAccount = 0;
+                oSettings.SetState(Settings.ActivationState.NEW);
+                DalvoniaGUI._lastBackupStatus.PendingFilesCount = 3;
+                string[] aTail = { "", S("IDS_SYSTRAY_TOOLS") + " [" + S("TRAY_MENU_SYNC") + ", " + S("IDS_TRAY_CHECK_UPDATE") + "]", "", S("ABOUT_TITLE"), S("TRAY_MANU_HELP"), S("TRAY_MENU_EXIT") };
+
+                // The engine is not started (idle): run now waits for it.
+                Assert.Equal(new[] { S("TRAY_MENU_OPEN_DALVONIA"), S("TRAY_MENU_LAUNCH_WEBSITE"), "", string.Format(S("IDS_TRAY_PENDING_COUNT"), 3), S("IDS_TRAY_BUYSPACE"),
+                    "", S("TRAY_MENU_RUNNOW") + " (off)", S("TRAY_MENU_STOP_BACKUP"), S("TRAY_MENU_TURBO_MODE"), S("TRAY_MENU_SEARCH"), S("TRAY_MENU_RESTORE") }.Concat(aTail), OpenMenu(oTray));
+                Assert.True(Item(oTray, S("TRAY_MENU_OPEN_DALVONIA")).Font.Bold);
+                DalvoniaGUI._lastBackupStatus.PendingFilesCount = 0;
+                Assert.Contains(string.Format(S("IDS_TRAY_PENDING_COUNT"), 0) + " (off)", OpenMenu(oTray));
+
+                // Any other state: the backup items are there but off, and no count.
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
+                Assert.Equal(new[] { S("TRAY_MENU_OPEN_DALVONIA"), S("TRAY_MENU_LAUNCH_WEBSITE"), "", S("IDS_TRAY_PENDING_NA") + " (off)",
+                    "", S("TRAY_MENU_RUNNOW") + " (off)", S("TRAY_MENU_STOP_BACKUP") + " (off)", S("TRAY_MENU_TURBO_MODE") + " (off)", S("TRAY_MENU_SEARCH"), S("TRAY_MENU_RESTORE") }.Concat(aTail), OpenMenu(oTray));
+            });
+        }
+
+        [Fact]
+        public void Turbo_from_the_menu_switches_the_engine_and_the_item_then_offers_smart_mode()
+        {
+            WithTray(oTray =>
+            {
+                Settings.GetInstance().SetState(Settings.ActivationState.NEW);
+                DalvoniaGUI.oBackupManager.SetBackupMode(eunmCPUMode.SmartMode);
+                OpenMenu(oTray);
+                Item(oTray, S("TRAY_MENU_TURBO_MODE")).PerformClick();
+                Assert.Equal(eunmCPUMode.HighCPUMode, DalvoniaGUI.oBackupManager.vGetCurrentCPUMode());
+
+                OpenMenu(oTray);
+                Item(oTray, S("TRAY_MENU_SMART_MODE")).PerformClick();
+                Assert.Equal(eunmCPUMode.SmartMode, DalvoniaGUI.oBackupManager.vGetCurrentCPUMode());
+                Assert.Contains(S("TRAY_MENU_TURBO_MODE"), OpenMenu(oTray));
+            });
+        }
+
+        [Fact]
+        public void Pending_files_item_opens_the_list_of_the_engine_queue()
+        {
+            WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                string sQueue = System.IO.Path.Combine(oSettings._DalvoniaPaths.JobFolder, "PendingFiles.xml");
+                System.IO.File.WriteAllText(sQueue, "<PendingFiles><File path=\"/home/a.doc\"/><File path=\"/home/b.xls\"/></PendingFiles>");
+                oSettings.SetState(Settings.ActivationState.NEW);
+                DalvoniaGUI._lastBackupStatus.PendingFilesCount = 2;
+                OpenMenu(oTray);
+                List<string> lstShown = new List<string>();
+                try
+                {
+                    // The list is modal: it is read and closed while the click waits.
+                    DashboardTests.WithDialogs(oDialog =>
+                    {
+                        lstShown.Add(oDialog.GetType().Name + ": " + Field<Label>(oDialog, "lblCount").Text + ": "
+                            + string.Join(", ", Field<ListView>(oDialog, "lvFiles").Items.Cast<ListViewItem>().Select(o => o.Text)));
+                        oDialog.Close();
+                    }, () => Item(oTray, string.Format(S("IDS_TRAY_PENDING_COUNT"), 2)).PerformClick(), oTray);
+                }
+                finally
+                {
+                    System.IO.File.Delete(sQueue);
+                }
+                Assert.Equal(new[] { "PendingFiles: " + string.Format(GHelper.GetResourceString("IDS_TRAY_PENDING_COUNT", true), 2) + ": /home/a.doc, /home/b.xls" }, lstShown);
+            });
+        }
+
+        [Fact]
+        public void Open_from_the_menu_shows_the_dashboard_on_the_page_of_the_state_and_again_brings_the_same_one()
+        {
+            WithTray(oTray =>
+            {
+                Settings.GetInstance().SetState(Settings.ActivationState.NEW);
+                OpenMenu(oTray);
+                Item(oTray, S("TRAY_MENU_OPEN_DALVONIA")).PerformClick();
+                Assert.True(PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
+                MainSmall oDashboard = Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI");
+                Assert.Equal("PanelDashboard ModeDashboard", PageOf(oDashboard));
+
+                // The icon's double click: the same window, still shown.
+                typeof(SysTrayApp).GetMethod("OnOpenDashboard", ANY).Invoke(oTray, new object[] { oTray, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.Same(oDashboard, Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI"));
+                Assert.True(oDashboard.Visible);
+            });
+        }
+
+        [Fact]
+        public void Tools_sync_applies_the_account_flags_and_details_and_check_for_update_says_up_to_date()
+        {
+            JobTests.KeepingActivation(() => WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                ActivationManager oManager = new ActivationManager();
+                oManager.Signup(new Dictionary<string, string> { { "Email", "tray" + Guid.NewGuid().ToString("N") + "@example.org" }, { "Password", "pw1" }, { "Name", "User" } });
+                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings._Configurations.updateLevel = Configurations.UpdateLevel.URGENT;
+                oSettings._OnlineSettings.TotalSpaceUser = 0;
+                oSettings._OnlineSettings.TotalSpaceAccount = 0;
+                OpenMenu(oTray);
+
+                Item(oTray, S("TRAY_MENU_SYNC")).PerformClick();
+                // The balloon says it is done; the flags (no update) and the details (5 GB) are applied.
+                Assert.True(PumpUntil(() => OpenForm(S("IDS_SYNC_SUCCESS")) != null));
+                Assert.Equal(Configurations.UpdateLevel.NONE, oSettings._Configurations.updateLevel);
+                Assert.Contains(string.Format(S("IDS_TRAY_MENU_USED_SPACE"), GHelper.SizeFormat(0), GHelper.SizeFormat(5UL << 30)) + " (off)", OpenMenu(oTray));
+
+                Assert.True(PumpUntil(() => !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
+                Item(oTray, S("IDS_TRAY_CHECK_UPDATE")).PerformClick();
+                Form oMessage = null;
+                Assert.True(PumpUntil(() => (oMessage = OpenForm(S("IDS_MSG_DALVONIA_UPTODATE"))) != null));
+                oMessage.BeginInvoke((MethodInvoker)oMessage.Close);
+                Assert.True(PumpUntil(() => OpenForm(S("IDS_MSG_DALVONIA_UPTODATE")) == null && !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
+            }));
+        }
+
+        /// <summary>The open window saying sText (a message box's text, else the window's).</summary>
+        static Form OpenForm(string sText)
+        {
+            foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
+            {
+                FieldInfo oText = oForm.GetType().GetField("msgbox_text", ANY);
+                if ((oText != null ? (string)oText.GetValue(oForm) : oForm.Text) == sText && oForm.Visible)
+                    return oForm;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void About_opens_once_and_a_second_click_brings_the_same_window_back()
+        {
+            WithTray(oTray =>
+            {
+                OpenMenu(oTray);
+                Item(oTray, S("ABOUT_TITLE")).PerformClick();
+                About oAbout = Field<About>(oTray, "_AboutForm");
+                Assert.True(oAbout.Visible);
+                oAbout.WindowState = FormWindowState.Minimized;
+
+                Item(oTray, S("ABOUT_TITLE")).PerformClick();
+                Assert.Same(oAbout, Field<About>(oTray, "_AboutForm"));
+                Assert.Equal(FormWindowState.Normal, oAbout.WindowState);
+                Assert.Single(Application.OpenForms.OfType<About>());
+                oAbout.Close();
+            });
+        }
+
+        [Fact]
+        public void Exit_answered_cancel_keeps_the_program()
+        {
+            WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                oSettings._Configurations.ShowExitMessage = true;
+                oSettings._Configurations.EnableAppExit = true;
+                DalvoniaGUI.IsForceShutdown = false;
+                System.IO.File.Delete(Settings.GetExitConfigPath());
+                OpenMenu(oTray);
+                List<string> lstAsked = new List<string>();
+                DashboardTests.WithDialogs(oDialog =>
+                {
+                    lstAsked.Add(oDialog.GetType().Name);
+                    Field<Button>(oDialog, "btnCancel").PerformClick();
+                }, () => Item(oTray, S("TRAY_MENU_EXIT")).PerformClick(), oTray);
+
+                Assert.Equal(new[] { "ExitNotification" }, lstAsked);
+                Assert.False(DalvoniaGUI.KillApp);
+                Assert.False(System.IO.File.Exists(Settings.GetExitConfigPath()));
+                Assert.False(oTray.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void Trial_timer_of_the_status_loop_shows_the_trial_toast_with_the_days_left()
+        {
+            WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                oSettings._OnlineSettings.IsTrial = true;
+                oSettings._OnlineSettings.registrationEndDate = DateTime.UtcNow.AddDays(5).AddHours(2);
+                oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-4);
+                oSettings.SetState(Settings.ActivationState.NEW);
+                // The status loop makes the 15-minute timer for a trial.
+                Assert.True(PumpUntil(() => Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired") != null, 5));
+                Assert.Equal(15 * 60 * 1000, Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired").Interval);
+
+                // Its tick, on a pool thread as the timer's.
+                ThreadPool.QueueUserWorkItem(o => typeof(SysTrayApp).GetMethod("OnTrialExpiredTimeElapsed", ANY).Invoke(oTray, new object[] { null, null }));
+                Assert.True(PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
+                DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");
+                Assert.Equal(DalvoniaToast.Modes.TrialExpired, oToast.GetCurrentMode());
+                Assert.Equal(string.Format(GHelper.GetResourceString("IDS_TRIAL_WILL_EXPIRE", true), 5), oToast.Controls.Find("lblInfo", true)[0].Text);
+                Assert.True((DateTime.UtcNow - oSettings._Configurations.LastTrialExpiredPopupShown).TotalMinutes < 1);
+            });
+        }
+
+        [Fact]
+        public void Not_configured_toast_opens_the_dashboard_from_its_link_and_closes()
+        {
+            JobTests.KeepingActivation(() => WithTray(oTray =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                oSettings._Configurations.ShowNoConfigToast = true;
+                oSettings.SetState(Settings.ActivationState.NEW);
+                System.IO.File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
+                DalvoniaGUI.OpenToastNotification(DalvoniaToast.Modes.BackupConfig, null);
+                DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");
+                Assert.True(oToast.Visible);
+                LinkLabel lnkConfigure = (LinkLabel)oToast.Controls.Find("lnkMain", true)[0];
+                Assert.EndsWith(GHelper.GetResourceString("IDS_CLICK_TO_CONFIGURE", true), lnkConfigure.Text);
+
+                typeof(LinkLabel).GetMethod("OnLinkClicked", ANY).Invoke(lnkConfigure, new object[] { new LinkLabelLinkClickedEventArgs(lnkConfigure.Links[0]) });
+                Assert.True(PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
+                Assert.True(PumpUntil(() => !oToast.Visible));
+                // No activation answer it knows: the page the state gives.
+                Assert.Equal("PanelDashboard ModeDashboard", PageOf(Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI")));
+                Assert.True(oSettings._Configurations.ShowNoConfigToast);
+            }));
+        }
+
+    }
+}
