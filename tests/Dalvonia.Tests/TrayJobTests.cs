@@ -70,7 +70,7 @@ namespace Dalvonia.Tests
         /// not started, no passcode; afterwards the windows the jobs opened are closed and the
         /// settings (in memory and the config file), the state and the statics are put back.
         /// </summary>
-        static void WithTray(Action<SysTrayApp> oAction)
+        static void WithTray(Action<SysTrayApp> oAction, bool bTestMenu = false)
         {
             Settings oSettings = CoreTestData.Use();
             Action oRestoreConfig = Keep(oSettings._Configurations);
@@ -89,7 +89,7 @@ namespace Dalvonia.Tests
             SysTrayApp oKeptTray = DalvoniaGUI.sysTray;
             DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
             DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
-            SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp();
+            SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp(bTestMenu);
             IntPtr hWnd = oTray.Handle;
             oTray.InitTrayIcon();
             WireAsMain(true);
@@ -105,10 +105,14 @@ namespace Dalvonia.Tests
                     oForm.Dispose();
                 foreach (string sForm in new[] { "_MainUI", "_ToastUI", "_PendingFilesDialog" })
                     SetField(typeof(DalvoniaGUI), sForm, null);
-                System.Timers.Timer oTrialTimer = Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired");
-                if (oTrialTimer != null)
-                    oTrialTimer.Stop();
-                SetField(typeof(SysTrayApp), "_CheckTrialExpired", null);
+                foreach (Type t in new[] { typeof(SysTrayApp), typeof(DalvoniaGUI) })
+                {
+                    string sTimer = t == typeof(SysTrayApp) ? "_CheckTrialExpired" : "_DelayNotificationTimer";
+                    System.Timers.Timer oTimer = Field<System.Timers.Timer>(t, sTimer);
+                    if (oTimer != null)
+                        oTimer.Stop();
+                    SetField(t, sTimer, null);
+                }
                 StopStatusLoop();
                 oTray.Dispose();
                 DalvoniaGUI.sysTray = oKeptTray;
@@ -422,5 +426,25 @@ namespace Dalvonia.Tests
             }));
         }
 
+        [Fact]
+        public void Test_dialog_item_of_the_test_menu_shows_the_quota_toast_when_its_delay_ends()
+        {
+            WithTray(oTray =>
+            {
+                Settings.GetInstance()._OnlineSettings.IsAdmin = true;
+                Assert.Contains("Test Dialog", OpenMenu(oTray));
+                Item(oTray, "Test Dialog").PerformClick();
+                System.Timers.Timer oDelay = Field<System.Timers.Timer>(typeof(DalvoniaGUI), "_DelayNotificationTimer");
+                Assert.Equal(15000, oDelay.Interval);
+                Assert.Null(Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI"));
+
+                // The delay ends (on a pool thread, as the timer's).
+                ThreadPool.QueueUserWorkItem(o => typeof(DalvoniaGUI).GetMethod("_DelayNotificationTimer_Elapsed", ANY).Invoke(null, new object[] { oDelay, null }));
+                Assert.True(PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
+                DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");
+                Assert.Equal(DalvoniaToast.Modes.ColdQuotaExceeded, oToast.GetCurrentMode());
+                Assert.Equal(GHelper.GetResourceString("IDS_QUOTA_EXCEEDED", true), oToast.Controls.Find("lblInfo", true)[0].Text);
+            }, true);
+        }
     }
 }
