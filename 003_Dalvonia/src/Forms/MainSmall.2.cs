@@ -420,7 +420,8 @@ namespace Dalvonia.Forms
         }
         /// <summary>
         /// Sets the starting panel, page and mode from the stored activation state. Any state not
-        /// listed gets the dashboard, as in DetermineViewModeBasic (a new form has no panel yet).
+        /// handled leaves all three fields unchanged, except for a form still asked to determine
+        /// its mode: it gets the dashboard, as in DetermineViewModeBasic (it has no panel yet).
         /// </summary>
         private void DetermineViewMode()
         {
@@ -428,7 +429,6 @@ namespace Dalvonia.Forms
             switch (_settingsObj._State)
             {
                 case Settings.ActivationState.TYPE_SPACE:
-                default:
                     {
                         _CurrentPanel = GetPage(Pages.PanelDashboard);
                         _CurrentPage = Pages.PanelDashboard;
@@ -475,6 +475,10 @@ namespace Dalvonia.Forms
                         _CurrentMode = ViewModes.ModeSetSecurity;
                         break;
                     }
+                default:
+                    if (_CurrentMode == ViewModes.DetermineMode)
+                        goto case Settings.ActivationState.TYPE_SPACE;
+                    break;
             }
 
         }
