@@ -420,7 +420,8 @@ namespace Dalvonia.Forms
         }
         /// <summary>
         /// Sets the starting panel, page and mode from the stored activation state. Any state not
-        /// handled leaves all three fields unchanged.
+        /// handled leaves all three fields unchanged, except for a form still asked to determine
+        /// its mode: it gets the dashboard, as in DetermineViewModeBasic (it has no panel yet).
         /// </summary>
         private void DetermineViewMode()
         {
@@ -474,6 +475,10 @@ namespace Dalvonia.Forms
                         _CurrentMode = ViewModes.ModeSetSecurity;
                         break;
                     }
+                default:
+                    if (_CurrentMode == ViewModes.DetermineMode)
+                        goto case Settings.ActivationState.TYPE_SPACE;
+                    break;
             }
 
         }
