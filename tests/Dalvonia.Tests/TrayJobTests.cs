@@ -199,7 +199,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_menu_offers_the_backup_jobs_in_the_NEW_state_only_and_counts_the_pending_files()
+        public void The_menu_offers_the_backup_jobs_once_set_up_and_counts_the_pending_files()
         {
             WithTray(oTray =>
             {
@@ -207,7 +207,7 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.EnableAppExit = true;
                 oSettings._OnlineSettings.TotalSpaceUser = 0;
                 oSettings._OnlineSettings.TotalSpaceAccount = 0;
-                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = 3;
                 string[] aTail = { "", S("IDS_SYSTRAY_TOOLS") + " [" + S("TRAY_MENU_SYNC") + ", " + S("IDS_TRAY_CHECK_UPDATE") + "]", "", S("ABOUT_TITLE"), S("TRAY_MANU_HELP"), S("TRAY_MENU_EXIT") };
 
@@ -218,8 +218,8 @@ namespace Dalvonia.Tests
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = 0;
                 Assert.Contains(string.Format(S("IDS_TRAY_PENDING_COUNT"), 0) + " (off)", OpenMenu(oTray));
 
-                // Any other state: the backup items are there but off, and no count.
-                oSettings.SetState(Settings.ActivationState.FullyActivated);
+                // Before the set-up ends: the backup items are there but off, and no count.
+                oSettings.SetState(Settings.ActivationState.InitState);
                 Assert.Equal(new[] { S("TRAY_MENU_OPEN_DALVONIA"), S("TRAY_MENU_LAUNCH_WEBSITE"), "", S("IDS_TRAY_PENDING_NA") + " (off)",
                     "", S("TRAY_MENU_RUNNOW") + " (off)", S("TRAY_MENU_STOP_BACKUP") + " (off)", S("TRAY_MENU_TURBO_MODE") + " (off)", S("TRAY_MENU_SEARCH"), S("TRAY_MENU_RESTORE") }.Concat(aTail), OpenMenu(oTray));
             });
@@ -230,7 +230,7 @@ namespace Dalvonia.Tests
         {
             WithTray(oTray =>
             {
-                Settings.GetInstance().SetState(Settings.ActivationState.NEW);
+                Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
                 DalvoniaGUI.oBackupManager.SetBackupMode(eunmCPUMode.SmartMode);
                 OpenMenu(oTray);
                 Item(oTray, S("TRAY_MENU_TURBO_MODE")).PerformClick();
@@ -251,7 +251,7 @@ namespace Dalvonia.Tests
                 Settings oSettings = Settings.GetInstance();
                 string sQueue = System.IO.Path.Combine(oSettings._DalvoniaPaths.JobFolder, "PendingFiles.xml");
                 System.IO.File.WriteAllText(sQueue, "<PendingFiles><File path=\"/home/a.doc\"/><File path=\"/home/b.xls\"/></PendingFiles>");
-                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = 2;
                 OpenMenu(oTray);
                 List<string> lstShown = new List<string>();
@@ -278,7 +278,7 @@ namespace Dalvonia.Tests
         {
             WithTray(oTray =>
             {
-                Settings.GetInstance().SetState(Settings.ActivationState.NEW);
+                Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
                 OpenMenu(oTray);
                 Item(oTray, S("TRAY_MENU_OPEN_DALVONIA")).PerformClick();
                 Assert.True(PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
@@ -301,7 +301,7 @@ namespace Dalvonia.Tests
                 Settings oSettings = Settings.GetInstance();
                 ActivationManager oManager = new ActivationManager();
                 oManager.Signup(new Dictionary<string, string> { { "Email", "tray" + Guid.NewGuid().ToString("N") + "@example.org" }, { "Password", "pw1" }, { "Name", "User" } });
-                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
                 oSettings._Configurations.updateLevel = Configurations.UpdateLevel.URGENT;
                 oSettings._OnlineSettings.TotalSpaceUser = 0;
                 oSettings._OnlineSettings.TotalSpaceAccount = 0;
@@ -387,7 +387,7 @@ namespace Dalvonia.Tests
                 oSettings._OnlineSettings.IsTrial = true;
                 oSettings._OnlineSettings.registrationEndDate = DateTime.UtcNow.AddDays(5).AddHours(2);
                 oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-4);
-                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
                 // The status loop makes the 15-minute timer for a trial.
                 Assert.True(PumpUntil(() => Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired") != null, 5));
                 Assert.Equal(15 * 60 * 1000, Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired").Interval);
@@ -409,7 +409,7 @@ namespace Dalvonia.Tests
             {
                 Settings oSettings = Settings.GetInstance();
                 oSettings._Configurations.ShowNoConfigToast = true;
-                oSettings.SetState(Settings.ActivationState.NEW);
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
                 System.IO.File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
                 DalvoniaGUI.OpenToastNotification(DalvoniaToast.Modes.BackupConfig, null);
                 DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");

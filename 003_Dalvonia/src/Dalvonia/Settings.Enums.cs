@@ -3,15 +3,13 @@ namespace Dalvonia
     public partial class Settings
     {
         /// <summary>
-        /// Where the program stands in its set-up and activation. The fresh install is NEW (also
-        /// spelled NONE and Undefined). The finished activation is FullyActivated; the code checks
-        /// it under several names (REGISTERED, ACTIVE, ACTIVATED ...), which share its value.
+        /// Where the program stands in its set-up and activation. A fresh install is in InitState.
+        /// The finished set-up is FullyActivated; the code checks it under several names (the tray
+        /// as NEW, the data selection as Undefined, the passcode as REGISTERED ...), which share
+        /// its value.
         /// </summary>
         public enum ActivationState
         {
-            NEW = 0,
-            NONE = NEW,
-            Undefined = NEW,
             Unknown = 1,
             InitState = 2,
             InSetUp = 3,
@@ -32,6 +30,9 @@ namespace Dalvonia
             ACTIVATION_ACTIVATED = FullyActivated,
             ActivatedPaid = FullyActivated,
             ACT_STATE_OK = FullyActivated,
+            NEW = FullyActivated,
+            NONE = FullyActivated,
+            Undefined = FullyActivated,
             UploadingSelectedData = 13,
             PendingUploadCompleted = 14,
             ADDING_MORE_FILES = 15,

@@ -101,7 +101,7 @@ namespace Dalvonia
         /// <summary>The state file: the activation state and the one-off repair mark.</summary>
         public class StateData
         {
-            public ActivationState State = ActivationState.NEW;
+            public ActivationState State = ActivationState.InitState;
             public bool CSHashesFixed = false;
         }
     }
