@@ -209,7 +209,16 @@ namespace Dalvonia.Forms
                 ddlThrottlingEndAMPM.Enabled = false;
             }
 
-            if (SystemInformation.PowerStatus.BatteryChargeStatus == BatteryChargeStatus.NoSystemBattery)
+            // Mono's X11 driver has no power status (NotImplementedException): no battery is shown.
+            BatteryChargeStatus eBattery = BatteryChargeStatus.NoSystemBattery;
+            try
+            {
+                eBattery = SystemInformation.PowerStatus.BatteryChargeStatus;
+            }
+            catch (NotImplementedException)
+            {
+            }
+            if (eBattery == BatteryChargeStatus.NoSystemBattery)
             {
                 ckbEnableBatteryMode.Visible = false;
                 lblBatteryModeDesc.Visible = false;

@@ -13,7 +13,8 @@ namespace Dalvonia.Forms
         /// <summary>
         /// Fills the settings page's time lists with TimeItem and BackupIntervalItem entries, the
         /// items btnSettingsSave_Click and LoadSettingsPage cast SelectedItem to; the interval and
-        /// speed lists are filled by EnablePremiumControls / DisablePremiumSettings. Each combo box
+        /// speed lists are filled by EnablePremiumControls / DisablePremiumSettings (through
+        /// CheckAndUpdatePremiumValues), before LoadSettingsPage first reads them. Each combo box
         /// gets its own list, so two boxes never share a position in the BindingContext. The
         /// "12" hour carries value 0, so hour * 60 (+ 720 for PM) gives minutes after midnight.
         /// </summary>
@@ -64,6 +65,7 @@ namespace Dalvonia.Forms
             pnlSettingsLoader.Visible = false;
 
             LoadSettingsColors();
+            CheckAndUpdatePremiumValues();
         }
 
         private static List<TimeItem> HourItems()

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
+using Dalvonia.Forms;
+using Xunit;
+using static Dalvonia.Tests.FormsTests;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The dashboard's settings and status jobs as DalvoniaGUI.OpenDashBoard joins them: the window
+    /// opened in a mode and shown, its buttons pressed, the message boxes answered from a timer,
+    /// and what was saved read back by a new Settings instance.
+    /// </summary>
+    public class DashboardSettingsTests
+    {
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>The dashboard as DalvoniaGUI.OpenDashBoard makes and shows it in the mode.</summary>
+        static MainSmall OpenDashboard(MainSmall.ViewModes eMode)
+        {
+            CoreTestData.Use();
+            if (DalvoniaGUI.oBackupManager == null)
+                DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            MainSmall oForm = new MainSmall { TrueClose = true, IsDead = false };
+            oForm.InitForm();
+            oForm.SetMode(eMode);
+            oForm.Show();
+            Application.DoEvents();
+            return oForm;
+        }
+
+        /// <summary>The page the dashboard shows (MainSmall.Pages is private to it).</summary>
+        static string PageOf(MainSmall oForm)
+        {
+            return Get<object>(oForm, "_CurrentPage").ToString();
+        }
+
+        /// <summary>
+        /// Runs the action while a timer answers every message box that opens with Yes or OK (and
+        /// closes every other window) and pumps until bDone holds for the messages shown; gives them.
+        /// </summary>
+        static List<string> Answering(Form oForm, Action oAction, Func<List<string>, bool> bDone)
+        {
+            List<string> lstShown = new List<string>();
+            DashboardTests.WithDialogs(oDialog =>
+            {
+                FieldInfo oText = oDialog.GetType().GetField("msgbox_text", ANY);
+                lstShown.Add(oText != null ? (string)oText.GetValue(oDialog) : oDialog.Text);
+                foreach (Control oControl in oDialog.Controls)
+                {
+                    string sText = oControl.Text.Replace("&", "");
+                    if (oControl is Button && (sText == "Yes" || sText == "OK"))
+                    {
+                        ((Button)oControl).PerformClick();
+                        return;
+                    }
+                }
+                oDialog.Close();
+            }, () =>
+            {
+                oAction();
+                DashboardTests.PumpUntil(() => bDone(lstShown));
+            }, oForm);
+            return lstShown;
+        }
+
+        /// <summary>The Value of a settings list item (TimeItem, BackupIntervalItem).</summary>
+        static int ValueOf(object oItem)
+        {
+            return (int)oItem.GetType().GetProperty("Value", ANY).GetValue(oItem);
+        }
+
+        static void Select(ComboBox oBox, int nValue)
+        {
+            foreach (object oItem in oBox.Items)
+            {
+                if (ValueOf(oItem) == nValue)
+                    oBox.SelectedItem = oItem;
+            }
+        }
+
+        /// <summary>Runs the action on the shared settings and puts their config (memory and file) back afterwards.</summary>
+        static void KeepingConfig(Action<Settings> oAction)
+        {
+            Settings oSettings = CoreTestData.Use();
+            oSettings.SaveConfig();
+            byte[] aKept = File.ReadAllBytes(oSettings._DalvoniaPaths.ConfigPath);
+            try
+            {
+                oAction(oSettings);
+            }
+            finally
+            {
+                File.WriteAllBytes(oSettings._DalvoniaPaths.ConfigPath, aKept);
+                oSettings.LoadConfigXML();
+            }
+        }
+
+        [Fact]
+        public void Settings_save_writes_the_pages_values_and_an_empty_throttle_window_is_refused()
+        {
+            KeepingConfig(oSettings =>
+            {
+                oSettings._Configurations.EnableBackupInterval = true;
+                oSettings._Configurations.ThrottleEnabled = false;
+                oSettings._Configurations.ShowHiddenFiles = false;
+                oSettings._Configurations.AllowedConnectionsTypes = 7;
+                using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
+                {
+                    Assert.Equal("PanelSettings", PageOf(oForm));
+                    Click(oForm, "btnSettingsSchedule");
+                    // Throttling on a schedule that ends when it starts.
+                    Get<CheckBox>(oForm, "ckbSettingsEnableThrottling").Checked = true;
+                    Get<CheckBox>(oForm, "ckbSettingsEnableThrottlingSchedule").Checked = true;
+                    List<string> lstShown = Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => l.Count == 2);
+
+                    Assert.Contains(GHelper.GetResourceString("IDS_THROTTLE_TIME_CONFLICT", true), lstShown);
+                    Assert.Equal("SettingsPerformance", Get<object>(oForm, "WhichBtnClicked").ToString());
+                    Assert.Equal("PanelSettings", PageOf(oForm));
+                    Assert.False(Settings.CreateNewInstance()._Configurations.ThrottleEnabled);
+
+                    // Back leaves the page; coming back shows the saved values again.
+                    Click(oForm, "btnSettingsBack");
+                    Assert.True(DashboardTests.PumpUntil(() => PageOf(oForm) == "PanelDashboard"));
+                    oForm.UpdateMode(MainSmall.ViewModes.ModeSettings);
+                    CheckBox ckbThrottling = Get<CheckBox>(oForm, "ckbSettingsEnableThrottling");
+                    Assert.True(DashboardTests.PumpUntil(() => PageOf(oForm) == "PanelSettings" && !ckbThrottling.Checked));
+                    ckbThrottling.Checked = true;
+                    Get<CheckBox>(oForm, "ckbSettingsEnableThrottlingSchedule").Checked = true;
+
+                    // From 10 PM to 2 AM, backups on the second interval, hidden files shown.
+                    Select(Get<ComboBox>(oForm, "ddlThrottlingStartHour"), 10);
+                    Select(Get<ComboBox>(oForm, "ddlThrottlingStartAMPM"), 1);
+                    Select(Get<ComboBox>(oForm, "ddlThrottlingEndHour"), 2);
+                    ComboBox ddlInterval = Get<ComboBox>(oForm, "ddlBackupInterval");
+                    ddlInterval.SelectedIndex = 1;
+                    int nInterval = ValueOf(ddlInterval.SelectedItem);
+                    Get<CheckBox>(oForm, "ckbShowHiddenFiles").Checked = true;
+                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
+
+                    Assert.Equal("PanelDashboard", PageOf(oForm));
+                    Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+                    Assert.True(oSaved.ThrottleEnabled && oSaved.EnableTimedThrottling);
+                    Assert.Equal(22 * 60, oSaved.ThrottleStartTime);
+                    Assert.Equal(2 * 60, oSaved.ThrottleEndTime);
+                    Assert.Equal(nInterval, oSaved.BackupInterval);
+                    Assert.True(oSaved.ShowHiddenFiles);
+                }
+            });
+        }
+    }
+}
