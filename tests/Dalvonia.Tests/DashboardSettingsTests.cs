@@ -124,12 +124,12 @@ namespace Dalvonia.Tests
                     Assert.Equal("PanelSettings", PageOf(oForm));
                     Assert.False(Settings.CreateNewInstance()._Configurations.ThrottleEnabled);
 
-                    // Back leaves the page; coming back shows the saved values again.
+                    // Back slides to the dashboard; coming back shows the saved values again.
                     Click(oForm, "btnSettingsBack");
-                    Assert.True(DashboardTests.PumpUntil(() => PageOf(oForm) == "PanelDashboard"));
+                    Assert.True(DashboardTests.PumpUntil(() => PageOf(oForm) == "PanelDashboard" && Get<Panel>(oForm, "pnlDashboard").Left == 0));
                     oForm.UpdateMode(MainSmall.ViewModes.ModeSettings);
                     CheckBox ckbThrottling = Get<CheckBox>(oForm, "ckbSettingsEnableThrottling");
-                    Assert.True(DashboardTests.PumpUntil(() => PageOf(oForm) == "PanelSettings" && !ckbThrottling.Checked));
+                    Assert.True(DashboardTests.PumpUntil(() => Get<Panel>(oForm, "pnlSettings").Left == 0 && !ckbThrottling.Checked));
                     ckbThrottling.Checked = true;
                     Get<CheckBox>(oForm, "ckbSettingsEnableThrottlingSchedule").Checked = true;
 
@@ -150,6 +150,58 @@ namespace Dalvonia.Tests
                     Assert.Equal(2 * 60, oSaved.ThrottleEndTime);
                     Assert.Equal(nInterval, oSaved.BackupInterval);
                     Assert.True(oSaved.ShowHiddenFiles);
+                }
+            });
+        }
+
+        [Fact]
+        public void Preferences_from_the_settings_page_save_log_hidden_files_and_a_new_passcode()
+        {
+            KeepingConfig(oSettings =>
+            {
+                oSettings._Configurations.EnableLog = false;
+                oSettings._Configurations.AllowHiddenFiles = false;
+                oSettings._Configurations.EnablePassCode = false;
+                oSettings._Configurations.PassCode = string.Empty;
+                try
+                {
+                    using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
+                    {
+                        bool bSaved = false;
+                        DashboardTests.WithDialogs(oDialog =>
+                        {
+                            if (oDialog is Dalvonia.Forms.PIN)
+                            {
+                                // A new passcode, typed twice.
+                                Get<TextBox>(oDialog, "txtPassCode").Text = "2468";
+                                Get<TextBox>(oDialog, "txtConfirm").Text = "2468";
+                                Click(oDialog, "btnOK");
+                                return;
+                            }
+                            Preferences oPreferences = (Preferences)oDialog;
+                            Get<CheckBox>(oPreferences, "ckbPreferencesEnableLog").Checked = true;
+                            Get<CheckBox>(oPreferences, "ckbPreferencesAllowHidden").Checked = true;
+                            // The passcode button (shown on Intelli builds) opens the PIN dialog; run from
+                            // the dialog's own loop, so the timer can answer the PIN dialog.
+                            oPreferences.BeginInvoke((MethodInvoker)delegate
+                            {
+                                typeof(Preferences).GetMethod("btnEnablePassCode_Click", ANY).Invoke(oPreferences, new object[] { null, EventArgs.Empty });
+                                Click(oPreferences, "btnSave");
+                                bSaved = !oPreferences.Visible;
+                            });
+                        }, () => Click(oForm, "btnPreferences"), oForm);
+
+                        Assert.True(bSaved);
+                    }
+                    Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+                    Assert.True(oSaved.EnableLog);
+                    Assert.True(oSaved.AllowHiddenFiles);
+                    Assert.True(oSaved.EnablePassCode);
+                    Assert.Equal("2468", oSaved.PassCode);
+                }
+                finally
+                {
+                    Policy.RemovePassCodeEntry();
                 }
             });
         }
