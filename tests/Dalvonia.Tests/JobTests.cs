@@ -166,7 +166,7 @@ namespace Dalvonia.Tests
         /// The engine as DalvoniaGUI.InitializeBackupManager makes, wires and starts it, with the tray it
         /// reports to, on a selected folder holding one file; the action runs once the first pass is done.
         /// </summary>
-        static void WithEngine(Action<SysTrayApp, string, string> oAction)
+        internal static void WithEngine(Action<SysTrayApp, string, string> oAction)
         {
             Settings oSettings = CoreTestData.Use();
             string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-job-" + Guid.NewGuid().ToString("N"));

@@ -46,6 +46,7 @@ namespace DalvoniaSharedLib
         BackupManagerStatusPaused = Paused,
         BackupManagerStatus_Paused = Paused,
         BACKUP_MANAGER_STATUS_PAUSED = Paused,
+        servicePaused = Paused,
         #endregion
 
         #region Scanning and checking
@@ -91,7 +92,6 @@ namespace DalvoniaSharedLib
         ShutDown = 22,
         PAUSED_PENDING_STOP = 23,
         Paused_OutOfTime = 24,
-        servicePaused = 25,
         #endregion
 
         #region Blocked and failed

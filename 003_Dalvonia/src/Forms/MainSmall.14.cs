@@ -45,9 +45,9 @@ public partial class MainSmall : System.Windows.Forms.Form
                 // calls, so the tray is told which state the change started from, not the state it
                 // ends in.
                 _lastStatusBeforeChange = DalvoniaGUI.oBackupManager.GetBackupManagerStatus();
-                // Only RUNNING goes down this branch. Every other status, including any status
-                // that is neither running nor paused, takes the else branch.
-                if (_lastStatusBeforeChange == BackupManagerStatus.RUNNING)
+                // Only a paused backup is resumed. Every other status, including any status
+                // that is neither running nor paused, takes the else branch and pauses.
+                if (_lastStatusBeforeChange == BackupManagerStatus.servicePaused)
                 {
                     lock ((object)_bPauseResumeChange)
                     {
