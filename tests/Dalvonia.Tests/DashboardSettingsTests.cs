@@ -257,5 +257,42 @@ namespace Dalvonia.Tests
                 }
             });
         }
+
+        [Fact]
+        public void Hybrid_backup_saved_with_a_location_writes_the_hybrid_fields_and_needs_the_location()
+        {
+            string sFolder = Path.Combine(Path.GetTempPath(), "dalvonia-hybrid-" + Guid.NewGuid().ToString("N"));
+            KeepingConfig(oSettings =>
+            {
+                oSettings._Configurations.EnbaleHybridBackup = false;
+                oSettings._Configurations.HybridBackupFolder = string.Empty;
+                oSettings._Configurations.EnabledHybridPasswordProtection = false;
+                oSettings._Configurations.AllowedConnectionsTypes = 7;
+                using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
+                {
+                    Click(oForm, "btnSettingsHybrid");
+                    Get<CheckBox>(oForm, "ckbEnableHybridBackup").Checked = true;
+                    Get<CheckBox>(oForm, "ckbHybridLimitSize").Checked = false;
+                    Get<TextBox>(oForm, "txtHybridLocation").Text = string.Empty;
+                    Click(oForm, "btnSettingsSchedule");
+                    List<string> lstShown = Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => l.Count == 2);
+
+                    Assert.Contains(GHelper.GetResourceString("IDS_HYBRID_ERR_PATH_NOT_SPECIFIED"), lstShown);
+                    Assert.Equal("SettingsHybrid", Get<object>(oForm, "WhichBtnClicked").ToString());
+                    Assert.False(Settings.CreateNewInstance()._Configurations.EnbaleHybridBackup);
+
+                    Get<TextBox>(oForm, "txtHybridLocation").Text = sFolder;
+                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
+
+                    Assert.Equal("PanelDashboard", PageOf(oForm));
+                    Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+                    Assert.True(oSaved.EnbaleHybridBackup);
+                    Assert.Equal(sFolder, oSaved.HybridBackupFolder);
+                    Assert.False(oSaved.LimitHybridBackupSize);
+                    Assert.True(Directory.Exists(sFolder));
+                }
+            });
+            Directory.Delete(sFolder, true);
+        }
     }
 }

@@ -273,6 +273,10 @@ namespace Dalvonia.Forms
 
             #region Hybrid
 
+            // The hybrid fields are checked (with the user's answers) and stored here; a refused
+            // check keeps the page, and the saving thread restarts the backup when they ask for it.
+            if (!SaveHybridSettings(out settingsValues.bHybridNeedsRestart, out settingsValues.bDeleteHybridDB))
+                return;
             settingsValues.bEnableSSL = ckbSSL.Checked;
             settingsValues.bEnableMeteredConnections = ckbMetered.Checked;
             settingsValues.bEnableMultiThreads = ckbMultiThreads.Checked;

@@ -19,8 +19,8 @@ namespace Dalvonia.Forms
 
         /// <summary>
         /// Writes the values that btnSettingsSave_Click read off the settings page into the
-        /// configuration, saves it and sets the scheduler tasks. Runs on its own thread, so it
-        /// reads no control: the page shows its loader meanwhile and goes back to the dashboard
+        /// configuration, saves it, sets the scheduler tasks and restarts a changed hybrid backup.
+        /// Runs on its own thread, so it reads no control: the page shows its loader meanwhile and goes back to the dashboard
         /// when the save is done (it stays open when the save fails). Times are stored as minutes after midnight, plus 720 for PM,
         /// the way LoadSettingsPage reads them back.
         /// </summary>
@@ -105,6 +105,10 @@ namespace Dalvonia.Forms
                 Policy.WriteRunCommandInRegistry(values.bRunDalvoniaOnStartup || _settingsObj.IsServerMode());
 
                 SetSchedulerTasks(values);
+
+                // SaveHybridSettings stored the hybrid fields; a changed hybrid backup restarts it.
+                if (values.bHybridNeedsRestart)
+                    RestartBackup(values.bDeleteHybridDB);
             }
             catch (Exception ex)
             {
