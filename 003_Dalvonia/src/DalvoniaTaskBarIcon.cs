@@ -78,7 +78,12 @@ namespace Dalvonia
 
         private static Forms.Update.UpdateManager _UpdateManager;
 
-        public static DalvoniaBackupManager oBackupManager = null;
+        /// <summary>The one engine, DalvoniaGUI's (the WX dialogs the dashboard opens use this name).</summary>
+        public static DalvoniaBackupManager oBackupManager
+        {
+            get { return DalvoniaGUI.oBackupManager; }
+            set { DalvoniaGUI.oBackupManager = value; }
+        }
 
         public static int nLastPendingCount = 0;
         public static string slastProgressMessage = string.Empty;

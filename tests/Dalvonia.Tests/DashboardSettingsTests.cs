@@ -332,5 +332,50 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.sysTray = oKeptTray;
             }
         }
+
+        /// <summary>Raises Click on a control the way a mouse click does (the WX stand-in's windows listen to it).</summary>
+        static void RaiseClick(Form oDialog, string sName)
+        {
+            Control oControl = oDialog.Controls.Find(sName, true)[0];
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oControl, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void The_wifi_link_opens_the_safe_list_and_its_save_writes_the_networks()
+        {
+            // The XRC resources DalvoniaGUI.Main loads for the WX dialogs.
+            string sResDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res");
+            Assert.True(WX.Xml.XmlResource.Get().Load(Path.Combine(sResDir, "Dalvonia.xrc")));
+            Themer.Get().Load(Path.Combine(sResDir, "Theme.xrc"));
+            KeepingConfig(oSettings => JobTests.WithEngine((oTray, sDocs, sStore) =>
+            {
+                oSettings._Configurations.AllowAllWifi = true;
+                oSettings._Configurations.WifiSafelist = "Work;";
+                using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
+                {
+                    Click(oForm, "btnSettingsConnection");
+                    DashboardTests.WithDialogs(oDialog =>
+                    {
+                        if (oDialog is Dalvonia.Forms.Wifi.AddWifi)
+                        {
+                            Get<RadioButton>(oDialog, "rdbAddManual").Checked = true;
+                            Get<TextBox>(oDialog, "txtSSIDs").Text = "Home;Office";
+                            Click(oDialog, "btnSave");
+                            return;
+                        }
+                        // Run from the safe list's own loop, so the timer can answer the network dialog.
+                        oDialog.BeginInvoke((MethodInvoker)delegate
+                        {
+                            RaiseClick(oDialog, "rdbSpecifySSID");
+                            RaiseClick(oDialog, "btnAddWifi");
+                            RaiseClick(oDialog, "btnSave");
+                        });
+                    }, () => typeof(MainSmall).GetMethod("lnkWifi_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
+                }
+                Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+                Assert.False(oSaved.AllowAllWifi);
+                Assert.Equal("Work;Home;Office;", oSaved.WifiSafelist);
+            }));
+        }
     }
 }

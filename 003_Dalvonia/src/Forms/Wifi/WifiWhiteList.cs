@@ -68,6 +68,7 @@ namespace Dalvonia.Forms.Wifi
         {
             themer = Themer.Get();
             EvtInitDialog(OnInitDlg);
+            AddEventListener(Event.EvtIdShow, new EventListener(WifiWhiteList_Shown));
             bool b = XmlResource.Get().LoadDialog(this, parent, "WifiWhiteList");
             InitializeComponent();
             Title = Dalvonia.Forms.MainSmall.FORCED_DIALOG_TITLE;
