@@ -41,26 +41,25 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>
-        /// Runs the action while a timer answers every message box that opens with Yes or OK (and
-        /// closes every other window) and pumps until bDone holds for the messages shown; gives them.
+        /// Runs the action while a timer answers every message box that opens with Yes or OK, and
+        /// pumps until bDone holds for the messages shown; gives them.
         /// </summary>
         static List<string> Answering(Form oForm, Action oAction, Func<List<string>, bool> bDone)
         {
             List<string> lstShown = new List<string>();
             DashboardTests.WithDialogs(oDialog =>
             {
+                // Mono's message box keeps its text in a field of its own.
                 FieldInfo oText = oDialog.GetType().GetField("msgbox_text", ANY);
-                lstShown.Add(oText != null ? (string)oText.GetValue(oDialog) : oDialog.Text);
+                if (oText == null)
+                    return;
+                lstShown.Add((string)oText.GetValue(oDialog));
                 foreach (Control oControl in oDialog.Controls)
                 {
                     string sText = oControl.Text.Replace("&", "");
                     if (oControl is Button && (sText == "Yes" || sText == "OK"))
-                    {
                         ((Button)oControl).PerformClick();
-                        return;
-                    }
                 }
-                oDialog.Close();
             }, () =>
             {
                 oAction();
@@ -376,6 +375,55 @@ namespace Dalvonia.Tests
                 Assert.False(oSaved.AllowAllWifi);
                 Assert.Equal("Work;Home;Office;", oSaved.WifiSafelist);
             }));
+        }
+
+        [Fact]
+        public void Auto_exclude_link_opens_preferences_and_a_removed_rule_leaves_the_rule_file()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sRule = Path.Combine(Path.GetTempPath(), "dalvonia-scratch-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            string sRules = oSettings._DalvoniaPaths.AutoExcludeXMLPath;
+            string sKeptRules = File.Exists(sRules) ? File.ReadAllText(sRules) : null;
+            // The program's rules and the user's added rule.
+            File.WriteAllText(sRules, "<Data><Item path=\"/proc/\" Desc=\"system\" type=\"1\" /></Data>");
+            File.WriteAllText(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx, "<Data><Item path=\"" + sRule + "\" Desc=\"scratch\" type=\"1\" /></Data>");
+            try
+            {
+                JobTests.WithEngine((oTray, sDocs, sStore) =>
+                {
+                    using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSmartSelection))
+                    {
+                        List<string> lstShown = null;
+                        DashboardTests.WithDialogs(oDialog =>
+                        {
+                            if (!(oDialog is Preferences))
+                                return;
+                            oDialog.BeginInvoke((MethodInvoker)delegate
+                            {
+                                Get<CheckBox>(oDialog, "ckbPreferencesEnableAuto").Checked = true;
+                                DataGridView gvRules = Get<DataGridView>(oDialog, "gvAutoExclude");
+                                gvRules.ClearSelection();
+                                foreach (DataGridViewRow oRow in gvRules.Rows)
+                                    oRow.Selected = (string)oRow.Cells[0].Value == sRule;
+                                lstShown = Answering(oDialog, () => Click(oDialog, "btnPreferencesRemove"), l => l.Count > 0);
+                                Click(oDialog, "btnCancel");
+                            });
+                        }, () => typeof(MainSmall).GetMethod("lnkAutoExclude_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
+
+                        Assert.Equal(new[] { GHelper.GetResourceString("IDS_SURE_REMOVE") }, lstShown);
+                    }
+                });
+                Assert.DoesNotContain(sRule, File.ReadAllText(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx));
+                Assert.Contains("/proc/", File.ReadAllText(sRules));
+            }
+            finally
+            {
+                File.Delete(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+                if (sKeptRules != null)
+                    File.WriteAllText(sRules, sKeptRules);
+                else
+                    File.Delete(sRules);
+            }
         }
     }
 }
