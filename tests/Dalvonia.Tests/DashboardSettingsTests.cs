@@ -103,12 +103,30 @@ namespace Dalvonia.Tests
         [Fact]
         public void Settings_save_writes_the_pages_values_and_an_empty_throttle_window_is_refused()
         {
+            bool bRunKept = Policy.IsRunDalvoniaOnStartup();
+            try
+            {
+                SavingSettings();
+            }
+            finally
+            {
+                if (bRunKept)
+                    Policy.WriteRunCommandInRegistry(true);
+                else
+                    Policy.RemoveRunCommandFromRegistry();
+            }
+        }
+
+        /// <summary>The settings page refused, left, opened again and saved, with the program set to run on startup.</summary>
+        static void SavingSettings()
+        {
             KeepingConfig(oSettings =>
             {
                 oSettings._Configurations.EnableBackupInterval = true;
                 oSettings._Configurations.ThrottleEnabled = false;
                 oSettings._Configurations.ShowHiddenFiles = false;
                 oSettings._Configurations.AllowedConnectionsTypes = 7;
+                Policy.WriteRunCommandInRegistry(true);
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
                     Assert.Equal("PanelSettings", PageOf(oForm));
@@ -132,7 +150,7 @@ namespace Dalvonia.Tests
                     ckbThrottling.Checked = true;
                     Get<CheckBox>(oForm, "ckbSettingsEnableThrottlingSchedule").Checked = true;
 
-                    // From 10 PM to 2 AM, backups on the second interval, hidden files shown.
+                    // From 10 PM to 2 AM, backups on the second interval, hidden files shown, not run on startup.
                     Select(Get<ComboBox>(oForm, "ddlThrottlingStartHour"), 10);
                     Select(Get<ComboBox>(oForm, "ddlThrottlingStartAMPM"), 1);
                     Select(Get<ComboBox>(oForm, "ddlThrottlingEndHour"), 2);
@@ -140,6 +158,8 @@ namespace Dalvonia.Tests
                     ddlInterval.SelectedIndex = 1;
                     int nInterval = ValueOf(ddlInterval.SelectedItem);
                     Get<CheckBox>(oForm, "ckbShowHiddenFiles").Checked = true;
+                    Assert.True(Get<CheckBox>(oForm, "ckbRunOnStartup").Checked);
+                    Get<CheckBox>(oForm, "ckbRunOnStartup").Checked = false;
                     Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
 
                     Assert.Equal("PanelDashboard", PageOf(oForm));
@@ -149,6 +169,7 @@ namespace Dalvonia.Tests
                     Assert.Equal(2 * 60, oSaved.ThrottleEndTime);
                     Assert.Equal(nInterval, oSaved.BackupInterval);
                     Assert.True(oSaved.ShowHiddenFiles);
+                    Assert.False(Policy.IsRunDalvoniaOnStartup());
                 }
             });
         }

@@ -122,6 +122,12 @@ namespace DalvoniaSharedLib
             WriteToRegistry(Registry.CurrentUser, RUN_KEY, oSettings._brandingVars.ProductName,
                 "\"" + oSettings._DalvoniaPaths.RootDirectory + oSettings.MainExecName + "\" -Delay");
         }
+
+        /// <summary>The program no longer starts with Windows (the settings page's run on startup cleared).</summary>
+        public static void RemoveRunCommandFromRegistry()
+        {
+            DeleteValue(RUN_KEY, Settings.GetInstance()._brandingVars.ProductName);
+        }
         #endregion
 
         #region Policy file

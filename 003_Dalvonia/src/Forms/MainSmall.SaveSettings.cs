@@ -101,8 +101,12 @@ namespace Dalvonia.Forms
 
                 _settingsObj.SaveConfig();
 
-                // Run on startup is forced on in server mode (LoadSettingsPage locks the box).
-                Policy.WriteRunCommandInRegistry(values.bRunDalvoniaOnStartup || _settingsObj.IsServerMode());
+                // The Run entry starts the program with Windows; run on startup is forced on in
+                // server mode (LoadSettingsPage locks the box).
+                if (values.bRunDalvoniaOnStartup || _settingsObj.IsServerMode())
+                    Policy.WriteRunCommandInRegistry(true);
+                else
+                    Policy.RemoveRunCommandFromRegistry();
 
                 SetSchedulerTasks(values);
 
