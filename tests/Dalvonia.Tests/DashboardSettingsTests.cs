@@ -399,7 +399,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Auto_exclude_link_opens_preferences_and_a_removed_rule_leaves_the_rule_file()
+        public void Auto_exclude_link_opens_preferences_a_removed_rule_leaves_the_rule_file_and_reset_restores_the_defaults()
         {
             Settings oSettings = CoreTestData.Use();
             string sRule = Path.Combine(Path.GetTempPath(), "dalvonia-scratch-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
@@ -415,6 +415,7 @@ namespace Dalvonia.Tests
                     using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSmartSelection))
                     {
                         List<string> lstShown = null;
+                        List<string> lstReset = new List<string>();
                         DashboardTests.WithDialogs(oDialog =>
                         {
                             if (!(oDialog is Preferences))
@@ -427,15 +428,20 @@ namespace Dalvonia.Tests
                                 foreach (DataGridViewRow oRow in gvRules.Rows)
                                     oRow.Selected = (string)oRow.Cells[0].Value == sRule;
                                 lstShown = Answering(oDialog, () => Click(oDialog, "btnPreferencesRemove"), l => l.Count > 0);
+                                // Reset, unasked as the constructor calls it, puts back the rules shipped beside the program.
+                                typeof(Preferences).GetMethod("lnkReset_LinkClicked", ANY).Invoke(oDialog, new object[] { null, null });
+                                foreach (DataGridViewRow oRow in gvRules.Rows)
+                                    lstReset.Add((string)oRow.Cells[0].Value);
                                 Click(oDialog, "btnCancel");
                             });
                         }, () => typeof(MainSmall).GetMethod("lnkAutoExclude_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
 
                         Assert.Equal(new[] { GHelper.GetResourceString("IDS_SURE_REMOVE") }, lstShown);
+                        Assert.Equal(new[] { "*.tmp", "~$*" }, lstReset);
                     }
                 });
                 Assert.DoesNotContain(sRule, File.ReadAllText(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx));
-                Assert.Contains("/proc/", File.ReadAllText(sRules));
+                Assert.DoesNotContain("/proc/", File.ReadAllText(sRules));
             }
             finally
             {
