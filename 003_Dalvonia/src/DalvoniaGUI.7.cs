@@ -126,6 +126,17 @@ namespace Dalvonia
                     throw new Exception("Failed to load resource file");
                 }
 
+                // The WX dialogs (ErrorForm, WifiWhiteList) are built from the XRC file and themed
+                // from Theme.xrc, loaded as Program loads them: from Res beside the executable.
+                string sResPath = Path.Combine(sModulePath, "Res");
+                string sXRCPath = Path.Combine(sResPath, (_settingsObj._brandingVars.IsBranded ? _settingsObj._brandingVars.ProductName : "Dalvonia") + ".xrc");
+                WX.Xml.XmlResource.Get().InitAllHandlers();
+                if (!WX.Xml.XmlResource.Get().Load(sXRCPath))
+                {
+                    GUIlogger.LogToFile("Couldn't load GUI resources: " + sXRCPath, GenieLog.LogActionStatus.Error);
+                }
+                Dalvonia.Forms.Themer.Get().Load(Path.Combine(sResPath, "Theme.xrc"));
+
                 GUIlogger.LogToFile("End Load Resource file Successfully", GenieLog.LogActionStatus.Success);
             }
             catch (Exception exp)
