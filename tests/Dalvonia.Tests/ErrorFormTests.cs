@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dalvonia.Forms;
+using DalvoniaSharedLib;
+using Xunit;
+
+namespace Dalvonia.Tests
+{
+    /// <summary>
+    /// The online error dialog (the WX Forms.ErrorForm) as the WinForms start joins it: DalvoniaGUI.init
+    /// loads the settings and the XRC resources, Main puts ShowError on its event, and the dashboard's
+    /// error link (DalvoniaGUI.ShowOnlineError) shows the recorded error; runs under Xvfb.
+    /// </summary>
+    public class ErrorFormTests
+    {
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>
+        /// Runs DalvoniaGUI.init as Main does and puts ShowError on its event; afterwards the event, the
+        /// recorded error, the shown form and the statics init set are put back.
+        /// </summary>
+        static void AsStarted(Action oAction)
+        {
+            Settings oSettings = CoreTestData.Use();
+            FieldInfo oSettingsField = typeof(DalvoniaGUI).GetField("_settingsObj", ANY);
+            FieldInfo oCommandLine = typeof(DalvoniaGUI).GetField("_CommandLine", ANY);
+            FieldInfo oErrForm = typeof(DalvoniaGUI).GetField("_errForm", ANY);
+            object oKeptSettings = oSettingsField.GetValue(null), oKeptCommandLine = oCommandLine.GetValue(null);
+            GenieLog.Logger oKeptLog = DalvoniaGUI._GUI.GUIlogger;
+            bool bAdmin = oSettings._OnlineSettings.IsAdmin;
+            List<Form> lstBefore = Application.OpenForms.Cast<Form>().ToList();
+            EventInfo oEvent = typeof(DalvoniaGUI).GetEvent("eventShowError", ANY);
+            Delegate oShowError = Delegate.CreateDelegate(oEvent.EventHandlerType, typeof(DalvoniaGUI).GetMethod("ShowError", ANY));
+            Assert.Equal(DalvoniaErrorCodes.SUCCESS, typeof(DalvoniaGUI).GetMethod("init", ANY).Invoke(DalvoniaGUI._GUI, new object[] { new string[0] }));
+            oEvent.GetAddMethod(true).Invoke(null, new object[] { oShowError });
+            try
+            {
+                oAction();
+            }
+            finally
+            {
+                oEvent.GetRemoveMethod(true).Invoke(null, new object[] { oShowError });
+                foreach (Form oForm in Application.OpenForms.Cast<Form>().Except(lstBefore).ToList())
+                    oForm.Dispose();
+                oErrForm.SetValue(null, null);
+                DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.Success);
+                oSettings._OnlineSettings.IsAdmin = bAdmin;
+                oSettingsField.SetValue(null, oKeptSettings);
+                oCommandLine.SetValue(null, oKeptCommandLine);
+                DalvoniaGUI._GUI.GUIlogger = oKeptLog;
+            }
+        }
+
+        /// <summary>The error dialogs open now (the Forms the WX dialogs are built on).</summary>
+        static List<Form> ErrorForms()
+        {
+            return Application.OpenForms.Cast<Form>().Where(o => o.Visible && o.Controls.Find("pnlUserQuotaExceeded", true).Length > 0).ToList();
+        }
+
+        /// <summary>The panels the dialog shows, each with its first text.</summary>
+        static string Shown(Form oDialog)
+        {
+            return string.Join(", ", oDialog.Controls.Cast<Control>().Where(o => o.Name.StartsWith("pnl") && o.Visible)
+                .Select(o => o.Name + ": " + o.Controls.Find(o.Name == "pnlUserQuotaExceeded" ? "lblUserQuotExceedInfo" : "", true).Select(c => c.Text).FirstOrDefault()));
+        }
+
+        /// <summary>Clicks a buttonized panel of the dialog once the click that is running has returned.</summary>
+        static void Press(Form oDialog, string sButton)
+        {
+            Control oButton = oDialog.Controls.Find(sButton, true).Single();
+            oDialog.BeginInvoke((MethodInvoker)(() => typeof(Control).GetMethod("OnClick", ANY).Invoke(oButton, new object[] { EventArgs.Empty })));
+        }
+
+        [Fact]
+        public void Online_error_of_the_dashboard_link_opens_its_panel_and_Cancel_closes_it()
+        {
+            AsStarted(() =>
+            {
+                Settings.GetInstance()._OnlineSettings.IsAdmin = true;
+                DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.User_QUOTA_EXCEEDED);
+                List<string> lstShown = new List<string>();
+                DashboardTests.WithDialogs(oDialog =>
+                {
+                    lstShown.Add(oDialog.Text + " | " + Shown(oDialog));
+                    Press(oDialog, "btnUserQuotExcdCancel");
+                }, DalvoniaGUI.ShowOnlineError, null);
+
+                Assert.Equal(new[] { MainSmall.FORCED_DIALOG_TITLE + " | pnlUserQuotaExceeded: " + GHelper.GetResourceString("IDS_ERR_MACHINE_QUOTA_EXCD", true) }, lstShown);
+                Assert.Empty(ErrorForms());
+            });
+        }
+
+        [Fact]
+        public void The_same_error_shown_again_from_another_thread_keeps_the_one_dialog()
+        {
+            AsStarted(() =>
+            {
+                DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.User_COLDSTORAGE_QUOTA_EXCEEDED);
+                List<Form> lstFirst = null, lstAfterRepeat = null;
+                bool bRepeatReturned = false;
+                Exception oFailed = null;
+                // The status loop's thread reports the same error while the dialog is up, then the dialogs are cancelled.
+                Thread oStatus = new Thread(() =>
+                {
+                    try
+                    {
+                        DateTime dEnd = DateTime.UtcNow.AddSeconds(15);
+                        while ((lstFirst = ErrorForms()).Count == 0 && DateTime.UtcNow < dEnd)
+                            Thread.Sleep(50);
+                        Thread oRepeat = new Thread(DalvoniaGUI.ShowOnlineError);
+                        oRepeat.Start();
+                        bRepeatReturned = oRepeat.Join(10000);
+                        lstAfterRepeat = ErrorForms();
+                        foreach (Form oDialog in lstAfterRepeat)
+                            Press(oDialog, "btnUserQuotExcdCancel");
+                    }
+                    catch (Exception e)
+                    {
+                        oFailed = e;
+                    }
+                });
+                oStatus.Start();
+                DalvoniaGUI.ShowOnlineError();
+                oStatus.Join();
+
+                Assert.Null(oFailed);
+                Assert.Single(lstFirst);
+                Assert.True(bRepeatReturned);
+                Assert.Equal(lstFirst, lstAfterRepeat);
+                Assert.Empty(ErrorForms());
+            });
+        }
+
+        [Fact]
+        public void Unconfirmed_mail_error_resends_the_mail_through_the_account_server_and_closes()
+        {
+            JobTests.KeepingActivation(() => AsStarted(() =>
+            {
+                new ActivationManager().Signup(new Dictionary<string, string> { { "Email", "confirm" + Guid.NewGuid().ToString("N") + "@example.org" }, { "Password", "pw1" }, { "Name", "User" } });
+                DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.User_NOT_CONFIRMED);
+                List<string> lstShown = new List<string>();
+                DashboardTests.WithDialogs(oDialog =>
+                {
+                    FieldInfo oMessage = oDialog.GetType().GetField("msgbox_text", ANY);
+                    if (oMessage != null)
+                    {
+                        lstShown.Add((string)oMessage.GetValue(oDialog));
+                        oDialog.Close();
+                        return;
+                    }
+                    lstShown.Add(oDialog.Controls.Find("lblUserSuspendedInfo", true)[0].Text + " | " + oDialog.Controls.Find("sbOpenConsole", true)[0].Text);
+                    Press(oDialog, "btnOpenConsole");
+                }, DalvoniaGUI.ShowOnlineError, null);
+
+                // The resend button asked the account server, which knows the account: the mail is sent and the dialog closes.
+                Assert.Equal(new[] { GHelper.GetResourceString("IDS_CONFIRM_EMAIL_INFO", true) + " | " + GHelper.GetResourceString("IDS_RESEND_LINK", true),
+                    GHelper.GetResourceString("IDS_CONFIRMATION_LINK_SENT", true) }, lstShown);
+                Assert.Empty(ErrorForms());
+            }));
+        }
+    }
+}
