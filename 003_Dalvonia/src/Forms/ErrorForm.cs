@@ -1505,6 +1505,7 @@ namespace Dalvonia.Forms
                 case ErrorType.AccountSuspended:
                 case ErrorType.MachineDeleted:
                 case ErrorType.MachineArchived:
+                case ErrorType.UserBlocked:
                     Console.WriteLine("^^show error");
                     _CurrentPanel = pnlAccountSuspended;
 
@@ -1546,6 +1547,12 @@ namespace Dalvonia.Forms
                             lblAccountSuspendedInfo.Label = GHelper.GetResourceString("ERR_ONLINE_SUB_DELETED", true);
                             lnkContactSupport.Visible = false;
                         }
+                    }
+                    // A blocked account (refused at activation) reads the blocked text, admin or not.
+                    if (type == ErrorType.UserBlocked)
+                    {
+                        lblAccountSuspendedInfo.Label = GHelper.GetResourceString("IDS_USER_BLOCKED", true);
+                        lnkContactSupport.Visible = false;
                     }
                     btnAccountSuspendedCancel.Label = GHelper.GetResourceString("ID_LATER", true);//"Later";
 
