@@ -15,7 +15,6 @@ namespace Dalvonia.Forms
     {
         static WinFormToWXAdapterDialog s_this;
         public static int s_GUICreationThreadID;
-        static SynchronizationContext s_GUIContext;
 
         
         public new bool Visible
@@ -132,7 +131,6 @@ namespace Dalvonia.Forms
         {
             s_this = this;
             s_GUICreationThreadID = Thread.CurrentThread.ManagedThreadId;
-            s_GUIContext = SynchronizationContext.Current;
 
             AddEventListener(UpdateDataSelectionUIEvent<string>.EVT_ID, OnPostedEventTriggered);
         }
@@ -166,16 +164,15 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// Runs a delegate on the thread that built the most recent adapter dialog and waits for
-        /// it, as Control.Invoke does for WinForms callers.
+        /// Runs a delegate on the thread that built this dialog and waits for it, as Control.Invoke
+        /// does for WinForms callers: the dialog's window (a Form) marshals the call. (Mono's
+        /// WinForms synchronization context always posts to the first thread that made one.)
         /// </summary>
         public object Invoke(Delegate method, params object[] args)
         {
-            object oRetRes = null;
-            if (!InvokeRequired || s_GUIContext == null)
+            if (!InvokeRequired)
                 return method.DynamicInvoke(args);
-            s_GUIContext.Send(delegate { oRetRes = method.DynamicInvoke(args); }, null);
-            return oRetRes;
+            return System.Windows.Forms.Control.FromHandle(Handle).Invoke(method, args);
         }
 
         /// <summary>
