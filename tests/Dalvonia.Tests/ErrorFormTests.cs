@@ -61,11 +61,10 @@ namespace Dalvonia.Tests
             return Application.OpenForms.Cast<Form>().Where(o => o.Visible && o.Controls.Find("pnlUserQuotaExceeded", true).Length > 0).ToList();
         }
 
-        /// <summary>The panels the dialog shows, each with its first text.</summary>
+        /// <summary>The panels the dialog shows.</summary>
         static string Shown(Form oDialog)
         {
-            return string.Join(", ", oDialog.Controls.Cast<Control>().Where(o => o.Name.StartsWith("pnl") && o.Visible)
-                .Select(o => o.Name + ": " + o.Controls.Find(o.Name == "pnlUserQuotaExceeded" ? "lblUserQuotExceedInfo" : "", true).Select(c => c.Text).FirstOrDefault()));
+            return string.Join(", ", oDialog.Controls.Cast<Control>().Where(o => o.Name.StartsWith("pnl") && o.Visible).Select(o => o.Name));
         }
 
         /// <summary>Clicks a buttonized panel of the dialog once the click that is running has returned.</summary>
@@ -85,7 +84,7 @@ namespace Dalvonia.Tests
                 List<string> lstShown = new List<string>();
                 DashboardTests.WithDialogs(oDialog =>
                 {
-                    lstShown.Add(oDialog.Text + " | " + Shown(oDialog));
+                    lstShown.Add(oDialog.Text + " | " + Shown(oDialog) + ": " + oDialog.Controls.Find("lblUserQuotExceedInfo", true)[0].Text);
                     Press(oDialog, "btnUserQuotExcdCancel");
                 }, DalvoniaGUI.ShowOnlineError, null);
 
@@ -95,39 +94,28 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_same_error_shown_again_from_another_thread_keeps_the_one_dialog()
+        public void Error_shown_on_a_worker_thread_and_reported_again_from_another_keeps_the_one_dialog()
         {
             AsStarted(() =>
             {
                 DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.User_COLDSTORAGE_QUOTA_EXCEEDED);
-                List<Form> lstFirst = null, lstAfterRepeat = null;
-                bool bRepeatReturned = false;
-                Exception oFailed = null;
-                // The status loop's thread reports the same error while the dialog is up, then the dialogs are cancelled.
-                Thread oStatus = new Thread(() =>
-                {
-                    try
-                    {
-                        DateTime dEnd = DateTime.UtcNow.AddSeconds(15);
-                        while ((lstFirst = ErrorForms()).Count == 0 && DateTime.UtcNow < dEnd)
-                            Thread.Sleep(50);
-                        Thread oRepeat = new Thread(DalvoniaGUI.ShowOnlineError);
-                        oRepeat.Start();
-                        bRepeatReturned = oRepeat.Join(10000);
-                        lstAfterRepeat = ErrorForms();
-                        foreach (Form oDialog in lstAfterRepeat)
-                            Press(oDialog, "btnUserQuotExcdCancel");
-                    }
-                    catch (Exception e)
-                    {
-                        oFailed = e;
-                    }
-                });
-                oStatus.Start();
-                DalvoniaGUI.ShowOnlineError();
-                oStatus.Join();
+                // The account answer's worker thread shows the error (modal there), as the user-flags check does.
+                Thread oWorker = new Thread(DalvoniaGUI.ShowOnlineError) { IsBackground = true };
+                oWorker.Start();
+                DateTime dEnd = DateTime.UtcNow.AddSeconds(15);
+                while (ErrorForms().Count == 0 && DateTime.UtcNow < dEnd)
+                    Thread.Sleep(50);
+                List<Form> lstFirst = ErrorForms();
 
-                Assert.Null(oFailed);
+                // The same error again, from another thread: the shown dialog is brought up, no second one.
+                Thread oRepeat = new Thread(DalvoniaGUI.ShowOnlineError) { IsBackground = true };
+                oRepeat.Start();
+                bool bRepeatReturned = oRepeat.Join(10000);
+                List<Form> lstAfterRepeat = ErrorForms();
+                foreach (Form oDialog in lstAfterRepeat)
+                    Press(oDialog, "btnUserQuotExcdCancel");
+
+                Assert.True(oWorker.Join(10000));
                 Assert.Single(lstFirst);
                 Assert.True(bRepeatReturned);
                 Assert.Equal(lstFirst, lstAfterRepeat);
@@ -161,6 +149,31 @@ namespace Dalvonia.Tests
                     GHelper.GetResourceString("IDS_CONFIRMATION_LINK_SENT", true) }, lstShown);
                 Assert.Empty(ErrorForms());
             }));
+        }
+
+        [Fact]
+        public void Blocked_account_refused_at_sign_in_shows_the_blocked_panel_and_Later_closes_it()
+        {
+            AsStarted(() =>
+            {
+                DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
+                DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+                using (MainSmall oDashboard = new MainSmall { TrueClose = true, IsDead = false })
+                {
+                    oDashboard.InitForm();
+                    oDashboard.SetMode(MainSmall.ViewModes.ModeAuthenitcation);
+                    List<string> lstShown = new List<string>();
+                    DashboardTests.WithDialogs(oDialog =>
+                    {
+                        lstShown.Add(Shown(oDialog) + ": " + oDialog.Controls.Find("lblAccountSuspendedInfo", true)[0].Text);
+                        Press(oDialog, "btnAccountSuspendedCancel");
+                    }, () => typeof(MainSmall).GetMethod("ShowActivationError", ANY).Invoke(oDashboard, new object[] { DalvoniaErrorCodes.DALVONIA_CMD_ACCOUNT_BLOCKED }), oDashboard);
+
+                    DalvoniaGUI.oBackupManager = oKeptManager;
+                    Assert.Equal(new[] { "pnlAccountSuspended: " + GHelper.GetResourceString("IDS_USER_BLOCKED", true) }, lstShown);
+                    Assert.Empty(ErrorForms());
+                }
+            });
         }
     }
 }
