@@ -158,21 +158,27 @@ namespace Dalvonia.Tests
             {
                 DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
                 DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
-                using (MainSmall oDashboard = new MainSmall { TrueClose = true, IsDead = false })
+                List<string> lstShown = new List<string>();
+                try
                 {
-                    oDashboard.InitForm();
-                    oDashboard.SetMode(MainSmall.ViewModes.ModeAuthenitcation);
-                    List<string> lstShown = new List<string>();
-                    DashboardTests.WithDialogs(oDialog =>
+                    using (MainSmall oDashboard = new MainSmall { TrueClose = true, IsDead = false })
                     {
-                        lstShown.Add(Shown(oDialog) + ": " + oDialog.Controls.Find("lblAccountSuspendedInfo", true)[0].Text);
-                        Press(oDialog, "btnAccountSuspendedCancel");
-                    }, () => typeof(MainSmall).GetMethod("ShowActivationError", ANY).Invoke(oDashboard, new object[] { DalvoniaErrorCodes.DALVONIA_CMD_ACCOUNT_BLOCKED }), oDashboard);
-
-                    DalvoniaGUI.oBackupManager = oKeptManager;
-                    Assert.Equal(new[] { "pnlAccountSuspended: " + GHelper.GetResourceString("IDS_USER_BLOCKED", true) }, lstShown);
-                    Assert.Empty(ErrorForms());
+                        oDashboard.InitForm();
+                        oDashboard.SetMode(MainSmall.ViewModes.ModeAuthenitcation);
+                        DashboardTests.WithDialogs(oDialog =>
+                        {
+                            lstShown.Add(Shown(oDialog) + ": " + oDialog.Controls.Find("lblAccountSuspendedInfo", true)[0].Text);
+                            Press(oDialog, "btnAccountSuspendedCancel");
+                        }, () => typeof(MainSmall).GetMethod("ShowActivationError", ANY).Invoke(oDashboard, new object[] { DalvoniaErrorCodes.DALVONIA_CMD_ACCOUNT_BLOCKED }), oDashboard);
+                    }
                 }
+                finally
+                {
+                    DalvoniaGUI.oBackupManager = oKeptManager;
+                }
+
+                Assert.Equal(new[] { "pnlAccountSuspended: " + GHelper.GetResourceString("IDS_USER_BLOCKED", true) }, lstShown);
+                Assert.Empty(ErrorForms());
             });
         }
     }
