@@ -508,12 +508,6 @@ namespace Dalvonia
             DalvoniaErrorCodes error = _GUI.init(args);
             _GUI.GUIlogger.LogToFile("Returned error code from init(): " + error.ToString(), LogActionStatus.Log, LogActionType.Log);
 
-            // The WX dialogs the program opens (ErrorForm, WifiWhiteList) are built from the XRC
-            // resources beside it, loaded as the older front's Program.OnInit loads them.
-            string sResDir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res");
-            WX.Xml.XmlResource.Get().Load(System.IO.Path.Combine(sResDir, (_settingsObj._brandingVars.IsBranded ? _settingsObj._brandingVars.ProductName : "Dalvonia") + ".xrc"));
-            Dalvonia.Forms.Themer.Get().Load(System.IO.Path.Combine(sResDir, "Theme.xrc"));
-
             InitializeBackupManager();
 
             eventShowError += new ShowErrorDialogDelegate(ShowError);
