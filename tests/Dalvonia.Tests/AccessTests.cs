@@ -13,7 +13,7 @@ namespace Dalvonia.Tests
     public class AccessTests
     {
         /// <summary>Types the queued codes into each passcode dialog and closes every other window.</summary>
-        sealed class User : IDisposable
+        internal sealed class User : IDisposable
         {
             readonly Queue<string> m_oCodes;
             readonly Timer m_oTimer = new Timer();

@@ -1,7 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Dalvonia.BackupManager;
+using Dalvonia.CommonTypes;
+using DalvoniaSharedLib;
 using Xunit;
 
 namespace Dalvonia.Tests
@@ -69,6 +75,186 @@ namespace Dalvonia.Tests
             Assert.Contains("Create first Instance", sText);
             Assert.DoesNotContain("SysTray created with window handle", ReadShared(Path.Combine(sData, "Logs", "MainLog.txt")));
             Delete(sData);
+        }
+
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>
+        /// A running copy in this process: DalvoniaGUI.init as Main runs it, then the engine and tray
+        /// (JobTests.WithEngine); the command line a second copy hands over goes to ExecuteAction.
+        /// The statics init and the commands set are put back afterwards.
+        /// </summary>
+        static void Running(Action<SysTrayApp, string, string> oAction)
+        {
+            Settings oSettings = CoreTestData.Use();
+            string[] aStatics = { "_settingsObj", "_CommandLine", "OriginalArgs", "_DelayStartTimer", "_bDelayBackupStart", "IsAccessCheckSuccess" };
+            object[] aKept = Array.ConvertAll(aStatics, s => typeof(DalvoniaGUI).GetField(s, ANY).GetValue(null));
+            GenieLog.Logger oKeptLog = DalvoniaGUI._GUI.GUIlogger;
+            Settings.KittingVars oKitting = oSettings._kittingVars;
+            Assert.Equal(DalvoniaErrorCodes.SUCCESS, typeof(DalvoniaGUI).GetMethod("init", ANY).Invoke(DalvoniaGUI._GUI, new object[] { new string[0] }));
+            try
+            {
+                JobTests.WithEngine(oAction);
+            }
+            finally
+            {
+                System.Timers.Timer oTimer = (System.Timers.Timer)typeof(DalvoniaGUI).GetField("_DelayStartTimer", ANY).GetValue(null);
+                if (oTimer != null && oTimer != aKept[3])
+                    oTimer.Dispose();
+                for (int i = 0; i < aStatics.Length; i++)
+                    typeof(DalvoniaGUI).GetField(aStatics[i], ANY).SetValue(null, aKept[i]);
+                DalvoniaGUI._GUI.GUIlogger = oKeptLog;
+                oSettings._kittingVars = oKitting;
+            }
+        }
+
+        static bool PumpUntil(Func<bool> bDone, int nSeconds = 10)
+        {
+            Stopwatch oClock = Stopwatch.StartNew();
+            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return bDone();
+        }
+
+        [Fact]
+        public void Backup_handed_to_the_running_copy_starts_a_pass_that_backs_up_a_new_file()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                string sNew = Path.Combine(sDocs, "plan.txt");
+                File.WriteAllText(sNew, "plan");
+
+                DalvoniaGUI.ExecuteAction("-Backup");
+
+                Assert.True(PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+                Assert.Equal("plan", File.ReadAllText(DalvoniaBackupManager.StorePath(sStore, sNew)));
+            });
+        }
+
+        [Fact]
+        public void Stop_handed_to_the_running_copy_aborts_and_shows_cancelled_and_it_keeps_running()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                DalvoniaGUI.ExecuteAction("-Stop");
+
+                Assert.Equal(BackupProgressState.BackupCancelled, DalvoniaGUI._lastBackupStatus.ProgressState);
+                Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+                Assert.NotNull(DalvoniaGUI.sysTray);
+            });
+        }
+
+        [Fact]
+        public void Start_and_end_throttle_are_saved_for_the_next_start()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                try
+                {
+                    DalvoniaGUI.ExecuteAction("-StartThrottle");
+                    Assert.True(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
+
+                    DalvoniaGUI.ExecuteAction("-EndThrottle");
+                    Assert.False(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
+                }
+                finally
+                {
+                    oSettings._Configurations.IsThrottleEnabledNow = false;
+                    oSettings.SaveConfig();
+                }
+            });
+        }
+
+        [Fact]
+        public void GetStatus_writes_the_status_xml_to_the_kitting_status_file()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                Assert.True(PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1));
+                Settings.GetInstance()._kittingVars = new Settings.KittingVars { EnableStatus = true, StatusFilePath = Path.Combine(sStore, "status.xml") };
+
+                DalvoniaGUI.ExecuteAction("-GetStatus");
+
+                XmlDocument oStatus = new XmlDocument();
+                oStatus.Load(Path.Combine(sStore, "status.xml"));
+                Assert.Equal("1", oStatus.SelectSingleNode("/root/response/total_backedup_count").InnerText);
+            });
+        }
+
+        [Fact]
+        public void Delay_arms_the_delayed_start_timer_whose_start_restarts_the_engine()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                DalvoniaGUI.ExecuteAction("-Delay");
+
+                System.Timers.Timer oTimer = (System.Timers.Timer)typeof(DalvoniaGUI).GetField("_DelayStartTimer", ANY).GetValue(null);
+                Assert.True(DalvoniaGUI.IsDelayBackup());
+                Assert.True(oTimer.Enabled);
+                Assert.Equal(Settings.GetInstance()._Configurations.DelayStartMinutes * 60 * 1000, oTimer.Interval);
+
+                // Its start (as when the time is up) restarts the engine and disarms the timer.
+                DalvoniaGUI.ForceDelayStartNow();
+
+                Assert.False(DalvoniaGUI.IsDelayBackup());
+                Assert.False(oTimer.Enabled);
+                Assert.True(PumpUntil(() => DalvoniaGUI.oBackupManager.IsBackupInitialized() && DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
+            });
+        }
+
+        [Fact]
+        public void PassCheck_keeps_the_passcode_gates_answer_for_the_exit_code()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                oSettings._Configurations.EnablePassCode = true;
+                oSettings._Configurations.PassCode = "1357";
+                oSettings.SaveConfig();
+                oSettings._Configurations.EnablePassCode = false;
+                try
+                {
+                    // The copy reads the saved passcode setting before it asks.
+                    using (AccessTests.User oUser = new AccessTests.User("1357"))
+                    {
+                        DalvoniaGUI.ExecuteAction("-PassCheck");
+                        Assert.Equal(1, oUser.DialogsShown);
+                    }
+                    Assert.True(DalvoniaGUI.IsAccessCheckSuccess);
+                }
+                finally
+                {
+                    Dalvonia.PIN.ClientAccess.Instance().ResetAccessRights();
+                    oSettings._Configurations.EnablePassCode = false;
+                    oSettings.SaveConfig();
+                }
+            });
+        }
+
+        [Fact]
+        public void SD_opens_the_deleted_files_link_of_the_first_entry_of_its_xml()
+        {
+            JobTests.KeepingActivation(() => Running((oTray, sDocs, sStore) =>
+            {
+                new MachineInfo { MachineGUID = "m-" + Guid.NewGuid().ToString("N") }.vSaveMachineInfo();
+                string sXml = Path.Combine(sStore, "deleted.xml");
+                File.WriteAllText(sXml, "<Root><Deletions><File>C:\\Docs\\old.txt</File><File>C:\\Docs\\other.txt</File></Deletions></Root>");
+                string sLog = Path.Combine(Settings.GetInstance()._DalvoniaPaths.LogsFolder, "MainLog.txt");
+                long nStart = new FileInfo(sLog).Length;
+
+                DalvoniaGUI.ExecuteAction("-SD \"" + sXml + "\"");
+
+                string sText = ReadShared(sLog).Substring((int)nStart);
+                Assert.Contains("File path (Show Deleted): C/Docs/old.txt", sText);
+                Assert.Contains("File Hash U64 (string): " + Platforms.Platform.ComputeHashEx("C/Docs/old.txt"), sText);
+                // The link is built and opened; with no browser here, opening it fails and the request stays.
+                Assert.Contains("Exception while Showing deleted files", sText);
+                Assert.True(File.Exists(sXml));
+            }));
         }
 
         private static string NewDataFolder()

@@ -39,7 +39,7 @@ namespace Dalvonia
         public int ScheduleStartTime = -1;
         public int ScheduleEndTime = -1;
         public int ScheduleDays = 127;
-        public int DelayStartMinutes = 0;
+        public int DelayStartMinutes = 5;
         public bool ThrottleEnabled = false;
         public bool EnableTimedThrottling = false;
         public bool IsThrottleEnabledNow = false;
