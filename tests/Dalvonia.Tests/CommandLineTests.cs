@@ -91,6 +91,8 @@ namespace Dalvonia.Tests
             object[] aKept = Array.ConvertAll(aStatics, s => typeof(DalvoniaGUI).GetField(s, ANY).GetValue(null));
             GenieLog.Logger oKeptLog = DalvoniaGUI._GUI.GUIlogger;
             Settings.KittingVars oKitting = oSettings._kittingVars;
+            string sConfig = oSettings._DalvoniaPaths.ConfigPath;
+            byte[] aConfig = File.Exists(sConfig) ? File.ReadAllBytes(sConfig) : null;
             Assert.Equal(DalvoniaErrorCodes.SUCCESS, typeof(DalvoniaGUI).GetMethod("init", ANY).Invoke(DalvoniaGUI._GUI, new object[] { new string[0] }));
             try
             {
@@ -105,6 +107,10 @@ namespace Dalvonia.Tests
                     typeof(DalvoniaGUI).GetField(aStatics[i], ANY).SetValue(null, aKept[i]);
                 DalvoniaGUI._GUI.GUIlogger = oKeptLog;
                 oSettings._kittingVars = oKitting;
+                if (aConfig == null)
+                    File.Delete(sConfig);
+                else
+                    File.WriteAllBytes(sConfig, aConfig);
             }
         }
 
@@ -152,20 +158,11 @@ namespace Dalvonia.Tests
         {
             Running((oTray, sDocs, sStore) =>
             {
-                Settings oSettings = Settings.GetInstance();
-                try
-                {
-                    DalvoniaGUI.ExecuteAction("-StartThrottle");
-                    Assert.True(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
+                DalvoniaGUI.ExecuteAction("-StartThrottle");
+                Assert.True(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
 
-                    DalvoniaGUI.ExecuteAction("-EndThrottle");
-                    Assert.False(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
-                }
-                finally
-                {
-                    oSettings._Configurations.IsThrottleEnabledNow = false;
-                    oSettings.SaveConfig();
-                }
+                DalvoniaGUI.ExecuteAction("-EndThrottle");
+                Assert.False(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
             });
         }
 
