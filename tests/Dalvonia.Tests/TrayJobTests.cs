@@ -70,7 +70,7 @@ namespace Dalvonia.Tests
         /// not started, no passcode; afterwards the windows the jobs opened are closed and the
         /// settings (in memory and the config file), the state and the statics are put back.
         /// </summary>
-        static void WithTray(Action<SysTrayApp> oAction, bool bTestMenu = false)
+        internal static void WithTray(Action<SysTrayApp> oAction, bool bTestMenu = false)
         {
             Settings oSettings = CoreTestData.Use();
             Action oRestoreConfig = Keep(oSettings._Configurations);
