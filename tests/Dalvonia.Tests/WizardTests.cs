@@ -41,9 +41,12 @@ namespace Dalvonia.Tests
             return bDone();
         }
 
+        /// <summary>The page the dashboard shows once its slide has ended (a slide's end loads the page then current).</summary>
         static string PageOf(MainSmall oForm)
         {
-            return Get<object>(oForm, "_CurrentPage").ToString();
+            object oPage = Get<object>(oForm, "_CurrentPage");
+            Panel oPanel = (Panel)typeof(MainSmall).GetMethod("GetPage", ANY).Invoke(oForm, new[] { oPage });
+            return oPanel.Left == 0 ? oPage.ToString() : "sliding";
         }
 
         /// <summary>Clicks the button; a timer closes every other window that opens meanwhile and keeps its text.</summary>
@@ -56,7 +59,8 @@ namespace Dalvonia.Tests
                 {
                     foreach (Form oOpen in Application.OpenForms.Cast<Form>().ToList())
                     {
-                        if (oOpen != oForm && oOpen.Visible && !(oOpen is SysTrayApp))
+                        // The tray's window and its balloon (Start backup says it protects) are not the wizard's.
+                        if (oOpen != oForm && oOpen.Visible && !(oOpen is SysTrayApp) && oOpen.GetType().Name != "BalloonWindow")
                         {
                             FieldInfo oText = oOpen.GetType().GetField("msgbox_text", ANY);
                             lstShown.Add(oText != null ? (string)oText.GetValue(oOpen) : oOpen.Text);
@@ -151,9 +155,12 @@ namespace Dalvonia.Tests
                     Get<TextBox>(oForm, "txtSignupPassword").Text = "secret-1";
                     Get<TextBox>(oForm, "txtSignupConfirmPassword").Text = "secret-1";
                     Get<CheckBox>(oForm, "ckbAcceptLicense").Checked = true;
-                    Assert.Empty(Press(oForm, "btnCreateAccount", () => PageOf(oForm) == "PanelDataSelection" && Get<Genie_ShellTreeList>(oForm, "Genie_ShellTreeList1") != null));
+                    // Next is offered once the page has loaded its selection.
+                    Button btnNext = Get<Button>(oForm, "btnDataSelectionNext");
+                    Assert.Empty(Press(oForm, "btnCreateAccount", () => PageOf(oForm) == "PanelDataSelection" && Get<Genie_ShellTreeList>(oForm, "Genie_ShellTreeList1") != null && btnNext.Enabled));
 
                     CheckInShellTree(oForm, sDocs);
+                    Assert.True(PumpUntil(() => btnNext.Enabled));
                     Assert.Empty(Press(oForm, "btnDataSelectionNext", () => PageOf(oForm) == "PanelSecurity"));
                     Assert.Equal("PanelSecurity", PageOf(oForm));
 
