@@ -131,14 +131,19 @@ namespace Dalvonia.Tests
             File.WriteAllText(Path.Combine(sDocs, "letter.txt"), "dear");
             Settings oSettings = CoreTestData.Use();
             Settings.DalvoniaPaths p = oSettings._DalvoniaPaths;
-            string[] aWritten = { p.DataSelectionPath, p.DataXMLPath, p.PolicyXMLPath, Path.Combine(p.JobFolder, "QueueGUI.xml") };
+            // A first start has no selection, policy or engine files yet; those of other tests are put back afterwards.
+            string[] aWritten = { p.DataSelectionPath, p.DataXMLPath, p.PolicyXMLPath, p.DBPath, Path.Combine(p.JobFolder, "QueueGUI.xml"),
+                Path.Combine(p.JobFolder, "PendingFiles.xml"), Path.Combine(p.JobFolder, "FailedFiles.xml") };
             byte[][] aKept = aWritten.Select(s => File.Exists(s) ? File.ReadAllBytes(s) : null).ToArray();
+            foreach (string sFile in aWritten)
+                File.Delete(sFile);
             try
             {
                 JobTests.KeepingActivation(() => TrayJobTests.WithTray(oTray => AfterFlags(() =>
                 {
                     oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
                     oSettings._Configurations.EnableAutoExclude = false;
+                    oSettings._Configurations.EnableBackupInterval = true;
                     oSettings.SetState(Settings.ActivationState.InitState);
 
                     oTray.OpenDashExt(MainSmall.ViewModes.ModeWelcome);
