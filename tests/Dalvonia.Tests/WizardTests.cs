@@ -195,5 +195,31 @@ namespace Dalvonia.Tests
                 Directory.Delete(sRoot, true);
             }
         }
+
+        [Fact]
+        public void Sign_up_with_passwords_that_differ_says_so_and_makes_no_account()
+        {
+            string sEmail = "wizard-" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.org";
+            JobTests.KeepingActivation(() => TrayJobTests.WithTray(oTray =>
+            {
+                oTray.OpenDashExt(MainSmall.ViewModes.ModeAuthenitcation);
+                MainSmall oForm = Get<MainSmall>(typeof(DalvoniaGUI), "_MainUI");
+                Assert.Empty(Press(oForm, "btnSignUp", () => PageOf(oForm) == "PanelCreateAccount"));
+                Get<TextBox>(oForm, "txtSignupFullName").Text = "Wizard Walker";
+                Get<TextBox>(oForm, "txtSignupEmail").Text = sEmail;
+                Get<TextBox>(oForm, "txtSignupPassword").Text = "secret-1";
+                Get<TextBox>(oForm, "txtSignupConfirmPassword").Text = "secret-2";
+                Get<CheckBox>(oForm, "ckbAcceptLicense").Checked = true;
+
+                // The message box is modal: the click returns once the timer has closed it.
+                List<string> lstShown = Press(oForm, "btnCreateAccount", () => true);
+
+                Assert.Equal(new[] { GHelper.GetResourceString("lblSignupConfirmPassword", true) }, lstShown);
+                Assert.Equal("PanelCreateAccount", PageOf(oForm));
+                MachineInfo oInfo = new MachineInfo();
+                oInfo.bloadMachineInfoFromDisk();
+                Assert.NotEqual(sEmail, oInfo.AccountEmail);
+            }));
+        }
     }
 }
