@@ -13,8 +13,19 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 results="$(mktemp -d)/results.xml"
 export MONO_IOMAP=all
 set +e
-xvfb-run -a mono "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -xml "$results"
-code=$?
+# Mono's libgdiplus can crash or hang while the finished runner frees its fonts at exit: once the
+# results are written the runner gets 30 s to end, and the results decide.
+setsid xvfb-run -a mono "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -xml "$results" &
+runner_pid=$!
+grace=30
+while kill -0 "$runner_pid" 2>/dev/null; do
+    if [ -s "$results" ]; then
+        grace=$((grace - 1))
+        if [ "$grace" -le 0 ]; then kill -9 -- "-$runner_pid" 2>/dev/null; fi
+    fi
+    sleep 1
+done
+wait "$runner_pid"
 set -e
 python3 - "$results" <<'PY'
 import sys, xml.etree.ElementTree as ET
@@ -25,5 +36,5 @@ except Exception:
 passed = sum(int(a.get("passed", 0)) for a in asm)
 failed = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in asm)
 print("%d passed, %d failed" % (passed, failed))
+sys.exit(0 if asm and failed == 0 else 1)
 PY
-exit $code
