@@ -69,11 +69,11 @@ namespace Dalvonia.Tests
                 Stop(oFirst);
                 Assert.True(bExited, "the copy started with -Stop kept running");
             }
-            string sText = ReadShared(sGuiLog);
+            string sText = StartTests.ReadShared(sGuiLog);
             sText = sText.Length > nStart ? sText.Substring((int)nStart) : sText;
             // It was the first copy (nothing to hand over to) and ended before its tray was made.
             Assert.Contains("Create first Instance", sText);
-            Assert.DoesNotContain("SysTray created with window handle", ReadShared(Path.Combine(sData, "Logs", "MainLog.txt")));
+            Assert.DoesNotContain("SysTray created with window handle", StartTests.ReadShared(Path.Combine(sData, "Logs", "MainLog.txt")));
             Delete(sData);
         }
 
@@ -114,17 +114,6 @@ namespace Dalvonia.Tests
             }
         }
 
-        static bool PumpUntil(Func<bool> bDone, int nSeconds = 10)
-        {
-            Stopwatch oClock = Stopwatch.StartNew();
-            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return bDone();
-        }
-
         [Fact]
         public void Backup_handed_to_the_running_copy_starts_a_pass_that_backs_up_a_new_file()
         {
@@ -135,7 +124,7 @@ namespace Dalvonia.Tests
 
                 DalvoniaGUI.ExecuteAction("-Backup");
 
-                Assert.True(PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+                Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
                 Assert.Equal("plan", File.ReadAllText(DalvoniaBackupManager.StorePath(sStore, sNew)));
             });
         }
@@ -171,7 +160,7 @@ namespace Dalvonia.Tests
         {
             Running((oTray, sDocs, sStore) =>
             {
-                Assert.True(PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1));
+                Assert.True(JobTests.PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1));
                 Settings.GetInstance()._kittingVars = new Settings.KittingVars { EnableStatus = true, StatusFilePath = Path.Combine(sStore, "status.xml") };
 
                 DalvoniaGUI.ExecuteAction("-GetStatus");
@@ -199,7 +188,7 @@ namespace Dalvonia.Tests
 
                 Assert.False(DalvoniaGUI.IsDelayBackup());
                 Assert.False(oTimer.Enabled);
-                Assert.True(PumpUntil(() => DalvoniaGUI.oBackupManager.IsBackupInitialized() && DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
+                Assert.True(JobTests.PumpUntil(() => DalvoniaGUI.oBackupManager.IsBackupInitialized() && DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
             });
         }
 
@@ -245,7 +234,7 @@ namespace Dalvonia.Tests
 
                 DalvoniaGUI.ExecuteAction("-SD \"" + sXml + "\"");
 
-                string sText = ReadShared(sLog).Substring((int)nStart);
+                string sText = StartTests.ReadShared(sLog).Substring((int)nStart);
                 Assert.Contains("File path (Show Deleted): C/Docs/old.txt", sText);
                 Assert.Contains("File Hash U64 (string): " + Platforms.Platform.ComputeHashEx("C/Docs/old.txt"), sText);
                 // The link is built and opened; with no browser here, opening it fails and the request stays.
@@ -286,7 +275,7 @@ namespace Dalvonia.Tests
             string sText = string.Empty;
             while (oClock.Elapsed < TimeSpan.FromSeconds(25) && !oProgram.HasExited)
             {
-                sText = ReadShared(sLog);
+                sText = StartTests.ReadShared(sLog);
                 if (Array.TrueForAll(asTexts, s => sText.Contains(s)))
                     break;
                 Thread.Sleep(200);
@@ -309,20 +298,6 @@ namespace Dalvonia.Tests
             }
             catch (IOException)
             {
-            }
-        }
-
-        private static string ReadShared(string sPath)
-        {
-            try
-            {
-                using (FileStream oStream = new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
-                using (StreamReader oReader = new StreamReader(oStream))
-                    return oReader.ReadToEnd();
-            }
-            catch (IOException)
-            {
-                return string.Empty;
             }
         }
     }

@@ -43,7 +43,7 @@ namespace Dalvonia.Tests
             return oForm;
         }
 
-        static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
+        internal static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
         {
             Stopwatch oClock = Stopwatch.StartNew();
             while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))

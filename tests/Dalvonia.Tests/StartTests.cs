@@ -66,7 +66,7 @@ namespace Dalvonia.Tests
             }
         }
 
-        private static string ReadShared(string sPath)
+        internal static string ReadShared(string sPath)
         {
             try
             {

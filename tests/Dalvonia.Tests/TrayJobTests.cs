@@ -31,17 +31,6 @@ namespace Dalvonia.Tests
             t.GetField(sName, ANY).SetValue(null, oValue);
         }
 
-        static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
-        {
-            Stopwatch oClock = Stopwatch.StartNew();
-            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return bDone();
-        }
-
         /// <summary>The handlers DalvoniaGUI.Main puts on its events (added, or taken off again).</summary>
         static void WireAsMain(bool bAdd)
         {
@@ -281,7 +270,7 @@ namespace Dalvonia.Tests
                 Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
                 OpenMenu(oTray);
                 Item(oTray, S("TRAY_MENU_OPEN_DALVONIA")).PerformClick();
-                Assert.True(PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
+                Assert.True(JobTests.PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
                 MainSmall oDashboard = Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI");
                 Assert.Equal("PanelDashboard ModeDashboard", PageOf(oDashboard));
 
@@ -309,16 +298,16 @@ namespace Dalvonia.Tests
 
                 Item(oTray, S("TRAY_MENU_SYNC")).PerformClick();
                 // The balloon says it is done; the flags (no update) and the details (5 GB) are applied.
-                Assert.True(PumpUntil(() => OpenForm(S("IDS_SYNC_SUCCESS")) != null));
+                Assert.True(JobTests.PumpUntil(() => OpenForm(S("IDS_SYNC_SUCCESS")) != null));
                 Assert.Equal(Configurations.UpdateLevel.NONE, oSettings._Configurations.updateLevel);
                 Assert.Contains(string.Format(S("IDS_TRAY_MENU_USED_SPACE"), GHelper.SizeFormat(0), GHelper.SizeFormat(5UL << 30)) + " (off)", OpenMenu(oTray));
 
-                Assert.True(PumpUntil(() => !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
+                Assert.True(JobTests.PumpUntil(() => !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
                 Item(oTray, S("IDS_TRAY_CHECK_UPDATE")).PerformClick();
                 Form oMessage = null;
-                Assert.True(PumpUntil(() => (oMessage = OpenForm(S("IDS_MSG_DALVONIA_UPTODATE"))) != null));
+                Assert.True(JobTests.PumpUntil(() => (oMessage = OpenForm(S("IDS_MSG_DALVONIA_UPTODATE"))) != null));
                 oMessage.BeginInvoke((MethodInvoker)oMessage.Close);
-                Assert.True(PumpUntil(() => OpenForm(S("IDS_MSG_DALVONIA_UPTODATE")) == null && !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
+                Assert.True(JobTests.PumpUntil(() => OpenForm(S("IDS_MSG_DALVONIA_UPTODATE")) == null && !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
             }));
         }
 
@@ -389,12 +378,12 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.LastTrialExpiredPopupShown = DateTime.UtcNow.AddDays(-4);
                 oSettings.SetState(Settings.ActivationState.FullyActivated);
                 // The status loop makes the 15-minute timer for a trial.
-                Assert.True(PumpUntil(() => Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired") != null, 5));
+                Assert.True(JobTests.PumpUntil(() => Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired") != null, 5));
                 Assert.Equal(15 * 60 * 1000, Field<System.Timers.Timer>(typeof(SysTrayApp), "_CheckTrialExpired").Interval);
 
                 // Its tick, on a pool thread as the timer's.
                 ThreadPool.QueueUserWorkItem(o => typeof(SysTrayApp).GetMethod("OnTrialExpiredTimeElapsed", ANY).Invoke(oTray, new object[] { null, null }));
-                Assert.True(PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
+                Assert.True(JobTests.PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
                 DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");
                 Assert.Equal(DalvoniaToast.Modes.TrialExpired, oToast.GetCurrentMode());
                 Assert.Equal(string.Format(GHelper.GetResourceString("IDS_TRIAL_WILL_EXPIRE", true), 5), oToast.Controls.Find("lblInfo", true)[0].Text);
@@ -418,8 +407,8 @@ namespace Dalvonia.Tests
                 Assert.EndsWith(GHelper.GetResourceString("IDS_CLICK_TO_CONFIGURE", true), lnkConfigure.Text);
 
                 typeof(LinkLabel).GetMethod("OnLinkClicked", ANY).Invoke(lnkConfigure, new object[] { new LinkLabelLinkClickedEventArgs(lnkConfigure.Links[0]) });
-                Assert.True(PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
-                Assert.True(PumpUntil(() => !oToast.Visible));
+                Assert.True(JobTests.PumpUntil(() => Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI") != null && Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI").Visible));
+                Assert.True(JobTests.PumpUntil(() => !oToast.Visible));
                 // No activation answer it knows: the page the state gives.
                 Assert.Equal("PanelDashboard ModeDashboard", PageOf(Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI")));
                 Assert.True(oSettings._Configurations.ShowNoConfigToast);
@@ -440,7 +429,7 @@ namespace Dalvonia.Tests
 
                 // The delay ends (on a pool thread, as the timer's).
                 ThreadPool.QueueUserWorkItem(o => typeof(DalvoniaGUI).GetMethod("_DelayNotificationTimer_Elapsed", ANY).Invoke(null, new object[] { oDelay, null }));
-                Assert.True(PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
+                Assert.True(JobTests.PumpUntil(() => Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI") != null && Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI").Visible));
                 DalvoniaToast oToast = Field<DalvoniaToast>(typeof(DalvoniaGUI), "_ToastUI");
                 Assert.Equal(DalvoniaToast.Modes.ColdQuotaExceeded, oToast.GetCurrentMode());
                 Assert.Equal(GHelper.GetResourceString("IDS_QUOTA_EXCEEDED", true), oToast.Controls.Find("lblInfo", true)[0].Text);

@@ -30,17 +30,6 @@ namespace Dalvonia.Tests
             return (T)t.GetField(sName, ANY).GetValue(oFrom is Type ? null : oFrom);
         }
 
-        static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
-        {
-            Stopwatch oClock = Stopwatch.StartNew();
-            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return bDone();
-        }
-
         /// <summary>The page the dashboard shows once its slide has ended (a slide's end loads the page then current).</summary>
         static string PageOf(MainSmall oForm)
         {
@@ -71,7 +60,7 @@ namespace Dalvonia.Tests
                 oTimer.Start();
                 // A button that is a picture or panel takes the click its mouse gives.
                 typeof(Control).GetMethod("OnClick", ANY).Invoke(Get<Control>(oForm, sButton), new object[] { EventArgs.Empty });
-                PumpUntil(bDone);
+                JobTests.PumpUntil(bDone);
             }
             return lstShown;
         }
@@ -116,7 +105,7 @@ namespace Dalvonia.Tests
             }
             finally
             {
-                PumpUntil(() => nFetched > 0);
+                JobTests.PumpUntil(() => nFetched > 0);
                 oAccount._actionComplete -= oCount;
                 oStopEngine();
             }
@@ -165,7 +154,7 @@ namespace Dalvonia.Tests
                     Assert.Empty(Press(oForm, "btnCreateAccount", () => PageOf(oForm) == "PanelDataSelection" && Get<Genie_ShellTreeList>(oForm, "Genie_ShellTreeList1") != null && btnNext.Enabled));
 
                     CheckInShellTree(oForm, sDocs);
-                    Assert.True(PumpUntil(() => btnNext.Enabled));
+                    Assert.True(JobTests.PumpUntil(() => btnNext.Enabled));
                     Assert.Empty(Press(oForm, "btnDataSelectionNext", () => PageOf(oForm) == "PanelSecurity"));
                     Assert.Equal("PanelSecurity", PageOf(oForm));
 
@@ -178,7 +167,7 @@ namespace Dalvonia.Tests
                     Assert.Equal(Settings.ActivationState.FullyActivated, oSettings._State);
                     Assert.Contains("path=\"" + sDocs + "\" selected=\"true\"", File.ReadAllText(p.DataSelectionPath));
                     string sLetter = DalvoniaBackupManager.StorePath(oSettings.BackupDestinationFolder, Path.Combine(sDocs, "letter.txt"));
-                    Assert.True(PumpUntil(() => File.Exists(sLetter), 10));
+                    Assert.True(JobTests.PumpUntil(() => File.Exists(sLetter), 10));
                     Assert.Equal("dear", File.ReadAllText(sLetter));
                 }, () => DalvoniaGUI.oBackupManager.vAbortbackup(true))));
             }
