@@ -209,16 +209,8 @@ namespace Dalvonia.Forms
                 ddlThrottlingEndAMPM.Enabled = false;
             }
 
-            // Mono's X11 driver has no power status (NotImplementedException): no battery is shown.
-            BatteryChargeStatus eBattery = BatteryChargeStatus.NoSystemBattery;
-            try
-            {
-                eBattery = SystemInformation.PowerStatus.BatteryChargeStatus;
-            }
-            catch (NotImplementedException)
-            {
-            }
-            if (eBattery == BatteryChargeStatus.NoSystemBattery)
+            // Mono has no power status (it throws there): no battery is shown, as the tray does.
+            if (Platforms.Platform.IsNixRunning() || SystemInformation.PowerStatus.BatteryChargeStatus == BatteryChargeStatus.NoSystemBattery)
             {
                 ckbEnableBatteryMode.Visible = false;
                 lblBatteryModeDesc.Visible = false;
