@@ -323,77 +323,6 @@ __attribute__((constructor)) static void on_load(void)
     start_copydata_listener();
 }
 
-/* XScreenSaverInfo of libXss, declared here so no X headers are needed to build. */
-typedef struct
-{
-    unsigned long window;
-    int state;
-    int kind;
-    unsigned long til_or_since;
-    unsigned long idle;
-    unsigned long eventMask;
-} XssInfo;
-
-/* Milliseconds since the display's last keyboard or mouse input, or -1 without a display or libXss. */
-static long x_idle_ms(void)
-{
-    static void *x11, *xss;
-    void *(*open_display)(const char *);
-    int (*close_display)(void *);
-    unsigned long (*root_window)(void *);
-    int (*query_ext)(void *, int *, int *);
-    XssInfo *(*alloc_info)(void);
-    int (*query_info)(void *, unsigned long, XssInfo *);
-    int (*x_free)(void *);
-    void *dpy;
-    XssInfo *info;
-    int ev, er;
-    long idle = -1;
-
-    if (!getenv("DISPLAY"))
-        return -1;
-    if (!x11)
-        x11 = dlopen("libX11.so.6", RTLD_LAZY);
-    if (!xss)
-        xss = dlopen("libXss.so.1", RTLD_LAZY);
-    if (!x11 || !xss)
-        return -1;
-    open_display = (void *(*)(const char *))dlsym(x11, "XOpenDisplay");
-    close_display = (int (*)(void *))dlsym(x11, "XCloseDisplay");
-    root_window = (unsigned long (*)(void *))dlsym(x11, "XDefaultRootWindow");
-    x_free = (int (*)(void *))dlsym(x11, "XFree");
-    query_ext = (int (*)(void *, int *, int *))dlsym(xss, "XScreenSaverQueryExtension");
-    alloc_info = (XssInfo *(*)(void))dlsym(xss, "XScreenSaverAllocInfo");
-    query_info = (int (*)(void *, unsigned long, XssInfo *))dlsym(xss, "XScreenSaverQueryInfo");
-    if (!open_display || !close_display || !root_window || !x_free || !query_ext || !alloc_info || !query_info)
-        return -1;
-    if (!(dpy = open_display(NULL)))
-        return -1;
-    if (query_ext(dpy, &ev, &er) && (info = alloc_info()))
-    {
-        if (query_info(dpy, root_window(dpy), info))
-            idle = (long)info->idle;
-        x_free(info);
-    }
-    close_display(dpy);
-    return idle;
-}
-
-/*
- * dwTime is the tick count of the last input: now minus the display's idle time. Without a display
- * no input reaches this session, so it is the tick at which this library was loaded.
- */
-int GetLastInputInfo(LASTINPUTINFO *plii)
-{
-    long idle;
-
-    if (!plii || plii->cbSize != sizeof(LASTINPUTINFO))
-        return 0;
-    idle = x_idle_ms();
-    plii->dwTime = idle < 0 ? s_loadTick : tick_count() - (uint32_t)idle;
-    return 1;
-}
-
 /* ---- user32: window messages between programs ------------------------------------------------- */
 
 /*
@@ -782,6 +711,69 @@ static void start_copydata_listener(void)
         return;
     }
     pthread_detach(thread);
+}
+
+/* ---- user32: last input (on the libX11 of the section above) ---------------------------------- */
+
+/* XScreenSaverInfo of libXss, declared here so no X headers are needed to build. */
+typedef struct
+{
+    unsigned long window;
+    int state;
+    int kind;
+    unsigned long til_or_since;
+    unsigned long idle;
+    unsigned long eventMask;
+} XssInfo;
+
+/* Milliseconds since the display's last keyboard or mouse input, or -1 without a display or libXss. */
+static long x_idle_ms(void)
+{
+    static void *xss;
+    int (*query_ext)(void *, int *, int *);
+    XssInfo *(*alloc_info)(void);
+    int (*query_info)(void *, XID, XssInfo *);
+    void *dpy;
+    XssInfo *info;
+    int ev, er;
+    long idle = -1;
+
+    if (!getenv("DISPLAY") || !load_x11())
+        return -1;
+    if (!xss)
+        xss = dlopen("libXss.so.1", RTLD_LAZY);
+    if (!xss)
+        return -1;
+    query_ext = (int (*)(void *, int *, int *))dlsym(xss, "XScreenSaverQueryExtension");
+    alloc_info = (XssInfo *(*)(void))dlsym(xss, "XScreenSaverAllocInfo");
+    query_info = (int (*)(void *, XID, XssInfo *))dlsym(xss, "XScreenSaverQueryInfo");
+    if (!query_ext || !alloc_info || !query_info)
+        return -1;
+    if (!(dpy = X.OpenDisplay(NULL)))
+        return -1;
+    if (query_ext(dpy, &ev, &er) && (info = alloc_info()))
+    {
+        if (query_info(dpy, X.DefaultRootWindow(dpy), info))
+            idle = (long)info->idle;
+        X.Free(info);
+    }
+    X.CloseDisplay(dpy);
+    return idle;
+}
+
+/*
+ * dwTime is the tick count of the last input: now minus the display's idle time. Without a display
+ * no input reaches this session, so it is the tick at which this library was loaded.
+ */
+int GetLastInputInfo(LASTINPUTINFO *plii)
+{
+    long idle;
+
+    if (!plii || plii->cbSize != sizeof(LASTINPUTINFO))
+        return 0;
+    idle = x_idle_ms();
+    plii->dwTime = idle < 0 ? s_loadTick : tick_count() - (uint32_t)idle;
+    return 1;
 }
 
 /* ---- advapi32 --------------------------------------------------------------------------------- */
