@@ -6,7 +6,7 @@
  *   SHCore.dll    SetProcessDpiAwareness, GetProcessDpiAwareness
  *   advapi32.dll  SetNamedSecurityInfoW, ConvertStringSidToSid
  *   dwmapi.dll    DwmExtendFrameIntoClientArea, DwmSetWindowAttribute
- * Built with gcc into libwinapi.so beside Dalvonia.dll; the <dllmap> lines of 003_Dalvonia/App.config
+ * Built with gcc into libwinapi.so beside Dalvonia.exe; the <dllmap> lines of 003_Dalvonia/App.config
  * send the DLL names there under mono.
  *
  * Shapes follow the C# declarations as mono marshals them on Linux: LPWStr and CharSet.Unicode strings
