@@ -130,7 +130,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Stop_handed_to_the_running_copy_aborts_and_shows_cancelled_and_it_keeps_running()
+        public void Stop_handed_to_the_running_copy_aborts_and_shows_cancelled_and_run_now_starts_it_again()
         {
             Running((oTray, sDocs, sStore) =>
             {
@@ -139,6 +139,11 @@ namespace Dalvonia.Tests
                 Assert.Equal(BackupProgressState.BackupCancelled, DalvoniaGUI._lastBackupStatus.ProgressState);
                 Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
                 Assert.NotNull(DalvoniaGUI.sysTray);
+
+                string sNew = Path.Combine(sDocs, "after.txt");
+                File.WriteAllText(sNew, "after");
+                oTray.OnRunNow(oTray, EventArgs.Empty);
+                Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
             });
         }
 

@@ -112,9 +112,15 @@ namespace DalvoniaSharedLib
                 m_evtInitialized.WaitOne();
         }
 
-        /// <summary>Runs a pass now instead of waiting for the backup interval.</summary>
+        /// <summary>
+        /// Runs a pass now instead of waiting for the backup interval; an engine that was stopped
+        /// (aborted, or ended by an error) is started again for it.
+        /// </summary>
         public void vStartBackupNow()
         {
+            Thread oWorker = m_oWorker;
+            if (oWorker == null || !oWorker.IsAlive)
+                vStartBackup(m_eScanType, true);
             m_bRunNow = true;
             m_evtWake.Set();
         }
