@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -152,6 +153,37 @@ namespace Dalvonia.Tests
             {
                 using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(RUN_ONCE, true))
                     oKey.DeleteValue("Cloud Update", false);
+            }
+        }
+    }
+
+    public class MigratorTests
+    {
+        [Fact]
+        public void Hash_fix_list_gives_drive_and_network_paths_and_marks_the_fix_done()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sDB = oSettings._DalvoniaPaths.DBPath;
+            byte[] aDB = File.Exists(sDB) ? File.ReadAllBytes(sDB) : null;
+            string sList = Path.Combine(oSettings._DalvoniaPaths.JobFolder, "fix.csv");
+            File.WriteAllLines(sList, new[] { "C/Docs/a.txt", "", "nas/share/b.txt" }
+                .Select(s => s.Length == 0 ? s : Convert.ToBase64String(Encoding.UTF8.GetBytes(s))));
+            try
+            {
+                new Dalvonia.Migrator.MigrateGlacier().parseCSV(sList);
+
+                string sIndex = File.ReadAllText(sDB);
+                Assert.Contains("path=\"C:\\Docs\\a.txt\" cs=\"1\"", sIndex);
+                Assert.Contains("path=\"\\\\nas\\share\\b.txt\" cs=\"1\"", sIndex);
+                Assert.True(Settings.CreateNewInstance().IsCSHashesFixed());
+                Assert.False(File.Exists(sList));
+            }
+            finally
+            {
+                if (aDB == null)
+                    File.Delete(sDB);
+                else
+                    File.WriteAllBytes(sDB, aDB);
             }
         }
     }
