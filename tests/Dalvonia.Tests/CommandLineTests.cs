@@ -148,15 +148,17 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Start_and_end_throttle_are_saved_for_the_next_start()
+        public void Start_and_end_throttle_are_saved_for_the_next_start_and_restart_the_backup()
         {
             Running((oTray, sDocs, sStore) =>
             {
                 DalvoniaGUI.ExecuteAction("-StartThrottle");
                 Assert.True(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
+                Assert.True(JobTests.PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
 
                 DalvoniaGUI.ExecuteAction("-EndThrottle");
                 Assert.False(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
+                Assert.True(JobTests.PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping));
             });
         }
 

@@ -112,15 +112,10 @@ namespace DalvoniaSharedLib
                 m_evtInitialized.WaitOne();
         }
 
-        /// <summary>
-        /// Runs a pass now instead of waiting for the backup interval; an engine that was stopped
-        /// (aborted, or ended by an error) is started again for it.
-        /// </summary>
+        /// <summary>Runs a pass now instead of waiting for the backup interval.</summary>
         public void vStartBackupNow()
         {
-            Thread oWorker = m_oWorker;
-            if (oWorker == null || !oWorker.IsAlive)
-                vStartBackup(m_eScanType, true);
+            RestartIfStopped();
             m_bRunNow = true;
             m_evtWake.Set();
         }
@@ -150,6 +145,7 @@ namespace DalvoniaSharedLib
 
         public void vResumeBackup()
         {
+            RestartIfStopped();
             lock (m_oLock)
             {
                 m_evtResume.Set();
@@ -185,6 +181,17 @@ namespace DalvoniaSharedLib
             vAbortbackup(false);
             vStartBackup(m_eScanType, true);
             vStartBackupNow();
+        }
+
+        /// <summary>
+        /// Run now and resume start again an engine that was started and then stopped (aborted,
+        /// or ended by an error), as the callers' abort-then-resume restarts expect.
+        /// </summary>
+        private void RestartIfStopped()
+        {
+            Thread oWorker = m_oWorker;
+            if (m_nGeneration > 0 && (oWorker == null || !oWorker.IsAlive))
+                vStartBackup(m_eScanType, true);
         }
 
         /// <summary>Tells the worker to stop; returns it, for the caller to wait on outside the lock.</summary>
