@@ -17,7 +17,6 @@ using System.Security.Principal;
 using System.ServiceProcess;
 using Dalvonia.Scheduler;
 using Dalvonia.BackupManager;
-using Dalvonia.BackupManager;
 using Microsoft.Toolkit.Uwp.Notifications;
 using System.Timers;
 using Dalvonia.Properties;
