@@ -4,15 +4,10 @@ using WX;
 using WX.Xml;
 using System.Threading;
 
-using Platforms;
 
 using DalvoniaSharedLib;
 
-using Dalvonia;
-using Dalvonia.Forms;
 
-using Microsoft.Win32;
-using JalteTra;
 
 
 

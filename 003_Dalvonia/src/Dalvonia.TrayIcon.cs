@@ -1,15 +1,9 @@
 using System;
-using System.Net.NetworkInformation;
-using Platforms;      
 using System.Reflection ;
 using WX;
 
-using System.Resources;
 
-using DalvoniaSharedLib;
 using Dalvonia.Forms;
-using Microsoft.Win32;
-using DalvoniaWatcher;
 
 
 

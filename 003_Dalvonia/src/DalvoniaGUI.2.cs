@@ -1,17 +1,8 @@
 using System;
-using System.Diagnostics;
-using System.Security.AccessControl;
-using System.Security.Principal;
-using System.ServiceProcess;
 using System.Windows.Forms;
-using GenieLog;
-using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 using Dalvonia.ADDeployment;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
-using Dalvonia.PIN;
-using Dalvonia.Properties;
 using DalvoniaSharedLib;
 
 namespace Dalvonia

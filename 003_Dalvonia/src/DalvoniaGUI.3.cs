@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Security.Principal;
-using System.ServiceProcess;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Timers;
@@ -13,14 +9,10 @@ using System.Windows.Forms;
 using GenieLog;
 using Microsoft.Toolkit.Uwp.Notifications;
 using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
-using Dalvonia.Forms;
 using ZetaLongPaths;
 using DalvoniaSharedLib;
-using SharedLib;
-using System.Linq;
 
 namespace Dalvonia
 {

@@ -1,25 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
-using System.Windows.Forms;
 using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
-using System.Security.Cryptography.X509Certificates;
 using System.Threading;
-using System.ServiceModel;
-using Dalvonia.Forms;
-using System.Net.NetworkInformation;
 using System.Globalization;
-using System.Web;
 using System.Xml;
 using static Dalvonia.Settings;
-using System.Security.Principal;
-using System.ServiceProcess;
 using Dalvonia.Scheduler;
 using Dalvonia.BackupManager;
-using Microsoft.Toolkit.Uwp.Notifications;
-using System.Timers;
-using Dalvonia.Properties;
 
 namespace Dalvonia
 {

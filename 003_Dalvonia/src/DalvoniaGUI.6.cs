@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using Microsoft.Win32;
-using DevNet.Global.Cache;
 using GenieLog;
 using Dalvonia.CommonTypes;
 using Dalvonia.Forms;

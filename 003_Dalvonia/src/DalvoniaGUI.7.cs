@@ -1,25 +1,16 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Pipes;
 using System.Reflection;
-using System.Resources;
 using System.Runtime.InteropServices;
-using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 using SharedLib;
-using System.Xml.XPath;
 using System.Timers;
-using System.Linq;
-using System.Management;
-using System.ServiceProcess;
 
 using Dalvonia.CommonTypes;
-using Dalvonia.Core;
 using Dalvonia.BackupManager;
 using DalvoniaSharedLib;
 using PritaFen;

@@ -1,44 +1,24 @@
 using System;
-using System.IO;
 using System.Text;
 using System.Xml;
 using System.Diagnostics;
 using System.Threading;
-using System.Web;
-using System.Xml.XPath;
-using System.Security.AccessControl;
 
 using DalvoniaSharedLib;
 
-using System.Timers;
 
-using System.Windows.Forms;
-using System.Windows;
 
 using Arguments = SharedLib.Arguments;
 using PathHelper = DalvoniaSharedLib.PathHelper;
 using ZetaLongPaths;
-using Xceed.Zip;
-using System.Net.NetworkInformation;
-using SharedLib;
-using System.Linq;
 using System.Globalization;
 using Dalvonia.CopyEncryptAndShipWizard;
-using System.Xml.Serialization;
-using System.Security;
-using System.Security.Permissions;
 using Dalvonia.CommonTypes;
-using PritaFen;
 using Dalvonia.CommClient;
 
 using Dalvonia.Scheduler;
-using Dalvonia.SQLBackupManager;
-using System.Drawing.Text;
 
-using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
 
-using Task = Microsoft.Win32.TaskScheduler.Task;
 
 using Dalvonia.BackupManager;
 using Platforms;

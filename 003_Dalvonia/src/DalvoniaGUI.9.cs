@@ -1,22 +1,15 @@
-using NAT.INFRA;
 using System;
-using System.DirectoryServices;
 using System.Windows.Forms;
 using System.Security.Principal;
-using Microsoft.Win32;
 using GenieLog;
 using System.Diagnostics;
 using System.Threading;
 using System.Security.AccessControl;
 using ZetaLongPaths;
-using Dalvonia.Forms;
 using DalvoniaSharedLib;
 using System.IO;
 using Dalvonia.CommonTypes;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Management;
-using System.Security.Policy;
-using System.Runtime.CompilerServices;
 
 namespace Dalvonia
 {

@@ -1,37 +1,26 @@
 
 using GenieLog;
 
-using Newtonsoft.Json;
 
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.DirectoryServices;
-using System.Drawing;
 using System.Globalization;
 using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
-using System.Security.AccessControl;
-using System.Security.Cryptography;
-using System.Security.Principal;
 using SharedLib;
 using System.Threading;
-using System.Data;
 using System.Windows.Forms;
 
-using Xceed.Zip.ReaderWriter;
 
 using Dalvonia.ServiceCheck;
 using Dalvonia.Theme;
 
 using DalvoniaSharedLib;
-using Dalvonia.CopyEncryptAndShipWizard;
 using Dalvonia.Migrator;
 using Dalvonia.BackupManager;
 using Dalvonia.CommClient;
-using Dalvonia.Forms;
 using Dalvonia.CommonTypes;
 using DevNet.Global.Cache;
 using static Dalvonia.CommonTypes.MachineInfo;

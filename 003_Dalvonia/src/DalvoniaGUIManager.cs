@@ -1,6 +1,4 @@
-using System.Linq;
 using System.Threading;
-using DalvoniaSharedLib;
 
 namespace Dalvonia
 {

@@ -2,18 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Runtime.ExceptionServices;
 using SharedLib;
-using System.Security.Cryptography;
-using System.Security.Permissions;
 using System.Threading;
 using System.Timers;
 using Platforms;
 using WX;
 using DalvoniaSharedLib;
-using DalvoniaWatcher;
-using System.Windows;
-using System.Security.Principal;
 using Dalvonia.CommonTypes;
 
 namespace Dalvonia

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
 using System.Threading;
 using System.Timers;
 using WX;
@@ -13,8 +12,6 @@ using Dalvonia.Forms;
 using Dalvonia.BackupManager;
 using DalvoniaSharedLib;
 using GenieLog;
-using System.Web;
-using System.Security.Cryptography;
 using Dalvonia.PIN;
 
 namespace Dalvonia

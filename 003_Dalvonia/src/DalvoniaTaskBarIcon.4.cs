@@ -1,20 +1,14 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Reflection;
 using SharedLib;
-using System.Timers;
 using WX;
-using Color = System.Drawing.Color;
-using Rectangle = System.Drawing.Rectangle;
 using GenieLog;
 using DalvoniaWatcher.Monitor.USBDeviceWatcher;
 
-using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using Platforms;
-using Process = System.Diagnostics.Process;
 using Dalvonia.Forms;
 
 namespace Dalvonia

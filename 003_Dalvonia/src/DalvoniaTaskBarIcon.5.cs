@@ -4,17 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Security.Principal;
 using System.Threading;
-using System.Windows.Forms;
 using System.Xml;
 using GenieLog;
-using Microsoft.Win32;
-using Platforms;
 using WX;
 using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
-using Dalvonia.Forms;
 using DalvoniaSharedLib;
 using static Dalvonia.Settings;
 

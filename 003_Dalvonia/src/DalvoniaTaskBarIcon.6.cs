@@ -2,14 +2,10 @@ using System;
 using DalvoniaSharedLib;
 using Platforms;
 using System.Collections.Generic;
-using System.Collections.Concurrent;
 using System.Xml;
 using Dalvonia.CommonTypes;
 using System.Threading;
-using System.Web;
-using System.Windows;
 using Dalvonia.Forms;
-using System.Drawing;
 
 namespace Dalvonia
 {

@@ -1,18 +1,14 @@
 using System;
 using System.Timers;
 
-using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using System.Threading;
 
 using GenieLog;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using Dalvonia.LogsManager;
 using Dalvonia.BackupManager;
-using Dalvonia.Forms.Update;
-using Dalvonia.OnlineHandler;
 using Dalvonia.Forms;
 using WX;
 

@@ -1,19 +1,14 @@
 using System;
 using WX;
 using Dalvonia.Forms;
-using System.IO;
 using DalvoniaSharedLib;
 using System.Diagnostics;
 using GenieLog;
 using System.Threading;
 using System.Globalization;
-using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using Microsoft.Win32;
 using Platforms;
-using System.Web;
 using Dalvonia.CommonTypes;
-using DalvoniaWatcher.Monitor;
 
 namespace Dalvonia
 {

@@ -1,27 +1,15 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Threading;
-using System.Windows.Forms;
 using SharedLib;
 using System.Runtime.InteropServices;
-using System.Net.NetworkInformation;
-using System.Runtime;
 using System.Diagnostics;
-using System.Xml;
-using System.Xml.Serialization;
 using WX;
-using System.Web;
 using System.Timers;
-using System.Security.AccessControl;
-using System.Security.Principal;
 
 using Platforms;
 using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
-using Dalvonia.Forms;
-using Dalvonia.Forms.Update;
-using Dalvonia.BackupManager;
 
 
 namespace Dalvonia

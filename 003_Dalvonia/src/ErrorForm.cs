@@ -1,9 +1,4 @@
-using Microsoft.Win32;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using ZetaLongPaths;
-using Dalvonia.Properties;
-using DalvoniaSharedLib;
 
 namespace Dalvonia {
     public partial class ErrorForm : Form {

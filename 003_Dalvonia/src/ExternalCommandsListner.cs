@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 
 ////@begin includes
 
@@ -7,8 +6,6 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using System.Net.Sockets;
-using System.Xml.Schema;
-using System.Net.NetworkInformation;
 using Platforms;
 ////@end includes
 

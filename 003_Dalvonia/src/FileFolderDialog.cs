@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Linq;
 using System.Windows.Forms;
 using ZetaLongPaths;
 

@@ -1,10 +1,6 @@
 using System;
 using WX;
-using System.IO;
-using System.Resources;
 
-using Dalvonia;
-using Dalvonia.Forms;
 using WX.Xml;
 
 

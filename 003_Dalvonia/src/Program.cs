@@ -9,24 +9,16 @@ using Dalvonia.Forms;
 
 using Platforms;
 using System.Diagnostics;
-using Dalvonia;
-using System.Reflection;
 using WX.Xml;
 using System.Resources;
 using System.IO;
 
-using System.Runtime.InteropServices;
-using System.Diagnostics.Eventing.Reader;
 
 using System.Security.Cryptography.X509Certificates;
 
-using System.Security.Permissions;
 
-using System.Net.NetworkInformation;
 
-using JalteTra;
 using System.Linq;
-using System.Collections.Generic;
 
 namespace Dalvonia
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
-using DalvoniaTheme = Dalvonia.Theme;
 
 namespace Dalvonia
 {

@@ -1,7 +1,5 @@
-using System;
 using Microsoft.Win32;
 using Dalvonia.CommonTypes;
-using DalvoniaSharedLib;
 
 namespace Dalvonia
 {

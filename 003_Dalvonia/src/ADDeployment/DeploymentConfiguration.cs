@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using Microsoft.Win32;
-using Dalvonia;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 

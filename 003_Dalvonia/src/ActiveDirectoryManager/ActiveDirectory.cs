@@ -1,14 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using System.DirectoryServices;
 using DirectoryServicesEx = System.DirectoryServices.ActiveDirectory;
-using System.Web;
-using System.Security.Authentication;
-using System.IO;
-using Microsoft.Win32;
-using System.Linq;
 using Dalvonia.CommonTypes;
 
 namespace ActiveDirectoryManager

@@ -1,15 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Microsoft.Win32;
 using System.Threading;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 using System.Xml;
 using DalvoniaSharedLib;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Diagnostics;
 
 namespace Dalvonia.ArchiveForms
 {

@@ -1,4 +1,3 @@
-using System;
 
 
 #region SC_ACTION AND SC_ACTION_TYPE STRUCTURE

@@ -9,7 +9,6 @@ using System.Globalization;
 using DalvoniaSharedLib;
 
 using ZetaLongPaths;
-using ZetaLongPaths.Native;
 
 using Dalvonia.CommonTypes;
 using Platforms;

@@ -4,13 +4,10 @@ using System.Linq;
 using System.Text;
 using System.Net.Sockets;
 using System.ServiceModel.Description;
-using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.ServiceModel;
-using System.Data;
 using ClientCommunicator;
 using System.Xml;
-using Dalvonia;
 using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
 using QuavaNix;
@@ -18,7 +15,6 @@ using System.Net;
 using System.IO;
 using System.Threading;
 using System.Security.Cryptography;
-using Dalvonia.BackupManager;
 using Platforms;
 
 namespace Dalvonia.CommClient

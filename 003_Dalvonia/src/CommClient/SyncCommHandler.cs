@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using TestListener.TcpClient;
 using Dalvonia.CommonTypes;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.Drawing;
 
 namespace Dalvonia.Forms
 {

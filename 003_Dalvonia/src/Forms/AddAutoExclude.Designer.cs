@@ -1,11 +1,4 @@
-using System;
 using System.Windows.Forms;
-using System.Drawing;
-using System.Drawing.Printing;
-using System.Diagnostics.CodeAnalysis;
-using System.Resources;
-using System.Security;
-using SharedLib;
 
 namespace Dalvonia.Forms
 {

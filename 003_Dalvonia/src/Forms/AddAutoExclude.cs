@@ -4,13 +4,11 @@ using System.Windows.Forms;
 using System.Xml;
 using System.IO;
 
-using Dalvonia;
 using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using ZetaLongPaths;
 
-using Microsoft.Toolkit.Uwp.Notifications;
 
 
 using Dalvonia.Theme;

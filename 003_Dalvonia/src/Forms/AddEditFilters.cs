@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
-using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using Dalvonia.Theme;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Security.Permissions;
 using System.Threading;
 using System.Xml;
 using WX;

@@ -1,11 +1,7 @@
 using System;
 using System.Xml;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Diagnostics;
 using System.Threading;
-using System.Drawing;
 
 using WX;
 using WX.Xml;
@@ -14,9 +10,7 @@ using Dalvonia.CommonTypes;
 using GenieLog;
 using Dalvonia.BackupManager;
 using DalvoniaSharedLib;
-using Platforms;
 using Dalvonia.OnlineHandler;
-using Dalvonia;
 
 
 namespace Dalvonia.Forms

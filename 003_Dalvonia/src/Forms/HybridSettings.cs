@@ -1,11 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Globalization;
-using System.IO;
-using System.Security.AccessControl;
-using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using ZetaLongPaths;

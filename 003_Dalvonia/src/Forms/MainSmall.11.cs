@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using Dalvonia.Infrastructure;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
-using Timer = System.Windows.Forms.Timer;
 
 namespace Dalvonia.Forms
 {

@@ -1,20 +1,10 @@
 using System;
 using System.Drawing;
-using System.Resources;
 using System.Windows.Forms;
-using System.Timers;
-using Microsoft.Win32;
-using Dalvonia;
-using System.Security.Cryptography;
-using System.IO.Compression;
 
-using System.ServiceProcess;
 
-using System.Media;
 using Dalvonia.Theme;
 
-using SharedLib;
-using System.Web;
 
 
 

@@ -4,16 +4,7 @@ using System.Threading;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 using System.Windows.Forms;
-using System.Security.Cryptography;
-using System.Reflection;
-using System.Linq;
 
-using Microsoft.Win32;
-using System.Security.Principal;
-using Dalvonia.Properties;
-using System.ComponentModel.Design;
-using Dalvonia.Core;
-using Microsoft.Toolkit.Uwp.Notifications;
 
 namespace Dalvonia.Forms
 {

@@ -1,25 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.IO;
-using System.Security;
-using System.Security.Cryptography;
-using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Schema;
 
-using Genie9Controls;
-using Scanner;
 using Dalvonia.BackupManager;
-using Dalvonia.CommClient;
-using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 using DalvoniaDataManager;
 using DalvoniaSharedLib;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Principal;
-using System.Management;
-using Microsoft.Toolkit.Uwp.Notifications;
 
 namespace Dalvonia.Forms
 {

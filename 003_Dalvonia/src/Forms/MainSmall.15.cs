@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 
 using ZetaLongPaths;
 using DalvoniaSharedLib;

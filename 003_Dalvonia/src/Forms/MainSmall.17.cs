@@ -1,17 +1,9 @@
 using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 
-using System.Drawing.Imaging;
 
 
 using Microsoft.Win32;
-using System.ServiceModel.Web;
-using Microsoft.Toolkit.Uwp.Notifications;
-using System.Collections.Concurrent;
-using System.Security.Cryptography;
-using System.Security.Principal;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
 

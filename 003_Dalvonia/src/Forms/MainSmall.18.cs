@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Resources;
 using Platforms;
 using System.Windows.Forms;
 
 using Dalvonia.FileBrowser;
-using Microsoft.Win32;
 
 using DalvoniaSharedLib;
 using ZetaLongPaths;
@@ -17,10 +14,7 @@ using System.Threading;
 using Dalvonia.CommonTypes;
 using System.Xml;
 
-using GongSolutions.Shell;
 
-using System.Security.Principal;
-using Microsoft.Win32.SafeHandles;
 using Genie9Controls;
 using Dalvonia.CloudStorage.Client;
 using Dalvonia.Theme;

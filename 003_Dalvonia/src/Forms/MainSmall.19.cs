@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using Transitions;
-using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 using DalvoniaDataManager;

@@ -1,16 +1,9 @@
 using System;
 using System.Drawing;
-using System.Management;
 using System.Windows.Forms;
-using Dalvonia.FileBrowser;
 using Dalvonia.CommonTypes;
 using DalvoniaSharedLib;
-using Microsoft.Toolkit.Uwp.Notifications;
 using System.Timers;
-using System.Threading;
-using ZetaLongPaths;
-using System.Drawing.Drawing2D;
-using Dalvonia.Forms;
 #pragma warning disable 618
 namespace Dalvonia.Forms
 { /// <summary>

@@ -1,15 +1,12 @@
 namespace Dalvonia.Forms
 {
     using System;
-    using System.Data;
     using System.IO;
     using System.Windows.Forms;
     using Microsoft.WindowsAPICodePack.Dialogs;
     using DalvoniaSharedLib;
     using Dalvonia;
-    using Dalvonia.ArchiveForms;
     using Dalvonia.CommonTypes;
-    using Dalvonia.Forms.Restore;
     using Dalvonia.Forms.SocialLogin;
 
     public partial class MainSmall : Form

@@ -1,12 +1,8 @@
 using System;
 using Dalvonia.Theme;
-using System.Collections.Generic;
 using System.Drawing;
 using Dalvonia.CommonTypes;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Forms;
-using ZetaLongPaths;
-using System.IO;
 using Platforms;
 
 namespace Dalvonia.Forms

@@ -1,18 +1,5 @@
 namespace Dalvonia.Forms
 {
-    using System;
-    using System.Drawing;
-    using System.DirectoryServices;
-    using System.IO;
-    using System.Security.Principal;
-    using System.Windows.Forms;
-    using System.Collections.Generic;
-    using Microsoft.Win32;
-    using FileBrowser;
-    using global::Dalvonia;
-    using Core;
-    using GongSolutions.Shell;
-    using Xceed.Zip;
 
     public partial class MainSmall : System.Windows.Forms.Form
     {

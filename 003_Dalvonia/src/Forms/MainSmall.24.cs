@@ -1,6 +1,3 @@
-using Newtonsoft.Json;
-using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Dalvonia.Forms {

@@ -1,22 +1,4 @@
-using System;
-using System.ComponentModel;
-using System.Data;
-using System.Drawing;
-using System.Text;
 using System.Windows.Forms;
-using System.IO;
-using System.Runtime.InteropServices;
-using System.Security.AccessControl;
-using Microsoft.Win32;
-using System.ServiceProcess;
-using Microsoft.Toolkit.Uwp.Notifications;
-using Microsoft.Win32.TaskScheduler;
-using ZetaLongPaths;
-using System.Windows.Input;
-using System.Runtime.CompilerServices;
-using System.Runtime;
-using System.Xml.Serialization;
-using System.Net.NetworkInformation;
 
 namespace Dalvonia.Forms
 {

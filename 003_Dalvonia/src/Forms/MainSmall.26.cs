@@ -1,29 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using System.IO;
 using DalvoniaSharedLib;
-using GenieLog;
-using System.Resources;
 using System.Globalization;
-using System.Management;
-using Microsoft.Win32;
-using System.Xml.XPath;
-using System.Xml.Linq;
-using System.Security.Cryptography;
-using Microsoft.Win32.TaskScheduler;
 using Dalvonia.Theme;
-using System.Runtime;
 
-using Dalvonia.Core;
-using System.Diagnostics.Eventing.Reader;
 
-using Microsoft.Toolkit.Uwp.Notifications;
-using Genie9Controls;
 
 using ZetaLongPaths;
 using Dalvonia.Core.OCR;

@@ -1,19 +1,8 @@
 using Dalvonia.CommonTypes;
 using System.Collections.Generic;
-using System.Resources;
-using System.Security.AccessControl;
 using System.Windows.Forms;
-using Microsoft.Toolkit.Uwp.Notifications;
-using Microsoft.Win32.TaskScheduler;
 
-using ServersControl;
 
-using System.Web;
-using System.Net.Security;
-using System.Security.Cryptography.X509Certificates;
-using System.ServiceModel;
-using System.Management;
-using ExceptionReporting;
 
 namespace Dalvonia.Forms
 {

@@ -1,40 +1,19 @@
 namespace Dalvonia.Forms
 {
-	using GMessageBox;
-	using Microsoft.Toolkit.Uwp.Notifications;
-	using Microsoft.Win32;
 	using Microsoft.Win32.TaskScheduler;
-	using Newtonsoft.Json;
-	using Newtonsoft.Json.Linq;
 	using System;
-	using System.Collections.Concurrent;
 	using System.Collections.Generic;
 	using System.Drawing;
 	using System.Linq;
-	using System.Management;
-	using System.Net.NetworkInformation;
-	using System.Net.Sockets;
-	using System.Runtime.CompilerServices;
-	using System.Runtime.InteropServices;
-	using System.ServiceModel;
-	using System.ServiceModel.Web;
-	using System.ServiceModel.Channels;
-	using System.ServiceProcess;
 	using System.Threading;
-	using System.Threading.Tasks;
 	using System.Windows.Forms;
-	using System.Windows.Forms.VisualStyles;
 	using System.Xml;
 	using Dalvonia;
-	using Dalvonia.Core;
 	using DalvoniaSharedLib;
 	using Dalvonia.Scheduler;
 	using Dalvonia.SQLBackupManager;
 	using Dalvonia.CommonTypes;
-	using static Dalvonia.Forms.MainSmall;
-	using static Dalvonia.SQLBackupManager.FINALWINSOCK;
 	using static Dalvonia.SQLBackupManager.SharedClass;
-	using static DalvoniaSharedLib.SharedWin32;
 
 	/// <summary>
 	/// A helper class containing most of the functions of the Dalvonia GUI

@@ -1,6 +1,3 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Dalvonia.Forms

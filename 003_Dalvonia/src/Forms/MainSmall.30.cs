@@ -1,15 +1,12 @@
 namespace Dalvonia.Forms
 {
-using Microsoft.Win32;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Data;
     using System.Drawing;
     using System.Linq;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.ServiceProcess;
     using System.Timers;
     using System.Windows.Forms;
     using Dalvonia.CommonTypes;

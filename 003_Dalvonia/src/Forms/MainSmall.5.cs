@@ -1,18 +1,10 @@
 using System;
-using System.Management;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
-using System.Management.Instrumentation;
-using Microsoft.Win32;
-using Dalvonia;
 using ZetaLongPaths;
 using Dalvonia.Theme;
-using System.ServiceProcess;
 using DalvoniaSharedLib;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using System.IO.Compression;
-using ClientCommunicator;
 using Dalvonia.CommonTypes;
 
 namespace Dalvonia.Forms

@@ -1,7 +1,4 @@
-using Microsoft.Win32;
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -9,17 +6,8 @@ using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 using System.Linq;
-using Xceed.Zip;
-using Color = System.Drawing.Color;
-using Control = System.Windows.Forms.Control;
-using Cursor = System.Windows.Forms.Cursor;
 using Cursors = System.Windows.Forms.Cursors;
-using DataSet = System.Data.DataSet;
 using Exception = System.Exception;
-using FileAccess = System.IO.FileAccess;
-using KeyNotFoundException = System.Collections.Generic.KeyNotFoundException;
-using ListViewItem = System.Windows.Forms.ListViewItem;
-using Thread = System.Threading.Thread;
 
 namespace Dalvonia.Forms
 {

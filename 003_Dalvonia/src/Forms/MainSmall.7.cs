@@ -3,14 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
 using Dalvonia.Theme;
-using System.ServiceProcess;
-using GongSolutions;
-using System.Net.NetworkInformation;
-using System.Management;
-using System.Web;
 using Dalvonia.CommonTypes;
-using ExceptionReporting;
-using System.Runtime.InteropServices.ComTypes;
 
 namespace Dalvonia.Forms
 {

@@ -10,7 +10,6 @@ using Dalvonia.Scheduler;
 using DalvoniaSharedLib;
 using DalvoniaDataManager;
 using Dalvonia.CommonTypes;
-using SharedLib;
 using System.Text.RegularExpressions;
 using ZetaLongPaths;
 using Dalvonia.Theme;

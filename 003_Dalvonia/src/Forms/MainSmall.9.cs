@@ -2,19 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Security.Cryptography;
-using System.Timers;
-using System.Management;
-using Timer = System.Timers.Timer;
-using System.ServiceProcess;
 using System.Threading;
-using System.Resources;
 
-using System.Drawing.Imaging;
 using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
-using ZetaLongPaths;
 using Platforms;
 
 namespace Dalvonia.Forms

@@ -1,29 +1,7 @@
 using System;
 using System.Windows.Forms;
-using Dalvonia.Core;
 using System.Drawing;
-using SharedLib;
-using System.Security.Cryptography;
-using System.ServiceProcess;
-using Microsoft.Win32;
-using System.Diagnostics.CodeAnalysis;
-using System.Data;
-using System.Management;
-using Microsoft.Toolkit.Uwp.Notifications;
 using System.Threading;
-using System.DirectoryServices;
-using System.Drawing.Printing;
-using Newtonsoft.Json.Linq;
-using System.Diagnostics.Eventing.Reader;
-using WinForms = System.Windows.Forms;
-using System.Drawing.Imaging;
-using System.Drawing.Drawing2D;
-using System.Media;
-using System.Data.OleDb;
-using System.Windows.Forms.VisualStyles;
-using System.IO.Compression;
-using System.ServiceModel.Channels;
-using System.Collections.Concurrent;
 
 namespace Dalvonia.Forms
 {

@@ -1,11 +1,8 @@
 using System;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DalvoniaSharedLib;
 using System.Threading;
-using System.Security.Principal;
-using System.Linq;
 
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;

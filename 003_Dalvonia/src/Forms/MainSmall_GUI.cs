@@ -5,25 +5,11 @@
 #undef _FALSE_
 using System;
 using System.Drawing;
-using System.Media;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 using System.Diagnostics.CodeAnalysis;
-using System.Data.SqlClient;
-using Microsoft.Win32.TaskScheduler;
 
-using System.Security.Permissions;
-using Microsoft.Toolkit.Uwp.Notifications;
-using ZetaLongPaths;
-using System.Diagnostics.Eventing;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
-using System.ServiceModel;
-using Newtonsoft.Json;
-using System.Web;
 using Dalvonia.Theme;
-using Dalvonia.Forms;
 
 namespace Dalvonia.Forms {
     public partial class MainSmall : Form {

@@ -1,14 +1,12 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.IO;
 using System.Xml;
 using ZetaLongPaths;
 
 
 using Dalvonia.Core.OCR;
 using Dalvonia.Forms.OCR;
-using ZetaLongPaths.Native;
 using Dalvonia.Theme;
 using Dalvonia.CommonTypes;
 

@@ -13,8 +13,6 @@ using Dalvonia.Theme;
 using ZetaLongPaths;
 using DalvoniaSharedLib;
 using Label = System.Windows.Forms.Label;
-using MessageBox = System.Windows.Forms.MessageBox;
-using Settings = Dalvonia.Settings;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using Dalvonia.BackupManager;
 using WX;
 using WX.Xml;
 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Microsoft.Win32.TaskScheduler;
 using DalvoniaSharedLib;
 
-using Dalvonia.CommonTypes;
-using RestoreWorkers;
-using Dalvonia.Versioning;
-using ZetaLongPaths;
-using Dalvonia;
 
 namespace Dalvonia.Migrator
 {

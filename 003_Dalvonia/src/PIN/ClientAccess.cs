@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using Dalvonia.Forms;
 
 namespace Dalvonia.PIN
 {

@@ -1,4 +1,3 @@
-using System.Security;
 
 namespace PritaFen
 {

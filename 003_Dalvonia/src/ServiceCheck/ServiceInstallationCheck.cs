@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.ServiceProcess;
-using DalvoniaSharedLib;
 using System.Xml;
 
 namespace Dalvonia.ServiceCheck

@@ -1,5 +1,4 @@
 namespace Dalvonia.Forms.Hybrid {
-    using System;
     
     
     /// <summary>

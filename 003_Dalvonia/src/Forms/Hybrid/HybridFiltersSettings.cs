@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;
 

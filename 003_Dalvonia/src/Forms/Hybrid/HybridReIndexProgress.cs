@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using Dalvonia.CommonTypes;
-using Dalvonia.Core;
 using Dalvonia.HybridBackup;
 using Dalvonia.Theme;
 using DalvoniaSharedLib;

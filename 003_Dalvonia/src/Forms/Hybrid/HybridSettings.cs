@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using DalvoniaSharedLib;
 using System.Threading;
-using Platforms;
-using System.Windows.Forms;
 using System.Globalization;
 using WX;
-using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 #endregion
 

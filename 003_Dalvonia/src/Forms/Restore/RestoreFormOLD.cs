@@ -1,13 +1,5 @@
 #region using
-using System.Xml;
-using DalvoniaSharedLib;
-using Dalvonia.CommonTypes;
 using System.Linq;
-using System.Windows.Forms;
-using System.Security.Cryptography;
-using Dalvonia.BackupManager;
-using System.Resources;
-using Platforms;
 #endregion
 
 

@@ -1,4 +1,3 @@
-using DalvoniaSharedLib;
 using WX;
 
 namespace Dalvonia.Forms.Restore

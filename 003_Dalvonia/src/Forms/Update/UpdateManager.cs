@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using System.Threading;
 using DalvoniaSharedLib;
 using Dalvonia.CommonTypes;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Globalization;
 
 

@@ -1,8 +1,6 @@
 using Microsoft.Win32;
 
-using Dalvonia.BackupManager;
 
-using Dalvonia;
 
 
 namespace Dalvonia.Forms.Update

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using WX;
-using Drawing = System.Drawing;
 using System.Threading;
 using System.Globalization;
 using Dalvonia.BackupManager;
