@@ -184,8 +184,8 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>
-        /// Run now and resume start again an engine that was started and then stopped (aborted,
-        /// or ended by an error), as the callers' abort-then-resume restarts expect.
+        /// An engine that was started and then stopped (aborted, or ended by an error) is started
+        /// again by run now and resume: the callers restart it with abort, then resume.
         /// </summary>
         private void RestartIfStopped()
         {
