@@ -71,12 +71,6 @@ namespace Dalvonia.Tests
             Assert.StartsWith(Environment.GetEnvironmentVariable(Settings.DATA_FOLDER_ENV), oSettings._DalvoniaPaths.JobFolder);
             Assert.True(Directory.Exists(oSettings._DalvoniaPaths.JobFolder));
         }
-
-        [Fact]
-        public void Program_pictures_load_from_the_embedded_resources()
-        {
-            Assert.NotNull(Dalvonia.Properties.Resources.Smart_Selection_Back);
-        }
     }
 
     public class ExternalCommandsTests

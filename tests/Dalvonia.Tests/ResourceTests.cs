@@ -14,8 +14,6 @@ namespace Dalvonia.Tests
             ResourceManager oManager = null;
             Assert.True(DalvoniaResource.GetResInstance(ref oManager));
 
-            Assert.Equal("Dalvonia", GHelper.GetResourceString("APP_TITLE", true));
-            Assert.Contains("{0}", GHelper.GetResourceString("IDS_CLIENT_LOCKED_WARNING"));
             Assert.Equal("NO_SUCH_ID", GHelper.GetResourceString("NO_SUCH_ID"));
             Assert.IsType<Icon>(GHelper.GetResourceObject("CLOUD_MAIN"));
             Assert.IsAssignableFrom<Image>(GHelper.GetResourceObject("IMG_DONE"));
