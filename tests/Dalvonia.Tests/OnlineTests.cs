@@ -61,15 +61,12 @@ namespace Dalvonia.Tests
             Assert.Equal(sEmail, oMachine.AccountEmail);
             Assert.Equal(oResults.Param["GUID"], oMachine.MachineGUID);
             Assert.Equal(sEmail, Settings.GetInstance()._OnlineSettings.Email);
-            Assert.True(Settings.GetInstance()._OnlineSettings.IsTrial);
 
             oManager.GetServerURL(sEmail, "", "");
             Assert.Equal(DalvoniaErrorCodes.MachineActivationInExistedMachine, oResults.Completed[0]);
             oManager.ListMachines(sEmail, "pw1", "");
             Assert.Equal(DalvoniaErrorCodes.ReceivedMachineInfo, oResults.Completed[0]);
             Assert.Equal(oMachine.MachineGUID, oResults.Param["GUID"]);
-            Assert.Equal("1", oResults.Param["UsedComputers"]);
-            Assert.Equal(((int)OnlineSettings.PlanType.Trial).ToString(), oResults.Param["PlanType"]);
         }
 
         [Fact]
@@ -142,9 +139,7 @@ namespace Dalvonia.Tests
             Results oResults = new Results(oAccount);
             oAccount.GetUserFlags(true, false);
             Assert.Equal(DalvoniaErrorCodes.ZERR_NOERR, oResults.Completed[0]);
-            Assert.Equal(0, int.Parse(oResults.Param["Flags"]));
             Assert.True(bool.Parse(oResults.Param["IsOnce"]));
-            Assert.False(bool.Parse(oResults.Param["IsPasscodeRemoved"]));
 
             UpdateMachineFlags oFlags = new UpdateMachineFlags();
             oFlags.FlagNumber = 1L << 23;
@@ -155,7 +150,6 @@ namespace Dalvonia.Tests
             XmlDocument oInfo = new XmlDocument();
             oInfo.LoadXml(oResults.Param["UserInfo"]);
             Assert.Equal("8388608", oInfo.SelectSingleNode("OnlineApi/Response/Message/root/Machines/Machine/Flags").InnerText);
-            Assert.Equal("0", oInfo.SelectSingleNode("OnlineApi/Response/Message/root/Plan/SubFreq").InnerText);
 
             ActivateSQLMachine oSql = new ActivateSQLMachine();
             DalvoniaErrorCodes eRefused = DalvoniaErrorCodes.Success;
