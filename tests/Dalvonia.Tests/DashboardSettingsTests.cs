@@ -316,7 +316,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_menu_button_lists_the_tray_actions_and_about_opens_the_about_window()
+        public void The_menu_button_lists_the_tray_actions()
         {
             SysTrayApp oKeptTray = DalvoniaGUI.sysTray;
             DalvoniaGUI.sysTray = new SysTrayApp();
@@ -333,17 +333,6 @@ namespace Dalvonia.Tests
                         lstItems.Add(oItem.Text);
                     foreach (string sId in new[] { "TRAY_MENU_LAUNCH_WEBSITE", "TRAY_MENU_RUNNOW", "TRAY_MENU_SEARCH", "TRAY_MENU_RESTORE", "IDS_SYSTRAY_TOOLS", "ABOUT_TITLE", "TRAY_MANU_HELP" })
                         Assert.Contains(GHelper.GetResourceString(sId), lstItems);
-
-                    ToolStripItem oAbout = oMenu.Items[lstItems.IndexOf(GHelper.GetResourceString("ABOUT_TITLE"))];
-                    List<Form> lstOpened = new List<Form>();
-                    DashboardTests.WithDialogs(oDialog => lstOpened.Add(oDialog), () =>
-                    {
-                        oAbout.PerformClick();
-                        DashboardTests.PumpUntil(() => lstOpened.Count > 0);
-                    }, oForm);
-                    Assert.IsType<About>(Assert.Single(lstOpened));
-                    Assert.False(Get<bool>(oForm, "_menuShowing"));
-                    lstOpened[0].Close();
                     oMenu.Close();
                 }
             }

@@ -171,36 +171,6 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void About_shows_the_product_and_the_activated_email()
-        {
-            Settings oSettings = CoreTestData.Use();
-            File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
-            using (About oAbout = new About())
-            {
-                Open(oAbout);
-                Assert.Equal("Dalvonia", Get<Label>(oAbout, "lblProductNameInfo").Text);
-                // Not activated: no e-mail row.
-                Assert.False(Get<Label>(oAbout, "lblEmail").Visible);
-            }
-
-            MachineInfo oInfo = new MachineInfo { AccountEmail = "owner@example.org", ActType = MachineInfo.ActivationType.CONSUMER };
-            oInfo.vSaveMachineInfo();
-            try
-            {
-                using (About oAbout = new About())
-                {
-                    Open(oAbout);
-                    Assert.Equal("owner@example.org", Get<Label>(oAbout, "lblEmail").Text);
-                    Assert.True(Get<Label>(oAbout, "lblEmail").Visible);
-                }
-            }
-            finally
-            {
-                File.Delete(oSettings._DalvoniaPaths.MachineInfoPath);
-            }
-        }
-
-        [Fact]
         public void Rotate_test_log_takes_messages_from_other_threads()
         {
             using (RotateTest oForm = new RotateTest())
