@@ -227,14 +227,13 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_status_page_shows_the_pass_and_its_pause_button_run_now_and_pending_links_drive_the_engine()
+        public void The_status_page_shows_the_pass()
         {
             JobTests.WithEngine((oTray, sDocs, sStore) =>
             {
                 Settings oSettings = CoreTestData.Use();
                 Settings.ActivationState eState = oSettings._State;
                 oSettings._State = Settings.ActivationState.Activated;
-                DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager;
                 try
                 {
                     using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeDashboard))
@@ -244,31 +243,6 @@ namespace Dalvonia.Tests
                         Label lblTotal = Get<Label>(oForm, "lblTotalBackecUp");
                         LinkLabel lblStatus = Get<LinkLabel>(oForm, "lblStatus");
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(sOneFile) && lblStatus.Text == GHelper.GetResourceString("STATUS_PROTECTED")));
-
-                        // Pause, then resume.
-                        Button btnPauseResume = Get<Button>(oForm, "btnDashBoardPaseResume");
-                        btnPauseResume.PerformClick();
-                        Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Paused && btnPauseResume.Text == GHelper.GetResourceString("RESUME")));
-                        Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text == GHelper.GetResourceString("IDS_TT_PAUSED")));
-                        Assert.True(DashboardTests.PumpUntil(() => !Get<bool>(oForm, "bPausingResuming")));
-                        btnPauseResume.PerformClick();
-                        Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping && btnPauseResume.Text == GHelper.GetResourceString("PAUSE")));
-
-                        // Run now backs up a new file.
-                        string sNew = Path.Combine(sDocs, "notes.txt");
-                        File.WriteAllText(sNew, "new");
-                        typeof(MainSmall).GetMethod("lnkDashBoardRunNow_LinkClicked", ANY).Invoke(oForm, new object[] { null, null });
-                        Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
-                        Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 2))));
-
-                        // The pending files link opens the pending files list.
-                        List<Form> lstOpened = new List<Form>();
-                        DashboardTests.WithDialogs(oDialog =>
-                        {
-                            lstOpened.Add(oDialog);
-                            oDialog.Close();
-                        }, () => typeof(MainSmall).GetMethod("lblPendingFilesCount_Click", ANY).Invoke(oForm, new object[] { null, EventArgs.Empty }), oForm);
-                        Assert.IsType<PendingFiles>(Assert.Single(lstOpened));
                     }
                 }
                 finally

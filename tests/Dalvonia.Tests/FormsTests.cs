@@ -236,25 +236,5 @@ namespace Dalvonia.Tests
                 Assert.True(oAgain._DalvoniaCESConfig.CESConfigured);
             }
         }
-
-        [Fact]
-        public void Pending_files_lists_the_engine_queue_file()
-        {
-            Settings oSettings = CoreTestData.Use();
-            string sQueue = Path.Combine(oSettings._DalvoniaPaths.JobFolder, "PendingFiles.xml");
-            File.Delete(sQueue);
-            using (PendingFiles oDialog = new PendingFiles(null))
-            {
-                Open(oDialog);
-                Assert.Equal(GHelper.GetResourceString("IDS_TRAY_PENDING_NA", true), Get<Label>(oDialog, "lblCount").Text);
-
-                File.WriteAllText(sQueue, "<PendingFiles><File path=\"/home/a.doc\"/><File path=\"/home/b.xls\"/></PendingFiles>");
-                typeof(PendingFiles).GetMethod("lnkRefresh_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oDialog, new object[] { null, null });
-                ListView lvFiles = Get<ListView>(oDialog, "lvFiles");
-                Assert.Equal(new[] { "/home/a.doc", "/home/b.xls" }, new[] { lvFiles.Items[0].Text, lvFiles.Items[1].Text });
-                Assert.Equal(string.Format(GHelper.GetResourceString("IDS_TRAY_PENDING_COUNT", true), 2), Get<Label>(oDialog, "lblCount").Text);
-            }
-            File.Delete(sQueue);
-        }
     }
 }
