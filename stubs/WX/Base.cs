@@ -143,15 +143,6 @@ namespace WX
             }
         }
 
-        internal bool HasListeners(int eventType)
-        {
-            lock (m_listeners)
-            {
-                List<EventListener> list;
-                return m_listeners.TryGetValue(eventType, out list) && list.Count > 0;
-            }
-        }
-
         /// <summary>Runs the listeners of the event's id; true when there was at least one.</summary>
         internal virtual bool ProcessEvent(Event evt)
         {
@@ -342,7 +333,6 @@ namespace WX
 
     public enum ShowModalResults
     {
-        None = 0,
         OK = 5100,
         Ok = OK,
         wxOK = OK,

@@ -394,11 +394,6 @@ namespace WX
             m_animation = animation;
         }
 
-        internal void SetAnimation(Animation animation)
-        {
-            m_animation = animation;
-        }
-
         public bool Play()
         {
             if (m_animation == null || m_animation.NativeImage == null)
