@@ -511,9 +511,5 @@ namespace WX.GridCtrl
 {
     public class Grid : Window
     {
-        internal Grid(Window parent)
-        {
-            Attach(new DataGridView(), parent);
-        }
     }
 }
