@@ -1,9 +1,5 @@
 // Stand-in for the Managed Wifi API (namespace NativeWifi). A Wi-Fi adapter is a device this
-// machine may not have, so WlanClient lists only the adapters it is told of through
-// WlanClient.AttachedInterfaces (none unless told), and each adapter lists the networks it was
-// given. Only the members the client calls are here, plus that list.
-using System.Collections.Generic;
-
+// machine may not have, so WlanClient lists no adapters. Only the members the client calls are here.
 namespace NativeWifi
 {
     public static class Wlan
@@ -38,42 +34,23 @@ namespace NativeWifi
     public class WlanClient
     {
         /// <summary>
-        /// The Wi-Fi adapters of this machine as far as this stand-in knows: empty unless an
-        /// adapter is added here.
-        /// </summary>
-        public static readonly List<WlanInterface> AttachedInterfaces = new List<WlanInterface>();
-
-        /// <summary>
         /// A Wi-Fi adapter and the networks in its range.
         /// </summary>
         public class WlanInterface
         {
-            private readonly Wlan.WlanAvailableNetwork[] m_aNetworks;
-
-            public WlanInterface(params Wlan.WlanAvailableNetwork[] networks)
-            {
-                m_aNetworks = networks ?? new Wlan.WlanAvailableNetwork[0];
-            }
-
             /// <summary>
-            /// The networks in range. The flags ask for networks of ad hoc and hidden profiles as
-            /// well; this adapter has no profiles, so every network in range is returned.
+            /// The networks in range (of ad hoc and hidden profiles too, as the flags ask): none here.
             /// </summary>
             public Wlan.WlanAvailableNetwork[] GetAvailableNetworkList(Wlan.WlanGetAvailableNetworkFlags flags)
             {
-                return (Wlan.WlanAvailableNetwork[])m_aNetworks.Clone();
+                return new Wlan.WlanAvailableNetwork[0];
             }
         }
 
+        /// <summary>The Wi-Fi adapters of this machine as far as this stand-in knows: none.</summary>
         public WlanInterface[] Interfaces
         {
-            get
-            {
-                lock (AttachedInterfaces)
-                {
-                    return AttachedInterfaces.ToArray();
-                }
-            }
+            get { return new WlanInterface[0]; }
         }
     }
 }
