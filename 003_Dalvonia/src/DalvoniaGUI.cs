@@ -492,7 +492,7 @@ namespace Dalvonia
             // end of Main.
             sysTray.MakeIconVisible(false);
 
-            // init decides the run mode. Restore and CES start their own STA UI threads, SUCCESS
+            // init decides the run mode. Restore and CES start their own STA UI threads, NO_ERROR
             // continues normally, and any other code ends the process with -1.
             DalvoniaErrorCodes error = _GUI.init(args);
             _GUI.GUIlogger.LogToFile("Returned error code from init(): " + error.ToString(), LogActionStatus.Log, LogActionType.Log);
@@ -515,7 +515,7 @@ namespace Dalvonia
 
             m_evtTerminateSignal.Reset();
 
-            if (error == DalvoniaErrorCodes.RUN_RESTORE)
+            if (error == DalvoniaErrorCodes.EXIT_CODE_RESTORE)
             {
                 _appMode = AppMode.AppModeRestore;
                 ActivationManager aMan = new ActivationManager();
@@ -534,7 +534,7 @@ namespace Dalvonia
                     _ThreadInvokeRestoreUI.Start();
                 }
             }
-            else if (error == DalvoniaErrorCodes.RUN_CES)
+            else if (error == DalvoniaErrorCodes.EXIT_CODE_CES)
             {
                 _appMode = AppMode.AppModeCES;
                 ActivationManager aMan = new ActivationManager();
@@ -551,7 +551,7 @@ namespace Dalvonia
                     _ThreadInvokeCESUI.Start();
                 }
             }
-            else if (error == DalvoniaErrorCodes.SUCCESS)
+            else if (error == DalvoniaErrorCodes.NO_ERROR)
             {
                 ActivationManager aMan = new ActivationManager();
                 aMan._actionComplete += new ActionCompeleteDelegate(activationManager__actionComplete);

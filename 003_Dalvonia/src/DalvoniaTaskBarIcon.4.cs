@@ -414,7 +414,7 @@ namespace Dalvonia
 
 					if (!string.IsNullOrEmpty(_CommandLine["Restore"]))
 					{
-                        return DalvoniaErrorCodes.GUI_STARTED_IN_RESTORE_MODE;
+                        return DalvoniaErrorCodes.ERROR_APP_UNEXPECTED;
 					}
 
 					if (!string.IsNullOrEmpty(_CommandLine["StartThrottle"]))
@@ -528,8 +528,8 @@ namespace Dalvonia
 			//Always Register for menu
 			((WX.EvtHandler)WX.App.TheApp).AddEventListener(UpdateTaskbarIconUIEvent<String>.EVT_ID, OnUIContextEventReceived);
 
-			// NONE means init succeeded and the tray should keep running.
-			return DalvoniaErrorCodes.NONE;
+			// 0 means init succeeded and the tray should keep running.
+			return 0;
 		}
 
 		/// <summary>

@@ -174,6 +174,11 @@ namespace DalvoniaSharedLib
         ERR_TRIAL_ACCOUNT_EXPIRED = 25,
         ONLINEHANDLER_TRIAL_EXPIRED = ERR_TRIAL_ACCOUNT_EXPIRED,
         ActivationManagerResultExpiredTrial = ERR_TRIAL_ACCOUNT_EXPIRED,
+
+        // Started for a restore or for CES: init returns the one name, its caller tests the other
+        EXIT_CODE_RESTORE = RUN_RESTORE,
+        ERROR_APP_UNEXPECTED = GUI_STARTED_IN_RESTORE_MODE,
+        EXIT_CODE_CES = RUN_CES,
         #endregion
 
         #region Other errors
@@ -268,7 +273,6 @@ namespace DalvoniaSharedLib
         ERR_USER_BLOCKED = 114,
         ERR_USER_DATAAREA_NOT_SENT = 115,
         ERR_VERSION_PROBLEM = 116,
-        ERROR_APP_UNEXPECTED = 117,
         ERROR_CES_DISK_FULL = 118,
         ERROR_CMD_HANDLED_CODE = 119,
         ERROR_COLD_STORAGE_LIMIT_EXCEEDED = 120,
@@ -293,8 +297,6 @@ namespace DalvoniaSharedLib
         ERROR_SVR_TOTAL_ALLOWED_CONNECTION = 139,
         ERROR_TP_LOGON_FAILURE = 140,
         EXECPTION_INIT_TASKBAR_FAILED = 141,
-        EXIT_CODE_CES = 142,
-        EXIT_CODE_RESTORE = 143,
         FailedRestorInitiation = 144,
         FirstBackupIsNotFinished = 145,
         GUI_STARTED_IN_RESTORE_MODE = 146,
