@@ -657,12 +657,12 @@ namespace Dalvonia
 				if (eMode == eunmCPUMode.eunmAUTO)
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-					EvtMenu(i - 1, SwitchCPUModes);
+					EvtMenu(i - 1, SitchCPUModes);
 				}
 				else
 				{
 					itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_SMART_MODE", true));
-					EvtMenu(i - 1, SwitchCPUModes);
+					EvtMenu(i - 1, SitchCPUModes);
 				}
 
             }
@@ -704,7 +704,7 @@ namespace Dalvonia
 
                 
 				itemTurbo_Smart = menu.Append(i++, GHelper.GetResourceString("TRAY_MENU_TURBO_MODE", true));
-                EvtMenu(i - 1, SwitchCPUModes);
+                EvtMenu(i - 1, SitchCPUModes);
                 itemTurbo_Smart.Enabled = false;
                 ((Program)WX.App.TheApp).bSmartMode = true;
             }
@@ -749,7 +749,7 @@ namespace Dalvonia
                 EvtMenu(i-1, StartAnimationTimer);
 
                 menu.Append(i++, "Stop Animation");
-                EvtMenu(i - 1, StopAnimationTimer);
+                EvtMenu(i - 1, WX_StopAnimationTimer);
 
                 menu.Append(i++, "Set Warning State");
                 EvtMenu(i - 1, WarningIconHandler);

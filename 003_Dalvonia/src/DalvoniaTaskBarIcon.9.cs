@@ -10,7 +10,8 @@ namespace Dalvonia
 {
     /// <summary>
     /// The handlers the older tray binds and no other piece writes. Each does, through this
-    /// class's own members, what the handler of the same name in SysTrayApp does.
+    /// class's own members, what the handler of the same name in SysTrayApp does (SitchCPUModes
+    /// what SwitchCPUModes does, WX_StopAnimationTimer what StopAnimationTimer does).
     /// </summary>
     public partial class DalvoniaTaskBarIcon : TaskBarIconWithDelegates
     {
@@ -233,7 +234,7 @@ namespace Dalvonia
                 oBackupManager.vPauseBackup();
         }
 
-        private void SwitchCPUModes(object sender, WX.Event e)
+        private void SitchCPUModes(object sender, WX.Event e)
         {
             if (!AllowAccess(false, true))
                 return;
@@ -356,7 +357,7 @@ namespace Dalvonia
             catch { }
         }
 
-        private void StopAnimationTimer(object sender, WX.Event e)
+        private void WX_StopAnimationTimer(object sender, WX.Event e)
         {
             StopAnimationTimer(sender, EventArgs.Empty);
         }
