@@ -1,4 +1,4 @@
-// Stand-in for the PritaFen network drive helper (namespace PritaFen): mapping a network share
+// The project's own network drive helper (namespace PritaFen, beside Defs): mapping a network share
 // to a drive letter. On Windows it asks the system (mpr.dll WNetAddConnection2); elsewhere there
 // are no drive letters and the answer is ERROR_NOT_SUPPORTED. Only the member the client calls.
 using System;
