@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Dalvonia.CommonTypes;
 using Dalvonia.CopyEncryptAndShipWizard;
 using Dalvonia.Forms;
 using Dalvonia.Forms.SQL_Custom_Dialog;
