@@ -5,8 +5,10 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 
 bash build.sh
-# The account server stand-in, with a temporary accounts folder, when nothing listens on its port.
-server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$(mktemp -d)")"
+# The account server stand-in, with a temporary accounts folder (the tests that write an account's
+# file read its name), when nothing listens on its port.
+export DALVONIA_TEST_ACCOUNTS="$(mktemp -d)"
+server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$DALVONIA_TEST_ACCOUNTS")"
 trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' EXIT
 
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

@@ -71,6 +71,12 @@ namespace AccountServer
             }
         }
 
+        /// <summary>The trial ends TRIAL_DAYS after sign-up.</summary>
+        static DateTime TrialEnd(XElement oAccount)
+        {
+            return DateTime.FromFileTimeUtc((long)oAccount.Element("Created")).AddDays(TRIAL_DAYS);
+        }
+
         XElement Load(string sEmail)
         {
             if (string.IsNullOrEmpty(sEmail))
@@ -115,7 +121,9 @@ namespace AccountServer
                     case "ActivateWithToken": return Reply(DalvoniaErrorCodes.DALVONIA_CMD_INVALID_TOKEN);
                     case "ResendAuthenticationEmail":
                         return Reply(Load(Field(oFields, "Email")) == null ? DalvoniaErrorCodes.Invalid_Username : DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
+                    // An ended trial leaves the computer activated: the client goes on to the flags, which are refused.
                     case "GetActivationState":
+                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS), true);
                     case "ResetHashFlag":
                     case "ResetLogFlags":
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS));
@@ -191,6 +199,8 @@ namespace AccountServer
                 return Reply(DalvoniaErrorCodes.DALVONIA_CMD_WS_ACCOUNT_NOT_FOUND);
             if ((string)oAccount.Element("PasswordHash") != Hash(Field(oFields, "Password")))
                 return Reply(DalvoniaErrorCodes.DALVONIA_CMD_BAD_AUTHENTICATION);
+            if (DateTime.UtcNow >= TrialEnd(oAccount))
+                return Reply(DalvoniaErrorCodes.DALVONIA_CMD_ACCOUNT_EXPIRED);
             return fAction(oAccount, oFields);
         }
 
@@ -248,8 +258,11 @@ namespace AccountServer
         #endregion
 
         #region Requests of an activated computer
-        /// <summary>The requests made with the saved credentials of a computer: refused as invalid user name or password, or as a deleted or archived computer.</summary>
-        string ForMachine(Dictionary<string, string> oFields, Func<XElement, XElement, string> fAction)
+        /// <summary>
+        /// The requests made with the saved credentials of a computer: refused as invalid user name or password,
+        /// as a deleted or archived computer, or (unless bAfterTrial) as an account whose trial has ended.
+        /// </summary>
+        string ForMachine(Dictionary<string, string> oFields, Func<XElement, XElement, string> fAction, bool bAfterTrial = false)
         {
             XElement oAccount = Load(Field(oFields, "Email"));
             if (oAccount == null)
@@ -261,6 +274,8 @@ namespace AccountServer
                 return Reply(DalvoniaErrorCodes.Machine_DELETED);
             if ((string)oMachine.Attribute("Archived") == "1")
                 return Reply(DalvoniaErrorCodes.Machine_ARCHIVED);
+            if (!bAfterTrial && DateTime.UtcNow >= TrialEnd(oAccount))
+                return Reply(DalvoniaErrorCodes.ONLINEHANDLER_ACCOUNT_EXPIRED);
             return fAction(oAccount, oMachine);
         }
 
@@ -285,8 +300,7 @@ namespace AccountServer
 
         string UserInfo(XElement oAccount, XElement oMachine)
         {
-            long nCreated = (long)oAccount.Element("Created");
-            long nTrialEnd = DateTime.FromFileTimeUtc(nCreated).AddDays(TRIAL_DAYS).ToFileTimeUtc();
+            long nTrialEnd = TrialEnd(oAccount).ToFileTimeUtc();
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("root",
                 new XElement("User",
                     new XElement("UserID", (string)oAccount.Element("UserID")),

@@ -2,8 +2,8 @@
 // activation, the account's computers, user flags, quota, policy). It answers the requests of the
 // client's online classes (Dalvonia.CommonTypes.OnlineRequest): a form POSTed to /api/<Action>,
 // answered with <OnlineApi><Response><ErrorCode/><Message/></Response></OnlineApi>.
-// Every account is a trial that is not paid; a licence check (SQL Server backup, storage devices)
-// always refuses; deployment tokens are not held, so a token is always refused.
+// Every account is a trial that is not paid, refused as expired once the trial has ended; a licence
+// check (SQL Server backup, storage devices) always refuses; deployment tokens are not held, so a token is always refused.
 // Usage: AccountServer.exe <accounts folder> [port]   (port default 8080, the client's default)
 using System;
 using System.IO;

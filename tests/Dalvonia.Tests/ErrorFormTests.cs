@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using Dalvonia.CommonTypes;
 using Dalvonia.Forms;
 using DalvoniaSharedLib;
 using Xunit;
@@ -147,6 +149,33 @@ namespace Dalvonia.Tests
                 // The resend button asked the account server, which knows the account: the mail is sent and the dialog closes.
                 Assert.Equal(new[] { GHelper.GetResourceString("IDS_CONFIRM_EMAIL_INFO", true) + " | " + GHelper.GetResourceString("IDS_RESEND_LINK", true),
                     GHelper.GetResourceString("IDS_CONFIRMATION_LINK_SENT", true) }, lstShown);
+                Assert.Empty(ErrorForms());
+            }));
+        }
+
+        [Fact]
+        public void Flags_of_an_account_whose_trial_has_ended_are_refused_and_open_the_expired_panel()
+        {
+            JobTests.KeepingActivation(() => AsStarted(() =>
+            {
+                string sEmail = "ended" + Guid.NewGuid().ToString("N") + "@example.org";
+                new ActivationManager().Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "pw1" }, { "Name", "User" } });
+                // The trial ended a day ago: the sign-up date in the account's file is 31 days back.
+                string sFile = OnlineTests.AccountFile(sEmail);
+                XElement oAccount = XElement.Load(sFile);
+                oAccount.SetElementValue("Created", DateTime.UtcNow.AddDays(-31).ToFileTimeUtc());
+                oAccount.Save(sFile);
+                Settings.GetInstance()._OnlineSettings.IsAdmin = false;
+                AccountManager oFlags = new AccountManager();
+                oFlags._actionComplete += (SharedEvents.ActionCompeleteDelegate)Delegate.CreateDelegate(typeof(SharedEvents.ActionCompeleteDelegate), typeof(DalvoniaGUI).GetMethod("accountManager__actionComplete", ANY));
+                List<string> lstShown = new List<string>();
+                DashboardTests.WithDialogs(oDialog =>
+                {
+                    lstShown.Add(Shown(oDialog) + ": " + oDialog.Controls.Find("lblAccountExpiredInfo", true)[0].Text);
+                    Press(oDialog, "btnAccountExpiredLater");
+                }, () => oFlags.GetUserFlags(true, false), null);
+
+                Assert.Equal(new[] { "pnlAccountExpired: " + GHelper.GetResourceString("IDS_ERR_ACCOUNT_EXPIRED_SUB", true) }, lstShown);
                 Assert.Empty(ErrorForms());
             }));
         }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Dalvonia.CommClient;
 using System.Xml;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using Dalvonia.CommonTypes;
 using Dalvonia.OnlineHandler;
@@ -32,6 +35,12 @@ namespace Dalvonia.Tests
                 oEvents._actionComplete += (c, p) => { Completed.Insert(0, c); Param = p; };
                 oEvents._actionError += (c, p) => Errors.Insert(0, c);
             }
+        }
+
+        /// <summary>The account's file in the account server stand-in's folder (tests/run.sh names the folder in DALVONIA_TEST_ACCOUNTS).</summary>
+        internal static string AccountFile(string sEmail)
+        {
+            return Directory.GetFiles(Environment.GetEnvironmentVariable("DALVONIA_TEST_ACCOUNTS"), "*.xml").Single(s => (string)XElement.Load(s).Element("Email") == sEmail);
         }
 
         static string NewEmail()
