@@ -71,6 +71,12 @@ namespace AccountServer
             }
         }
 
+        /// <summary>The account's policy, set by an administrator: the file &lt;account file&gt;.policy.xml beside the account's file.</summary>
+        string PolicyPath(XElement oAccount)
+        {
+            return Path.ChangeExtension(AccountPath((string)oAccount.Element("Email")), ".policy.xml");
+        }
+
         /// <summary>The trial ends TRIAL_DAYS after sign-up.</summary>
         static DateTime TrialEnd(XElement oAccount)
         {
@@ -129,9 +135,7 @@ namespace AccountServer
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS));
                     case "GetUserFlags": return ForMachine(oFields, UserFlags);
                     case "GetUserMachinesInfo": return ForMachine(oFields, UserInfo);
-                    // No account here is under a policy (its details say PolicyID 0): there is none to send.
-                    case "GetPolicy":
-                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.DataNotFound));
+                    case "GetPolicy": return ForMachine(oFields, SendPolicy);
                     case "GetDeletedFiles":
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Files")));
                     case "GetHashURL":
@@ -286,10 +290,13 @@ namespace AccountServer
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
         }
 
+        /// <summary>The user flags: the policy changed (IsPolicyUpdated, 1) when its file was written after the computer last fetched it.</summary>
         string UserFlags(XElement oAccount, XElement oMachine)
         {
+            string sPolicy = PolicyPath(oAccount);
+            bool bPolicyUpdated = File.Exists(sPolicy) && File.GetLastWriteTimeUtc(sPolicy).Ticks.ToString() != (string)oMachine.Attribute("PolicyFetched");
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS,
-                new XElement("Flags", 0),
+                new XElement("Flags", bPolicyUpdated ? 1 : 0),
                 new XElement("BuildNumber", "0"),
                 new XElement("URL", ""),
                 new XElement("IsCapacityAlmostFull", "False"),
@@ -298,14 +305,26 @@ namespace AccountServer
                 new XElement("NotifyWithNotification", "True"));
         }
 
+        /// <summary>Sends the account's policy file (the computer records which one it has), or DataNotFound when the account has none.</summary>
+        string SendPolicy(XElement oAccount, XElement oMachine)
+        {
+            string sPolicy = PolicyPath(oAccount);
+            if (!File.Exists(sPolicy))
+                return Reply(DalvoniaErrorCodes.DataNotFound);
+            oMachine.SetAttributeValue("PolicyFetched", File.GetLastWriteTimeUtc(sPolicy).Ticks);
+            Save(oAccount);
+            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, XElement.Load(sPolicy));
+        }
+
         string UserInfo(XElement oAccount, XElement oMachine)
         {
             long nTrialEnd = TrialEnd(oAccount).ToFileTimeUtc();
+            string sPolicy = PolicyPath(oAccount);
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("root",
                 new XElement("User",
                     new XElement("UserID", (string)oAccount.Element("UserID")),
                     new XElement("IsAdmin", "True"),
-                    new XElement("PolicyID", 0),
+                    new XElement("PolicyID", File.Exists(sPolicy) ? (string)XElement.Load(sPolicy).Attribute("ID") : "0"),
                     new XElement("Capacity", TRIAL_CAPACITY),
                     new XElement("UsedSpace", 0),
                     new XElement("ColdCapacity", 0),

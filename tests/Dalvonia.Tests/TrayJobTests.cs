@@ -435,5 +435,51 @@ namespace Dalvonia.Tests
                 Assert.Equal(GHelper.GetResourceString("IDS_QUOTA_EXCEEDED", true), oToast.Controls.Find("lblInfo", true)[0].Text);
             }, true);
         }
+
+        [Fact]
+        public void A_policy_put_beside_the_account_is_applied_and_the_settings_tile_shows_the_policy_notice()
+        {
+            Settings.DalvoniaPaths p = CoreTestData.Use()._DalvoniaPaths;
+            string[] aWritten = { p.PolicyXMLPath, p.DataXMLPath, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(p.DataXMLPath), "ColdData.xml") };
+            byte[][] aKept = aWritten.Select(s => System.IO.File.Exists(s) ? System.IO.File.ReadAllBytes(s) : null).ToArray();
+            try
+            {
+                JobTests.KeepingActivation(() => WithTray(oTray =>
+                {
+                    string sEmail = "policy" + Guid.NewGuid().ToString("N") + "@example.org";
+                    new ActivationManager().Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "pw1" }, { "Name", "User" } });
+                    Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
+                    // The computer's own selection is saved before an administrator puts the policy beside the account.
+                    new Policy().ApplyDataonPolicy(null, null, false, null, DalvoniaDataManager.DalvoniaData.None, null);
+                    System.IO.File.WriteAllText(System.IO.Path.ChangeExtension(OnlineTests.AccountFile(sEmail), ".policy.xml"), "<Policy ID=\"7\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
+                        "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>65536</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");
+
+                    typeof(DalvoniaGUI).GetMethod("GetPolicy", ANY).Invoke(null, null);
+                    DalvoniaGUI.oBackupManager.vAbortbackup(true);
+
+                    Assert.True(Settings.GetInstance()._Configurations.ThrottleEnabled);
+                    Assert.Equal(65536, Settings.GetInstance()._Configurations.ThrottleSpeedBytes);
+                    oTray.OpenDashExt(MainSmall.ViewModes.ModeDashboard);
+                    MainSmall oDashboard = Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI");
+                    List<Form> lstOpened = new List<Form>();
+                    DashboardTests.WithDialogs(oDialog =>
+                    {
+                        lstOpened.Add(oDialog);
+                        oDialog.Close();
+                    }, () => typeof(MainSmall).GetMethod("pnlSettingsButton_MouseClick", ANY).Invoke(oDashboard, new object[] { null, null }), oDashboard);
+                    Assert.IsType<PolicyChangeNotification>(Assert.Single(lstOpened));
+                }));
+            }
+            finally
+            {
+                for (int i = 0; i < aWritten.Length; i++)
+                {
+                    if (aKept[i] == null)
+                        System.IO.File.Delete(aWritten[i]);
+                    else
+                        System.IO.File.WriteAllBytes(aWritten[i], aKept[i]);
+                }
+            }
+        }
     }
 }

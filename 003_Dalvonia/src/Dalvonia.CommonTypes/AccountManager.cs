@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using DalvoniaSharedLib;
 
 namespace Dalvonia.CommonTypes
@@ -97,10 +96,14 @@ namespace Dalvonia.CommonTypes
             SendForValue("GetPolicy", null, "PolicyXML", "Policy", true);
         }
 
-        /// <summary>The computer has received a policy (its policy file is there).</summary>
+        /// <summary>
+        /// The computer has received a policy from the server (its machine info says so; the policy
+        /// file is there before, holding the computer's own data selection and settings).
+        /// </summary>
         public bool IshasPolicy()
         {
-            return File.Exists(Settings.GetInstance()._DalvoniaPaths.PolicyXMLPath);
+            MachineInfo oMachineInfo = OnlineRequest.LoadMachineInfo();
+            return oMachineInfo != null && oMachineInfo.bIsHasPolicy;
         }
         #endregion
 

@@ -23,6 +23,14 @@ namespace DalvoniaSharedLib
         private const string COLD_DATA_FILE = "ColdData.xml";
         private const string SQL_TASKS_VALUE = "SQLBackupTasks";
 
+        /// <summary>
+        /// The config's schedule and throttle values that the computer's own policy file holds under
+        /// Policy/Settings (as a policy from the server does): the first policy from the server is
+        /// compared with them.
+        /// </summary>
+        private static readonly string[] SCHEDULE_SETTINGS = { "ThrottleEnabled", "EnableTimedThrottling", "ThrottleSpeedBytes", "ThrottleStartTime", "ThrottleEndTime",
+            "EnableBackupInterval", "BackupInterval", "ScheduleStartTime", "ScheduleEndTime", "ScheduleDays", "PostBackupPowerActions", "BackupPowerActionsType", "ForceClose" };
+
         /// <summary>The kinds of data chosen go to the archive (cold storage) instead of the backup.</summary>
         public bool IsColdStorageSS { get; set; }
 
@@ -139,6 +147,15 @@ namespace DalvoniaSharedLib
         private void SaveDataOnPolicyFile(Settings oSettings, Dictionary<string, int> oCheckBoxes, List<string> lstCustomItems, bool bIsFreeAccount, DalvoniaData eColdSS, List<ColdStorageDataObject> lstColdItems)
         {
             XmlDocument oPolicy = LoadPolicyFile(oSettings);
+            if (oPolicy.SelectSingleNode("Policy/Settings") == null)
+            {
+                XmlElement oValues = (XmlElement)oPolicy.DocumentElement.AppendChild(oPolicy.CreateElement("Settings"));
+                foreach (string sName in SCHEDULE_SETTINGS)
+                {
+                    object oValue = typeof(Configurations).GetField(sName).GetValue(oSettings._Configurations);
+                    oValues.AppendChild(oPolicy.CreateElement(sName)).InnerText = oValue is bool ? ((bool)oValue ? "1" : "0") : oValue.ToString();
+                }
+            }
             XmlNode oOld = oPolicy.SelectSingleNode("Policy/Data");
             if (oOld != null)
                 oOld.ParentNode.RemoveChild(oOld);
