@@ -71,6 +71,18 @@ namespace AccountServer
             }
         }
 
+        /// <summary>The account's policy, set by an administrator: the file &lt;account file&gt;.policy.xml beside the account's file.</summary>
+        string PolicyPath(XElement oAccount)
+        {
+            return Path.ChangeExtension(AccountPath((string)oAccount.Element("Email")), ".policy.xml");
+        }
+
+        /// <summary>The trial ends TRIAL_DAYS after sign-up.</summary>
+        static DateTime TrialEnd(XElement oAccount)
+        {
+            return DateTime.FromFileTimeUtc((long)oAccount.Element("Created")).AddDays(TRIAL_DAYS);
+        }
+
         XElement Load(string sEmail)
         {
             if (string.IsNullOrEmpty(sEmail))
@@ -115,15 +127,15 @@ namespace AccountServer
                     case "ActivateWithToken": return Reply(DalvoniaErrorCodes.DALVONIA_CMD_INVALID_TOKEN);
                     case "ResendAuthenticationEmail":
                         return Reply(Load(Field(oFields, "Email")) == null ? DalvoniaErrorCodes.Invalid_Username : DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
+                    // An ended trial leaves the computer activated: the client goes on to the flags, which are refused.
                     case "GetActivationState":
+                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS), true);
                     case "ResetHashFlag":
                     case "ResetLogFlags":
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS));
                     case "GetUserFlags": return ForMachine(oFields, UserFlags);
                     case "GetUserMachinesInfo": return ForMachine(oFields, UserInfo);
-                    // No account here is under a policy (its details say PolicyID 0): there is none to send.
-                    case "GetPolicy":
-                        return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.DataNotFound));
+                    case "GetPolicy": return ForMachine(oFields, SendPolicy);
                     case "GetDeletedFiles":
                         return ForMachine(oFields, (a, m) => Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Files")));
                     case "GetHashURL":
@@ -191,6 +203,8 @@ namespace AccountServer
                 return Reply(DalvoniaErrorCodes.DALVONIA_CMD_WS_ACCOUNT_NOT_FOUND);
             if ((string)oAccount.Element("PasswordHash") != Hash(Field(oFields, "Password")))
                 return Reply(DalvoniaErrorCodes.DALVONIA_CMD_BAD_AUTHENTICATION);
+            if (DateTime.UtcNow >= TrialEnd(oAccount))
+                return Reply(DalvoniaErrorCodes.DALVONIA_CMD_ACCOUNT_EXPIRED);
             return fAction(oAccount, oFields);
         }
 
@@ -248,8 +262,11 @@ namespace AccountServer
         #endregion
 
         #region Requests of an activated computer
-        /// <summary>The requests made with the saved credentials of a computer: refused as invalid user name or password, or as a deleted or archived computer.</summary>
-        string ForMachine(Dictionary<string, string> oFields, Func<XElement, XElement, string> fAction)
+        /// <summary>
+        /// The requests made with the saved credentials of a computer: refused as invalid user name or password,
+        /// as a deleted or archived computer, or (unless bAfterTrial) as an account whose trial has ended.
+        /// </summary>
+        string ForMachine(Dictionary<string, string> oFields, Func<XElement, XElement, string> fAction, bool bAfterTrial = false)
         {
             XElement oAccount = Load(Field(oFields, "Email"));
             if (oAccount == null)
@@ -261,6 +278,8 @@ namespace AccountServer
                 return Reply(DalvoniaErrorCodes.Machine_DELETED);
             if ((string)oMachine.Attribute("Archived") == "1")
                 return Reply(DalvoniaErrorCodes.Machine_ARCHIVED);
+            if (!bAfterTrial && DateTime.UtcNow >= TrialEnd(oAccount))
+                return Reply(DalvoniaErrorCodes.ONLINEHANDLER_ACCOUNT_EXPIRED);
             return fAction(oAccount, oMachine);
         }
 
@@ -271,10 +290,13 @@ namespace AccountServer
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS);
         }
 
+        /// <summary>The user flags: the policy changed (IsPolicyUpdated, 1) when its file was written after the computer last fetched it.</summary>
         string UserFlags(XElement oAccount, XElement oMachine)
         {
+            string sPolicy = PolicyPath(oAccount);
+            bool bPolicyUpdated = File.Exists(sPolicy) && File.GetLastWriteTimeUtc(sPolicy).Ticks.ToString() != (string)oMachine.Attribute("PolicyFetched");
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS,
-                new XElement("Flags", 0),
+                new XElement("Flags", bPolicyUpdated ? 1 : 0),
                 new XElement("BuildNumber", "0"),
                 new XElement("URL", ""),
                 new XElement("IsCapacityAlmostFull", "False"),
@@ -283,15 +305,26 @@ namespace AccountServer
                 new XElement("NotifyWithNotification", "True"));
         }
 
+        /// <summary>Sends the account's policy file (the computer records which one it has), or DataNotFound when the account has none.</summary>
+        string SendPolicy(XElement oAccount, XElement oMachine)
+        {
+            string sPolicy = PolicyPath(oAccount);
+            if (!File.Exists(sPolicy))
+                return Reply(DalvoniaErrorCodes.DataNotFound);
+            oMachine.SetAttributeValue("PolicyFetched", File.GetLastWriteTimeUtc(sPolicy).Ticks);
+            Save(oAccount);
+            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, XElement.Load(sPolicy));
+        }
+
         string UserInfo(XElement oAccount, XElement oMachine)
         {
-            long nCreated = (long)oAccount.Element("Created");
-            long nTrialEnd = DateTime.FromFileTimeUtc(nCreated).AddDays(TRIAL_DAYS).ToFileTimeUtc();
+            long nTrialEnd = TrialEnd(oAccount).ToFileTimeUtc();
+            string sPolicy = PolicyPath(oAccount);
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("root",
                 new XElement("User",
                     new XElement("UserID", (string)oAccount.Element("UserID")),
                     new XElement("IsAdmin", "True"),
-                    new XElement("PolicyID", 0),
+                    new XElement("PolicyID", File.Exists(sPolicy) ? (string)XElement.Load(sPolicy).Attribute("ID") : "0"),
                     new XElement("Capacity", TRIAL_CAPACITY),
                     new XElement("UsedSpace", 0),
                     new XElement("ColdCapacity", 0),
