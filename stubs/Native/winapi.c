@@ -2,7 +2,7 @@
  * Stands in for the Windows DLL entry points that 003_Dalvonia calls through DllImport:
  *   shell32.dll   CommandLineToArgvW, SetCurrentProcessExplicitAppUserModelID
  *   user32.dll    ExitWindowsEx, SetForegroundWindow, FindWindow, SendMessage, SetProcessDPIAware,
- *                 GetLastInputInfo
+ *                 GetLastInputInfo, ReleaseCapture
  *   SHCore.dll    SetProcessDpiAwareness, GetProcessDpiAwareness
  *   advapi32.dll  SetNamedSecurityInfoW, ConvertStringSidToSid
  *   dwmapi.dll    DwmExtendFrameIntoClientArea, DwmSetWindowAttribute
@@ -268,6 +268,12 @@ int ExitWindowsEx(int uFlags, int dwReason)
 int SetForegroundWindow(void *hWnd)
 {
     return hWnd != NULL;
+}
+
+/* Mono's X11 driver holds the pointer grab of a pressed button and lets it go on release: nothing to free. */
+int ReleaseCapture(void)
+{
+    return 1;
 }
 
 /* -1 until the process sets it; then 0 unaware, 1 system aware, 2 per-monitor aware. It is set once. */

@@ -23,7 +23,7 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>The dashboard as DalvoniaGUI.OpenDashBoard makes it, its window made.</summary>
-        static MainSmall OpenDashboard()
+        internal static MainSmall OpenDashboard()
         {
             CoreTestData.Use();
             MainSmall oForm = new MainSmall { TrueClose = false, IsDead = false };

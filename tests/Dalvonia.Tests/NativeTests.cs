@@ -24,5 +24,17 @@ namespace Dalvonia.Tests
                 Assert.Equal(System.Windows.Forms.FormStartPosition.CenterScreen, form.StartPosition);
             }
         }
+
+        [Fact]
+        public void Pressing_a_dashboard_page_background_runs_ReleaseCapture_and_the_move_message()
+        {
+            using (Dalvonia.Forms.MainSmall oForm = DashboardTests.OpenDashboard())
+            {
+                // A user32 entry point the stand-in lacks throws EntryPointNotFoundException here.
+                typeof(Dalvonia.Forms.MainSmall).GetMethod("OnMainPanelMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(oForm, new object[] { oForm, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                Assert.Equal(FormWindowState.Normal, oForm.WindowState);
+            }
+        }
     }
 }
