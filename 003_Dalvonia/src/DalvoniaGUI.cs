@@ -486,16 +486,16 @@ namespace Dalvonia
 
             SetDalvoniaSessionId();
 
+            // init decides the run mode. Restore and CES start their own STA UI threads, SUCCESS
+            // continues normally, and any other code ends the process with -1.
+            DalvoniaErrorCodes error = _GUI.init(args);
+            _GUI.GUIlogger.LogToFile("Returned error code from init(): " + error.ToString(), LogActionStatus.Log, LogActionType.Log);
+
             sysTray = new SysTrayApp(_bTestMode);
             sysTray.eventOpenDashboard += new SysTrayApp.OpenDashboardDelegate(OpenDashBoard);
             // The tray icon stays hidden until initialization succeeds, then it is shown near the
             // end of Main.
             sysTray.MakeIconVisible(false);
-
-            // init decides the run mode. Restore and CES start their own STA UI threads, SUCCESS
-            // continues normally, and any other code ends the process with -1.
-            DalvoniaErrorCodes error = _GUI.init(args);
-            _GUI.GUIlogger.LogToFile("Returned error code from init(): " + error.ToString(), LogActionStatus.Log, LogActionType.Log);
 
             InitializeBackupManager();
 
