@@ -2664,7 +2664,7 @@ namespace Dalvonia
         {
             if(isDisposing)
             {
-                trayIcon.Dispose();
+                trayIcon?.Dispose();
             }
 
             base.Dispose(isDisposing);

@@ -250,6 +250,30 @@ namespace Dalvonia.Tests
             }));
         }
 
+        [Fact]
+        public void SD_in_a_first_copy_closes_the_tray_not_yet_shown_and_the_client_does_not_start()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                string sXml = Path.Combine(sStore, "deleted.xml");
+                File.WriteAllText(sXml, "<Root><Deletions><File>C:\\Docs\\old.txt</File></Deletions></Root>");
+                typeof(DalvoniaGUI).GetField("_CommandLine", ANY).SetValue(null, new SharedLib.Arguments(new[] { "-SD", sXml }));
+                FieldInfo oNeedToStart = typeof(DalvoniaGUI).GetField("_bNeedToStart", ANY);
+                try
+                {
+                    // What the activation result of a set-up computer runs in a first copy, before Main makes the tray icon.
+                    DalvoniaGUI.ExecuteAction();
+
+                    Assert.False((bool)oNeedToStart.GetValue(null));
+                    Assert.True(oTray.IsDisposed);
+                }
+                finally
+                {
+                    oNeedToStart.SetValue(null, true);
+                }
+            });
+        }
+
         private static string NewDataFolder()
         {
             string sData = Path.Combine(Path.GetTempPath(), "dalvonia-cmd-" + Guid.NewGuid().ToString("N"));
