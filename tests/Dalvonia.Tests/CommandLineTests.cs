@@ -200,6 +200,40 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Delay_at_login_toasts_while_nothing_is_set_up_and_on_a_set_up_computer_arms_the_delayed_start()
+        {
+            JobTests.KeepingActivation(() => Running((oTray, sDocs, sStore) =>
+            {
+                ActivationManager oManager = new ActivationManager();
+                oManager.Signup(new System.Collections.Generic.Dictionary<string, string> { { "Email", "d" + Guid.NewGuid().ToString("N") + "@example.org" }, { "Password", "pw1" }, { "Name", "User" } });
+                // As Main joins the activation check of a first copy started with -Delay.
+                oManager._actionComplete += (SharedEvents.ActionCompeleteDelegate)Delegate.CreateDelegate(typeof(SharedEvents.ActionCompeleteDelegate), typeof(DalvoniaGUI).GetMethod("activationManager__actionComplete", ANY));
+                typeof(DalvoniaGUI).GetField("_CommandLine", ANY).SetValue(null, new SharedLib.Arguments(new[] { "-Delay" }));
+                FieldInfo oToastTimer = typeof(DalvoniaGUI).GetField("_DelayNotificationTimer", ANY);
+                try
+                {
+                    // Activated, nothing selected yet: the not-configured toast is due.
+                    oManager.GetActivationState(DalvoniaErrorCodes.SUCCESS);
+                    Assert.NotNull(oToastTimer.GetValue(null));
+                    Assert.False(DalvoniaGUI.IsDelayBackup());
+                    ((System.Timers.Timer)oToastTimer.GetValue(null)).Stop();
+                    oToastTimer.SetValue(null, null);
+
+                    Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
+                    oManager.GetActivationState(DalvoniaErrorCodes.SUCCESS);
+                    Assert.Null(oToastTimer.GetValue(null));
+                    Assert.True(DalvoniaGUI.IsDelayBackup());
+                }
+                finally
+                {
+                    if (oToastTimer.GetValue(null) != null)
+                        ((System.Timers.Timer)oToastTimer.GetValue(null)).Stop();
+                    oToastTimer.SetValue(null, null);
+                }
+            }));
+        }
+
+        [Fact]
         public void PassCheck_keeps_the_passcode_gates_answer_for_the_exit_code()
         {
             Running((oTray, sDocs, sStore) =>

@@ -174,6 +174,9 @@ namespace DalvoniaSharedLib
         ERR_TRIAL_ACCOUNT_EXPIRED = 25,
         ONLINEHANDLER_TRIAL_EXPIRED = ERR_TRIAL_ACCOUNT_EXPIRED,
         ActivationManagerResultExpiredTrial = ERR_TRIAL_ACCOUNT_EXPIRED,
+
+        // A set-up computer: the activation check's answer, whose backup goes on (no not-configured toast at a -Delay start)
+        BACKUP_ONGOING = ActivationState_ValidComputer,
         #endregion
 
         #region Other errors
@@ -211,7 +214,6 @@ namespace DalvoniaSharedLib
         Backup_DailyUploadLimitReached = 57,
         Backup_MonthlyColdUploadLimitReached = 58,
         Backup_MonthlyUploadLimitReached = 59,
-        BACKUP_ONGOING = 60,
         BackupSetLocationNotFound = 61,
         ColdIsNotActivated = 62,
         ColdQuotaExceeded = 63,
