@@ -186,5 +186,25 @@ namespace Dalvonia.Tests
                     File.WriteAllBytes(sDB, aDB);
             }
         }
+
+        [Fact]
+        public void Brand_migration_of_the_intelligent_edition_renames_the_BigMIND_cache_folder_without_the_task_scheduler_off_Windows()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string sCache = oSettings._Configurations.CacheFolder;
+            oSettings._Configurations.CacheFolder = Path.Combine(Path.GetTempPath(), "BigMIND", "Cache");
+            try
+            {
+                // What Main starts for the Intelligent edition; creating the Windows task scheduler here ends the process.
+                new Dalvonia.Migrator.MigrateToBrand().StartMigration();
+
+                Assert.Equal(Path.Combine(Path.GetTempPath(), oSettings._brandingVars.ProductName, "Cache"), Settings.GetInstance()._Configurations.CacheFolder);
+            }
+            finally
+            {
+                Settings.GetInstance()._Configurations.CacheFolder = sCache;
+                Settings.GetInstance().SaveConfig();
+            }
+        }
     }
 }

@@ -21,6 +21,13 @@ namespace Dalvonia.Migrator
 
         public void StartMigration()
         {
+            // The Task Scheduler is Windows' own: elsewhere its library fails on its finalizer thread
+            // and ends the process (as Platforms.TaskScheduler, no task is looked at there).
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                MigrateCacheFolder();
+                return;
+            }
             try
             {
                 // Tasks are only collected while enumerating; old ones are deleted afterwards so
