@@ -179,6 +179,9 @@ namespace DalvoniaSharedLib
         EXIT_CODE_RESTORE = RUN_RESTORE,
         ERROR_APP_UNEXPECTED = GUI_STARTED_IN_RESTORE_MODE,
         EXIT_CODE_CES = RUN_CES,
+
+        // A set-up computer: the activation check's answer, whose backup goes on (no not-configured toast at a -Delay start)
+        BACKUP_ONGOING = ActivationState_ValidComputer,
         #endregion
 
         #region Other errors
@@ -216,7 +219,6 @@ namespace DalvoniaSharedLib
         Backup_DailyUploadLimitReached = 57,
         Backup_MonthlyColdUploadLimitReached = 58,
         Backup_MonthlyUploadLimitReached = 59,
-        BACKUP_ONGOING = 60,
         BackupSetLocationNotFound = 61,
         ColdIsNotActivated = 62,
         ColdQuotaExceeded = 63,
