@@ -215,6 +215,19 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Left_click_on_the_icon_opens_the_menu_once_the_double_click_time_is_over()
+        {
+            WithTray(oTray =>
+            {
+                ContextMenuStrip oMenu = Field<ContextMenuStrip>(oTray, "trayMenu");
+                // The button's release on the icon as mono's NotifyIcon takes it from its window.
+                typeof(NotifyIcon).GetMethod("OnMouseUp", ANY).Invoke(Field<NotifyIcon>(oTray, "trayIcon"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Assert.True(JobTests.PumpUntil(() => oMenu.Visible));
+                oMenu.Close();
+            });
+        }
+
+        [Fact]
         public void Turbo_from_the_menu_switches_the_engine_and_the_item_then_offers_smart_mode()
         {
             WithTray(oTray =>
