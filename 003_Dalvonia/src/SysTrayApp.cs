@@ -1696,6 +1696,10 @@ namespace Dalvonia
             DalvoniaGUI.AbortServerMessenger();
             if ( DalvoniaGUI.oBackupManager != null && _killOverlay )
                 DalvoniaGUI.oBackupManager.vStopOvelrayEngine();
+            // Called by Application.Exit (also from the call below): it closes the forms and its caller
+            // ends the process. Mono's has no guard against the nested call and holds its form lock.
+            if ( e?.CloseReason == CloseReason.ApplicationExitCall )
+                return;
             Application.Exit();
             // Environment.Exit ends the process even if foreground threads are still running.
             Environment.Exit(0);

@@ -58,6 +58,34 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Second_copy_hands_Shutdown_to_the_running_copy_which_ends()
+        {
+            string sData = NewDataFolder();
+            using (Process oFirst = Start(sData, ""))
+            {
+                try
+                {
+                    string sText = WaitFor(Path.Combine(sData, "Logs", "MainLog.txt"), oFirst, "SysTray created with window handle", "New UI instance created");
+                    Assert.False(oFirst.HasExited, "the first copy ended: " + sText);
+
+                    using (Process oSecond = Start(sData, "-Shutdown"))
+                    {
+                        bool bExited = oSecond.WaitForExit(20000);
+                        Stop(oSecond);
+                        Assert.True(bExited, "the second copy kept running");
+                    }
+                    Assert.True(oFirst.WaitForExit(20000), "the running copy kept running");
+                    Assert.Equal(0, oFirst.ExitCode);
+                }
+                finally
+                {
+                    Stop(oFirst);
+                }
+            }
+            Delete(sData);
+        }
+
+        [Fact]
         public void First_copy_started_with_Stop_exits_at_once()
         {
             string sData = NewDataFolder();
