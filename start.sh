@@ -5,6 +5,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash build.sh
+# Without a browser opener (mono tries xdg-open, gnome-open, kfmclient) links go to the stand-in.
+command -v xdg-open gnome-open kfmclient >/dev/null || export PATH="$PWD/stubs/Browser:$PATH"
 export DALVONIA_DATA_FOLDER_PATH="${DALVONIA_DATA_FOLDER_PATH:-$HOME/.dalvonia}"
 export MONO_IOMAP=all
 mkdir -p "$DALVONIA_DATA_FOLDER_PATH"

@@ -5,6 +5,8 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 
 bash build.sh
+# Without a browser opener (mono tries xdg-open, gnome-open, kfmclient) links go to the stand-in.
+command -v xdg-open gnome-open kfmclient >/dev/null || export PATH="$PWD/stubs/Browser:$PATH"
 # The account server stand-in, with a temporary accounts folder, when nothing listens on its port.
 server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$(mktemp -d)")"
 trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' EXIT

@@ -272,9 +272,9 @@ namespace Dalvonia.Tests
                 string sText = StartTests.ReadShared(sLog).Substring((int)nStart);
                 Assert.Contains("File path (Show Deleted): C/Docs/old.txt", sText);
                 Assert.Contains("File Hash U64 (string): " + Platforms.Platform.ComputeHashEx("C/Docs/old.txt"), sText);
-                // The link is built and opened; with no browser here, opening it fails and the request stays.
-                Assert.Contains("Exception while Showing deleted files", sText);
-                Assert.True(File.Exists(sXml));
+                // The link is built and handed to the browser (the stand-in where the machine has none); the request is done.
+                Assert.DoesNotContain("Exception while Showing deleted files", sText);
+                Assert.False(File.Exists(sXml));
             }));
         }
 

@@ -91,10 +91,16 @@ namespace Dalvonia
             GoURL(GetLinkURL(nLinkId, sArgs));
         }
 
-        /// <summary>Opens the address in the default browser.</summary>
+        /// <summary>
+        /// Opens the address in the default browser. Off Windows (macOS aside) that is xdg-open, started
+        /// directly: mono's shell start looks the opener up but starts nothing for an address.
+        /// </summary>
         public void GoURL(string sUrl)
         {
-            Process.Start(new ProcessStartInfo(sUrl) { UseShellExecute = true });
+            if (Platforms.Platform.IsNixRunning() && !Platforms.Platform.IsMacRunning())
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + sUrl + "\"") { UseShellExecute = false });
+            else
+                Process.Start(new ProcessStartInfo(sUrl) { UseShellExecute = true });
         }
     }
 }
