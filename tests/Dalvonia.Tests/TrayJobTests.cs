@@ -324,6 +324,34 @@ namespace Dalvonia.Tests
             }));
         }
 
+        [Fact]
+        public void Restore_from_the_menu_starts_the_restore_program_beside_the_client_with_Show()
+        {
+            WithTray(oTray =>
+            {
+                Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
+                OpenMenu(oTray);
+                Item(oTray, S("TRAY_MENU_RESTORE")).PerformClick();
+                // The program (the stand-in here) runs under mono: found by its command line.
+                string sCommand = System.IO.Path.Combine(Settings.GetInstance()._DalvoniaPaths.RootDirectory, "QuavaNix.exe") + "\0-Show\0";
+                Process oRestore = null;
+                Assert.True(JobTests.PumpUntil(() => (oRestore = Process.GetProcesses().FirstOrDefault(o => CommandLine(o.Id).EndsWith(sCommand))) != null));
+                oRestore.Kill();
+            });
+        }
+
+        static string CommandLine(int nPid)
+        {
+            try
+            {
+                return System.IO.File.ReadAllText("/proc/" + nPid + "/cmdline");
+            }
+            catch (System.IO.IOException)
+            {
+                return string.Empty;
+            }
+        }
+
         /// <summary>The open window saying sText (a message box's text, else the window's).</summary>
         static Form OpenForm(string sText)
         {
