@@ -5,6 +5,8 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 
 bash build.sh
+# Without a browser opener (mono tries xdg-open, gnome-open, kfmclient) links go to the stand-in.
+command -v xdg-open gnome-open kfmclient >/dev/null || export PATH="$PWD/stubs/Browser:$PATH"
 # The account server stand-in, with a temporary accounts folder (the tests that write an account's
 # file read its name), when nothing listens on its port.
 export DALVONIA_TEST_ACCOUNTS="$(mktemp -d)"

@@ -215,6 +215,19 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Left_click_on_the_icon_opens_the_menu_once_the_double_click_time_is_over()
+        {
+            WithTray(oTray =>
+            {
+                ContextMenuStrip oMenu = Field<ContextMenuStrip>(oTray, "trayMenu");
+                // The button's release on the icon as mono's NotifyIcon takes it from its window.
+                typeof(NotifyIcon).GetMethod("OnMouseUp", ANY).Invoke(Field<NotifyIcon>(oTray, "trayIcon"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Assert.True(JobTests.PumpUntil(() => oMenu.Visible));
+                oMenu.Close();
+            });
+        }
+
+        [Fact]
         public void Turbo_from_the_menu_switches_the_engine_and_the_item_then_offers_smart_mode()
         {
             WithTray(oTray =>
@@ -309,6 +322,34 @@ namespace Dalvonia.Tests
                 oMessage.BeginInvoke((MethodInvoker)oMessage.Close);
                 Assert.True(JobTests.PumpUntil(() => OpenForm(S("IDS_MSG_DALVONIA_UPTODATE")) == null && !Field<Thread>(typeof(DalvoniaGUI), "_threadGetFlags").IsAlive));
             }));
+        }
+
+        [Fact]
+        public void Restore_from_the_menu_starts_the_restore_program_beside_the_client_with_Show()
+        {
+            WithTray(oTray =>
+            {
+                Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
+                OpenMenu(oTray);
+                Item(oTray, S("TRAY_MENU_RESTORE")).PerformClick();
+                // The program (the stand-in here) runs under mono: found by its command line.
+                string sCommand = System.IO.Path.Combine(Settings.GetInstance()._DalvoniaPaths.RootDirectory, "QuavaNix.exe") + "\0-Show\0";
+                Process oRestore = null;
+                Assert.True(JobTests.PumpUntil(() => (oRestore = Process.GetProcesses().FirstOrDefault(o => CommandLine(o.Id).EndsWith(sCommand))) != null));
+                oRestore.Kill();
+            });
+        }
+
+        static string CommandLine(int nPid)
+        {
+            try
+            {
+                return System.IO.File.ReadAllText("/proc/" + nPid + "/cmdline");
+            }
+            catch (System.IO.IOException)
+            {
+                return string.Empty;
+            }
         }
 
         /// <summary>The open window saying sText (a message box's text, else the window's).</summary>
