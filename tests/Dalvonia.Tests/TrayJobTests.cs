@@ -109,6 +109,8 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.KillApp = false;
                 DalvoniaGUI.IsForceShutdown = false;
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = nPending;
+                // A flags fetch the jobs started reads the settings on its own thread.
+                Field<System.Threading.Thread>(typeof(DalvoniaGUI), "_threadGetFlags")?.Join(30000);
                 SetField(typeof(DalvoniaGUI), "_settingsObj", oKeptSettings);
                 DalvoniaGUI._GUI.GUIlogger = oKeptLog;
                 oRestoreConfig();
