@@ -278,6 +278,39 @@ namespace Dalvonia.Tests
     
 
         [Fact]
+        public void A_saved_kind_of_data_is_ticked_again_when_the_data_selection_opens()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string[] aWritten = { oSettings._DalvoniaPaths.PolicyXMLPath, oSettings._DalvoniaPaths.DataXMLPath, Path.Combine(oSettings._DalvoniaPaths.DataFolderPath, "ColdData.xml") };
+            string[] aKept = Array.ConvertAll(aWritten, s => File.Exists(s) ? File.ReadAllText(s) : null);
+            try
+            {
+                // The page saves a box for each kind, as ckbMail's name without "ckb".
+                Dictionary<string, int> oBoxes = new Dictionary<string, int>();
+                foreach (string sKind in new[] { "Mail", "Desktop", "Documents", "Office", "Photos", "Music", "Videos", "Bookmarks", "Financial", "Books" })
+                    oBoxes.Add(sKind, sKind == "Documents" ? 1 : 0);
+                new DalvoniaSharedLib.Policy().ApplyDataonPolicy(oBoxes, new List<string>(), false, null, 0, null);
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    typeof(MainSmall).GetMethod("LoadDataSelectionPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, null);
+
+                    Assert.True(Get<CheckBox>(oForm, "ckbDocuments").Checked);
+                    Assert.False(Get<CheckBox>(oForm, "ckbMail").Checked);
+                }
+            }
+            finally
+            {
+                for (int i = 0; i < aWritten.Length; i++)
+                {
+                    if (aKept[i] == null)
+                        File.Delete(aWritten[i]);
+                    else
+                        File.WriteAllText(aWritten[i], aKept[i]);
+                }
+            }
+        }
+
+        [Fact]
         public void The_archive_list_is_read_back_from_the_policy_file()
         {
             Settings oSettings = CoreTestData.Use();

@@ -13,7 +13,7 @@ namespace DalvoniaSharedLib
     /// The data part of the policy: the data selection the dashboard saves (the kinds of data,
     /// the user's own paths and the archive (cold storage) items), the auto-exclude rules and the
     /// names of the program's SQL backup tasks.
-    /// The selection goes to the policy file (Policy/Data: SmartSelection, CustomItems with item,
+    /// The selection goes to the policy file (Policy/Data: a node per kind, CustomItems with item,
     /// or itemCS for a free account, and ColdStorage) and, for the backup engine, to Data.xml
     /// (Data/Item with path, mask, includeSub, and ocr/lang for OCR items); archive items go to
     /// ColdData.xml beside it.
@@ -101,13 +101,13 @@ namespace DalvoniaSharedLib
             RemovePolicyNodes(oSettings, "Policy/Data/ColdStorage | Policy/Data/CustomItems/itemCS");
         }
 
-        /// <summary>The plan has no backup space any more: the backup's items are dropped from the selection and the policy file.</summary>
+        /// <summary>The plan has no backup space any more: the backup's items are dropped from the selection and the policy file, and its kinds of data unchecked.</summary>
         public void RemoveHotStorageData()
         {
             Settings oSettings = Settings.GetInstance();
             DeleteFile(oSettings._DalvoniaPaths.DataXMLPath);
             DeleteFile(oSettings._DalvoniaPaths.DataSelectionPath);
-            RemovePolicyNodes(oSettings, "Policy/Data/SmartSelection | Policy/Data/CustomItems/item");
+            RemovePolicyNodes(oSettings, "Policy/Data/CustomItems/item", "Policy/Data/*[not(self::CustomItems or self::ColdStorage)]");
         }
 
         private static string ColdDataPath(Settings oSettings)
@@ -145,12 +145,9 @@ namespace DalvoniaSharedLib
             XmlElement oData = oPolicy.CreateElement("Data");
             oPolicy.DocumentElement.AppendChild(oData);
 
-            XmlElement oSmart = oPolicy.CreateElement("SmartSelection");
-            oSmart.SetAttribute("cold", IsColdStorageSS ? "1" : "0");
             if (oCheckBoxes != null)
                 foreach (KeyValuePair<string, int> oBox in oCheckBoxes)
-                    oSmart.AppendChild(oPolicy.CreateElement(oBox.Key)).InnerText = oBox.Value.ToString();
-            oData.AppendChild(oSmart);
+                    oData.AppendChild(oPolicy.CreateElement(oBox.Key)).InnerText = oBox.Value.ToString();
 
             XmlElement oCustom = oPolicy.CreateElement("CustomItems");
             if (lstCustomItems != null)
@@ -173,13 +170,16 @@ namespace DalvoniaSharedLib
             Settings.SaveXml(oPolicy, oSettings._DalvoniaPaths.PolicyXMLPath);
         }
 
-        private static void RemovePolicyNodes(Settings oSettings, string sXPath)
+        private static void RemovePolicyNodes(Settings oSettings, string sXPath, string sUncheckXPath = null)
         {
             if (!File.Exists(oSettings._DalvoniaPaths.PolicyXMLPath))
                 return;
             XmlDocument oPolicy = LoadPolicyFile(oSettings);
             foreach (XmlNode oNode in oPolicy.SelectNodes(sXPath))
                 oNode.ParentNode.RemoveChild(oNode);
+            if (sUncheckXPath != null)
+                foreach (XmlNode oNode in oPolicy.SelectNodes(sUncheckXPath))
+                    oNode.InnerText = "0";
             Settings.SaveXml(oPolicy, oSettings._DalvoniaPaths.PolicyXMLPath);
         }
 

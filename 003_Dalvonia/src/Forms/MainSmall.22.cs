@@ -479,6 +479,7 @@ namespace Dalvonia.Forms
             this.btnBuyMoreSpace.Location = new Point(540, 0);
             this.btnBuyMoreSpace.Name = "btnBuyMoreSpace";
             this.btnBuyMoreSpace.Size = new Size(200, 0x21);
+            this.btnBuyMoreSpace.Tag = 200;
             this.btnBuyMoreSpace.TabIndex = 0x4e;
             this.btnBuyMoreSpace.Text = "Buy More Space";
             this.btnBuyMoreSpace.TextImageRelation = TextImageRelation.ImageBeforeText;
