@@ -278,6 +278,46 @@ namespace Dalvonia.Tests
     
 
         [Fact]
+        public void The_data_selections_file_filters_link_opens_the_backup_filters()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                List<Form> lstOpened = new List<Form>();
+                WithDialogs(oDialog => { lstOpened.Add(oDialog); oDialog.Close(); }, () => Raise(oForm, "btlFilters_Click", null, EventArgs.Empty), oForm);
+                Assert.IsType<Filters>(Assert.Single(lstOpened));
+            }
+        }
+
+        [Fact]
+        public void The_hybrid_filters_button_lists_and_draws_the_saved_hybrid_filters()
+        {
+            string sFilters = CoreTestData.Use()._DalvoniaPaths.HybridFiltersPath;
+            File.WriteAllText(sFilters, "<HybridFilters><Filter Type=\"0\" Mask=\"*.doc\" MaskType=\"1\" IsRegEx=\"0\">$$ALL$$</Filter></HybridFilters>");
+            try
+            {
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    int nRows = -1;
+                    WithDialogs(oDialog =>
+                    {
+                        DataGridView gvPaths = Get<DataGridView>(oDialog, "gvPaths");
+                        // Loaded on a thread of its own, which ends by making the dialog idle (Save offered).
+                        PumpUntil(() => gvPaths.Rows.Count > 0 && Get<Button>(oDialog, "btnSave").Enabled);
+                        nRows = gvPaths.Rows.Count;
+                        using (System.Drawing.Bitmap oPicture = new System.Drawing.Bitmap(gvPaths.Width, gvPaths.Height))
+                            gvPaths.DrawToBitmap(oPicture, gvPaths.ClientRectangle);
+                        oDialog.Close();
+                    }, () => Raise(oForm, "btnFilters_Click", null, EventArgs.Empty), oForm);
+                    Assert.Equal(1, nRows);
+                }
+            }
+            finally
+            {
+                File.Delete(sFilters);
+            }
+        }
+
+        [Fact]
         public void A_saved_kind_of_data_is_ticked_again_when_the_data_selection_opens()
         {
             Settings oSettings = CoreTestData.Use();

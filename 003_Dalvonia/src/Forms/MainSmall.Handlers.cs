@@ -172,11 +172,12 @@ namespace Dalvonia.Forms
 
         #region Data selection handlers
         /// <summary>
-        /// The data selection's filter link opens the same filters dialog as the Hybrid page.
+        /// The data selection's filter link opens the backup filters (Filters.xml, which the
+        /// engine reads); the Hybrid page's Filters button edits the hybrid filters.
         /// </summary>
         private void btlFilters_Click(object sender, EventArgs e)
         {
-            btnFilters_Click(sender, e);
+            new Filters().ShowDialog(this);
         }
 
         /// <summary>

@@ -238,9 +238,10 @@ namespace Dalvonia.Forms.Hybrid
 			btnRemove.Enabled = enable;
 			btnRemove.BackColor = enable ? Dalvonia.Theme.ThemeLoader.GetColor(Dalvonia.Theme.ColorIds.PrimaryButtonBackground) : Dalvonia.Theme.ThemeLoader.GetColor(Dalvonia.Theme.ColorIds.PrimaryButtonBackgroundDisabled);
 			btnRemove.ForeColor = Color.White;
+			// A new cell style takes the grid's font: .NET fills it in, mono paints a style without one as an error.
 			if (enable)
 			{
-				gvPaths.DefaultCellStyle = new DataGridViewCellStyle();
+				gvPaths.DefaultCellStyle = new DataGridViewCellStyle { Font = gvPaths.Font };
 				gvPaths.DefaultCellStyle.ForeColor = Dalvonia.Theme.ThemeLoader.GetColor(Dalvonia.Theme.ColorIds.GridForeground);
 				gvPaths.DefaultCellStyle.SelectionBackColor = SystemColors.Highlight;
 				gvPaths.DefaultCellStyle.SelectionForeColor = Color.White;
@@ -248,7 +249,7 @@ namespace Dalvonia.Forms.Hybrid
 			}
 			else
 			{
-				gvPaths.DefaultCellStyle = new DataGridViewCellStyle();
+				gvPaths.DefaultCellStyle = new DataGridViewCellStyle { Font = gvPaths.Font };
 				gvPaths.DefaultCellStyle.ForeColor = Dalvonia.Theme.ThemeLoader.GetColor(Dalvonia.Theme.ColorIds.GridForeground);
 				gvPaths.DefaultCellStyle.SelectionForeColor = Color.Silver;
 				gvPaths.DefaultCellStyle.SelectionBackColor = Color.White;
