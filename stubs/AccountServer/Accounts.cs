@@ -243,7 +243,8 @@ namespace AccountServer
                 new XAttribute("Flags", 0),
                 new XAttribute("LastActivity", DateTime.UtcNow.ToFileTimeUtc())));
             Save(oAccount);
-            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Machine", new XElement("GUID", sGUID)), Plan());
+            return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("Machine", new XElement("GUID", sGUID)), Plan(),
+                new XElement("User", new XElement("AllowCustomEncryption", "True")));
         }
         #endregion
 

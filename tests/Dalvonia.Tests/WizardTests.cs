@@ -157,6 +157,8 @@ namespace Dalvonia.Tests
                     Assert.True(JobTests.PumpUntil(() => btnNext.Enabled));
                     Assert.Empty(Press(oForm, "btnDataSelectionNext", () => PageOf(oForm) == "PanelSecurity"));
                     Assert.Equal("PanelSecurity", PageOf(oForm));
+                    // The account allows its own encryption password: the page offers it.
+                    Assert.True(Get<Panel>(oForm, "pnlEncryptionContainer").Visible);
 
                     Assert.Empty(Press(oForm, "btnFinish", () => PageOf(oForm) == "PanelCongrats"));
                     Assert.Equal("PanelCongrats", PageOf(oForm));

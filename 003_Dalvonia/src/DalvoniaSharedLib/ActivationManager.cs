@@ -298,6 +298,10 @@ namespace DalvoniaSharedLib
                 oSettings._OnlineSettings.planType = ePlan;
             oSettings._OnlineSettings.IsTrial = oSettings._OnlineSettings.planType == OnlineSettings.PlanType.Trial;
             oSettings._OnlineSettings.IsPremiumAccount = oRequest.GetMessageValue("Plan/IsPremium") == "1";
+            // The wizard's security page offers the encryption password before the user details are first asked for.
+            bool bAllowCustomEncryption;
+            if (bool.TryParse(oRequest.GetMessageValue("User/AllowCustomEncryption"), out bAllowCustomEncryption))
+                oSettings._OnlineSettings.AllowCustomEncryption = bAllowCustomEncryption;
             oSettings.SaveUserInfo();
             oSettings.SetState(Settings.ActivationState.Activated);
 
