@@ -351,6 +351,18 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Back_on_the_security_page_returns_to_the_data_selection()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                Type tPages = typeof(MainSmall).GetNestedType("Pages", BindingFlags.NonPublic);
+                typeof(MainSmall).GetMethod("GotoPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, new[] { Enum.Parse(tPages, "PanelSecurity") });
+                Raise(oForm, "btnSecurityOptions_Click", Get<Button>(oForm, "btnSecurityOptionsBack"), EventArgs.Empty);
+                Assert.Equal(Enum.Parse(tPages, "PanelDataSelection"), Get<object>(oForm, "_CurrentPage"));
+            }
+        }
+
+        [Fact]
         public void The_archive_list_is_read_back_from_the_policy_file()
         {
             Settings oSettings = CoreTestData.Use();

@@ -712,8 +712,6 @@ public partial class MainSmall : Form
         PanelSQLDatabases = 16,
         PanelSQLSchedule = 17,
         PanelWelcomeAOS = 18,
-        PanelProtectionSettings = PanelSecurity,
-        PanelPasscodePrefrences = PanelSecurity,
     }
 
     /// <summary>
