@@ -318,10 +318,11 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void A_saved_kind_of_data_is_ticked_again_when_the_data_selection_opens()
+        public void A_saved_kind_of_data_and_folder_are_ticked_again_when_the_data_selection_opens()
         {
             Settings oSettings = CoreTestData.Use();
-            string[] aWritten = { oSettings._DalvoniaPaths.PolicyXMLPath, oSettings._DalvoniaPaths.DataXMLPath, Path.Combine(oSettings._DalvoniaPaths.DataFolderPath, "ColdData.xml") };
+            string[] aWritten = { oSettings._DalvoniaPaths.PolicyXMLPath, oSettings._DalvoniaPaths.DataXMLPath, Path.Combine(oSettings._DalvoniaPaths.DataFolderPath, "ColdData.xml"),
+                oSettings._DalvoniaPaths.DataSelectionPath, oSettings._DalvoniaPaths.DataSelectionPath + ".again" };
             string[] aKept = Array.ConvertAll(aWritten, s => File.Exists(s) ? File.ReadAllText(s) : null);
             try
             {
@@ -330,12 +331,16 @@ namespace Dalvonia.Tests
                 foreach (string sKind in new[] { "Mail", "Desktop", "Documents", "Office", "Photos", "Music", "Videos", "Bookmarks", "Financial", "Books" })
                     oBoxes.Add(sKind, sKind == "Documents" ? 1 : 0);
                 new DalvoniaSharedLib.Policy().ApplyDataonPolicy(oBoxes, new List<string>(), false, null, 0, null);
+                File.WriteAllText(aWritten[3], "<DataSelection><Item path=\"/data/docs\" selected=\"true\" /></DataSelection>");
                 using (MainSmall oForm = OpenDashboard())
                 {
                     typeof(MainSmall).GetMethod("LoadDataSelectionPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, null);
 
                     Assert.True(Get<CheckBox>(oForm, "ckbDocuments").Checked);
                     Assert.False(Get<CheckBox>(oForm, "ckbMail").Checked);
+                    // The page's Next saves the tree's selection again: the folder is still in it.
+                    Get<Genie9Controls.Genie_ShellTreeList>(oForm, "Genie_ShellTreeList1").SaveSelection(aWritten[4], true);
+                    Assert.Contains("path=\"/data/docs\" selected=\"true\"", File.ReadAllText(aWritten[4]));
                 }
             }
             finally

@@ -552,6 +552,7 @@ namespace Dalvonia.Forms
                 Genie_ShellTreeList1.ItemCheckChanged += GenieShellTreeList_OnCheckChanged;
 
                 Genie_ShellTreeList1.LoadSaveSelectionFinished += GenieShellTreeList_OnLoadSaveFinished;
+                Genie_ShellTreeList1.LoadSelection(_bIsFreeAccount ? _settingsObj._DalvoniaPaths.DataSelectionFreePath : _settingsObj._DalvoniaPaths.DataSelectionPath);
 
                 Genie_ShellTreeList1.UIInitFinished += GenieShellTreeList_OnUIInitFinished;
 

@@ -401,11 +401,11 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// The selection file is written; nothing waits for it beyond the log.
+        /// The selection file is read or written; nothing waits for it beyond the log.
         /// </summary>
         private void GenieShellTreeList_OnLoadSaveFinished(object sender, EventArgs e)
         {
-            CoreStaticMembers.ologger.LogToFile("Shell tree selection saved");
+            CoreStaticMembers.ologger.LogToFile("Shell tree selection loaded or saved");
         }
 
         /// <summary>

@@ -198,6 +198,36 @@ namespace Genie9Controls
         }
 
         /// <summary>
+        /// Puts the selection SaveSelection wrote to sPath on the tree (none when there is no
+        /// file); LoadSaveSelectionFinished follows.
+        /// </summary>
+        public void LoadSelection(string sPath)
+        {
+            XmlDocument doc = new XmlDocument();
+            try
+            {
+                if (File.Exists(sPath))
+                {
+                    doc.Load(sPath);
+                }
+            }
+            catch (XmlException ex)
+            {
+                Log(sPath, ex);
+            }
+            lock (m_SelectionLock)
+            {
+                m_Selection.Clear();
+                foreach (XmlElement item in doc.SelectNodes("DataSelection/Item"))
+                {
+                    m_Selection[Normalize(item.GetAttribute("path"))] = item.GetAttribute("selected") == "true";
+                }
+            }
+            ApplyChecks(m_Tree.Nodes);
+            Raise(LoadSaveSelectionFinished);
+        }
+
+        /// <summary>
         /// Reads the drives and folders again, keeping the selection.
         /// </summary>
         public void RefreshSelection()
