@@ -125,7 +125,8 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.EnableBackupInterval = true;
                 oSettings._Configurations.ThrottleEnabled = false;
                 oSettings._Configurations.ShowHiddenFiles = false;
-                oSettings._Configurations.AllowedConnectionsTypes = 7;
+                // A new user's connection types: the page's save needs one ticked.
+                oSettings._Configurations.AllowedConnectionsTypes = new Configurations().AllowedConnectionsTypes;
                 Policy.WriteRunCommandInRegistry(true);
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {

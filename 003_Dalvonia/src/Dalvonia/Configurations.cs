@@ -52,7 +52,7 @@ namespace Dalvonia
         public bool AllowBatteryMode = true;
         public bool Gamemode = false;
         public bool BackupOnMeteredConnection = true;
-        public int AllowedConnectionsTypes = 0;
+        public int AllowedConnectionsTypes = 7; // LAN, WiFi and 3G (ConnectionsType's bits): a backup runs on any connection
         public bool AllowAllWifi = true;
         public string WifiSafelist = string.Empty;
         #endregion
