@@ -127,6 +127,10 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.ShowHiddenFiles = false;
                 // A new user's connection types: the page's save needs one ticked.
                 oSettings._Configurations.AllowedConnectionsTypes = new Configurations().AllowedConnectionsTypes;
+                // The battery box is hidden here (no battery): Save keeps the saved value.
+                oSettings._Configurations.AllowBatteryMode = true;
+                // Throttled now, unlike what the 10 PM to 2 AM window saved below gives (before 10 PM).
+                oSettings._Configurations.IsThrottleEnabledNow = DateTime.Now.Hour < 22;
                 Policy.WriteRunCommandInRegistry(true);
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
@@ -171,6 +175,8 @@ namespace Dalvonia.Tests
                     Assert.Equal(nInterval, oSaved.BackupInterval);
                     Assert.True(oSaved.ShowHiddenFiles);
                     Assert.False(Policy.IsRunDalvoniaOnStartup());
+                    Assert.True(oSaved.AllowBatteryMode);
+                    Assert.Equal(oSettings._Configurations.IsThrottleEnabledNow, oSaved.IsThrottleEnabledNow);
                 }
             });
         }

@@ -206,6 +206,8 @@ namespace Dalvonia.Forms
             {
                 ckbEnableBatteryMode.Visible = false;
                 lblBatteryModeDesc.Visible = false;
+                // Hidden, it still keeps the saved value that Save writes back.
+                ckbEnableBatteryMode.Checked = _settingsObj._Configurations.AllowBatteryMode;
             }
             else
             {

@@ -19,7 +19,7 @@ namespace Dalvonia.Forms
 
         /// <summary>
         /// Writes the values that btnSettingsSave_Click read off the settings page into the
-        /// configuration, saves it, sets the scheduler tasks and restarts a changed hybrid backup.
+        /// configuration, sets the scheduler tasks, saves it and restarts a changed hybrid backup.
         /// Runs on its own thread, so it reads no control: the page shows its loader meanwhile and goes back to the dashboard
         /// when the save is done (it stays open when the save fails). Times are stored as minutes after midnight, plus 720 for PM,
         /// the way LoadSettingsPage reads them back.
@@ -99,8 +99,6 @@ namespace Dalvonia.Forms
                 _settingsObj._Configurations.EnableMultiThreadedUpload = values.bEnableMultiThreads;
                 #endregion
 
-                _settingsObj.SaveConfig();
-
                 // The Run entry starts the program with Windows; run on startup is forced on in
                 // server mode (LoadSettingsPage locks the box).
                 if (values.bRunDalvoniaOnStartup || _settingsObj.IsServerMode())
@@ -109,6 +107,8 @@ namespace Dalvonia.Forms
                     Policy.RemoveRunCommandFromRegistry();
 
                 SetSchedulerTasks(values);
+                // Saved after the tasks: SetSchedulerTasks decides IsThrottleEnabledNow.
+                _settingsObj.SaveConfig();
 
                 // SaveHybridSettings stored the hybrid fields; a changed hybrid backup restarts it.
                 if (values.bHybridNeedsRestart)
@@ -126,7 +126,7 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// Sets the Windows scheduler tasks after the configuration is saved, the way a policy
+        /// Sets the Windows scheduler tasks from the configuration, the way a policy
         /// change does (DalvoniaGUI): interval mode removes the start and end backup tasks, a
         /// fixed schedule registers the start task and the end task when an end time is set;
         /// timed throttling registers its two tasks, plain or no throttling removes them. Task
