@@ -278,6 +278,96 @@ namespace Dalvonia.Tests
     
 
         [Fact]
+        public void The_data_selections_file_filters_link_opens_the_backup_filters()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                List<Form> lstOpened = new List<Form>();
+                WithDialogs(oDialog => { lstOpened.Add(oDialog); oDialog.Close(); }, () => Raise(oForm, "btlFilters_Click", null, EventArgs.Empty), oForm);
+                Assert.IsType<Filters>(Assert.Single(lstOpened));
+            }
+        }
+
+        [Fact]
+        public void The_hybrid_filters_button_lists_and_draws_the_saved_hybrid_filters()
+        {
+            string sFilters = CoreTestData.Use()._DalvoniaPaths.HybridFiltersPath;
+            File.WriteAllText(sFilters, "<HybridFilters><Filter Type=\"0\" Mask=\"*.doc\" MaskType=\"1\" IsRegEx=\"0\">$$ALL$$</Filter></HybridFilters>");
+            try
+            {
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    int nRows = -1;
+                    WithDialogs(oDialog =>
+                    {
+                        DataGridView gvPaths = Get<DataGridView>(oDialog, "gvPaths");
+                        // Loaded on a thread of its own, which ends by making the dialog idle (Save offered).
+                        PumpUntil(() => gvPaths.Rows.Count > 0 && Get<Button>(oDialog, "btnSave").Enabled);
+                        nRows = gvPaths.Rows.Count;
+                        using (System.Drawing.Bitmap oPicture = new System.Drawing.Bitmap(gvPaths.Width, gvPaths.Height))
+                            gvPaths.DrawToBitmap(oPicture, gvPaths.ClientRectangle);
+                        oDialog.Close();
+                    }, () => Raise(oForm, "btnFilters_Click", null, EventArgs.Empty), oForm);
+                    Assert.Equal(1, nRows);
+                }
+            }
+            finally
+            {
+                File.Delete(sFilters);
+            }
+        }
+
+        [Fact]
+        public void A_saved_kind_of_data_and_folder_are_ticked_again_when_the_data_selection_opens()
+        {
+            Settings oSettings = CoreTestData.Use();
+            string[] aWritten = { oSettings._DalvoniaPaths.PolicyXMLPath, oSettings._DalvoniaPaths.DataXMLPath, Path.Combine(oSettings._DalvoniaPaths.DataFolderPath, "ColdData.xml"),
+                oSettings._DalvoniaPaths.DataSelectionPath, oSettings._DalvoniaPaths.DataSelectionPath + ".again" };
+            string[] aKept = Array.ConvertAll(aWritten, s => File.Exists(s) ? File.ReadAllText(s) : null);
+            try
+            {
+                // The page saves a box for each kind, as ckbMail's name without "ckb".
+                Dictionary<string, int> oBoxes = new Dictionary<string, int>();
+                foreach (string sKind in new[] { "Mail", "Desktop", "Documents", "Office", "Photos", "Music", "Videos", "Bookmarks", "Financial", "Books" })
+                    oBoxes.Add(sKind, sKind == "Documents" ? 1 : 0);
+                new DalvoniaSharedLib.Policy().ApplyDataonPolicy(oBoxes, new List<string>(), false, null, 0, null);
+                File.WriteAllText(aWritten[3], "<DataSelection><Item path=\"/data/docs\" selected=\"true\" /></DataSelection>");
+                using (MainSmall oForm = OpenDashboard())
+                {
+                    typeof(MainSmall).GetMethod("LoadDataSelectionPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, null);
+
+                    Assert.True(Get<CheckBox>(oForm, "ckbDocuments").Checked);
+                    Assert.False(Get<CheckBox>(oForm, "ckbMail").Checked);
+                    // The page's Next saves the tree's selection again: the folder is still in it.
+                    Get<Genie9Controls.Genie_ShellTreeList>(oForm, "Genie_ShellTreeList1").SaveSelection(aWritten[4], true);
+                    Assert.Contains("path=\"/data/docs\" selected=\"true\"", File.ReadAllText(aWritten[4]));
+                }
+            }
+            finally
+            {
+                for (int i = 0; i < aWritten.Length; i++)
+                {
+                    if (aKept[i] == null)
+                        File.Delete(aWritten[i]);
+                    else
+                        File.WriteAllText(aWritten[i], aKept[i]);
+                }
+            }
+        }
+
+        [Fact]
+        public void Back_on_the_security_page_returns_to_the_data_selection()
+        {
+            using (MainSmall oForm = OpenDashboard())
+            {
+                Type tPages = typeof(MainSmall).GetNestedType("Pages", BindingFlags.NonPublic);
+                typeof(MainSmall).GetMethod("GotoPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, new[] { Enum.Parse(tPages, "PanelSecurity") });
+                Raise(oForm, "btnSecurityOptions_Click", Get<Button>(oForm, "btnSecurityOptionsBack"), EventArgs.Empty);
+                Assert.Equal(Enum.Parse(tPages, "PanelDataSelection"), Get<object>(oForm, "_CurrentPage"));
+            }
+        }
+
+        [Fact]
         public void The_archive_list_is_read_back_from_the_policy_file()
         {
             Settings oSettings = CoreTestData.Use();
