@@ -364,6 +364,9 @@ namespace Dalvonia.Tests
                 typeof(MainSmall).GetMethod("GotoPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, new[] { Enum.Parse(tPages, "PanelSecurity") });
                 Raise(oForm, "btnSecurityOptions_Click", Get<Button>(oForm, "btnSecurityOptionsBack"), EventArgs.Empty);
                 Assert.Equal(Enum.Parse(tPages, "PanelDataSelection"), Get<object>(oForm, "_CurrentPage"));
+                // The slide's end loads the page: the form stays until it has.
+                Panel oPage = (Panel)typeof(MainSmall).GetMethod("GetPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oForm, new[] { Enum.Parse(tPages, "PanelDataSelection") });
+                Assert.True(PumpUntil(() => oPage.Left == 0));
             }
         }
 

@@ -88,10 +88,17 @@ namespace Dalvonia.Tests
             return lstMessages;
         }
 
-        /// <summary>The page the dashboard shows (MainSmall.Pages is private to it).</summary>
-        static string PageOf(MainSmall oForm)
+        /// <summary>
+        /// The page the dashboard shows (MainSmall.Pages is private to it), by the first of its names
+        /// (the names of Back's pages share their values).
+        /// </summary>
+        internal static string PageOf(MainSmall oForm)
         {
-            return Get<object>(oForm, "_CurrentPage").ToString();
+            object oPage = Get<object>(oForm, "_CurrentPage");
+            foreach (FieldInfo oName in oPage.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+                if (oName.GetValue(null).Equals(oPage))
+                    return oName.Name;
+            return oPage.ToString();
         }
 
         /// <summary>Keeps the data folder's account files and state and puts them back after the action.</summary>

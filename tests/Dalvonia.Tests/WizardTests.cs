@@ -35,7 +35,7 @@ namespace Dalvonia.Tests
         {
             object oPage = Get<object>(oForm, "_CurrentPage");
             Panel oPanel = (Panel)typeof(MainSmall).GetMethod("GetPage", ANY).Invoke(oForm, new[] { oPage });
-            return oPanel.Left == 0 ? oPage.ToString() : "sliding";
+            return oPanel.Left == 0 ? JobTests.PageOf(oForm) : "sliding";
         }
 
         /// <summary>Clicks the button; a timer closes every other window that opens meanwhile and keeps its text.</summary>

@@ -304,9 +304,9 @@ namespace Dalvonia.Forms
 
         private void btnSecurityOptions_Click(object sender, EventArgs e)
         {
-            // Back goes to the page before this one: the OCR page when IntelligentAndOCR is on and the
-            // account has a nonzero total space (as the data selection's Next), else the data selection.
-            this.GotoPage(this._settingsObj._OnlineSettings.IntelligentAndOCR() && Settings.GetInstance()._OnlineSettings.TotalSpaceAccount != 0UL ? MainSmall.Pages.PanelOCR : MainSmall.Pages.PanelDataSelection);
+            // The protection settings page opens only when IntelligentAndOCR is on and the account
+            // has a nonzero total space. Otherwise the passcode preferences page opens.
+            this.GotoPage(this._settingsObj._OnlineSettings.IntelligentAndOCR() && Settings.GetInstance()._OnlineSettings.TotalSpaceAccount != 0UL ? MainSmall.Pages.PanelProtectionSettings : MainSmall.Pages.PanelPasscodePrefrences);
         }
 
         private void PreviewKey(object sender, PreviewKeyDownEventArgs e)

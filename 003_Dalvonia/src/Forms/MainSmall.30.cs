@@ -712,6 +712,9 @@ public partial class MainSmall : Form
         PanelSQLDatabases = 16,
         PanelSQLSchedule = 17,
         PanelWelcomeAOS = 18,
+        // The pages before the security page that its Back names (the data selection's Next leads on to one of them)
+        PanelProtectionSettings = PanelOCR,
+        PanelPasscodePrefrences = PanelDataSelection,
     }
 
     /// <summary>
