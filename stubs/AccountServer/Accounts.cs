@@ -297,7 +297,7 @@ namespace AccountServer
                     new XElement("ColdCapacity", 0),
                     new XElement("ColdUsedSpace", 0),
                     new XElement("AllowCustomEncryption", "True"),
-                    new XElement("AllowNonLocalDrives", "1")),
+                    new XElement("AllowNonLocalDrives", "True")),
                 new XElement("Account",
                     new XElement("UsedSpace", 0),
                     new XElement("ColdUsedSpace", 0),

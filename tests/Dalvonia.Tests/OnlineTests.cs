@@ -131,6 +131,26 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void The_details_of_a_new_account_keep_its_drives_allowed_and_the_backup_scanning()
+        {
+            // The interface log and settings DalvoniaGUI.init sets, the engine on its selection.
+            JobTests.KeepingActivation(() => TrayJobTests.WithTray(oMain => JobTests.WithEngine((oTray, sDocs, sStore) =>
+            {
+                Results oResults;
+                SignUp(NewEmail(), out oResults);
+
+                DalvoniaGUI.GetUserMachinesInfo();
+
+                Assert.True(Settings.GetInstance()._OnlineSettings.AllowNonLocalDrivesBackup);
+                // Not restarted without a scan: run now takes a new file.
+                string sNew = System.IO.Path.Combine(sDocs, "later.txt");
+                System.IO.File.WriteAllText(sNew, "later");
+                oTray.OnRunNow(oTray, EventArgs.Empty);
+                Assert.True(JobTests.PumpUntil(() => System.IO.File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+            })));
+        }
+
+        [Fact]
         public void Account_requests_of_the_computer_get_flags_details_and_a_refused_licence()
         {
             Results oSignup;
