@@ -197,6 +197,24 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void A_new_data_folder_has_the_default_auto_exclude_rules_and_the_pass_leaves_their_files_out()
+        {
+            File.Delete(m_oSettings._DalvoniaPaths.AutoExcludeXMLPath);
+            string sLetter = Path.Combine(m_sDocs, "letter.docx");
+            File.WriteAllText(sLetter, "dear");
+            File.WriteAllText(Path.Combine(m_sDocs, "~$letter.docx"), "lock");
+            // The settings read at a start, as DalvoniaGUI loads them, find the data folder without rules.
+            Assert.Equal(0, m_oSettings.nLoadGlobalSettings("MainLog.txt"));
+            m_oSettings._Configurations.EnableAutoExclude = m_oSettings._Configurations.EnableBackupInterval = true;
+
+            m_oManager.vStartBackup(ScanType.Normal, true);
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.True(File.Exists(Stored(sLetter)));
+            Assert.False(File.Exists(Stored(Path.Combine(m_sDocs, "~$letter.docx"))));
+        }
+
+        [Fact]
         public void A_destination_that_cannot_be_made_is_reported_and_nothing_completes()
         {
             File.WriteAllText(Path.Combine(m_sDocs, "letter.txt"), "dear");

@@ -164,7 +164,7 @@ namespace Dalvonia
         #region Paths
         /// <summary>
         /// Sets every path: the program folder from the executable, the rest under the data folder.
-        /// Creates the data, job, logs and status reports folders.
+        /// Creates the data, job, logs and status reports folders and the auto-exclude rules.
         /// </summary>
         public void UpdatePaths()
         {
@@ -233,6 +233,9 @@ namespace Dalvonia
                 Directory.CreateDirectory(p.JobFolder);
                 Directory.CreateDirectory(p.LogsFolder);
                 Directory.CreateDirectory(Path.GetDirectoryName(p.BackupStatusReportsPath));
+                // A new data folder gets the default auto-exclude rules, as Preferences' Reset copies them.
+                if (!File.Exists(p.AutoExcludeXMLPath) && File.Exists(p.RootDirectory + "AutoExclude.xml"))
+                    File.Copy(p.RootDirectory + "AutoExclude.xml", p.AutoExcludeXMLPath);
             }
             catch (Exception)
             {
