@@ -233,7 +233,8 @@ namespace Dalvonia.Tests
             {
                 Settings oSettings = CoreTestData.Use();
                 Settings.ActivationState eState = oSettings._State;
-                oSettings._State = Settings.ActivationState.Activated;
+                // As the wizard's end leaves it.
+                oSettings._State = Settings.ActivationState.FullyActivated;
                 DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager;
                 try
                 {

@@ -258,7 +258,7 @@ namespace Dalvonia.Tests
                     typeof(MainSmall).GetField("_backedUpMachine", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, oMachine);
                     typeof(MainSmall).GetField("_signinEmail", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, "user@example.org");
 
-                    oSettings.SetState(Settings.ActivationState.Activated);
+                    oSettings.SetState(Settings.ActivationState.InSetUp);
                     Raise(oForm, "btnContinueBackup_Click", null, EventArgs.Empty);
 
                     Assert.True(PumpUntil(() => oSettings._State == Settings.ActivationState.FullyActivated));

@@ -5,8 +5,8 @@ namespace Dalvonia
         /// <summary>
         /// Where the program stands in its set-up and activation. A fresh install is in InitState.
         /// The finished set-up is FullyActivated; the code checks it under several names (the tray
-        /// as NEW, the data selection as Undefined, the passcode as REGISTERED ...), which share
-        /// its value.
+        /// as NEW, the status line as Activated, the data selection as Undefined, the passcode as
+        /// REGISTERED ...), which share its value; activation leads to InSetUp until then.
         /// </summary>
         public enum ActivationState
         {
@@ -20,8 +20,8 @@ namespace Dalvonia
             PendingPassword = 8,
             ActivationPending = 9,
             AutoActivationAuthenticationRequired = 10,
-            Activated = 11,
             FullyActivated = 12,
+            Activated = FullyActivated,
             REGISTERED = FullyActivated,
             ACTIVE = FullyActivated,
             ACTIVATED = FullyActivated,

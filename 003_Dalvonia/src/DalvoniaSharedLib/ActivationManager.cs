@@ -299,7 +299,7 @@ namespace DalvoniaSharedLib
             oSettings._OnlineSettings.IsTrial = oSettings._OnlineSettings.planType == OnlineSettings.PlanType.Trial;
             oSettings._OnlineSettings.IsPremiumAccount = oRequest.GetMessageValue("Plan/IsPremium") == "1";
             oSettings.SaveUserInfo();
-            oSettings.SetState(Settings.ActivationState.Activated);
+            oSettings.SetState(Settings.ActivationState.InSetUp);
 
             Dictionary<string, string> oParam = new Dictionary<string, string>();
             oParam["GUID"] = oMachineInfo.MachineGUID;
