@@ -137,12 +137,27 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.ExecuteAction("-Stop");
 
                 Assert.Equal(BackupProgressState.BackupCancelled, DalvoniaGUI._lastBackupStatus.ProgressState);
-                Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+                Assert.Equal(BackupManagerStatus.Stopped, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
                 Assert.NotNull(DalvoniaGUI.sysTray);
 
                 string sNew = Path.Combine(sDocs, "after.txt");
                 File.WriteAllText(sNew, "after");
                 oTray.OnRunNow(oTray, EventArgs.Empty);
+                Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+            });
+        }
+
+        [Fact]
+        public void Run_handed_to_the_running_copy_after_Stop_continues_the_backup()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                DalvoniaGUI.ExecuteAction("-Stop");
+                string sNew = Path.Combine(sDocs, "after.txt");
+                File.WriteAllText(sNew, "after");
+
+                DalvoniaGUI.ExecuteAction("-Run");
+
                 Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
             });
         }

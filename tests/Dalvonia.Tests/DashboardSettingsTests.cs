@@ -255,10 +255,14 @@ namespace Dalvonia.Tests
                         btnPauseResume.PerformClick();
                         Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping && btnPauseResume.Text == GHelper.GetResourceString("PAUSE")));
 
-                        // Run now backs up a new file.
+                        // Run now backs up a new file (slowed by the throttle, the page shows it copied and
+                        // the CPU mode switch).
                         string sNew = Path.Combine(sDocs, "notes.txt");
-                        File.WriteAllText(sNew, "new");
+                        File.WriteAllBytes(sNew, new byte[192 * 1024]);
+                        oSettings._Configurations.IsThrottleEnabledNow = true;
+                        oSettings._Configurations.ThrottleSpeedBytes = 64 * 1024;
                         typeof(MainSmall).GetMethod("lnkDashBoardRunNow_LinkClicked", ANY).Invoke(oForm, new object[] { null, null });
+                        Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text.Contains("notes.txt") && Get<LinkLabel>(oForm, "lnkSwitchTurboSmart").Visible));
                         Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 2))));
 
@@ -275,6 +279,7 @@ namespace Dalvonia.Tests
                 finally
                 {
                     oSettings._State = eState;
+                    oSettings._Configurations.IsThrottleEnabledNow = false;
                 }
             });
         }

@@ -156,7 +156,7 @@ namespace Dalvonia.Tests
 
             m_oManager.vAbortbackup(true);
 
-            Assert.Equal(BackupManagerStatus.Idle, m_oManager.GetBackupManagerStatus());
+            Assert.Equal(BackupManagerStatus.Stopped, m_oManager.GetBackupManagerStatus());
             Assert.False(m_oManager.IsBackupInitialized());
             Assert.Equal(0, m_nCompleted);
             Assert.Equal(0, m_oManager.GetTotalBackupCount());

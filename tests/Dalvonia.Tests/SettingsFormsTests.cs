@@ -389,7 +389,7 @@ namespace Dalvonia.Tests
                     Click(oDialog, "btnDone");
                     Assert.False(oDialog.Visible);
                 }
-                Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+                Assert.Equal(BackupManagerStatus.Stopped, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
 
                 using (BlockLevelFiles oDialog = Open(new BlockLevelFiles()))
                 {
@@ -588,7 +588,7 @@ namespace Dalvonia.Tests
             {
                 oManager.vStartBackup();
                 oManager.vStartBackupNow();
-                Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Running));
+                Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Idle));
                 CopyCache.Result eResult;
                 using (CopyCache oDialog = new CopyCache(sCacheDir))
                 {

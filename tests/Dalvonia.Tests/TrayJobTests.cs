@@ -200,9 +200,9 @@ namespace Dalvonia.Tests
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = 3;
                 string[] aTail = { "", S("IDS_SYSTRAY_TOOLS") + " [" + S("TRAY_MENU_SYNC") + ", " + S("IDS_TRAY_CHECK_UPDATE") + "]", "", S("ABOUT_TITLE"), S("TRAY_MANU_HELP"), S("TRAY_MENU_EXIT") };
 
-                // The engine is not started (idle): run now waits for it.
+                // The engine is not started (stopped, not backing up): run now is offered.
                 Assert.Equal(new[] { S("TRAY_MENU_OPEN_DALVONIA"), S("TRAY_MENU_LAUNCH_WEBSITE"), "", string.Format(S("IDS_TRAY_PENDING_COUNT"), 3), S("IDS_TRAY_BUYSPACE"),
-                    "", S("TRAY_MENU_RUNNOW") + " (off)", S("TRAY_MENU_STOP_BACKUP"), S("TRAY_MENU_TURBO_MODE"), S("TRAY_MENU_SEARCH"), S("TRAY_MENU_RESTORE") }.Concat(aTail), OpenMenu(oTray));
+                    "", S("TRAY_MENU_RUNNOW"), S("TRAY_MENU_STOP_BACKUP"), S("TRAY_MENU_TURBO_MODE"), S("TRAY_MENU_SEARCH"), S("TRAY_MENU_RESTORE") }.Concat(aTail), OpenMenu(oTray));
                 Assert.True(Item(oTray, S("TRAY_MENU_OPEN_DALVONIA")).Font.Bold);
                 DalvoniaGUI._lastBackupStatus.PendingFilesCount = 0;
                 Assert.Contains(string.Format(S("IDS_TRAY_PENDING_COUNT"), 0) + " (off)", OpenMenu(oTray));

@@ -84,11 +84,12 @@ namespace DalvoniaSharedLib
         #endregion
 
         #region Stopping and stopped
-        Aborting = 19,
         State_Stopping = 20,
         Stopped = 21,
         STOPPED = Stopped,
         Stop = Stopped,
+        // An abort stops the engine before it returns: the aborted engine is the stopped one.
+        Aborting = Stopped,
         ShutDown = 22,
         PAUSED_PENDING_STOP = 23,
         Paused_OutOfTime = 24,

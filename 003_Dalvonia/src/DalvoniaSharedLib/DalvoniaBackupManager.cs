@@ -16,6 +16,8 @@ namespace DalvoniaSharedLib
     /// (Settings.BackupDestinationFolder, which stands in for the online store), and to the local
     /// (hybrid) copy when that is on. Status, progress and completion are reported through the
     /// SharedEvents events and the ones below; pause, resume and abort act on a running pass.
+    /// A pass reports Idle, the state the dashboard and the tray read as backing up; between
+    /// passes the engine is Sleeping; aborted (or not yet started) it is Stopped.
     /// </summary>
     public partial class DalvoniaBackupManager : SharedEvents
     {
@@ -52,7 +54,7 @@ namespace DalvoniaSharedLib
         private readonly ManualResetEvent m_evtResume = new ManualResetEvent(true);
         private readonly ManualResetEvent m_evtInitialized = new ManualResetEvent(false);
         private Thread m_oWorker;
-        private BackupManagerStatus m_eStatus = BackupManagerStatus.Idle;
+        private BackupManagerStatus m_eStatus = BackupManagerStatus.Stopped;
         private ScanType m_eScanType = ScanType.Normal;
         private eunmCPUMode m_eCPUMode = eunmCPUMode.SmartMode;
         private volatile bool m_bAbort;
@@ -150,7 +152,7 @@ namespace DalvoniaSharedLib
             {
                 m_evtResume.Set();
                 if (m_eStatus == BackupManagerStatus.Paused)
-                    SetStatus(m_oWorker == null ? BackupManagerStatus.Idle : (m_bInPass ? BackupManagerStatus.Running : BackupManagerStatus.Sleeping));
+                    SetStatus(m_oWorker == null ? BackupManagerStatus.Stopped : (m_bInPass ? BackupManagerStatus.Idle : BackupManagerStatus.Sleeping));
             }
         }
 
@@ -168,11 +170,6 @@ namespace DalvoniaSharedLib
             }
             if (oWorker != null && oWorker != Thread.CurrentThread)
                 oWorker.Join();
-            lock (m_oLock)
-            {
-                if (m_oWorker == null)
-                    SetStatus(BackupManagerStatus.Idle);
-            }
         }
 
         /// <summary>Aborts the current pass and scans again with the same scan type.</summary>
@@ -423,8 +420,9 @@ namespace DalvoniaSharedLib
             Interlocked.Exchange(ref m_nRunBytes, 0);
             Interlocked.Exchange(ref m_nRunCount, 0);
             Interlocked.Exchange(ref m_nRunFailed, 0);
+            // The dashboard and the tray read Idle as backing up (progress line, speed, busy icon).
             if (m_eStatus != BackupManagerStatus.Paused)
-                SetStatus(BackupManagerStatus.Running);
+                SetStatus(BackupManagerStatus.Idle);
             try
             {
                 string sDestination = m_oSettings.BackupDestinationFolder;
@@ -461,6 +459,7 @@ namespace DalvoniaSharedLib
                 if (Aborted)
                 {
                     ReportProgress(BackupProgressState.BackupCancelled, null, 0, 0);
+                    SendUIStatus();
                     return;
                 }
                 m_dtLastRun = DateTime.Now;
@@ -530,7 +529,6 @@ namespace DalvoniaSharedLib
             {
                 oWork = new List<string>(m_oPending);
             }
-            int nDone = 0;
             RaiseActionProgress(DalvoniaErrorCodes.NO_ERROR, new Dictionary<string, string> { { "ProgressMessage", "Backing up " + oWork.Count + " files" } });
             foreach (string sPath in oWork)
             {
@@ -541,7 +539,7 @@ namespace DalvoniaSharedLib
                     if (!m_oPending.Contains(sPath) || m_oSkipped.Contains(sPath))
                         continue;
                 }
-                if (!BackupFile(sPath, sDestination, ++nDone))
+                if (!BackupFile(sPath, sDestination))
                     return;
                 if (m_eCPUMode == eunmCPUMode.SmartMode)
                     Thread.Sleep(SMART_MODE_PAUSE_MS);
@@ -553,7 +551,7 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>Copies one file to the store; false when the pass is to stop.</summary>
-        private bool BackupFile(string sPath, string sDestination, int nFile)
+        private bool BackupFile(string sPath, string sDestination)
         {
             string sTarget = StorePath(sDestination, sPath);
             string sPart = sTarget + ".part";
@@ -566,7 +564,8 @@ namespace DalvoniaSharedLib
                     return true;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
-                ReportProgress(BackupProgressState.Copying, sPath, 0, nFile);
+                // One file is in progress at a time (the dashboard adds "and N more" beyond it).
+                ReportProgress(BackupProgressState.Copying, sPath, 0, 1);
                 using (FileStream oIn = new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                 using (FileStream oOut = new FileStream(sPart, FileMode.Create, FileAccess.Write))
                 {
@@ -580,7 +579,7 @@ namespace DalvoniaSharedLib
                         nCopied += nRead;
                         Interlocked.Add(ref m_nRunBytes, nRead);
                         Throttle(nCopied, oWatch);
-                        ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, nFile);
+                        ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
                         if (!WaitIfPaused() && m_bForceAbort)
                             break;
                     }
@@ -608,7 +607,7 @@ namespace DalvoniaSharedLib
                 RemovePending(sPath);
                 Interlocked.Increment(ref m_nRunCount);
                 m_dtLastUploadProgress = DateTime.Now;
-                ReportProgress(BackupProgressState.Copying, sPath, 100, nFile);
+                ReportProgress(BackupProgressState.Copying, sPath, 100, 1);
                 return !Aborted;
             }
             catch (Exception ex)
