@@ -430,6 +430,7 @@ namespace Dalvonia
             {
                 _lastBackupStatus.protectionLevel = oBackupStatus.enumCurrentPLevel;
                 _lastBackupStatus.PendingFilesCount = (ulong)oBackupStatus.nPendingFilesCount;
+                _lastBackupStatus.SkippedFilesCount = (ulong)oBackupStatus.nSkippedFilesCount;
                 _lastBackupStatus.NextBackupDate = oBackupStatus.dtiNextBackupRun;
                 _lastBackupStatus.LastBackupDate = oBackupStatus.dtiLastBackupRun;
                 _lastBackupStatus.TotalBackedUpFiles = (ulong)oBackupStatus.nTotalFileBackedUp;

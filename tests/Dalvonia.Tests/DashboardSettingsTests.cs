@@ -227,7 +227,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_status_page_shows_the_pass_and_its_pause_button_run_now_and_pending_links_drive_the_engine()
+        public void The_status_page_shows_the_pass_and_its_pause_button_run_now_pending_and_skipped_links_drive_the_engine()
         {
             JobTests.WithEngine((oTray, sDocs, sStore) =>
             {
@@ -256,15 +256,28 @@ namespace Dalvonia.Tests
                         Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping && btnPauseResume.Text == GHelper.GetResourceString("PAUSE")));
 
                         // Run now backs up a new file (slowed by the throttle, the page shows it copied and
-                        // the CPU mode switch).
+                        // the CPU mode switch); a file whose copy the store cannot take is skipped.
                         string sNew = Path.Combine(sDocs, "notes.txt");
                         File.WriteAllBytes(sNew, new byte[192 * 1024]);
+                        string sBad = Path.Combine(sDocs, "bad.txt");
+                        File.WriteAllText(sBad, "bad");
+                        Directory.CreateDirectory(DalvoniaBackupManager.StorePath(sStore, sBad));
                         oSettings._Configurations.IsThrottleEnabledNow = true;
                         oSettings._Configurations.ThrottleSpeedBytes = 64 * 1024;
                         typeof(MainSmall).GetMethod("lnkDashBoardRunNow_LinkClicked", ANY).Invoke(oForm, new object[] { null, null });
                         Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text.Contains("notes.txt") && Get<LinkLabel>(oForm, "lnkSwitchTurboSmart").Visible));
                         Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 2))));
+                        LinkLabel lnkSkipped = Get<LinkLabel>(oForm, "lnkSkippedFiles");
+                        Assert.True(DashboardTests.PumpUntil(() => lnkSkipped.Visible && lnkSkipped.Text == string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 1)));
+                        List<string> lstSkipped = new List<string>();
+                        DashboardTests.WithDialogs(oDialog =>
+                        {
+                            foreach (ListViewItem oItem in Get<ListView>(oDialog, "lvFiles").Items)
+                                lstSkipped.Add(oItem.Text);
+                            oDialog.Close();
+                        }, () => typeof(MainSmall).GetMethod("lnkSkippedFiles_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
+                        Assert.Equal(new[] { sBad }, lstSkipped);
 
                         // The pending files link opens the pending files list.
                         List<Form> lstOpened = new List<Form>();

@@ -12,6 +12,9 @@ namespace DalvoniaSharedLib
         /// <summary>Files selected for backup that are not backed up yet.</summary>
         public int nPendingFilesCount { get; set; }
 
+        /// <summary>Files the engine could not back up (its failed files), which the dashboard offers as skipped.</summary>
+        public int nSkippedFilesCount { get; set; }
+
         /// <summary>Files backed up so far.</summary>
         public long nTotalFileBackedUp { get; set; }
 

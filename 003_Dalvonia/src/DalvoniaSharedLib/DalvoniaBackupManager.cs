@@ -296,6 +296,7 @@ namespace DalvoniaSharedLib
             }
             oStatus.nPendingFilesCount = nPending;
             oStatus.nTotalFileBackedUp = GetTotalBackupCount();
+            oStatus.nSkippedFilesCount = GetTotalFailedFilesCount();
             oStatus.dtiLastBackupRun = m_dtLastRun;
             // Without a backup interval the next pass is not known (it comes from the schedule).
             DateTime dtNext = NextRunTime();

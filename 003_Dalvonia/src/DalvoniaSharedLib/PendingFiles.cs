@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using Dalvonia;
+using Dalvonia.BackupManager;
 using Dalvonia.CommonTypes;
 using Dalvonia.Theme;
 
@@ -13,12 +14,14 @@ namespace DalvoniaSharedLib
     /// <summary>
     /// The files waiting to be backed up: the engine's queue as it last wrote it
     /// (Job/PendingFiles.xml, &lt;PendingFiles&gt;&lt;File path="..."/&gt;&lt;/PendingFiles&gt;), with
-    /// their number. Refresh reads the list again; without the file the number is not
-    /// available. Centred on the dashboard when it has one, else on the screen.
+    /// their number; or, opened in BackupList's View_Scan_Result, the files the engine skipped
+    /// (Job/FailedFiles.xml, of the same form). Refresh reads the list again; without the file the
+    /// number is not available. Centred on the dashboard when it has one, else on the screen.
     /// </summary>
     public class PendingFiles : Form
     {
         private readonly Form _parent;
+        private ViewMode _mode;
 
         public PendingFiles(Form parent)
         {
@@ -36,10 +39,10 @@ namespace DalvoniaSharedLib
             LoadPendingFiles();
         }
 
-        /// <summary>The queue file the engine writes (DumpPendingFiles).</summary>
-        private static string PendingFilesPath
+        /// <summary>The queue file the engine writes (DumpPendingFiles), or the skipped files.</summary>
+        private string PendingFilesPath
         {
-            get { return Path.Combine(Settings.GetInstance()._DalvoniaPaths.JobFolder, "PendingFiles.xml"); }
+            get { return Path.Combine(Settings.GetInstance()._DalvoniaPaths.JobFolder, _mode == ViewMode.View_Scan_Result ? "FailedFiles.xml" : "PendingFiles.xml"); }
         }
 
         private void LoadPendingFiles()
@@ -63,7 +66,7 @@ namespace DalvoniaSharedLib
                 CoreStaticMembers.ologger.LogException("Failed reading the pending files", ex);
             }
             lvFiles.EndUpdate();
-            lblCount.Text = bRead ? string.Format(GHelper.GetResourceString("IDS_TRAY_PENDING_COUNT", true), lvFiles.Items.Count)
+            lblCount.Text = bRead ? string.Format(GHelper.GetResourceString(_mode == ViewMode.View_Scan_Result ? "IDS_FILES_COUNT" : "IDS_TRAY_PENDING_COUNT", true), lvFiles.Items.Count)
                                   : GHelper.GetResourceString("IDS_TRAY_PENDING_NA", true);
         }
 
@@ -96,8 +99,12 @@ namespace DalvoniaSharedLib
             StartPosition = FormStartPosition.CenterScreen;
         }
 
+        /// <summary>Shows the list BackupList.SelectedMode names; the next opening shows the pending files unless told otherwise.</summary>
         public DialogResult ShowModal()
         {
+            _mode = BackupList.SelectedMode;
+            BackupList.SelectedMode = ViewMode.ModeInBackupCart;
+            LoadPendingFiles();
             return _parent != null && _parent.Visible ? ShowDialog(_parent) : ShowDialog();
         }
 

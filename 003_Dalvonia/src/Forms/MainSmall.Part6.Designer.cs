@@ -386,7 +386,7 @@ namespace Dalvonia.Forms
             // 
             this.lblDashboardSkipped.AutoSize = true;
             this.lblDashboardSkipped.Font = new System.Drawing.Font("Arial", 10F);
-            this.lblDashboardSkipped.Location = new System.Drawing.Point(30, 320);
+            this.lblDashboardSkipped.Location = new System.Drawing.Point(620, 185);
             this.lblDashboardSkipped.Name = "lblDashboardSkipped";
             this.lblDashboardSkipped.TabIndex = 232;
             this.lblDashboardSkipped.Text = "Skipped:";
@@ -397,7 +397,7 @@ namespace Dalvonia.Forms
             this.lnkSkippedFiles.Cursor = System.Windows.Forms.Cursors.Hand;
             this.lnkSkippedFiles.Font = new System.Drawing.Font("Arial", 10F);
             this.lnkSkippedFiles.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-            this.lnkSkippedFiles.Location = new System.Drawing.Point(130, 320);
+            this.lnkSkippedFiles.Location = new System.Drawing.Point(685, 185);
             this.lnkSkippedFiles.Name = "lnkSkippedFiles";
             this.lnkSkippedFiles.TabIndex = 233;
             this.lnkSkippedFiles.Text = "";
