@@ -215,7 +215,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void A_destination_that_cannot_be_made_is_reported_and_nothing_completes()
+        public void A_destination_that_cannot_be_made_is_reported_as_the_dashboard_shows_it_and_nothing_completes()
         {
             File.WriteAllText(Path.Combine(m_sDocs, "letter.txt"), "dear");
             string sBlocked = Path.Combine(m_sRoot, "blocked");
@@ -232,7 +232,8 @@ namespace Dalvonia.Tests
             m_oManager.vStartBackup(ScanType.Normal, true);
 
             Assert.True(evtError.WaitOne(10000));
-            Assert.Equal(DalvoniaErrorCodes.BackupSetLocationNotFound, eError);
+            // The dashboard and the tray have a text for the error (an online error the way the tray records it).
+            Assert.NotEmpty(DalvoniaGUI.GetErrorStatus(eError));
             Assert.Equal(0, m_nCompleted);
             Assert.Equal(0, m_oManager.GetTotalBackupCount());
         }

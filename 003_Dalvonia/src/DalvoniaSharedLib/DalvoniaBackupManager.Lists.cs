@@ -480,7 +480,7 @@ namespace DalvoniaSharedLib
             }
             catch (Exception ex)
             {
-                RaiseActionError(DalvoniaErrorCodes.BackupSetLocationNotFound, new Dictionary<string, string> { { "Path", m_oSettings.BackupDestinationFolder }, { "Message", ex.Message } });
+                RaiseActionError(DalvoniaErrorCodes.IDS_ERR_HTTP_CONNECTION, new Dictionary<string, string> { { "Path", m_oSettings.BackupDestinationFolder }, { "Message", ex.Message } });
             }
         }
 

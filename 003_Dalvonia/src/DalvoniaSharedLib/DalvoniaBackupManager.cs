@@ -436,7 +436,8 @@ namespace DalvoniaSharedLib
                 {
                     m_bDestinationMissing = true;
                     CoreStaticMembers.ologger.LogException("Backup destination not available: " + sDestination, ex);
-                    RaiseActionError(DalvoniaErrorCodes.BackupSetLocationNotFound, new Dictionary<string, string> { { "Path", sDestination } });
+                    // The store cannot be reached: the connection error the dashboard and the tray show.
+                    RaiseActionError(DalvoniaErrorCodes.IDS_ERR_HTTP_CONNECTION, new Dictionary<string, string> { { "Path", sDestination } });
                     return;
                 }
                 if (!EnsureCacheFolder())
