@@ -178,12 +178,15 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void GetStatus_writes_the_status_xml_to_the_kitting_status_file()
+        public void GetStatus_writes_the_status_xml_to_the_kitting_status_file_before_the_engine_starts_too()
         {
             Running((oTray, sDocs, sStore) =>
             {
                 Assert.True(JobTests.PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1));
                 Settings.GetInstance()._kittingVars = new Settings.KittingVars { EnableStatus = true, StatusFilePath = Path.Combine(sStore, "status.xml") };
+                // As a first start with -GetStatus: a new status and an engine made but not started.
+                DalvoniaGUI._lastBackupStatus = new Forms.MainSmall.BackupStatusUI();
+                DalvoniaGUI.InitializeBackupManager();
 
                 DalvoniaGUI.ExecuteAction("-GetStatus");
 

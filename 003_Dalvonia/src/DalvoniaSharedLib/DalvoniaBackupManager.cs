@@ -29,7 +29,26 @@ namespace DalvoniaSharedLib
 
         public event BackupProgressDelegate _BackupProgress;
 
-        public event BackupManagerSendUIStatusDelegate _SendUIStatus;
+        /// <summary>
+        /// The status summary. A new handler gets it at once, from what is on disk (the index, the
+        /// queue, the failed files) when the engine has not started, as a first start with
+        /// -GetStatus asks for it before the engine starts.
+        /// </summary>
+        public event BackupManagerSendUIStatusDelegate _SendUIStatus
+        {
+            add
+            {
+                m_oSendUIStatus += value;
+                if (m_nGeneration == 0)
+                {
+                    LoadIndex();
+                    LoadPending();
+                    LoadFailed();
+                }
+                SendUIStatus();
+            }
+            remove { m_oSendUIStatus -= value; }
+        }
 
         public event BackupManagerSendUIStatusDelegate _SendSQLUIStatus;
 
@@ -54,6 +73,7 @@ namespace DalvoniaSharedLib
         private readonly ManualResetEvent m_evtResume = new ManualResetEvent(true);
         private readonly ManualResetEvent m_evtInitialized = new ManualResetEvent(false);
         private Thread m_oWorker;
+        private BackupManagerSendUIStatusDelegate m_oSendUIStatus;
         private BackupManagerStatus m_eStatus = BackupManagerStatus.Stopped;
         private ScanType m_eScanType = ScanType.Normal;
         private eunmCPUMode m_eCPUMode = eunmCPUMode.SmartMode;
@@ -304,7 +324,7 @@ namespace DalvoniaSharedLib
             oStatus.dSpeedinBytes = m_dSpeed;
             oStatus.enumCurrentPLevel = oStatus.nTotalFileBackedUp == 0 ? ProtectionLevel.NO_PROTECTION_LEVEL
                 : (nPending == 0 && !IsAnyItemFailed() ? ProtectionLevel.FULL_PROTECTION_LEVEL : ProtectionLevel.PARTIAL_PROTECTION_LEVEL);
-            BackupManagerSendUIStatusDelegate handler = _SendUIStatus;
+            BackupManagerSendUIStatusDelegate handler = m_oSendUIStatus;
             if (handler != null)
                 handler(oStatus);
         }
