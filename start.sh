@@ -8,7 +8,7 @@ bash build.sh
 export DALVONIA_DATA_FOLDER_PATH="${DALVONIA_DATA_FOLDER_PATH:-$HOME/.dalvonia}"
 export MONO_IOMAP=all
 mkdir -p "$DALVONIA_DATA_FOLDER_PATH"
-server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$DALVONIA_DATA_FOLDER_PATH/Accounts")"
+server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$DALVONIA_DATA_FOLDER_PATH/Accounts" "$DALVONIA_DATA_FOLDER_PATH/Store")"
 trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' EXIT
 if [ -n "${DISPLAY:-}" ]; then
     mono 003_Dalvonia/bin/Debug/net48/Dalvonia.exe "$@"

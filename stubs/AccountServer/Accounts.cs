@@ -22,6 +22,9 @@ namespace AccountServer
         /// <summary>Space of a trial account, in bytes (5 GB).</summary>
         public const ulong TRIAL_CAPACITY = 5UL * 1024 * 1024 * 1024;
 
+        /// <summary>The client's backup destination (the online store's stand-in): what it holds is the used space.</summary>
+        public static string StoreFolder;
+
         readonly string m_sFolder;
         readonly string m_sServerURL;
         readonly object m_oLock = new object();
@@ -88,6 +91,12 @@ namespace AccountServer
         {
             using (SHA256 oSha = SHA256.Create())
                 return Convert.ToBase64String(oSha.ComputeHash(Encoding.UTF8.GetBytes(sPassword ?? "")));
+        }
+
+        static long UsedSpace()
+        {
+            return StoreFolder != null && Directory.Exists(StoreFolder)
+                ? new DirectoryInfo(StoreFolder).EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length) : 0;
         }
 
         static IEnumerable<XElement> ActiveMachines(XElement oAccount)
@@ -214,7 +223,7 @@ namespace AccountServer
                 new XElement("Name", (string)oMachine.Attribute("Name")),
                 new XElement("DataURL", ""),
                 new XElement("Capacity", TRIAL_CAPACITY),
-                new XElement("UsedSpace", 0),
+                new XElement("UsedSpace", UsedSpace()),
                 new XElement("ColdCapacity", 0),
                 new XElement("ColdUsedSpace", 0),
                 new XElement("Flags", (string)oMachine.Attribute("Flags") ?? "0"),
@@ -293,13 +302,13 @@ namespace AccountServer
                     new XElement("IsAdmin", "True"),
                     new XElement("PolicyID", 0),
                     new XElement("Capacity", TRIAL_CAPACITY),
-                    new XElement("UsedSpace", 0),
+                    new XElement("UsedSpace", UsedSpace()),
                     new XElement("ColdCapacity", 0),
                     new XElement("ColdUsedSpace", 0),
                     new XElement("AllowCustomEncryption", "True"),
                     new XElement("AllowNonLocalDrives", "True")),
                 new XElement("Account",
-                    new XElement("UsedSpace", 0),
+                    new XElement("UsedSpace", UsedSpace()),
                     new XElement("ColdUsedSpace", 0),
                     new XElement("HotBonusSpace", 0),
                     new XElement("ColdBonusSpace", 0),

@@ -4,7 +4,8 @@
 // answered with <OnlineApi><Response><ErrorCode/><Message/></Response></OnlineApi>.
 // Every account is a trial that is not paid; a licence check (SQL Server backup, storage devices)
 // always refuses; deployment tokens are not held, so a token is always refused.
-// Usage: AccountServer.exe <accounts folder> [port]   (port default 8080, the client's default)
+// Usage: AccountServer.exe <accounts folder> [port] [store folder]   (port default 8080, the client's
+// default; the store folder is the client's backup destination, whose files are the used space)
 using System;
 using System.IO;
 using System.Net;
@@ -21,12 +22,14 @@ namespace AccountServer
         {
             if (args.Length < 1)
             {
-                Console.Error.WriteLine("Usage: AccountServer.exe <accounts folder> [port]");
+                Console.Error.WriteLine("Usage: AccountServer.exe <accounts folder> [port] [store folder]");
                 return 2;
             }
             int nPort = args.Length > 1 ? int.Parse(args[1]) : DEFAULT_PORT;
             string sPrefix = "http://127.0.0.1:" + nPort + "/";
             Accounts oAccounts = new Accounts(args[0], sPrefix);
+            if (args.Length > 2)
+                Accounts.StoreFolder = args[2];
 
             HttpListener oListener = new HttpListener();
             oListener.Prefixes.Add(sPrefix);
