@@ -165,12 +165,27 @@ namespace Dalvonia.Tests
                 DalvoniaGUI.ExecuteAction("-Stop");
 
                 Assert.Equal(BackupProgressState.BackupCancelled, DalvoniaGUI._lastBackupStatus.ProgressState);
-                Assert.Equal(BackupManagerStatus.Idle, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
+                Assert.Equal(BackupManagerStatus.Stopped, DalvoniaGUI.oBackupManager.GetBackupManagerStatus());
                 Assert.NotNull(DalvoniaGUI.sysTray);
 
                 string sNew = Path.Combine(sDocs, "after.txt");
                 File.WriteAllText(sNew, "after");
                 oTray.OnRunNow(oTray, EventArgs.Empty);
+                Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+            });
+        }
+
+        [Fact]
+        public void Run_handed_to_the_running_copy_after_Stop_continues_the_backup()
+        {
+            Running((oTray, sDocs, sStore) =>
+            {
+                DalvoniaGUI.ExecuteAction("-Stop");
+                string sNew = Path.Combine(sDocs, "after.txt");
+                File.WriteAllText(sNew, "after");
+
+                DalvoniaGUI.ExecuteAction("-Run");
+
                 Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
             });
         }
@@ -191,12 +206,15 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void GetStatus_writes_the_status_xml_to_the_kitting_status_file()
+        public void GetStatus_writes_the_status_xml_to_the_kitting_status_file_before_the_engine_starts_too()
         {
             Running((oTray, sDocs, sStore) =>
             {
                 Assert.True(JobTests.PumpUntil(() => DalvoniaGUI._lastBackupStatus.TotalBackedUpFiles == 1));
                 Settings.GetInstance()._kittingVars = new Settings.KittingVars { EnableStatus = true, StatusFilePath = Path.Combine(sStore, "status.xml") };
+                // As a first start with -GetStatus: a new status and an engine made but not started.
+                DalvoniaGUI._lastBackupStatus = new Forms.MainSmall.BackupStatusUI();
+                DalvoniaGUI.InitializeBackupManager();
 
                 DalvoniaGUI.ExecuteAction("-GetStatus");
 

@@ -234,13 +234,14 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_status_page_shows_the_pass()
+        public void The_status_page_shows_the_pass_the_copy_in_progress_and_the_skipped_files()
         {
             JobTests.WithEngine((oTray, sDocs, sStore) =>
             {
                 Settings oSettings = CoreTestData.Use();
                 Settings.ActivationState eState = oSettings._State;
-                oSettings._State = Settings.ActivationState.Activated;
+                // As the wizard's end leaves it.
+                oSettings._State = Settings.ActivationState.FullyActivated;
                 try
                 {
                     using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeDashboard))
@@ -250,11 +251,36 @@ namespace Dalvonia.Tests
                         Label lblTotal = Get<Label>(oForm, "lblTotalBackecUp");
                         LinkLabel lblStatus = Get<LinkLabel>(oForm, "lblStatus");
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(sOneFile) && lblStatus.Text == GHelper.GetResourceString("STATUS_PROTECTED")));
+
+                        // Run now backs up a new file (slowed by the throttle, the page shows it copied and
+                        // the CPU mode switch); a file whose copy the store cannot take is skipped.
+                        string sNew = Path.Combine(sDocs, "notes.txt");
+                        File.WriteAllBytes(sNew, new byte[192 * 1024]);
+                        string sBad = Path.Combine(sDocs, "bad.txt");
+                        File.WriteAllText(sBad, "bad");
+                        Directory.CreateDirectory(DalvoniaBackupManager.StorePath(sStore, sBad));
+                        oSettings._Configurations.IsThrottleEnabledNow = true;
+                        oSettings._Configurations.ThrottleSpeedBytes = 64 * 1024;
+                        typeof(MainSmall).GetMethod("lnkDashBoardRunNow_LinkClicked", ANY).Invoke(oForm, new object[] { null, null });
+                        Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text.Contains("notes.txt") && Get<LinkLabel>(oForm, "lnkSwitchTurboSmart").Visible));
+                        Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
+                        Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 2))));
+                        LinkLabel lnkSkipped = Get<LinkLabel>(oForm, "lnkSkippedFiles");
+                        Assert.True(DashboardTests.PumpUntil(() => lnkSkipped.Visible && lnkSkipped.Text == string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 1)));
+                        List<string> lstSkipped = new List<string>();
+                        DashboardTests.WithDialogs(oDialog =>
+                        {
+                            foreach (ListViewItem oItem in Get<ListView>(oDialog, "lvFiles").Items)
+                                lstSkipped.Add(oItem.Text);
+                            oDialog.Close();
+                        }, () => typeof(MainSmall).GetMethod("lnkSkippedFiles_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
+                        Assert.Equal(new[] { sBad }, lstSkipped);
                     }
                 }
                 finally
                 {
                     oSettings._State = eState;
+                    oSettings._Configurations.IsThrottleEnabledNow = false;
                 }
             });
         }

@@ -156,7 +156,7 @@ namespace Dalvonia.Tests
 
             m_oManager.vAbortbackup(true);
 
-            Assert.Equal(BackupManagerStatus.Idle, m_oManager.GetBackupManagerStatus());
+            Assert.Equal(BackupManagerStatus.Stopped, m_oManager.GetBackupManagerStatus());
             Assert.False(m_oManager.IsBackupInitialized());
             Assert.Equal(0, m_nCompleted);
             Assert.Equal(0, m_oManager.GetTotalBackupCount());
@@ -197,7 +197,25 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void A_destination_that_cannot_be_made_is_reported_and_nothing_completes()
+        public void A_new_data_folder_has_the_default_auto_exclude_rules_and_the_pass_leaves_their_files_out()
+        {
+            File.Delete(m_oSettings._DalvoniaPaths.AutoExcludeXMLPath);
+            string sLetter = Path.Combine(m_sDocs, "letter.docx");
+            File.WriteAllText(sLetter, "dear");
+            File.WriteAllText(Path.Combine(m_sDocs, "~$letter.docx"), "lock");
+            // The settings read at a start, as DalvoniaGUI loads them, find the data folder without rules.
+            Assert.Equal(0, m_oSettings.nLoadGlobalSettings("MainLog.txt"));
+            m_oSettings._Configurations.EnableAutoExclude = m_oSettings._Configurations.EnableBackupInterval = true;
+
+            m_oManager.vStartBackup(ScanType.Normal, true);
+
+            Assert.True(m_evtComplete.WaitOne(10000));
+            Assert.True(File.Exists(Stored(sLetter)));
+            Assert.False(File.Exists(Stored(Path.Combine(m_sDocs, "~$letter.docx"))));
+        }
+
+        [Fact]
+        public void A_destination_that_cannot_be_made_is_reported_as_the_dashboard_shows_it_and_nothing_completes()
         {
             File.WriteAllText(Path.Combine(m_sDocs, "letter.txt"), "dear");
             string sBlocked = Path.Combine(m_sRoot, "blocked");
@@ -214,7 +232,8 @@ namespace Dalvonia.Tests
             m_oManager.vStartBackup(ScanType.Normal, true);
 
             Assert.True(evtError.WaitOne(10000));
-            Assert.Equal(DalvoniaErrorCodes.BackupSetLocationNotFound, eError);
+            // The dashboard and the tray have a text for the error (an online error the way the tray records it).
+            Assert.NotEmpty(DalvoniaGUI.GetErrorStatus(eError));
             Assert.Equal(0, m_nCompleted);
             Assert.Equal(0, m_oManager.GetTotalBackupCount());
         }

@@ -303,7 +303,7 @@ namespace DalvoniaSharedLib
             if (bool.TryParse(oRequest.GetMessageValue("User/AllowCustomEncryption"), out bAllowCustomEncryption))
                 oSettings._OnlineSettings.AllowCustomEncryption = bAllowCustomEncryption;
             oSettings.SaveUserInfo();
-            oSettings.SetState(Settings.ActivationState.Activated);
+            oSettings.SetState(Settings.ActivationState.InSetUp);
 
             Dictionary<string, string> oParam = new Dictionary<string, string>();
             oParam["GUID"] = oMachineInfo.MachineGUID;
