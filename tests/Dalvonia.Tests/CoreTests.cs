@@ -61,6 +61,17 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Config_is_saved_from_several_threads_at_once()
+        {
+            Settings oSettings = CoreTestData.Use();
+
+            // The start saves the throttle state while the activation's answers save theirs.
+            Parallel.For(0, 200, new ParallelOptions { MaxDegreeOfParallelism = 8 }, n => oSettings.SaveConfig());
+
+            Assert.NotNull(Settings.CreateNewInstance()._Configurations);
+        }
+
+        [Fact]
         public void Features_file_beside_the_program_gives_values_and_paths()
         {
             Settings oSettings = CoreTestData.Use();

@@ -30,6 +30,8 @@ namespace Dalvonia
         static readonly object s_oInstanceLock = new object();
         /// <summary>Held while the machine info file is read or written.</summary>
         public static readonly object _machineInfoLock = new object();
+        /// <summary>Held while a stored part is read or written: several threads save them.</summary>
+        static readonly object s_oFileLock = new object();
 
         readonly Dictionary<string, string> m_oFeatures = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         StateData m_oState = new StateData();
@@ -413,9 +415,12 @@ namespace Dalvonia
 
         static T ReadXml<T>(string sPath, T oDefault) where T : class
         {
-            if (string.IsNullOrEmpty(sPath) || !File.Exists(sPath))
-                return oDefault;
-            return FromXml<T>(File.ReadAllText(sPath, Encoding.UTF8));
+            lock (s_oFileLock)
+            {
+                if (string.IsNullOrEmpty(sPath) || !File.Exists(sPath))
+                    return oDefault;
+                return FromXml<T>(File.ReadAllText(sPath, Encoding.UTF8));
+            }
         }
 
         static void WriteXml<T>(string sPath, T oValue)
@@ -423,7 +428,8 @@ namespace Dalvonia
             string sDir = Path.GetDirectoryName(sPath);
             if (!string.IsNullOrEmpty(sDir))
                 Directory.CreateDirectory(sDir);
-            File.WriteAllText(sPath, ToXml(oValue), Encoding.UTF8);
+            lock (s_oFileLock)
+                File.WriteAllText(sPath, ToXml(oValue), Encoding.UTF8);
         }
 
         /// <summary>
