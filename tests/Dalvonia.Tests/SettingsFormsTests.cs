@@ -324,6 +324,26 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Schedule_opens_on_the_default_interval()
+        {
+            Settings oSettings = CoreTestData.Use();
+            Configurations oOld = oSettings._Configurations;
+            oSettings._Configurations = new Configurations();
+            try
+            {
+                using (Schedule oDialog = Open(new Schedule()))
+                {
+                    object oItem = Get<ComboBox>(oDialog, "ddlBackupInterval").SelectedItem;
+                    Assert.Equal(oSettings._Configurations.BackupInterval, (int)oItem.GetType().GetProperty("Value").GetValue(oItem));
+                }
+            }
+            finally
+            {
+                oSettings._Configurations = oOld;
+            }
+        }
+
+        [Fact]
         public void Auto_exclude_refuses_wildcards_and_saves_a_folder_rule()
         {
             Settings oSettings = CoreTestData.Use();

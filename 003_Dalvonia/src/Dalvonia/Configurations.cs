@@ -34,7 +34,7 @@ namespace Dalvonia
 
         #region Schedule and throttling
         public bool EnableBackupInterval = true;
-        public int BackupInterval = 720;
+        public int BackupInterval = 240;
         public int FullScanInterval = 0;
         public int ScheduleStartTime = -1;
         public int ScheduleEndTime = -1;
