@@ -277,6 +277,7 @@ namespace Dalvonia.Tests
             {
                 Open(oDialog);
                 Assert.Equal(GHelper.GetResourceString("IDS_TRAY_PENDING_NA", true), Get<Label>(oDialog, "lblCount").Text);
+                Assert.Equal("Refresh", Get<LinkLabel>(oDialog, "lnkRefresh").Text);
 
                 File.WriteAllText(sQueue, "<PendingFiles><File path=\"/home/a.doc\"/><File path=\"/home/b.xls\"/></PendingFiles>");
                 typeof(PendingFiles).GetMethod("lnkRefresh_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oDialog, new object[] { null, null });

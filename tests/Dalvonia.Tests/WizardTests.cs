@@ -203,7 +203,7 @@ namespace Dalvonia.Tests
                 // The message box is modal: the click returns once the timer has closed it.
                 List<string> lstShown = Press(oForm, "btnCreateAccount", () => true);
 
-                Assert.Equal(new[] { GHelper.GetResourceString("lblSignupConfirmPassword", true) }, lstShown);
+                Assert.Equal(new[] { "The passwords don't match." }, lstShown);
                 Assert.Equal("PanelCreateAccount", PageOf(oForm));
                 MachineInfo oInfo = new MachineInfo();
                 oInfo.bloadMachineInfoFromDisk();

@@ -28,7 +28,7 @@ namespace DalvoniaSharedLib
             Text = GHelper.GetResourceString("APP_TITLE", true);
             Icon = (Icon)GHelper.GetResourceImage("CLOUD_MAIN", this);
             colPath.Text = GHelper.GetResourceString("IDS_FILE_PATH", true);
-            lnkRefresh.Text = GHelper.GetResourceString("IDS_REFRESH", true);
+            lnkRefresh.Text = GHelper.GetResourceString("REFRESH", true);
             btnDone.Text = GHelper.GetResourceString("DONE", true);
             LoadColors();
             FormBorderHelper.ApplyTheme(this, ThemeLoader.GetColor(ColorIds.Light_Bk_Color), ThemeLoader.GetColor(ColorIds.Light_Fore_Color), Policy.IsLightTheme() ? 0 : 1);

@@ -66,7 +66,7 @@ namespace Dalvonia.Forms
             }
             if (txtSignupPassword.Text != txtSignupConfirmPassword.Text)
             {
-                GHelper.GMessageBox(GHelper.GetResourceString("lblSignupConfirmPassword", true), GHelper.GetResourceString("APP_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                GHelper.GMessageBox(GHelper.GetResourceString("PASSWORD_DOESNT_MATCH", true), GHelper.GetResourceString("APP_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
                 txtSignupConfirmPassword.Focus();
                 return;
             }
