@@ -395,5 +395,16 @@ namespace WX
         CursorHand = 6,
     }
 
+    public enum ListNextItem
+    {
+        All = 1,
+    }
+
+    public enum ListItemState
+    {
+        DontCare = 0,
+        Selected = 4,
+    }
+
     #endregion
 }

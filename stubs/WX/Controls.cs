@@ -354,11 +354,42 @@ namespace WX
         }
     }
 
+    /// <summary>A list of labels (wxWidgets' default list style shows the labels alone).</summary>
     public class ListCtrl : Window
     {
         internal ListCtrl(Window parent)
         {
-            Attach(new ListView { View = View.Details, FullRowSelect = true }, parent);
+            Attach(new ListView { View = View.List, FullRowSelect = true }, parent);
+        }
+
+        public bool DeleteAllItems()
+        {
+            ((ListView)m_ctrl).Items.Clear();
+            return true;
+        }
+
+        /// <summary>Puts an item with the label at the index; gives the index.</summary>
+        public int InsertItem(int index, string label)
+        {
+            ((ListView)m_ctrl).Items.Insert(index, label);
+            return index;
+        }
+
+        public string GetItemText(int item)
+        {
+            return ((ListView)m_ctrl).Items[item].Text;
+        }
+
+        /// <summary>The first item after item (-1: from the start) that is in the state, or -1.</summary>
+        public int GetNextItem(int item, ListNextItem geometry, ListItemState state)
+        {
+            ListView list = (ListView)m_ctrl;
+            for (int i = item + 1; i < list.Items.Count; i++)
+            {
+                if (state != ListItemState.Selected || list.Items[i].Selected)
+                    return i;
+            }
+            return -1;
         }
     }
 

@@ -361,7 +361,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_wifi_link_opens_the_safe_list_and_its_save_writes_the_networks()
+        public void The_wifi_link_opens_the_safe_list_which_lists_adds_removes_and_saves_the_networks()
         {
             // The XRC resources DalvoniaGUI.Main loads for the WX dialogs.
             string sResDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res");
@@ -371,6 +371,7 @@ namespace Dalvonia.Tests
             {
                 oSettings._Configurations.AllowAllWifi = true;
                 oSettings._Configurations.WifiSafelist = "Work;";
+                List<string> lstListed = new List<string>();
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
                     Click(oForm, "btnSettingsConnection");
@@ -388,13 +389,22 @@ namespace Dalvonia.Tests
                         {
                             RaiseClick(oDialog, "rdbSpecifySSID");
                             RaiseClick(oDialog, "btnAddWifi");
+                            ListView lvSSIDs = (ListView)oDialog.Controls.Find("dgSSIDs", true)[0];
+                            // The network kept from before is removed.
+                            foreach (ListViewItem oItem in lvSSIDs.Items)
+                            {
+                                lstListed.Add(oItem.Text);
+                                oItem.Selected = oItem.Text == "Work";
+                            }
+                            RaiseClick(oDialog, "btnRemove");
                             RaiseClick(oDialog, "btnSave");
                         });
                     }, () => typeof(MainSmall).GetMethod("lnkWifi_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
                 }
                 Configurations oSaved = Settings.CreateNewInstance()._Configurations;
                 Assert.False(oSaved.AllowAllWifi);
-                Assert.Equal("Work;Home;Office;", oSaved.WifiSafelist);
+                Assert.Equal(new[] { "Work", "Home", "Office" }, lstListed);
+                Assert.Equal("Home;Office;", oSaved.WifiSafelist);
             }));
         }
 

@@ -122,6 +122,7 @@ namespace Dalvonia.Forms.Wifi
 
             
             this.btnAddWifi.Click += new EventListener(this.btnAddWifi_Click);
+            this.btnRemove.Click += new EventListener(this.OnRemoveEntry);
             this.btnCancel.Click += new EventListener(this.btnCancel_Click);
             this.btnSave.Click += new EventListener(this.btnSave_Click);
 
@@ -348,14 +349,18 @@ namespace Dalvonia.Forms.Wifi
         {
             List<DalvoniaNetworks> ssidlist = new List<DalvoniaNetworks>();
             ssidlist.AddRange(this._ssids.Values);
-
+            xrc_dgSSIDs.DeleteAllItems();
+            for (int i = 0; i < ssidlist.Count; i++)
+                xrc_dgSSIDs.InsertItem(i, ssidlist[i].SSID);
         }
         
 
 
-        private void OnRemoveEntry(object sender, EventArgs e)
+        private void OnRemoveEntry(object sender, Event e)
         {
-
+            // The selected names leave the list, by the hash they were added under.
+            for (int item = xrc_dgSSIDs.GetNextItem(-1, ListNextItem.All, ListItemState.Selected); item != -1; item = xrc_dgSSIDs.GetNextItem(item, ListNextItem.All, ListItemState.Selected))
+                _ssids.Remove(HashGenerator.uComputeHashForString(xrc_dgSSIDs.GetItemText(item)));
             populateList();
         }
         
