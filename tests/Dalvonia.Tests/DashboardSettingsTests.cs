@@ -101,7 +101,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Settings_save_writes_the_pages_values_and_an_empty_throttle_window_is_refused()
+        public void Settings_save_writes_the_pages_values_and_markers_and_an_empty_throttle_window_is_refused()
         {
             bool bRunKept = Policy.IsRunDalvoniaOnStartup();
             try
@@ -114,6 +114,7 @@ namespace Dalvonia.Tests
                     Policy.WriteRunCommandInRegistry(true);
                 else
                     Policy.RemoveRunCommandFromRegistry();
+                Policy.SetShellExtensionClass("{9DB6687B-FDB2-4284-AF2A-4562D4EB371D}", false);
             }
         }
 
@@ -160,6 +161,8 @@ namespace Dalvonia.Tests
                     Get<CheckBox>(oForm, "ckbShowHiddenFiles").Checked = true;
                     Assert.True(Get<CheckBox>(oForm, "ckbRunOnStartup").Checked);
                     Get<CheckBox>(oForm, "ckbRunOnStartup").Checked = false;
+                    Get<CheckBox>(oForm, "ckbShowMarkers").Checked = true;
+                    Get<CheckBox>(oForm, "ckbShowContext").Checked = false;
                     Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
 
                     Assert.Equal("PanelDashboard", PageOf(oForm));
@@ -170,6 +173,11 @@ namespace Dalvonia.Tests
                     Assert.Equal(nInterval, oSaved.BackupInterval);
                     Assert.True(oSaved.ShowHiddenFiles);
                     Assert.False(Policy.IsRunDalvoniaOnStartup());
+
+                    // The page opened again reads the markers box ticked and the context menu box not.
+                    oForm.UpdateMode(MainSmall.ViewModes.ModeSettings);
+                    Assert.True(DashboardTests.PumpUntil(() => Get<Panel>(oForm, "pnlSettings").Left == 0 && Get<CheckBox>(oForm, "ckbShowMarkers").Checked));
+                    Assert.False(Get<CheckBox>(oForm, "ckbShowContext").Checked);
                 }
             });
         }

@@ -104,6 +104,28 @@ namespace DalvoniaSharedLib
             WriteToRegistry(Registry.CurrentUser, ProductRegistryPath, "EnableContextMenu", bEnableContextMenu ? "1" : "0");
         }
 
+        /// <summary>
+        /// Registers (bOn) or removes a class of the shell extension (HKCR\CLSID\{id}); the settings
+        /// page ticks its markers and context menu boxes while their classes are registered.
+        /// </summary>
+        public static void SetShellExtensionClass(string sClassId, bool bOn)
+        {
+            string sKey = @"CLSID\" + sClassId;
+            if (bOn)
+                WriteToRegistry(Registry.ClassesRoot, sKey, "", Settings.GetInstance()._brandingVars.ProductName);
+            else
+            {
+                try
+                {
+                    Registry.ClassesRoot.DeleteSubKeyTree(sKey, false);
+                }
+                catch (Exception)
+                {
+                    // A class that cannot be removed stays registered, and the box ticked.
+                }
+            }
+        }
+
         /// <summary>The program starts with Windows (its Run entry is there).</summary>
         public static bool IsRunDalvoniaOnStartup()
         {

@@ -97,6 +97,13 @@ namespace Dalvonia.Forms
                 _settingsObj._Configurations.EnableSSL = values.bEnableSSL;
                 _settingsObj._Configurations.BackupOnMeteredConnection = values.bEnableMeteredConnections;
                 _settingsObj._Configurations.EnableMultiThreadedUpload = values.bEnableMultiThreads;
+                // The markers and context menu boxes, where the page shows them, are read back from
+                // the shell extension's classes (LoadSettingsPage).
+                if (!_settingsObj.IsIntelli() && !_settingsObj.IsCMDisabled() && !_settingsObj.IsMarkersDisabled())
+                {
+                    Policy.SetShellExtensionClass("{9DB6687B-FDB2-4284-AF2A-4562D4EB371D}", values.bShowmarkers);
+                    Policy.SetShellExtensionClass("{88DE42CC-760E-4BF4-B305-0B0B9374A7E3}", values.bShowCM);
+                }
                 #endregion
 
                 _settingsObj.SaveConfig();
