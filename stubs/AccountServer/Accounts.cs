@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -207,18 +208,34 @@ namespace AccountServer
                 new XElement("IsStorageDevicesLimited", "False"));
         }
 
-        static XElement MachineNode(XElement oMachine)
+        XElement MachineNode(XElement oMachine)
         {
             return new XElement("Machine",
                 new XElement("GUID", (string)oMachine.Attribute("GUID")),
                 new XElement("Name", (string)oMachine.Attribute("Name")),
-                new XElement("DataURL", ""),
+                new XElement("DataURL", DataURL((string)oMachine.Attribute("GUID"))),
                 new XElement("Capacity", TRIAL_CAPACITY),
                 new XElement("UsedSpace", 0),
                 new XElement("ColdCapacity", 0),
                 new XElement("ColdUsedSpace", 0),
                 new XElement("Flags", (string)oMachine.Attribute("Flags") ?? "0"),
                 new XElement("LastActivity", (string)oMachine.Attribute("LastActivity")));
+        }
+
+        /// <summary>
+        /// Where the computer's backup keeps its settings, as the client imports them to continue that
+        /// backup: a zip, data/&lt;GUID&gt;.zip of the accounts folder, as a file URL. No computer sends its
+        /// settings here, so the archive is made empty and the import takes the computer's id alone.
+        /// </summary>
+        string DataURL(string sGUID)
+        {
+            string sArchive = Path.Combine(m_sFolder, "data", sGUID + ".zip");
+            if (!File.Exists(sArchive))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(sArchive));
+                ZipFile.Open(sArchive, ZipArchiveMode.Create).Dispose();
+            }
+            return new Uri(Path.GetFullPath(sArchive)).AbsoluteUri;
         }
 
         string ListMachines(XElement oAccount, Dictionary<string, string> oFields)

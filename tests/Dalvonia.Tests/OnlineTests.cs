@@ -70,6 +70,8 @@ namespace Dalvonia.Tests
             Assert.Equal(oMachine.MachineGUID, oResults.Param["GUID"]);
             Assert.Equal("1", oResults.Param["UsedComputers"]);
             Assert.Equal(((int)OnlineSettings.PlanType.Trial).ToString(), oResults.Param["PlanType"]);
+            // Its backup location is an archive that Continue an existing backup imports.
+            Assert.True(new Dalvonia.Forms.ImportArchiveManager(oResults.Param["DataURL"], System.IO.Path.GetTempPath()).ImportArchive());
         }
 
         [Fact]
