@@ -152,6 +152,39 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Password_changed_error_takes_the_credentials_typed_in_its_boxes_and_closes()
+        {
+            JobTests.KeepingActivation(() => AsStarted(() =>
+            {
+                string sEmail = "creds" + Guid.NewGuid().ToString("N") + "@example.org";
+                new ActivationManager().Signup(new Dictionary<string, string> { { "Email", sEmail }, { "Password", "pw1" }, { "Name", "User" } });
+                DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.Invalid_Password);
+                DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
+                DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+                List<int> lstWidths = new List<int>();
+                DashboardTests.WithDialogs(oDialog =>
+                {
+                    if (oDialog.Controls.Find("txtEmail", true).Length == 0)
+                    {
+                        oDialog.Close();
+                        return;
+                    }
+                    Control txtEmail = oDialog.Controls.Find("txtEmail", true)[0], txtPassword = oDialog.Controls.Find("txtPassword", true)[0];
+                    lstWidths.Add(Math.Min(txtEmail.Width, txtPassword.Width));
+                    txtEmail.Text = sEmail;
+                    txtPassword.Text = "pw1";
+                    Press(oDialog, "btnCredsOK");
+                }, DalvoniaGUI.ShowOnlineError, null);
+                DalvoniaGUI.oBackupManager.vAbortbackup(false);
+                DalvoniaGUI.oBackupManager = oKeptManager;
+
+                // Boxes wide enough to type an address in; the account server takes the credentials and the dialog closes.
+                Assert.True(lstWidths.Single() >= 200);
+                Assert.Empty(ErrorForms());
+            }));
+        }
+
+        [Fact]
         public void Blocked_account_refused_at_sign_in_shows_the_blocked_panel_and_Later_closes_it()
         {
             AsStarted(() =>
