@@ -101,7 +101,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Settings_save_writes_the_pages_values_and_an_empty_throttle_window_is_refused()
+        public void Settings_save_writes_the_pages_values_and_markers_and_an_empty_throttle_window_is_refused()
         {
             bool bRunKept = Policy.IsRunDalvoniaOnStartup();
             try
@@ -114,6 +114,7 @@ namespace Dalvonia.Tests
                     Policy.WriteRunCommandInRegistry(true);
                 else
                     Policy.RemoveRunCommandFromRegistry();
+                Policy.SetShellExtensionClass("{9DB6687B-FDB2-4284-AF2A-4562D4EB371D}", false);
             }
         }
 
@@ -165,6 +166,8 @@ namespace Dalvonia.Tests
                     Get<CheckBox>(oForm, "ckbShowHiddenFiles").Checked = true;
                     Assert.True(Get<CheckBox>(oForm, "ckbRunOnStartup").Checked);
                     Get<CheckBox>(oForm, "ckbRunOnStartup").Checked = false;
+                    Get<CheckBox>(oForm, "ckbShowMarkers").Checked = true;
+                    Get<CheckBox>(oForm, "ckbShowContext").Checked = false;
                     Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
 
                     Assert.Equal("PanelDashboard", PageOf(oForm));
@@ -177,6 +180,11 @@ namespace Dalvonia.Tests
                     Assert.False(Policy.IsRunDalvoniaOnStartup());
                     Assert.True(oSaved.AllowBatteryMode);
                     Assert.Equal(oSettings._Configurations.IsThrottleEnabledNow, oSaved.IsThrottleEnabledNow);
+
+                    // The page opened again reads the markers box ticked and the context menu box not.
+                    oForm.UpdateMode(MainSmall.ViewModes.ModeSettings);
+                    Assert.True(DashboardTests.PumpUntil(() => Get<Panel>(oForm, "pnlSettings").Left == 0 && Get<CheckBox>(oForm, "ckbShowMarkers").Checked));
+                    Assert.False(Get<CheckBox>(oForm, "ckbShowContext").Checked);
                 }
             });
         }
@@ -357,7 +365,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void The_wifi_link_opens_the_safe_list_and_its_save_writes_the_networks()
+        public void The_wifi_link_opens_the_safe_list_which_lists_adds_removes_and_saves_the_networks()
         {
             // The XRC resources DalvoniaGUI.Main loads for the WX dialogs.
             string sResDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res");
@@ -367,6 +375,7 @@ namespace Dalvonia.Tests
             {
                 oSettings._Configurations.AllowAllWifi = true;
                 oSettings._Configurations.WifiSafelist = "Work;";
+                List<string> lstListed = new List<string>();
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
                     Click(oForm, "btnSettingsConnection");
@@ -384,13 +393,22 @@ namespace Dalvonia.Tests
                         {
                             RaiseClick(oDialog, "rdbSpecifySSID");
                             RaiseClick(oDialog, "btnAddWifi");
+                            ListView lvSSIDs = (ListView)oDialog.Controls.Find("dgSSIDs", true)[0];
+                            // The network kept from before is removed.
+                            foreach (ListViewItem oItem in lvSSIDs.Items)
+                            {
+                                lstListed.Add(oItem.Text);
+                                oItem.Selected = oItem.Text == "Work";
+                            }
+                            RaiseClick(oDialog, "btnRemove");
                             RaiseClick(oDialog, "btnSave");
                         });
                     }, () => typeof(MainSmall).GetMethod("lnkWifi_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
                 }
                 Configurations oSaved = Settings.CreateNewInstance()._Configurations;
                 Assert.False(oSaved.AllowAllWifi);
-                Assert.Equal("Work;Home;Office;", oSaved.WifiSafelist);
+                Assert.Equal(new[] { "Work", "Home", "Office" }, lstListed);
+                Assert.Equal("Home;Office;", oSaved.WifiSafelist);
             }));
         }
 

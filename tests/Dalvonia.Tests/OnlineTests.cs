@@ -76,6 +76,8 @@ namespace Dalvonia.Tests
             oManager.ListMachines(sEmail, "pw1", "");
             Assert.Equal(DalvoniaErrorCodes.ReceivedMachineInfo, oResults.Completed[0]);
             Assert.Equal(oMachine.MachineGUID, oResults.Param["GUID"]);
+            // Its backup location is an archive that Continue an existing backup imports.
+            Assert.True(new Dalvonia.Forms.ImportArchiveManager(oResults.Param["DataURL"], System.IO.Path.GetTempPath()).ImportArchive());
         }
 
         [Fact]

@@ -265,7 +265,7 @@ namespace Dalvonia.Tests
                     DashboardTests.WithDialogs(oDialog =>
                     {
                         lstShown.Add(oDialog.GetType().Name + ": " + Field<Label>(oDialog, "lblCount").Text + ": "
-                            + string.Join(", ", Field<ListView>(oDialog, "lvFiles").Items.Cast<ListViewItem>().Select(o => o.Text)));
+                            + string.Join(", ", Field<ListView>(oDialog, "lvFiles").Items.Cast<ListViewItem>().Select(o => o.Text)) + ": " + Field<LinkLabel>(oDialog, "lnkRefresh").Text);
                         oDialog.Close();
                     }, () => Item(oTray, string.Format(S("IDS_TRAY_PENDING_COUNT"), 2)).PerformClick(), oTray);
                 }
@@ -273,7 +273,7 @@ namespace Dalvonia.Tests
                 {
                     System.IO.File.Delete(sQueue);
                 }
-                Assert.Equal(new[] { "PendingFiles: " + string.Format(GHelper.GetResourceString("IDS_TRAY_PENDING_COUNT", true), 2) + ": /home/a.doc, /home/b.xls" }, lstShown);
+                Assert.Equal(new[] { "PendingFiles: " + string.Format(GHelper.GetResourceString("IDS_TRAY_PENDING_COUNT", true), 2) + ": /home/a.doc, /home/b.xls: Refresh" }, lstShown);
             });
         }
 
