@@ -117,6 +117,8 @@ namespace Dalvonia.Tests
             }
             finally
             {
+                // A flags fetch the action started reads and writes these files on its own thread.
+                ((Thread)typeof(DalvoniaGUI).GetField("_threadGetFlags", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))?.Join(30000);
                 foreach (KeyValuePair<string, byte[]> oFile in oKept)
                 {
                     if (oFile.Value == null)
