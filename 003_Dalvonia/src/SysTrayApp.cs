@@ -345,7 +345,7 @@ namespace Dalvonia
 
             this.FormClosing += new FormClosingEventHandler(SysTrayApp_FormClosing);
 
-            this.trayIcon.MouseClick += TrayClickHandler;
+            this.trayIcon.MouseUp += TrayClickHandler;
 
             this.trayIcon.DoubleClick += new EventHandler(OnOpenDashboard);
 

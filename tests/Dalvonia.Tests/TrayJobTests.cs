@@ -222,8 +222,12 @@ namespace Dalvonia.Tests
             WithTray(oTray =>
             {
                 ContextMenuStrip oMenu = Field<ContextMenuStrip>(oTray, "trayMenu");
+                NotifyIcon oIcon = Field<NotifyIcon>(oTray, "trayIcon");
+                // A double click before (it opens the dashboard) does not keep later clicks from the menu.
+                typeof(NotifyIcon).GetMethod("OnDoubleClick", ANY).Invoke(oIcon, new object[] { EventArgs.Empty });
+                JobTests.PumpUntil(() => false, 1 + SystemInformation.DoubleClickTime / 1000);
                 // The button's release on the icon as mono's NotifyIcon takes it from its window.
-                typeof(NotifyIcon).GetMethod("OnMouseUp", ANY).Invoke(Field<NotifyIcon>(oTray, "trayIcon"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                typeof(NotifyIcon).GetMethod("OnMouseUp", ANY).Invoke(oIcon, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
                 Assert.True(JobTests.PumpUntil(() => oMenu.Visible));
                 oMenu.Close();
             });
