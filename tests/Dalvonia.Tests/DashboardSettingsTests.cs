@@ -283,6 +283,9 @@ namespace Dalvonia.Tests
                             oDialog.Close();
                         }, () => typeof(MainSmall).GetMethod("lnkSkippedFiles_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
                         Assert.Equal(new[] { sBad }, lstSkipped);
+
+                        // After the pass, with nothing left to back up, the line offers the switch too.
+                        Assert.True(DashboardTests.PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping && Get<LinkLabel>(oForm, "lnkSwitchTurboSmart").Visible));
                     }
                 }
                 finally

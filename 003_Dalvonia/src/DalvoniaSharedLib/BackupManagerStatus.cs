@@ -68,19 +68,20 @@ namespace DalvoniaSharedLib
         ReadyToStart = Ready,
         NOT_STARTED = 9,
         Pending = 10,
-        WAITING_NEXT_BACKUP = 11,
         WATCHING = 12,
+        // A pass has ended and the engine waits for the next one, with nothing to back up till then.
         Sleeping = 13,
+        WAITING_NEXT_BACKUP = Sleeping,
         NonScan = 14,
         Neutral_Backup = 15,
         #endregion
 
         #region Finished
-        Done = 16,
+        Done = Sleeping,
         DONE_RUNNING = Done,
         COMPLETED = Done,
         FinishedWithWarnings = 17,
-        BackupManagerStatus_NotHavingAnythingToBackup = 18,
+        BackupManagerStatus_NotHavingAnythingToBackup = Sleeping,
         #endregion
 
         #region Stopping and stopped
