@@ -36,7 +36,6 @@ namespace DalvoniaSharedLib
             LoadColors();
             FormBorderHelper.ApplyTheme(this, ThemeLoader.GetColor(ColorIds.Light_Bk_Color), ThemeLoader.GetColor(ColorIds.Light_Fore_Color), Policy.IsLightTheme() ? 0 : 1);
             ThemeLoader.ThemeChanged += OnThemeChanged;
-            LoadPendingFiles();
         }
 
         /// <summary>The queue file the engine writes (DumpPendingFiles), or the skipped files.</summary>
