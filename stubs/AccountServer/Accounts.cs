@@ -347,19 +347,20 @@ namespace AccountServer
         {
             long nTrialEnd = TrialEnd(oAccount).ToFileTimeUtc();
             string sPolicy = PolicyPath(oAccount);
+            long nUsed = UsedSpace();
             return Reply(DalvoniaErrorCodes.OPERATION_RESULT_SUCCESS, new XElement("root",
                 new XElement("User",
                     new XElement("UserID", (string)oAccount.Element("UserID")),
                     new XElement("IsAdmin", "True"),
                     new XElement("PolicyID", File.Exists(sPolicy) ? (string)XElement.Load(sPolicy).Attribute("ID") : "0"),
                     new XElement("Capacity", TRIAL_CAPACITY),
-                    new XElement("UsedSpace", UsedSpace()),
+                    new XElement("UsedSpace", nUsed),
                     new XElement("ColdCapacity", 0),
                     new XElement("ColdUsedSpace", 0),
                     new XElement("AllowCustomEncryption", "True"),
                     new XElement("AllowNonLocalDrives", "True")),
                 new XElement("Account",
-                    new XElement("UsedSpace", UsedSpace()),
+                    new XElement("UsedSpace", nUsed),
                     new XElement("ColdUsedSpace", 0),
                     new XElement("HotBonusSpace", 0),
                     new XElement("ColdBonusSpace", 0),
