@@ -392,7 +392,6 @@ namespace WX
 
     public enum ListItemState
     {
-        DontCare = 0,
         Selected = 4,
     }
 

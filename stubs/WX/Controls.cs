@@ -380,13 +380,13 @@ namespace WX
             return ((ListView)m_ctrl).Items[item].Text;
         }
 
-        /// <summary>The first item after item (-1: from the start) that is in the state, or -1.</summary>
+        /// <summary>The first item after item (-1: from the start) that is selected, or -1.</summary>
         public int GetNextItem(int item, ListNextItem geometry, ListItemState state)
         {
             ListView list = (ListView)m_ctrl;
             for (int i = item + 1; i < list.Items.Count; i++)
             {
-                if (state != ListItemState.Selected || list.Items[i].Selected)
+                if (list.Items[i].Selected)
                     return i;
             }
             return -1;
