@@ -310,7 +310,7 @@ namespace Dalvonia.Tests
         {
             Settings oSettings = CoreTestData.Use();
             Policy oPolicy = new Policy();
-            oPolicy.ResetPolicy();
+            File.Delete(oSettings._DalvoniaPaths.PolicyXMLPath);
             XmlDocument oNew = new XmlDocument();
             oNew.LoadXml("<Policy><Settings><ScheduleStartTime>60</ScheduleStartTime><ThrottleEnabled>1</ThrottleEnabled><BackupInterval>x</BackupInterval></Settings></Policy>");
             Assert.Equal(PolicyErrors.Deleted, oPolicy.ComparePolicies(oNew.OuterXml));
@@ -324,7 +324,7 @@ namespace Dalvonia.Tests
 
             Assert.Equal(PolicyErrors.NO_CHANGES, oPolicy.ComparePolicies(oNew.OuterXml));
             Assert.Equal(PolicyErrors.Modified, oPolicy.ComparePolicies(oNew.OuterXml.Replace(">60<", ">120<")));
-            oPolicy.ResetPolicy();
+            File.Delete(oSettings._DalvoniaPaths.PolicyXMLPath);
             oSettings._Configurations.ScheduleStartTime = -1;
             oSettings._Configurations.ThrottleEnabled = false;
             oSettings.SaveConfig();

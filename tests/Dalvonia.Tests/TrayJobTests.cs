@@ -484,7 +484,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void A_policy_put_beside_the_account_is_applied_and_the_settings_tile_shows_the_policy_notice()
+        public void A_policy_put_beside_the_account_is_applied_and_the_settings_tile_shows_the_policy_notice_also_when_given_again_after_a_removal()
         {
             Settings.DalvoniaPaths p = CoreTestData.Use()._DalvoniaPaths;
             string[] aWritten = { p.PolicyXMLPath, p.DataXMLPath, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(p.DataXMLPath), "ColdData.xml") };
@@ -498,7 +498,8 @@ namespace Dalvonia.Tests
                     Settings.GetInstance().SetState(Settings.ActivationState.FullyActivated);
                     // The computer's own selection is saved before an administrator puts the policy beside the account.
                     new Policy().ApplyDataonPolicy(null, null, false, null, DalvoniaDataManager.DalvoniaData.None, null);
-                    System.IO.File.WriteAllText(System.IO.Path.ChangeExtension(OnlineTests.AccountFile(sEmail), ".policy.xml"), "<Policy ID=\"7\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
+                    string sPolicy = System.IO.Path.ChangeExtension(OnlineTests.AccountFile(sEmail), ".policy.xml");
+                    System.IO.File.WriteAllText(sPolicy, "<Policy ID=\"7\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
                         "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>65536</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");
 
                     typeof(DalvoniaGUI).GetMethod("GetPolicy", ANY).Invoke(null, null);
@@ -506,6 +507,21 @@ namespace Dalvonia.Tests
 
                     Assert.True(Settings.GetInstance()._Configurations.ThrottleEnabled);
                     Assert.Equal(65536, Settings.GetInstance()._Configurations.ThrottleSpeedBytes);
+
+                    // Taken away (the details say PolicyID 0; the removed notice, a WX dialog from the XRC Main loads, is closed), then given again with another speed.
+                    string sResDir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res");
+                    WX.Xml.XmlResource.Get().Load(System.IO.Path.Combine(sResDir, "Dalvonia.xrc"));
+                    Themer.Get().Load(System.IO.Path.Combine(sResDir, "Theme.xrc"));
+                    System.IO.File.Delete(sPolicy);
+                    DalvoniaGUI.GetUserMachinesInfo();
+                    Form oRemoved = null;
+                    Assert.True(JobTests.PumpUntil(() => (oRemoved = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.Controls.Find("pnlPolicyRemoved", true).Any(c => c.Visible))) != null));
+                    oRemoved.BeginInvoke((MethodInvoker)oRemoved.Close);
+                    System.IO.File.WriteAllText(sPolicy, "<Policy ID=\"8\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
+                        "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>32768</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");
+                    typeof(DalvoniaGUI).GetMethod("GetPolicy", ANY).Invoke(null, null);
+                    DalvoniaGUI.oBackupManager.vAbortbackup(true);
+                    Assert.Equal(32768, Settings.CreateNewInstance()._Configurations.ThrottleSpeedBytes);
                     oTray.OpenDashExt(MainSmall.ViewModes.ModeDashboard);
                     MainSmall oDashboard = Field<MainSmall>(typeof(DalvoniaGUI), "_MainUI");
                     List<Form> lstOpened = new List<Form>();

@@ -25,8 +25,8 @@ namespace DalvoniaSharedLib
 
         /// <summary>
         /// The config's schedule and throttle values that the computer's own policy file holds under
-        /// Policy/Settings (as a policy from the server does): the first policy from the server is
-        /// compared with them.
+        /// Policy/Settings (as a policy from the server does): the first policy from the server, and
+        /// the first after one is left, is compared with them.
         /// </summary>
         private static readonly string[] SCHEDULE_SETTINGS = { "ThrottleEnabled", "EnableTimedThrottling", "ThrottleSpeedBytes", "ThrottleStartTime", "ThrottleEndTime",
             "EnableBackupInterval", "BackupInterval", "ScheduleStartTime", "ScheduleEndTime", "ScheduleDays", "PostBackupPowerActions", "BackupPowerActionsType", "ForceClose" };
@@ -148,14 +148,7 @@ namespace DalvoniaSharedLib
         {
             XmlDocument oPolicy = LoadPolicyFile(oSettings);
             if (oPolicy.SelectSingleNode("Policy/Settings") == null)
-            {
-                XmlElement oValues = (XmlElement)oPolicy.DocumentElement.AppendChild(oPolicy.CreateElement("Settings"));
-                foreach (string sName in SCHEDULE_SETTINGS)
-                {
-                    object oValue = typeof(Configurations).GetField(sName).GetValue(oSettings._Configurations);
-                    oValues.AppendChild(oPolicy.CreateElement(sName)).InnerText = oValue is bool ? ((bool)oValue ? "1" : "0") : oValue.ToString();
-                }
-            }
+                AddScheduleSettings(oPolicy, oSettings);
             XmlNode oOld = oPolicy.SelectSingleNode("Policy/Data");
             if (oOld != null)
                 oOld.ParentNode.RemoveChild(oOld);
@@ -185,6 +178,17 @@ namespace DalvoniaSharedLib
                 }
             oData.AppendChild(oCold);
             Settings.SaveXml(oPolicy, oSettings._DalvoniaPaths.PolicyXMLPath);
+        }
+
+        /// <summary>The config's schedule and throttle values as the policy file's Settings.</summary>
+        private static void AddScheduleSettings(XmlDocument oPolicy, Settings oSettings)
+        {
+            XmlElement oValues = (XmlElement)oPolicy.DocumentElement.AppendChild(oPolicy.CreateElement("Settings"));
+            foreach (string sName in SCHEDULE_SETTINGS)
+            {
+                object oValue = typeof(Configurations).GetField(sName).GetValue(oSettings._Configurations);
+                oValues.AppendChild(oPolicy.CreateElement(sName)).InnerText = oValue is bool ? ((bool)oValue ? "1" : "0") : oValue.ToString();
+            }
         }
 
         private static void RemovePolicyNodes(Settings oSettings, string sXPath, string sUncheckXPath = null)

@@ -213,12 +213,20 @@ namespace DalvoniaSharedLib
             oSettings.SaveConfig();
         }
 
-        /// <summary>Drops the machine's policy file: the next policy from the server counts as a new one.</summary>
+        /// <summary>
+        /// Leaves the server's policy: the policy file's Settings are the config's own schedule and
+        /// throttle values again (as the data selection first wrote them), which the next policy
+        /// from the server is compared with.
+        /// </summary>
         public void ResetPolicy()
         {
-            string sPath = Settings.GetInstance()._DalvoniaPaths.PolicyXMLPath;
-            if (File.Exists(sPath))
-                File.Delete(sPath);
+            Settings oSettings = Settings.GetInstance();
+            XmlDocument oPolicy = LoadPolicyFile(oSettings);
+            XmlNode oOld = oPolicy.SelectSingleNode("Policy/Settings");
+            if (oOld != null)
+                oPolicy.DocumentElement.RemoveChild(oOld);
+            AddScheduleSettings(oPolicy, oSettings);
+            Settings.SaveXml(oPolicy, oSettings._DalvoniaPaths.PolicyXMLPath);
         }
         #endregion
     }
