@@ -130,8 +130,10 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.AllowedConnectionsTypes = new Configurations().AllowedConnectionsTypes;
                 // The battery box is hidden here (no battery): Save keeps the saved value.
                 oSettings._Configurations.AllowBatteryMode = true;
-                // Throttled now, unlike what the 10 PM to 2 AM window saved below gives (before 10 PM).
-                oSettings._Configurations.IsThrottleEnabledNow = DateTime.Now.Hour < 22;
+                // Throttled now the other way than the 10 PM to 2 AM window saved below gives (inside it after 10 PM and before 2 AM).
+                int nNow = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+                bool bInWindow = nNow > 22 * 60 || nNow < 2 * 60;
+                oSettings._Configurations.IsThrottleEnabledNow = !bInWindow;
                 Policy.WriteRunCommandInRegistry(true);
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
@@ -179,7 +181,7 @@ namespace Dalvonia.Tests
                     Assert.True(oSaved.ShowHiddenFiles);
                     Assert.False(Policy.IsRunDalvoniaOnStartup());
                     Assert.True(oSaved.AllowBatteryMode);
-                    Assert.Equal(oSettings._Configurations.IsThrottleEnabledNow, oSaved.IsThrottleEnabledNow);
+                    Assert.Equal(bInWindow, oSaved.IsThrottleEnabledNow);
 
                     // The page opened again reads the markers box ticked and the context menu box not.
                     oForm.UpdateMode(MainSmall.ViewModes.ModeSettings);

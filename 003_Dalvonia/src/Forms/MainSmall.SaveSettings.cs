@@ -165,12 +165,14 @@ namespace Dalvonia.Forms
                 WindowsTaskScheduler.EndThrottleInstance.vSetWindowsThrottleScheduler(false);
 
                 // The window may cross midnight: start 1320 (22:00) and end 120 (02:00) give an end
-                // of 1560, so 23:00 (1380) falls inside.
+                // of 1560, so 23:00 (1380) falls inside, and so does 01:00 (60), read as 1500.
                 int currentMinutes = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
                 int startMinutes = _settingsObj._Configurations.ThrottleStartTime;
                 int endMinutes = _settingsObj._Configurations.ThrottleEndTime;
                 if (startMinutes > endMinutes)
                     endMinutes += 1440;
+                if (currentMinutes < startMinutes)
+                    currentMinutes += 1440;
                 _settingsObj._Configurations.IsThrottleEnabledNow = (endMinutes > currentMinutes) && (currentMinutes > startMinutes);
             }
             else
