@@ -184,7 +184,8 @@ namespace DalvoniaSharedLib
             this.lnkRefresh.Name = "lnkRefresh";
             this.lnkRefresh.Size = new System.Drawing.Size(96, 22);
             this.lnkRefresh.TabIndex = 2;
-            this.lnkRefresh.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            // Mono's LinkLabel draws an aligned text (right or middle) partly or wholly outside the link: there it keeps its default, top left.
+            this.lnkRefresh.TextAlign = Type.GetType("Mono.Runtime") == null ? System.Drawing.ContentAlignment.MiddleRight : System.Drawing.ContentAlignment.TopLeft;
             this.lnkRefresh.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkRefresh_LinkClicked);
             this.btnDone.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnDone.Cursor = System.Windows.Forms.Cursors.Hand;
