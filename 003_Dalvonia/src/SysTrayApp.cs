@@ -1399,7 +1399,6 @@ namespace Dalvonia
                         else
                         {
                             sTooltip = GHelper.GetResourceString("APP_TITLE") + "\n" + GHelper.GetResourceString("IDS_TT_AWAITING_ACTIVATE");
-                            trayIcon.Text = sTooltip;
                             SetWarningState();
                         }
 
@@ -1407,10 +1406,14 @@ namespace Dalvonia
                         {
                             // NotifyIcon.Text throws when set to more than 63 characters. The
                             // length check and the catch keep a long tooltip from breaking the
-                            // loop; the old text stays in place.
+                            // loop; the old text stays in place. Under mono a new text redraws the
+                            // icon's image too, so it is set on the UI thread.
                             if(sTooltip.Length <= 64 && trayIcon != null)
                             {
-                                trayIcon.Text = sTooltip;
+                                if(this.InvokeRequired)
+                                    this.Invoke(new MethodInvoker(() => trayIcon.Text = sTooltip));
+                                else
+                                    trayIcon.Text = sTooltip;
                             }
                         }
                         catch(Exception)
@@ -2426,8 +2429,8 @@ namespace Dalvonia
             catch { }
         }
         /// <summary>
-        /// Moves to the next frame every 100 ms and wraps back to 0 after the last. The timer
-        /// thread sets NotifyIcon.Icon directly; failures are swallowed.
+        /// Moves to the next frame every 100 ms and wraps back to 0 after the last. The tray's UI
+        /// thread sets NotifyIcon.Icon (the timer's SynchronizingObject); failures are swallowed.
         /// </summary>
         private void AnimationTimer(object sender, ElapsedEventArgs e)
         {
@@ -2461,6 +2464,9 @@ namespace Dalvonia
                 {
                     _AnimationTimer = new Timer();
                     _AnimationTimer.Interval = (100);
+                    // Under mono the tray's own window paints the icon on the UI thread, and a new
+                    // icon disposes the image it paints: the icon is changed on that thread only.
+                    _AnimationTimer.SynchronizingObject = this;
                     _AnimationTimer.Elapsed += new ElapsedEventHandler(AnimationTimer);
                     _AnimationTimer.Enabled = true;
                 }
@@ -2479,6 +2485,11 @@ namespace Dalvonia
         private void SetNormalState()
         {
             if(bFormClosing) return;
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(SetNormalState));
+                return;
+            }
             try
             {
                 StopAnimation();
@@ -2501,6 +2512,11 @@ namespace Dalvonia
         private void SetPauseState()
         {
             if(bFormClosing) return;
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(SetPauseState));
+                return;
+            }
             try
             {
                 trayIcon.Visible = _makevisible;
@@ -2525,6 +2541,11 @@ namespace Dalvonia
         private void SetSuccessState()
         {
             if(bFormClosing) return;
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(SetSuccessState));
+                return;
+            }
             try
             {
                 trayIcon.Visible = _makevisible;
@@ -2545,6 +2566,11 @@ namespace Dalvonia
         private void SetWarningState()
         {
             if(bFormClosing) return;
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(SetWarningState));
+                return;
+            }
             try
             {
                 trayIcon.Visible = _makevisible;
@@ -2575,6 +2601,11 @@ namespace Dalvonia
         private void StopAnimation()
         {
             if(bFormClosing) return;
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(StopAnimation));
+                return;
+            }
             try
             {
                 if(_AnimationTimer != null)

@@ -439,6 +439,54 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void A_backup_pass_animates_the_icon_and_ends_on_the_protected_icon_each_change_made_on_the_UI_thread()
+        {
+            JobTests.WithEngine((oTray, sDocs, sStore) =>
+            {
+                Settings oSettings = Settings.GetInstance();
+                Settings.ActivationState eState = oSettings._State;
+                oSettings.SetState(Settings.ActivationState.FullyActivated);
+                Settings oKeptSettings = Field<Settings>(typeof(DalvoniaGUI), "_settingsObj");
+                SetField(typeof(DalvoniaGUI), "_settingsObj", oSettings);
+                // The animation timer is made once per program (a static): anew for this tray.
+                SetField(typeof(SysTrayApp), "_AnimationTimer", null);
+                IntPtr hWnd = oTray.Handle;
+                oTray.InitTrayIcon();
+                NotifyIcon oIcon = Field<NotifyIcon>(oTray, "trayIcon");
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(sDocs, "big.bin"), new byte[512 * 1024]);
+                oSettings._Configurations.IsThrottleEnabledNow = true;
+                oSettings._Configurations.ThrottleSpeedBytes = 64 * 1024;
+                try
+                {
+                    oTray.OnRunNow(oTray, EventArgs.Empty);
+                    Assert.True(JobTests.PumpUntil(() => Field<System.Timers.Timer>(typeof(SysTrayApp), "_AnimationTimer")?.Enabled == true));
+                    // Mono's tray window paints the icon on the UI thread and a new icon disposes the image
+                    // it paints: while that thread is busy, neither the timer nor the status loop changes it.
+                    System.Drawing.Icon oShown = oIcon.Icon;
+                    Thread.Sleep(500);
+                    Assert.Same(oShown, oIcon.Icon);
+                    Assert.True(JobTests.PumpUntil(() => oIcon.Icon != oShown));
+
+                    // The pass ends at full speed and the status loop puts the protected icon up.
+                    oSettings._Configurations.IsThrottleEnabledNow = false;
+                    oShown = oIcon.Icon;
+                    Thread.Sleep(3000);
+                    Assert.Same(oShown, oIcon.Icon);
+                    Assert.True(JobTests.PumpUntil(() => oIcon.Icon == Field<System.Drawing.Icon>(oTray, "_SuccessIcon")));
+                }
+                finally
+                {
+                    oSettings._Configurations.IsThrottleEnabledNow = false;
+                    oSettings._Configurations.ThrottleSpeedBytes = 0;
+                    oSettings.SetState(eState);
+                    SetField(typeof(DalvoniaGUI), "_settingsObj", oKeptSettings);
+                    StopStatusLoop();
+                    oTray.Dispose();
+                }
+            });
+        }
+
+        [Fact]
         public void Not_configured_toast_opens_the_dashboard_from_its_link_and_closes()
         {
             JobTests.KeepingActivation(() => WithTray(oTray =>
