@@ -159,6 +159,30 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void After_the_trial_end_a_pass_stores_nothing_and_the_tray_and_dashboard_say_account_expired()
+        {
+            JobTests.KeepingActivation(() => JobTests.WithEngine((oTray, sDocs, sStore) =>
+            {
+                Results oResults;
+                string sEmail = NewEmail();
+                SignUp(sEmail, out oResults);
+                // The trial ended a day ago: the sign-up date in the account's file is 31 days back.
+                XElement oAccount = XElement.Load(AccountFile(sEmail));
+                oAccount.SetElementValue("Created", DateTime.UtcNow.AddDays(-31).ToFileTimeUtc());
+                oAccount.Save(AccountFile(sEmail));
+                string sNew = Path.Combine(sDocs, "later.txt");
+                File.WriteAllText(sNew, "later");
+
+                oTray.OnRunNow(oTray, EventArgs.Empty);
+
+                // The error the tray shows and hands to the dashboard.
+                Assert.True(JobTests.PumpUntil(() => DalvoniaGUI.GetErrorStatus(DalvoniaGUI._lastBackupStatus.OnlineError) == GHelper.GetResourceString("IDS_STATUS_ACCOUNT_EXPIRED")));
+                Assert.False(File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew)));
+                DalvoniaGUI._lastBackupStatus.OnlineError = DalvoniaErrorCodes.Success;
+            }));
+        }
+
+        [Fact]
         public void Account_requests_of_the_computer_get_flags_details_and_a_refused_licence()
         {
             Results oSignup;

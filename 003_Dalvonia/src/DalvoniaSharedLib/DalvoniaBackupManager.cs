@@ -446,6 +446,15 @@ namespace DalvoniaSharedLib
                 SetStatus(BackupManagerStatus.Idle);
             try
             {
+                // The online store takes nothing for an expired account: the account server refuses
+                // the computer's requests after the trial end. Without its answer nothing is taken.
+                DalvoniaErrorCodes eAccount = new OnlineRequest().Send(m_oSettings, "GetUserFlags", OnlineRequest.MachineFields(OnlineRequest.LoadMachineInfo()));
+                bool bNoAnswer = eAccount == DalvoniaErrorCodes.ERROR_CANNOT_CONNECT_SERVER || eAccount == DalvoniaErrorCodes.Access_END_POINT_INVALID;
+                if (bNoAnswer || eAccount == DalvoniaErrorCodes.ONLINEHANDLER_ACCOUNT_EXPIRED)
+                {
+                    RaiseActionError(bNoAnswer ? DalvoniaErrorCodes.IDS_ERR_HTTP_CONNECTION : DalvoniaErrorCodes.IDS_ERR_ONLINE_ACCOUNT_EXPIRED, null);
+                    return;
+                }
                 string sDestination = m_oSettings.BackupDestinationFolder;
                 try
                 {
