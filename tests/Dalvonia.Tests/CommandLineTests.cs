@@ -176,13 +176,27 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Run_handed_to_the_running_copy_after_Stop_continues_the_backup()
+        public void Stop_handed_to_the_running_copy_breaks_off_the_file_at_once_and_Run_continues_the_backup()
         {
             Running((oTray, sDocs, sStore) =>
             {
+                // A file the throttle keeps uploading for seconds.
+                string sNew = Path.Combine(sDocs, "after.bin");
+                File.WriteAllBytes(sNew, new byte[1024 * 1024]);
+                Configurations oConfig = Settings.GetInstance()._Configurations;
+                int nSpeed = oConfig.ThrottleSpeedBytes;
+                oConfig.ThrottleSpeedBytes = 128 * 1024;
+                oConfig.IsThrottleEnabledNow = true;
+                oTray.OnRunNow(oTray, EventArgs.Empty);
+                Assert.True(JobTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew) + ".part")));
+
+                Stopwatch oWatch = Stopwatch.StartNew();
                 DalvoniaGUI.ExecuteAction("-Stop");
-                string sNew = Path.Combine(sDocs, "after.txt");
-                File.WriteAllText(sNew, "after");
+                long nStopMs = oWatch.ElapsedMilliseconds;
+                oConfig.IsThrottleEnabledNow = false;
+                oConfig.ThrottleSpeedBytes = nSpeed;
+                Assert.True(nStopMs < 2000, "-Stop took " + nStopMs + " ms");
+                Assert.False(File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew)));
 
                 DalvoniaGUI.ExecuteAction("-Run");
 

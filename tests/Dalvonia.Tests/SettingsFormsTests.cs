@@ -590,7 +590,8 @@ namespace Dalvonia.Tests
             oSettings.UpdatePaths();
             string sOldBlock = Path.Combine(Directory.CreateDirectory(p.BackupCacheDirectory).FullName, "block.cache");
             File.WriteAllText(sOldBlock, "block");
-            // A backup sending a 192 KB file at 64 KB a second: CopyCache waits for it to stop before copying.
+            // A backup sending a 192 KB file at 64 KB a second: CopyCache waits for it to stop before copying, and the
+            // stopping pass (its file broken off at once) is held until the dialog is closed.
             string sRoot = Path.Combine(Path.GetTempPath(), "dalvonia-abort-" + Guid.NewGuid().ToString("N"));
             string sDocs = Directory.CreateDirectory(Path.Combine(sRoot, "Docs")).FullName;
             File.WriteAllBytes(Path.Combine(sDocs, "big.bin"), new byte[192 * 1024]);
@@ -604,13 +605,19 @@ namespace Dalvonia.Tests
             oSettings.BackupDestinationFolder = Path.Combine(sRoot, "Store");
             string sCacheDir = Directory.CreateDirectory(Path.Combine(sRoot, oSettings.DalvoniaCacheDirName, Environment.UserName)).FullName;
             DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
+            CopyCache oDialog = null;
+            oManager._BackupProgress += oInfo =>
+            {
+                for (int i = 0; i < 300 && oInfo.enumProgressState == BackupProgressState.BackupCancelled && oDialog.GetResult() != CopyCache.Result.Aborted; i++)
+                    System.Threading.Thread.Sleep(50);
+            };
             try
             {
                 oManager.vStartBackup();
                 oManager.vStartBackupNow();
                 Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Idle));
                 CopyCache.Result eResult;
-                using (CopyCache oDialog = new CopyCache(sCacheDir))
+                using (oDialog = new CopyCache(sCacheDir))
                 {
                     // Once the abort is under way the dialog waits for the copy's thread, which shows a
                     // message of its own as it stops: that one is closed from another thread.
@@ -619,14 +626,15 @@ namespace Dalvonia.Tests
                         DateTime dtEnd = DateTime.UtcNow.AddSeconds(15);
                         while (oDialog.GetResult() != CopyCache.Result.Aborted && DateTime.UtcNow < dtEnd)
                             System.Threading.Thread.Sleep(50);
+                        // Until the dialog is gone: after it the next test's windows open.
                         while (!oDialog.IsDisposed && DateTime.UtcNow < dtEnd)
                         {
-                            System.Threading.Thread.Sleep(100);
                             foreach (Form oOpen in new List<Form>(Application.OpenForms.Cast<Form>()))
                             {
                                 if (oOpen != oDialog && oOpen.Visible)
                                     oOpen.BeginInvoke((Action)oOpen.Close);
                             }
+                            System.Threading.Thread.Sleep(100);
                         }
                     }) { IsBackground = true };
                     oCloser.Start();
@@ -642,10 +650,8 @@ namespace Dalvonia.Tests
             }
             finally
             {
-                // The stopped pass finishes its file (now at full speed) before the folders go.
                 oConfig.IsThrottleEnabledNow = false;
                 oConfig.ThrottleSpeedBytes = 0;
-                DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(oSettings.BackupDestinationFolder, Path.Combine(sDocs, "big.bin"))));
                 oManager.vAbortbackup(true);
                 oManager.vAbortSQLbackup(true, false);
                 DalvoniaGUI.oBackupManager = null;

@@ -82,7 +82,6 @@ namespace DalvoniaSharedLib
         // The generation of the worker running on this thread; an older one has been stopped.
         [ThreadStatic]
         private static int t_nGeneration;
-        private volatile bool m_bForceAbort;
         private volatile bool m_bInitializing;
         private volatile bool m_bInitialized;
         private volatile bool m_bRunNow;
@@ -115,10 +114,9 @@ namespace DalvoniaSharedLib
             Thread oOld;
             lock (m_oLock)
             {
-                oOld = StopWorker(false);
+                oOld = StopWorker();
                 m_nGeneration++;
                 m_bAbort = false;
-                m_bForceAbort = false;
                 m_bRunNow = false;
                 m_eScanType = eScanType;
                 m_bInitializing = true;
@@ -177,16 +175,16 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>
-        /// Stops the engine. Without bForce the file being copied is finished first; with it the
-        /// copy is broken off and its part file removed. Called from the engine's own events the
-        /// worker is told to stop and not waited for.
+        /// Stops the engine, with or without bForce: the file being uploaded is broken off (its part
+        /// file removed, the file left pending for the next pass). Called from the engine's own
+        /// events the worker is told to stop and not waited for.
         /// </summary>
         public void vAbortbackup(bool bForce = false)
         {
             Thread oWorker;
             lock (m_oLock)
             {
-                oWorker = StopWorker(bForce);
+                oWorker = StopWorker();
             }
             if (oWorker != null && oWorker != Thread.CurrentThread)
                 oWorker.Join();
@@ -212,12 +210,11 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>Tells the worker to stop; returns it, for the caller to wait on outside the lock.</summary>
-        private Thread StopWorker(bool bForce)
+        private Thread StopWorker()
         {
             Thread oWorker = m_oWorker;
             if (oWorker == null)
                 return null;
-            m_bForceAbort = bForce;
             m_bAbort = true;
             SetStatus(BackupManagerStatus.Aborting);
             m_evtResume.Set();
@@ -611,11 +608,11 @@ namespace DalvoniaSharedLib
                         Interlocked.Add(ref m_nRunBytes, nRead);
                         Throttle(nCopied, oWatch);
                         ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
-                        if (!WaitIfPaused() && m_bForceAbort)
+                        if (!WaitIfPaused())
                             break;
                     }
                 }
-                if (Aborted && m_bForceAbort)
+                if (Aborted)
                 {
                     File.Delete(sPart);
                     return false;
@@ -670,7 +667,7 @@ namespace DalvoniaSharedLib
 
         /// <summary>
         /// While throttling is on (IsThrottleEnabledNow with a speed), waits until the bytes sent
-        /// of the file keep to ThrottleSpeedBytes a second.
+        /// of the file keep to ThrottleSpeedBytes a second; a stop (or run now) ends the wait.
         /// </summary>
         private void Throttle(long nCopied, System.Diagnostics.Stopwatch oWatch)
         {
@@ -680,7 +677,7 @@ namespace DalvoniaSharedLib
             long nDueMs = nCopied * 1000 / oConfig.ThrottleSpeedBytes;
             long nWaitMs = nDueMs - oWatch.ElapsedMilliseconds;
             if (nWaitMs > 0)
-                Thread.Sleep((int)Math.Min(nWaitMs, 5000));
+                m_evtWake.WaitOne((int)Math.Min(nWaitMs, 5000));
         }
 
         /// <summary>
