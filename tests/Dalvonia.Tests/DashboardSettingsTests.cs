@@ -260,10 +260,10 @@ namespace Dalvonia.Tests
                         LinkLabel lblStatus = Get<LinkLabel>(oForm, "lblStatus");
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(sOneFile) && lblStatus.Text == GHelper.GetResourceString("STATUS_PROTECTED")));
 
-                        // Run now backs up a new file (slowed by the throttle, the page shows it copied and
-                        // the CPU mode switch); a file whose copy the store cannot take is skipped.
+                        // Run now backs up a new file (slowed by the throttle, the page shows it uploaded with
+                        // its speed, and the CPU mode switch); a file whose copy the store cannot take is skipped.
                         string sNew = Path.Combine(sDocs, "notes.txt");
-                        File.WriteAllBytes(sNew, new byte[192 * 1024]);
+                        File.WriteAllBytes(sNew, new byte[640 * 1024]);
                         string sBad = Path.Combine(sDocs, "bad.txt");
                         File.WriteAllText(sBad, "bad");
                         Directory.CreateDirectory(DalvoniaBackupManager.StorePath(sStore, sBad));
@@ -271,6 +271,8 @@ namespace Dalvonia.Tests
                         oSettings._Configurations.ThrottleSpeedBytes = 64 * 1024;
                         typeof(MainSmall).GetMethod("lnkDashBoardRunNow_LinkClicked", ANY).Invoke(oForm, new object[] { null, null });
                         Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text.Contains("notes.txt") && Get<LinkLabel>(oForm, "lnkSwitchTurboSmart").Visible));
+                        // The file's own speed (the first pass's 4 bytes went at a few bytes a second).
+                        Assert.True(DashboardTests.PumpUntil(() => lblStatus.Text.Contains("notes.txt") && Get<Label>(oForm, "lblSpeedValue").Visible && Get<Label>(oForm, "lblSpeedValue").Text.EndsWith("KB/s")));
                         Assert.True(DashboardTests.PumpUntil(() => File.Exists(DalvoniaBackupManager.StorePath(sStore, sNew))));
                         Assert.True(DashboardTests.PumpUntil(() => lblTotal.Text.StartsWith(string.Format(GHelper.GetResourceString("IDS_FILES_COUNT"), 2))));
                         LinkLabel lnkSkipped = Get<LinkLabel>(oForm, "lnkSkippedFiles");

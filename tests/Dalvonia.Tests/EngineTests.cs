@@ -121,7 +121,7 @@ namespace Dalvonia.Tests
             int nPaused = 0;
             m_oManager._BackupProgress += oInfo =>
             {
-                if (oInfo.enumProgressState == BackupProgressState.Copying && Interlocked.Exchange(ref nPaused, 1) == 0)
+                if (oInfo.enumProgressState == BackupProgressState.Uploading && Interlocked.Exchange(ref nPaused, 1) == 0)
                     m_oManager.vPauseBackup();
             };
         }

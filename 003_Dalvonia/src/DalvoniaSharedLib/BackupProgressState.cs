@@ -46,7 +46,7 @@ namespace DalvoniaSharedLib
         Upload = BACKUP_PROGRESS_STATE_UPLOADING,
         Uploading = BACKUP_PROGRESS_STATE_UPLOADING,
         UploadingFile = BACKUP_PROGRESS_STATE_UPLOADING,
-        UPLOAD_CHUNKS_STARTED = 21,
+        UPLOAD_CHUNKS_STARTED = BACKUP_PROGRESS_STATE_UPLOADING,
         CHUNK_COMMITED = 22,
         #endregion
 

@@ -91,7 +91,8 @@ namespace DalvoniaSharedLib
         private long m_nRunCount;
         private long m_nRunFailed;
         private long m_nRunBytes;
-        // Bytes a second of the last pass; below 0 until one has sent something.
+        // Bytes a second of the file being uploaded (from a second into it), else of the last pass;
+        // below 0 until something was sent.
         private double m_dSpeed = -1;
         private DateTime m_dtLastUploadProgress = DateTime.MinValue;
 
@@ -276,7 +277,7 @@ namespace DalvoniaSharedLib
             return GetTotalFailedFilesCount() > 0;
         }
 
-        /// <summary>When a file was last written to the store.</summary>
+        /// <summary>When the store last took a part of a file.</summary>
         public DateTime GetLastUploadProgressDate()
         {
             return m_dtLastUploadProgress;
@@ -592,13 +593,14 @@ namespace DalvoniaSharedLib
                     return true;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
-                // One file is in progress at a time (the dashboard adds "and N more" beyond it).
-                ReportProgress(BackupProgressState.Copying, sPath, 0, 1);
+                // One file is in progress at a time (the dashboard adds "and N more" beyond it), uploaded
+                // to the store: the state the status line shows with the speed.
+                ReportProgress(BackupProgressState.Uploading, sPath, 0, 1);
                 using (FileStream oIn = new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                 using (FileStream oOut = new FileStream(sPart, FileMode.Create, FileAccess.Write))
                 {
                     byte[] buffer = new byte[COPY_BUFFER_SIZE];
-                    long nLength = oIn.Length, nCopied = 0;
+                    long nLength = oIn.Length, nCopied = 0, nStatusMs = 0;
                     int nRead;
                     System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
                     while ((nRead = oIn.Read(buffer, 0, buffer.Length)) > 0)
@@ -607,7 +609,15 @@ namespace DalvoniaSharedLib
                         nCopied += nRead;
                         Interlocked.Add(ref m_nRunBytes, nRead);
                         Throttle(nCopied, oWatch);
-                        ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
+                        m_dtLastUploadProgress = DateTime.Now;
+                        // The file's speed goes with the status once a second.
+                        if (oWatch.ElapsedMilliseconds - nStatusMs >= 1000)
+                        {
+                            nStatusMs = oWatch.ElapsedMilliseconds;
+                            m_dSpeed = nCopied * 1000.0 / nStatusMs;
+                            SendUIStatus();
+                        }
+                        ReportProgress(BackupProgressState.Uploading, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
                         if (!WaitIfPaused())
                             break;
                     }
@@ -634,8 +644,7 @@ namespace DalvoniaSharedLib
                 }
                 RemovePending(sPath);
                 Interlocked.Increment(ref m_nRunCount);
-                m_dtLastUploadProgress = DateTime.Now;
-                ReportProgress(BackupProgressState.Copying, sPath, 100, 1);
+                ReportProgress(BackupProgressState.Uploading, sPath, 100, 1);
                 return !Aborted;
             }
             catch (Exception ex)
