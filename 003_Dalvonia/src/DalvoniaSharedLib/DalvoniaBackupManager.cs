@@ -82,7 +82,6 @@ namespace DalvoniaSharedLib
         // The generation of the worker running on this thread; an older one has been stopped.
         [ThreadStatic]
         private static int t_nGeneration;
-        private volatile bool m_bForceAbort;
         private volatile bool m_bInitializing;
         private volatile bool m_bInitialized;
         private volatile bool m_bRunNow;
@@ -92,7 +91,8 @@ namespace DalvoniaSharedLib
         private long m_nRunCount;
         private long m_nRunFailed;
         private long m_nRunBytes;
-        // Bytes a second of the last pass; below 0 until one has sent something.
+        // Bytes a second of the file being uploaded (from a second into it), else of the last pass;
+        // below 0 until something was sent.
         private double m_dSpeed = -1;
         private DateTime m_dtLastUploadProgress = DateTime.MinValue;
 
@@ -115,10 +115,9 @@ namespace DalvoniaSharedLib
             Thread oOld;
             lock (m_oLock)
             {
-                oOld = StopWorker(false);
+                oOld = StopWorker();
                 m_nGeneration++;
                 m_bAbort = false;
-                m_bForceAbort = false;
                 m_bRunNow = false;
                 m_eScanType = eScanType;
                 m_bInitializing = true;
@@ -177,16 +176,16 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>
-        /// Stops the engine. Without bForce the file being copied is finished first; with it the
-        /// copy is broken off and its part file removed. Called from the engine's own events the
-        /// worker is told to stop and not waited for.
+        /// Stops the engine, with or without bForce: the file being uploaded is broken off (its part
+        /// file removed, the file left pending for the next pass). Called from the engine's own
+        /// events the worker is told to stop and not waited for.
         /// </summary>
         public void vAbortbackup(bool bForce = false)
         {
             Thread oWorker;
             lock (m_oLock)
             {
-                oWorker = StopWorker(bForce);
+                oWorker = StopWorker();
             }
             if (oWorker != null && oWorker != Thread.CurrentThread)
                 oWorker.Join();
@@ -212,12 +211,11 @@ namespace DalvoniaSharedLib
         }
 
         /// <summary>Tells the worker to stop; returns it, for the caller to wait on outside the lock.</summary>
-        private Thread StopWorker(bool bForce)
+        private Thread StopWorker()
         {
             Thread oWorker = m_oWorker;
             if (oWorker == null)
                 return null;
-            m_bForceAbort = bForce;
             m_bAbort = true;
             SetStatus(BackupManagerStatus.Aborting);
             m_evtResume.Set();
@@ -279,7 +277,7 @@ namespace DalvoniaSharedLib
             return GetTotalFailedFilesCount() > 0;
         }
 
-        /// <summary>When a file was last written to the store.</summary>
+        /// <summary>When the store last took a part of a file.</summary>
         public DateTime GetLastUploadProgressDate()
         {
             return m_dtLastUploadProgress;
@@ -446,6 +444,15 @@ namespace DalvoniaSharedLib
                 SetStatus(BackupManagerStatus.Idle);
             try
             {
+                // The online store takes nothing for an expired account: the account server refuses
+                // the computer's requests after the trial end. Without its answer nothing is taken.
+                DalvoniaErrorCodes eAccount = new OnlineRequest().Send(m_oSettings, "GetUserFlags", OnlineRequest.MachineFields(OnlineRequest.LoadMachineInfo()));
+                bool bNoAnswer = eAccount == DalvoniaErrorCodes.ERROR_CANNOT_CONNECT_SERVER || eAccount == DalvoniaErrorCodes.Access_END_POINT_INVALID;
+                if (bNoAnswer || eAccount == DalvoniaErrorCodes.ONLINEHANDLER_ACCOUNT_EXPIRED)
+                {
+                    RaiseActionError(bNoAnswer ? DalvoniaErrorCodes.IDS_ERR_HTTP_CONNECTION : DalvoniaErrorCodes.IDS_ERR_ONLINE_ACCOUNT_EXPIRED, null);
+                    return;
+                }
                 string sDestination = m_oSettings.BackupDestinationFolder;
                 try
                 {
@@ -586,13 +593,14 @@ namespace DalvoniaSharedLib
                     return true;
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
-                // One file is in progress at a time (the dashboard adds "and N more" beyond it).
-                ReportProgress(BackupProgressState.Copying, sPath, 0, 1);
+                // One file is in progress at a time (the dashboard adds "and N more" beyond it), uploaded
+                // to the store: the state the status line shows with the speed.
+                ReportProgress(BackupProgressState.Uploading, sPath, 0, 1);
                 using (FileStream oIn = new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
                 using (FileStream oOut = new FileStream(sPart, FileMode.Create, FileAccess.Write))
                 {
                     byte[] buffer = new byte[COPY_BUFFER_SIZE];
-                    long nLength = oIn.Length, nCopied = 0;
+                    long nLength = oIn.Length, nCopied = 0, nStatusMs = 0;
                     int nRead;
                     System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
                     while ((nRead = oIn.Read(buffer, 0, buffer.Length)) > 0)
@@ -601,12 +609,20 @@ namespace DalvoniaSharedLib
                         nCopied += nRead;
                         Interlocked.Add(ref m_nRunBytes, nRead);
                         Throttle(nCopied, oWatch);
-                        ReportProgress(BackupProgressState.Copying, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
-                        if (!WaitIfPaused() && m_bForceAbort)
+                        m_dtLastUploadProgress = DateTime.Now;
+                        // The file's speed goes with the status once a second.
+                        if (oWatch.ElapsedMilliseconds - nStatusMs >= 1000)
+                        {
+                            nStatusMs = oWatch.ElapsedMilliseconds;
+                            m_dSpeed = nCopied * 1000.0 / nStatusMs;
+                            SendUIStatus();
+                        }
+                        ReportProgress(BackupProgressState.Uploading, sPath, nLength == 0 ? 100 : nCopied * 100.0 / nLength, 1);
+                        if (!WaitIfPaused())
                             break;
                     }
                 }
-                if (Aborted && m_bForceAbort)
+                if (Aborted)
                 {
                     File.Delete(sPart);
                     return false;
@@ -628,8 +644,7 @@ namespace DalvoniaSharedLib
                 }
                 RemovePending(sPath);
                 Interlocked.Increment(ref m_nRunCount);
-                m_dtLastUploadProgress = DateTime.Now;
-                ReportProgress(BackupProgressState.Copying, sPath, 100, 1);
+                ReportProgress(BackupProgressState.Uploading, sPath, 100, 1);
                 return !Aborted;
             }
             catch (Exception ex)
@@ -661,7 +676,7 @@ namespace DalvoniaSharedLib
 
         /// <summary>
         /// While throttling is on (IsThrottleEnabledNow with a speed), waits until the bytes sent
-        /// of the file keep to ThrottleSpeedBytes a second.
+        /// of the file keep to ThrottleSpeedBytes a second; a stop (or run now) ends the wait.
         /// </summary>
         private void Throttle(long nCopied, System.Diagnostics.Stopwatch oWatch)
         {
@@ -671,7 +686,7 @@ namespace DalvoniaSharedLib
             long nDueMs = nCopied * 1000 / oConfig.ThrottleSpeedBytes;
             long nWaitMs = nDueMs - oWatch.ElapsedMilliseconds;
             if (nWaitMs > 0)
-                Thread.Sleep((int)Math.Min(nWaitMs, 5000));
+                m_evtWake.WaitOne((int)Math.Min(nWaitMs, 5000));
         }
 
         /// <summary>
