@@ -310,9 +310,13 @@ namespace Dalvonia
 
                         // A window that crosses midnight is unrolled into the next day. Start 1320
                         // (22:00) and end 120 (02:00) give an end of 1560, so 23:00 (1380) falls
-                        // inside.
+                        // inside, and 01:00 (60) is moved to 1500, inside too.
                         if (startMinutes > endMinutes)
+                        {
                             endMinutes += 1440;
+                            if (CurrentMinutes < startMinutes)
+                                CurrentMinutes += 1440;
+                        }
 
                         // Both comparisons are strict, so the exact start minute counts as outside
                         // the window.
