@@ -170,10 +170,24 @@ namespace Dalvonia
         private OnExitDelegate _delOnExit;
         #endregion
 
+        /// <summary>
+        /// Shows the tray's balloon from the UI thread: under mono the balloon is a window of the
+        /// thread that shows it, and a worker thread neither draws nor closes it.
+        /// </summary>
+        private void ShowBalloonTip(int nTimeout, string sTitle, string sText, ToolTipIcon icon)
+        {
+            if(this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(() => ShowBalloonTip(nTimeout, sTitle, sText, icon)));
+                return;
+            }
+            trayIcon.ShowBalloonTip(nTimeout, sTitle, sText, icon);
+        }
+
         public void ShowSyncCompleteBalloon(bool isSuccess)
         {
             string sMessage = GHelper.GetResourceString(isSuccess ? "IDS_SYNC_SUCCESS" : "IDS_SYNC_FAILED");
-            trayIcon.ShowBalloonTip(30000, GHelper.GetResourceString("APP_TITLE"), sMessage, isSuccess ? ToolTipIcon.Info : ToolTipIcon.Warning);
+            ShowBalloonTip(30000, GHelper.GetResourceString("APP_TITLE"), sMessage, isSuccess ? ToolTipIcon.Info : ToolTipIcon.Warning);
         }
 
         private void OnSessionEnding( object sender, SessionEndingEventArgs e )
@@ -231,7 +245,7 @@ namespace Dalvonia
                 trayIcon.BalloonTipClicked += new System.EventHandler(notifyIcon_BalloonTipClicked);
             }
 
-            trayIcon.ShowBalloonTip(30000, GHelper.GetResourceString("APP_TITLE"), sMessage, ToolTipIcon.Warning);
+            ShowBalloonTip(30000, GHelper.GetResourceString("APP_TITLE"), sMessage, ToolTipIcon.Warning);
         }
 
         private void notifyIcon_BalloonTipClicked(object sender, EventArgs e)
@@ -253,7 +267,7 @@ namespace Dalvonia
                 if(!string.IsNullOrEmpty(sMessage)&&sMessage.Equals(GHelper.GetResourceString("IDS_POP_NOT_CONFIGURED")))
                     trayIcon.BalloonTipClicked += new EventHandler(OnOpenDashboard);
 
-                 trayIcon.ShowBalloonTip(5000, GHelper.GetResourceString("APP_TITLE"), string.IsNullOrEmpty(sMessage) ? GHelper.GetResourceString("IDS_TEXT_PROTECTING"):  sMessage, ToolTipIcon.Info);
+                 ShowBalloonTip(5000, GHelper.GetResourceString("APP_TITLE"), string.IsNullOrEmpty(sMessage) ? GHelper.GetResourceString("IDS_TEXT_PROTECTING"):  sMessage, ToolTipIcon.Info);
 
             }
             catch { }
@@ -271,7 +285,7 @@ namespace Dalvonia
                 // configured" toast.
                 if(!string.IsNullOrEmpty(sTitle)&&!sTitle.Equals(GHelper.GetResourceString("IDS_BACKUP_NOT_CONFIGURED_NEW")))
                     trayIcon.BalloonTipClicked += new System.EventHandler(notifyIcon_BalloonTipClicked);
-                trayIcon.ShowBalloonTip(25000, sTitle, sMessage, toolTipIcon);
+                ShowBalloonTip(25000, sTitle, sMessage, toolTipIcon);
             }
             catch { }
         }
@@ -526,7 +540,7 @@ namespace Dalvonia
                     _lastBallonShowed = DateTime.Now;
                     //Show warning message
                     sMessage = GHelper.GetResourceString("IDS_TEXT_DISKFULL").Replace("DRIVELETTER", ZetaLongPaths.ZlpPathHelper.GetPathRoot(_settingsObj._DalvoniaPaths.BackupCacheDirectory) + Path.DirectorySeparatorChar);
-                    trayIcon.ShowBalloonTip(5000, GHelper.GetResourceString("IDS_TITLE_DISKFULL"), sMessage, ToolTipIcon.Warning);
+                    ShowBalloonTip(5000, GHelper.GetResourceString("IDS_TITLE_DISKFULL"), sMessage, ToolTipIcon.Warning);
 
                     return;
                 }

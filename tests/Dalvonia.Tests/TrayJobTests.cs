@@ -302,7 +302,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Tools_sync_applies_the_account_flags_and_details_and_check_for_update_says_up_to_date()
+        public void Tools_sync_applies_the_account_flags_and_details_shows_its_balloon_from_the_UI_thread_and_check_for_update_says_up_to_date()
         {
             JobTests.KeepingActivation(() => WithTray(oTray =>
             {
@@ -316,8 +316,11 @@ namespace Dalvonia.Tests
                 OpenMenu(oTray);
 
                 Item(oTray, S("TRAY_MENU_SYNC")).PerformClick();
-                // The balloon says it is done; the flags (no update) and the details (5 GB) are applied.
-                Assert.True(JobTests.PumpUntil(() => OpenForm(S("IDS_SYNC_SUCCESS")) != null));
+                // The balloon says it is done, shown from the UI thread (mono draws and closes it there); the flags
+                // (no update) and the details (5 GB) are applied.
+                Form oBalloon = null;
+                Assert.True(JobTests.PumpUntil(() => (oBalloon = OpenForm(S("IDS_SYNC_SUCCESS"))) != null));
+                Assert.False(oBalloon.InvokeRequired);
                 Assert.Equal(Configurations.UpdateLevel.NONE, oSettings._Configurations.updateLevel);
                 Assert.Contains(string.Format(S("IDS_TRAY_MENU_USED_SPACE"), GHelper.SizeFormat(0), GHelper.SizeFormat(5UL << 30)) + " (off)", OpenMenu(oTray));
 
@@ -532,7 +535,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void A_policy_put_beside_the_account_is_applied_and_the_settings_tile_shows_the_policy_notice_also_when_given_again_after_a_removal()
+        public void A_policy_put_beside_the_account_is_applied_its_timed_throttling_on_inside_a_window_across_midnight_and_the_settings_tile_shows_the_policy_notice_also_when_given_again_after_a_removal()
         {
             Settings.DalvoniaPaths p = CoreTestData.Use()._DalvoniaPaths;
             string[] aWritten = { p.PolicyXMLPath, p.DataXMLPath, System.IO.Path.Combine(System.IO.Path.GetDirectoryName(p.DataXMLPath), "ColdData.xml") };
@@ -547,13 +550,17 @@ namespace Dalvonia.Tests
                     // The computer's own selection is saved before an administrator puts the policy beside the account.
                     new Policy().ApplyDataonPolicy(null, null, false, null, DalvoniaDataManager.DalvoniaData.None, null);
                     string sPolicy = System.IO.Path.ChangeExtension(OnlineTests.AccountFile(sEmail), ".policy.xml");
+                    // A timed window from two hours on, across midnight, to one hour on: the time now is inside it at any hour.
+                    int nNow = DateTime.Now.Hour * 60 + DateTime.Now.Minute;
                     System.IO.File.WriteAllText(sPolicy, "<Policy ID=\"7\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
-                        "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>65536</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");
+                        "<EnableTimedThrottling>1</EnableTimedThrottling><ThrottleSpeedBytes>65536</ThrottleSpeedBytes><ThrottleStartTime>" + (nNow + 120) % 1440 +
+                        "</ThrottleStartTime><ThrottleEndTime>" + (nNow + 60) % 1440 + "</ThrottleEndTime></Settings></Policy>");
 
                     typeof(DalvoniaGUI).GetMethod("GetPolicy", ANY).Invoke(null, null);
                     DalvoniaGUI.oBackupManager.vAbortbackup(true);
 
                     Assert.True(Settings.GetInstance()._Configurations.ThrottleEnabled);
+                    Assert.True(Settings.CreateNewInstance()._Configurations.IsThrottleEnabledNow);
                     Assert.Equal(65536, Settings.GetInstance()._Configurations.ThrottleSpeedBytes);
 
                     // Taken away (the details say PolicyID 0; the removed notice, a WX dialog from the XRC Main loads, is closed), then given again with another speed.
