@@ -194,7 +194,9 @@ namespace Dalvonia.Tests
             try
             {
                 DalvoniaGUI.InitializeBackupManager(true);
-                Assert.True(PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping, 10));
+                // Sleeping once the first pass (which asks the account server first) has stored the letter.
+                Assert.True(PumpUntil(() => DalvoniaGUI.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Sleeping
+                    && File.Exists(DalvoniaBackupManager.StorePath(oSettings.BackupDestinationFolder, Path.Combine(sDocs, "letter.txt"))), 10));
                 oAction(oTray, sDocs, oSettings.BackupDestinationFolder);
             }
             finally
