@@ -152,13 +152,15 @@ namespace ActiveDirectoryManager
                 // Only objects in the CN=Users container and below are listed, not the whole
                 // domain.
                 System.DirectoryServices.DirectoryEntry entry = new System.DirectoryServices.DirectoryEntry("LDAP://CN=Users," + distinguishedDomainName);
+                try
+                {
 
                 System.DirectoryServices.DirectorySearcher Searcher = new System.DirectoryServices.DirectorySearcher(entry);
                 Searcher.SearchScope = SearchScope.Subtree;
 
                 // No filter is set, so every object under the container is returned, not only user
                 // accounts, and each becomes an ADUser.
-                SearchResultCollection sr = Searcher.FindAll();
+                using (SearchResultCollection sr = Searcher.FindAll())
 
                 foreach (SearchResult s in sr)
                 {
@@ -192,8 +194,12 @@ namespace ActiveDirectoryManager
                     sl.Add(o);
                 }
 
-                entry.Close();
-                entry.Dispose();
+                }
+                finally
+                {
+                    entry.Close();
+                    entry.Dispose();
+                }
             }
             catch (Exception ex)
             {
@@ -360,11 +366,12 @@ namespace ActiveDirectoryManager
             PropertiesToLoad(ref _searcher);
 
             ADUser users = new ADUser();
+            SearchResultCollection adUsers = null;
 
             try
             {
                 CoreStaticMembers.ologger.LogToFile("Begin searching AD for user");
-                SearchResultCollection adUsers = _searcher.FindAll();
+                adUsers = _searcher.FindAll();
                 CoreStaticMembers.ologger.LogToFile("Finished searching for user. Total results: " + adUsers.Count);
 
                 foreach (SearchResult sr in adUsers)
@@ -430,6 +437,15 @@ namespace ActiveDirectoryManager
                 // Fields filled before the failure remain set on the returned user.
                 users.QueriedSuccessfully = false;
             }
+            finally
+            {
+                if (adUsers != null)
+                {
+                    adUsers.Dispose();
+                }
+                _searcher.SearchRoot.Dispose();
+                _searcher.Dispose();
+            }
 
             return users;
         }
@@ -437,6 +453,8 @@ namespace ActiveDirectoryManager
         public static List<ADUser> GetAllADUsers()
         {
             List<ADUser> sl = new List<ADUser>();
+            DirectorySearcher ds = null;
+            SearchResultCollection results = null;
             try
             {
                 string domain = GetDomainName();
@@ -446,11 +464,12 @@ namespace ActiveDirectoryManager
                 string domainString = "LDAP://" + ldapDom;
                 Console.WriteLine("Query: " + domainString);
 
-                DirectorySearcher ds = new DirectorySearcher(new DirectoryEntry(domainString));
+                ds = new DirectorySearcher(new DirectoryEntry(domainString));
                 // Excludes the krbtgt and guest accounts by name in addition to the person filter.
-                ds.Filter = @"(&(objectClass=user)(objectCategory=person)(!name=krbtgt)(!name=guest))";
+                ds.Filter = @"(&(objectClass=user)(objectCategory=person)(!(name=krbtgt))(!(name=guest)))";
                 PropertiesToLoad(ref ds);
-                foreach (SearchResult sr in ds.FindAll())
+                results = ds.FindAll();
+                foreach (SearchResult sr in results)
                 {
                     ADUser o = new ADUser();
                     if (sr.Properties.Contains("samaccountname"))
@@ -522,6 +541,18 @@ namespace ActiveDirectoryManager
                 // The error entry is appended after any users already collected, so the list may
                 // hold partial results followed by one entry built from the message.
                 sl.Add(new ADUser(ex.Message));
+            }
+            finally
+            {
+                if (results != null)
+                {
+                    results.Dispose();
+                }
+                if (ds != null)
+                {
+                    ds.SearchRoot.Dispose();
+                    ds.Dispose();
+                }
             }
 
             return sl;
