@@ -6,6 +6,8 @@ namespace Dalvonia
 
         public AppDialog()
         {
+            DalvoniaSharedLib.DalvoniaErrorCodes errorCode = DalvoniaSharedLib.DalvoniaErrorCodes.NoError;
+            m_taskbarIcon = new DalvoniaTaskBarIcon(null, ref errorCode);
             m_taskbarIcon.init(Program.s_args);
 
             /**
