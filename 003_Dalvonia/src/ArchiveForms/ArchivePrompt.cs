@@ -487,9 +487,12 @@ namespace Dalvonia.ArchiveForms
             }
 
             // The flag is set before Close so FormClosing keeps OK.
-            DialogResult = DialogResult.OK;
-            bCloseHandled = true;
-            Close();
+            this.Invoke((MethodInvoker)delegate
+            {
+                DialogResult = DialogResult.OK;
+                bCloseHandled = true;
+                Close();
+            });
         }
         #endregion
 
