@@ -161,6 +161,8 @@ namespace Dalvonia
                         if (xmlSerializer1 == null)
                             xmlSerializer1 = new XmlSerializer(new StatusReport().GetType());
 
+                        try
+                        {
                         using (StreamReader xmlStreamReader = new StreamReader(xmlFilePath))
                         {
                             // deserializedObjs keeps growing across files, so each pass walks
@@ -178,6 +180,11 @@ namespace Dalvonia
                                     xmlReportsNames.Add(report.ReportDateUTC, xmlFilePath);
                                 }
                             }
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            CoreStaticMembers.ologger.LogException("Failed deserializing status report " + xmlFilePath, ex);
                         }
                     }
                 }
@@ -239,11 +246,10 @@ namespace Dalvonia
 
                             if (DateTime.Now > dt1)
                             {
-                                // When today's end time has already passed, the stamp is now (UTC)
-                                // plus the whole end offset, for example now + 21h30, not the end
-                                // time itself.
-                                newStopReportTime = DateTime.UtcNow.AddHours(minute / 60 % 60);
-                                newStopReportTime = newStopReportTime.AddMinutes(minute % 60);
+                                // When today's end time has already passed, the stamp is today's
+                                // end time itself, converted to UTC.
+                                newStopReportTime = dt1.Date.AddHours(minute / 60 % 60);
+                                newStopReportTime = newStopReportTime.AddMinutes(minute % 60).ToUniversalTime();
                             }
                             else
                             {
@@ -273,9 +279,10 @@ namespace Dalvonia
         }
         public void HandleStopReport(DateTime newStopReportTime, StatusReport lastSentReport)
         {
-            // There is no exit except success. If the backup never initializes, or the block keeps
-            // throwing, this thread spins every 500 ms and StopReportThreads does not stop it.
-            while (true)
+            // The loop exits on success or when StopReportThreads sets the abort event; otherwise
+            // it retries every 500 ms. The next start reloads the last-sent report and retries.
+            ManualResetEvent abortEvent = _abortReporterEvent;
+            while (abortEvent == null || !abortEvent.WaitOne(0))
             {
                 try
                 {
