@@ -25,7 +25,7 @@ namespace Dalvonia.CacheChange
     {
         /// <summary>
         /// Aborted means the user confirmed closing during the copy; Failed means no destination
-        /// was given.
+        /// was given or the move failed.
         /// </summary>
         public enum Result { Success = 0, Aborted, Failed }
 
@@ -34,6 +34,8 @@ namespace Dalvonia.CacheChange
         private System.Timers.Timer ProgressTimer;
         private Thread threadCopy;
         private DelegateUpdateProgress _delProg;
+        private bool copyFinished;
+        private readonly object copyLock = new object();
         private long ProgressSize;					//used to calculate completion Percentage
         private long CacheSize;						//Cache total Size
 
@@ -234,7 +236,8 @@ namespace Dalvonia.CacheChange
                             var subDirInfo = new ZlpDirectoryInfo(dir);
                             string directoryName = subDirInfo.Name;
                             string destinationDirectory = ZlpPathHelper.Combine(directoryDestination, directoryName);
-                            success = CopyDirectory(subDirInfo.FullName, destinationDirectory);
+                            if (!CopyDirectory(subDirInfo.FullName, destinationDirectory))
+                                success = false;
                         }
                     }
 
@@ -264,11 +267,12 @@ namespace Dalvonia.CacheChange
                         {
                             CoreStaticMembers.ologger.LogException("Failed to copy file: " + f);
                             CoreStaticMembers.ologger.LogException(@"Exception: ", ex);
+                            success = false;
                         }
                     }
 
                 }
-                catch (Exception) { }
+                catch (Exception) { success = false; }
 
             }
             catch (Exception ex)
@@ -299,6 +303,7 @@ namespace Dalvonia.CacheChange
             {
                 //load Destination configuration
                 Settings st = Settings.GetInstance();
+                bool copyOk = true;
 
                 //Calculate Total Cache Folder Size
                 string SourcePath = PathHelper.RemoveBS(st._DalvoniaPaths.BackupCacheDirectory);
@@ -343,7 +348,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.BackupCacheDirectory;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "BackupCache");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start thubnailcache Folder
@@ -351,7 +356,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.ThumbsCacheFolderPath;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "ThumbsCache");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start DeDupTempFolderPath Folder
@@ -359,7 +364,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.DeDupTempFolderPath;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "DeDupTemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start FoldersTempFolderPath Folder
@@ -367,7 +372,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.FoldersTempFolderPath;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "FoldersCache");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start onlineTemp Folder
@@ -375,7 +380,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.OnlineTempPath;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "OnlineTemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start xDeltaTempFolder Folder
@@ -383,7 +388,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.xDeltaTempFolder;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "XDTemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start RSyncTempFolder Folder
@@ -391,7 +396,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.RSyncTempFolder;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "SigSync");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start RAWimagecach Folder
@@ -399,7 +404,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.RAWImagesCach;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "RAWTemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start VSSCache Folder
@@ -407,7 +412,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.VSSCache;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "VSSCache");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start CSE Folder
@@ -415,7 +420,7 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.CESTempFolder;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "CSETemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 //Start Signature Cache Folder
@@ -423,12 +428,16 @@ namespace Dalvonia.CacheChange
                 {
                     string sourcePath = st._DalvoniaPaths.CESSignTemp;
                     string destinationPath = ZlpPathHelper.Combine(_CacheDestination, "CSESignTemp");
-                    CopyDirectory(sourcePath, destinationPath);
+                    copyOk &= CopyDirectory(sourcePath, destinationPath);
                 }
 
                 // Progress stops updating before the old folders are emptied; the bar keeps its
                 // last value.
                 ProgressTimer.Stop(); //stop progress timer
+
+                if (!copyOk)
+                    throw new IOException("Failed copying cache folders");
+                lock (copyLock) { copyFinished = true; }
 
                 //Empty old Cache
                 try
@@ -513,6 +522,8 @@ namespace Dalvonia.CacheChange
             }
             catch (Exception ex)
             {
+                if (_result != Result.Aborted)
+                    _result = Result.Failed;
                 CoreStaticMembers.ologger.LogException("Failed moving Cached files");
                 CoreStaticMembers.ologger.LogException(@"Exception message: ", ex);
 
@@ -571,19 +582,36 @@ namespace Dalvonia.CacheChange
                     return;
                 }
 
-                _result = Result.Aborted;
-                // Thread.Abort raises ThreadAbortException in the worker. Its outer
-                // catch(Exception) still runs, restoring the backup state, before the abort is
-                // re-raised at the end of that catch. Join waits for this before the destination
-                // is emptied.
-                if (threadCopy != null && threadCopy.IsAlive)
+                lock (copyLock)
                 {
-                    threadCopy.Abort();
-                    threadCopy.Join();
+                    // Once the copy has finished the old cache is being emptied, so the move
+                    // cannot be abandoned; the dialog stays open until the worker closes it, or
+                    // closes now when the worker already asked to close while this prompt was up.
+                    if (copyFinished)
+                    {
+                        e.Cancel = bPromptClose;
+                        return;
+                    }
+
+                    _result = Result.Aborted;
+                    // Thread.Abort raises ThreadAbortException in the worker. Its outer
+                    // catch(Exception) still runs, restoring the backup state, before the abort is
+                    // re-raised at the end of that catch. Join waits for this before the destination
+                    // is emptied.
+                    if (threadCopy != null && threadCopy.IsAlive)
+                    {
+                        threadCopy.Abort();
+                        threadCopy.Join();
+                    }
                 }
 
                 //Empty Cache Destination
-                PathHelper.EmptyDirectory(_CacheDestination);
+                foreach (string name in new string[] { "BackupCache", "ThumbsCache", "DeDupTemp", "FoldersCache", "OnlineTemp", "XDTemp", "SigSync", "RAWTemp", "VSSCache", "CSETemp", "CSESignTemp" })
+                {
+                    string copiedPath = ZlpPathHelper.Combine(_CacheDestination, name);
+                    if (ZlpIOHelper.DirectoryExists(copiedPath))
+                        PathHelper.EmptyDirectory(copiedPath);
+                }
             }
         }
 
