@@ -285,6 +285,7 @@ namespace Dalvonia.CacheChange
                 }
             }
 
+            _ScanAbortTimer.Stop();
             _ScanAbortTimer.Start();
         }
 
@@ -532,6 +533,8 @@ namespace Dalvonia.CacheChange
             // The folder name comes from Settings and sits directly under the drive root.
             string driveCacheDir = ZlpPathHelper.Combine(drive.RootDirectory.FullName, Settings.GetInstance().DalvoniaCacheDirName);
 
+            try
+            {
             if (!ZlpIOHelper.DirectoryExists(driveCacheDir))
             {
                 if (bCachedInAppdata == false)
@@ -547,13 +550,25 @@ namespace Dalvonia.CacheChange
                 }
 
             }
+            }
+            catch (Exception ex)
+            {
+                CoreStaticMembers.ologger.LogException("Exception: ", ex);
+            }
 
             // Off the AppData drive, each Windows user gets a subfolder named by
             // Environment.UserName under the shared cache folder.
             string cacheDir = (bCachedInAppdata) ? _settings._DalvoniaPaths.DataFolderPath : ZlpPathHelper.Combine(driveCacheDir, Environment.UserName);
 
             CoreStaticMembers.ologger.LogToFile("Validating directory: " + cacheDir);
-            ZlpIOHelper.CreateDirectory(cacheDir); //To check whehter user has enough rights to the drive;
+            try
+            {
+                ZlpIOHelper.CreateDirectory(cacheDir); //To check whehter user has enough rights to the drive;
+            }
+            catch (Exception ex)
+            {
+                CoreStaticMembers.ologger.LogException("Exception: ", ex);
+            }
 
             // If the probe did not leave the directory in place, the drive is reported as not
             // accessible and nothing is copied.
