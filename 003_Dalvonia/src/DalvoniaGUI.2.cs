@@ -264,10 +264,16 @@ namespace Dalvonia
             if (_pinShowing) return false;
 
             _pinShowing = true;
-            // This returns the PIN result. If ClientAccess throws, _pinShowing stays true and
-            // every later prompt is refused.
-            bool rslt = PIN.ClientAccess.Instance().AllowAccess(requestPassCode);
-            _pinShowing = false;
+            // This returns the PIN result. _pinShowing is cleared even if ClientAccess throws.
+            bool rslt;
+            try
+            {
+                rslt = PIN.ClientAccess.Instance().AllowAccess(requestPassCode);
+            }
+            finally
+            {
+                _pinShowing = false;
+            }
 
             return rslt;
         }
