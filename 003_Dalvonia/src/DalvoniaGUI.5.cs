@@ -734,20 +734,6 @@ namespace Dalvonia
                 }
             }            
          
-            // When both account capacities are 0, none of these branches runs and StorageType
-            // keeps its previous value.
-            if(_settingsObj._OnlineSettings.TotalSpaceAccount > 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount > 0)
-            {
-                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Data_And_Cold;
-            }
-            else if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount <= 0)
-            {
-                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Data;
-            }
-            else if (_settingsObj._OnlineSettings.TotalSpaceAccount <= 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount > 0)
-            {
-                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Cold;
-            }
             // A value of 1 is the Intelli "capacity 0" marker set above, not a real size. Local
             // cold data is removed and backup restarts only if the account had cold space before
             // this update. The account capacity is zeroed in either case.
@@ -774,6 +760,20 @@ namespace Dalvonia
                     bShouldRestartBackup = true;
                 }
                 _settingsObj._OnlineSettings.TotalSpaceAccount = 0;
+            }
+            // When both account capacities are 0, none of these branches runs and StorageType
+            // keeps its previous value.
+            if(_settingsObj._OnlineSettings.TotalSpaceAccount > 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount > 0)
+            {
+                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Data_And_Cold;
+            }
+            else if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount <= 0)
+            {
+                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Data;
+            }
+            else if (_settingsObj._OnlineSettings.TotalSpaceAccount <= 0 && _settingsObj._OnlineSettings.TotalColdStorageAccount > 0)
+            {
+                _settingsObj._Configurations.StorageType = (int)StorageNumbers.Cold;
             }
 
             // This only sets the flag. An account that regains capacity is not switched back here.
@@ -879,7 +879,15 @@ namespace Dalvonia
                     _settingsObj._OnlineSettings.PolarStorageDevicesPurchaseURL = "";
                 }
 
-                bool hasStorageDevices = bool.Parse(xNewUserInfo.SelectSingleNode("OnlineApi/Response/Message/root/Account/HasStorageDevices").InnerText);
+                bool hasStorageDevices;
+                try
+                {
+                    hasStorageDevices = bool.Parse(xNewUserInfo.SelectSingleNode("OnlineApi/Response/Message/root/Account/HasStorageDevices").InnerText);
+                }
+                catch (Exception)
+                {
+                    hasStorageDevices = true;
+                }
                 if (!hasStorageDevices)
                 {
                     // The drive list is loaded for device registration only if it is neither
