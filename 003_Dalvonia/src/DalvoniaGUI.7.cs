@@ -464,6 +464,7 @@ namespace Dalvonia
                                 // killed so this copy can take over on retry.
                                 KillDalvoniaProcesses();
                                 retry = true;
+                                continue;
                             }
                         }
                         else
