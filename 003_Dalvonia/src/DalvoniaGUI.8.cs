@@ -112,7 +112,7 @@ namespace Dalvonia
 
                     // The tray shows the backup as cancelled even when the abort above threw,
                     // because that exception is only logged.
-                    sysTray.OnBackupProgress(new BackupProgressInfo { enumProgressState = BackupProgressState.BackupCancelled, dFileProgressPercentage = 0, sFileName = "", nFilesCount = 0, sFullFileName = "" });
+                    sysTray?.OnBackupProgress(new BackupProgressInfo { enumProgressState = BackupProgressState.BackupCancelled, dFileProgressPercentage = 0, sFileName = "", nFilesCount = 0, sFullFileName = "" });
 
                     // A run that was started by the scheduler has no reason to stay open once it
                     // is stopped, so the process shuts down.
