@@ -725,6 +725,7 @@ namespace Dalvonia
         {
             Mutex kernelEvent = null;
             bool isMessageSent = false;
+            bool isMutexOwned = false;
             try
             {
                 string mutexObj = (string)_settingsObj.GetValue("mutexs:GUID_SERVER_COMM", Settings.SettingsType.StoreAppSettings);
@@ -743,6 +744,9 @@ namespace Dalvonia
                 // A 10 second wait, so a busy or stuck service cannot block the caller
                 // indefinitely.
                 isMessageSent = kernelEvent.WaitOne(10000, false);
+                isMutexOwned = isMessageSent;
+                if (!isMessageSent)
+                    return false;
 
                 // The mapping is sized to the serialized length of this message, for example 60
                 // bytes for a 60-byte stream.
@@ -756,7 +760,7 @@ namespace Dalvonia
                 myStream.Close();
 
                 if (_GUI.GUIlogger != null) _GUI.GUIlogger.LogToFile("SendServerMessage >>>>> Before Release Mutex");
-                if (kernelEvent != null) kernelEvent.ReleaseMutex();
+                if (kernelEvent != null) { kernelEvent.ReleaseMutex(); isMutexOwned = false; }
                 if (_GUI.GUIlogger != null) _GUI.GUIlogger.LogToFile("SendServerMessage >>>>> After Release Mutex");
                 // The event is set only after the data is written and the mutex released, so the
                 // service wakes to a complete message it can lock and read.
@@ -768,7 +772,7 @@ namespace Dalvonia
                 {
                     _GUI.GUIlogger.LogToFile("SendServerMessage >>> CannotBeOpenedException: " + ex.Message, LogActionStatus.Failure, LogActionType.Error);
                 }
-                if (kernelEvent != null)
+                if (kernelEvent != null && isMutexOwned)
                     kernelEvent.ReleaseMutex();
             }
             catch (Exception ex)
@@ -777,7 +781,7 @@ namespace Dalvonia
                 {
                     _GUI.GUIlogger.LogToFile("SendServerMessage >>> GeneralException: " + ex.Message, LogActionStatus.Failure, LogActionType.Error);
                 }
-                if (kernelEvent != null)
+                if (kernelEvent != null && isMutexOwned)
                     kernelEvent.ReleaseMutex();
             }
 
