@@ -466,7 +466,7 @@ namespace Dalvonia
             System.Windows.Forms.Application.ThreadException += Application_ThreadException;
             System.Windows.Forms.Application.SetUnhandledExceptionMode(System.Windows.Forms.UnhandledExceptionMode.CatchException);
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
-            System.Windows.Forms.Application.SetUnhandledExceptionMode(System.Windows.Forms.UnhandledExceptionMode.ThrowException);
+            System.Windows.Forms.Application.SetUnhandledExceptionMode(System.Windows.Forms.UnhandledExceptionMode.CatchException);
             // Windows 8.1 (6.3) and later support per-monitor DPI through SHCore. Vista to Windows
             // 8 use the system-wide call. Before Vista no DPI call is made.
             if (Environment.OSVersion.Version.Major >= 6)
