@@ -442,7 +442,7 @@ namespace Dalvonia
                 }
                 else if (_settingsObj._OnlineSettings.TotalSpaceUser != 0)
                 {
-                    ullTotalSpace = _settingsObj._OnlineSettings.TotalColdStorageUser;
+                    ullTotalSpace = _settingsObj._OnlineSettings.TotalSpaceUser;
                 }
 
             }
