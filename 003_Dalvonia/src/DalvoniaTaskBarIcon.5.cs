@@ -129,7 +129,6 @@ namespace Dalvonia
         {
             // A non-null param must contain "Flags", or this line throws KeyNotFoundException.
             GUIlogger.LogToFile("accountManager__actionComplete ENTER flags: " + (param != null ? param["Flags"].ToString() : ""));
-            _IsFirstGetUserFlag = false;
             if (errorCode == DalvoniaSharedLib.DalvoniaErrorCodes.RC_NO_ERROR)
             {
                 // Connectivity and policy-decode errors stay recorded after a successful flag
