@@ -406,6 +406,10 @@ namespace Dalvonia
                                 bResetUserPlanUsage = true;
                             }
                         }
+                        else
+                        {
+                            _settingsObj._OnlineSettings.TotalColdStorageAccount = 0;
+                        }
                     }
                     catch (Exception e)
                     {
@@ -415,9 +419,8 @@ namespace Dalvonia
                     {
                         var res = doc.SelectSingleNode("OnlineApi/Response/Message/root/Account/ColdBonusSpace").InnerText;
                         // The same rule as hot storage applies: bonus is skipped when unlimited.
-                        // Unlike hot capacity, a missing ColdCapacity node keeps the old cold
-                        // total before the bonus is added. So a repeated response adds the cold
-                        // bonus again on top of the stored value.
+                        // As with hot capacity, a missing ColdCapacity node counts as 0 before
+                        // the bonus is added.
                         _settingsObj._OnlineSettings.TotalColdStorageAccount += _settingsObj._OnlineSettings.TotalColdStorageAccount == UInt64.MaxValue ? 0 : UInt64.Parse(res);
                     }
                     catch (Exception e)
