@@ -28,6 +28,7 @@ namespace Dalvonia
         public ExternalCommandsListner()
 	    {
             Thread t = new Thread(ServingThread);
+            t.IsBackground = true;
             t.Start(this);
 	    }
         public static bool ShouldBeServer()
@@ -204,9 +205,12 @@ namespace Dalvonia
 
                 Byte[] data = new Byte[256];
                 NetworkStream stream = client.GetStream();
-                stream.Read(data, 0, data.Length);
+                MemoryStream ms = new MemoryStream();
+                int nRead;
+                while ((nRead = stream.Read(data, 0, data.Length)) > 0)
+                    ms.Write(data, 0, nRead);
 
-                string sData = System.Text.Encoding.Unicode.GetString(data, 0, data.Length);
+                string sData = System.Text.Encoding.Unicode.GetString(ms.ToArray());
 
 
                 //callback
