@@ -359,6 +359,13 @@ namespace Dalvonia.Tests
                     Assert.Contains(GHelper.GetResourceString("IDS_INVALID_AE_RULE", true), ClickReading(oDialog, "btnAutoExcludeSave"));
                     Assert.True(oDialog.Visible);
 
+                    // A rule file that can't be read is left as it is.
+                    File.WriteAllText(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx, "<Data>");
+                    Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = sFolder;
+                    Click(oDialog, "btnAutoExcludeSave");
+                    Assert.Equal("<Data>", File.ReadAllText(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx));
+                    File.Delete(oSettings._DalvoniaPaths.AutoExcludeXMLPathEx);
+
                     Get<TextBox>(oDialog, "txtAutoExcludeRule").Text = sFolder;
                     Get<TextBox>(oDialog, "txtDesc").Text = "scratch";
                     Click(oDialog, "btnAutoExcludeSave");

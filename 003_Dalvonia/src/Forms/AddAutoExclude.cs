@@ -141,6 +141,7 @@ namespace Dalvonia.Forms
 			catch (Exception ex)
 			{
 				CoreStaticMembers.ologger.LogError("Exception when xmlDocAutoExclude.Load : " + ex);
+				return;
 			}
 
 			XmlNode dataNode = xmlDocAutoExclude.SelectSingleNode("Data");
