@@ -148,6 +148,10 @@ namespace Dalvonia.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
