@@ -523,7 +523,7 @@ namespace Dalvonia.Forms
             Filternode.Attributes.Append(IdAttr);
             if (path != null)
             {
-                if (Filternode.Attributes["ID"].Value == temp.Attributes["ID"].Value)
+                if (temp != null && Filternode.Attributes["ID"].Value == temp.Attributes["ID"].Value)
                 {
                     if (_SelectedItem[0].Cells[0].Value.ToString() == Filternode.Attributes["Path"].Value)
                     {
