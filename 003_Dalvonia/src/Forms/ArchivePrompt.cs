@@ -239,6 +239,19 @@ namespace Dalvonia.Forms
                 }
             }
 
+            this.CloseAfterArchive();
+        }
+
+        private void CloseAfterArchive()
+        {
+            // The reply can arrive on the handler thread, so the close is re-run on the UI thread
+            // by method name; the name string must match this method.
+            if (InvokeRequired)
+            {
+                Invoke("CloseAfterArchive", null);
+                return;
+            }
+
             // Flags that this close comes from a completed archive rather than from the user.
             this.bCloseHandled = true;
             this.Close();
@@ -271,12 +284,12 @@ namespace Dalvonia.Forms
             this.EvtInitDialog(OnInitDlg);
             bool success = WX.Xml.XmlResource.Get().LoadDialog(this, parent, "ArchivePrompt");
 
-            this.InitializeComponent();
-            this.Title = MainSmall.FORCED_DIALOG_TITLE;
+            this._computerName = computerName;
+            this._backupSize = backupSize;
+            this._lastActivity = lastActivity;
 
             this.InitializeComponent();
-            this.InitForm();
-            this.InitMain();
+            this.Title = MainSmall.FORCED_DIALOG_TITLE;
         }
 
         #endregion
