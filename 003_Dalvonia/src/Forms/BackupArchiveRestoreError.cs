@@ -142,6 +142,7 @@ namespace Dalvonia.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing) ThemeLoader.ThemeChanged -= OnThemeChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
