@@ -52,6 +52,7 @@ namespace Dalvonia.Forms
             LoadColors();
             LoadFilters();
             ThemeLoader.ThemeChanged += OnThemeChanged;
+            this.Disposed += (s, e) => ThemeLoader.ThemeChanged -= OnThemeChanged;
         }
 
         /// <summary>
