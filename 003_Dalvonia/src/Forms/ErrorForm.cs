@@ -392,8 +392,8 @@ namespace Dalvonia.Forms
         }
 
         /// <summary>
-        /// This undoes SwitchToWorkingState. It can be called from the worker thread in
-        /// GetMachineInfoUsingUIValues as well as through Invoke.
+        /// This undoes SwitchToWorkingState. Worker threads reach it through Invoke, so it runs on
+        /// the UI thread.
         /// </summary>
         void SwitchToIdleState()
         {
@@ -1291,7 +1291,10 @@ namespace Dalvonia.Forms
             {
                 // This is reached on the worker thread whenever region resolution did not report
                 // success, including after an error that UserInfoError has already reported.
-                SwitchToIdleState();
+                if (!bFormClosing)
+                {
+                    Invoke("SwitchToIdleState", null);
+                }
             }
         }
 
