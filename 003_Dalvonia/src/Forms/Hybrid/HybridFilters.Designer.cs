@@ -423,6 +423,8 @@ namespace Dalvonia.Forms.Hybrid
 				}
 			}
 
+			if (filter == null) { return; }
+
 			HybridFiltersSettings settings = new HybridFiltersSettings();
 			settings.StartPosition = FormStartPosition.CenterParent;
 			settings.SetEditFilter(filter);
@@ -540,6 +542,8 @@ namespace Dalvonia.Forms.Hybrid
 			catch (Exception ex)
 			{
 				CoreStaticMembers.ologger.LogException("Exception saving hybrid filters", ex);
+				SetIdleState();
+				return;
 			}
 
 			// close this
@@ -605,6 +609,7 @@ namespace Dalvonia.Forms.Hybrid
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing) Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
 			if (disposing && components != null) components.Dispose();
 			base.Dispose(disposing);
 		}
