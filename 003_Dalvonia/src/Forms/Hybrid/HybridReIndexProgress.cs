@@ -242,8 +242,8 @@ namespace Dalvonia.Forms.Hybrid
         void HybridReindexProgressFormClosing(object sender, FormClosingEventArgs e)
         {
             
-            // Uses the same condition as the connect step in StartHybridReIndex.
-            if (Settings.GetInstance()._Configurations.EnbaleHybridBackup && Settings.GetInstance()._Configurations.EnabledHybridPasswordProtection)
+            // Only a close that goes ahead disconnects, under the same condition as the connect step in StartHybridReIndex.
+            if (_bUserClose && Settings.GetInstance()._Configurations.EnbaleHybridBackup && Settings.GetInstance()._Configurations.EnabledHybridPasswordProtection)
             {
                HybridNetworkLocationsAccess.INSTANCE.DisconnectFromRemoteNetworkLocation();
             }
