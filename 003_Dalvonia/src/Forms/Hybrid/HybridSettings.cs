@@ -169,6 +169,7 @@ namespace Dalvonia.Forms.Hybrid
             //Check for errors and show them if any.
             bNeedRestart = hybridSettingsPanel.IsHybridEnabled() != setting._Configurations.EnbaleHybridBackup;
             bool bCreatedByDalvonia = false;
+            bool bEmptyNewLocation = false;
             if (hybridSettingsPanel.IsHybridEnabled())
             {
                 String strNewHybridLocation = hybridSettingsPanel.GetHybridLocation();
@@ -248,8 +249,8 @@ namespace Dalvonia.Forms.Hybrid
                         return false;
                     }
 
-                    //will delete all files from that directory without asking
-                    PathHelper.EmptyDirectory(strNewHybridLocation);
+                    //will delete all files from that directory once the change is confirmed
+                    bEmptyNewLocation = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                    
@@ -272,14 +273,12 @@ namespace Dalvonia.Forms.Hybrid
                         bNeedRestart = true;
                     }
                 }
+
+                if (bEmptyNewLocation) PathHelper.EmptyDirectory(strNewHybridLocation);
             }
 
-            setting._Configurations.EnbaleHybridBackup = hybridSettingsPanel.IsHybridEnabled();
             if (hybridSettingsPanel.IsHybridEnabled())
             {
-                // The location saved is the untrimmed value from the panel, not the trimmed one.
-                setting._Configurations.HybridBackupFolder = hybridSettingsPanel.GetHybridLocation();
-                setting._Configurations.LimitHybridBackupSize = hybridSettingsPanel.IsSizeLimitSet();
                 if (hybridSettingsPanel.IsSizeLimitSet())
                 {
                     int iLimitSize = hybridSettingsPanel.GetLimitSize();
@@ -298,7 +297,11 @@ namespace Dalvonia.Forms.Hybrid
                     
                     setting._Configurations.HybridSizeinGB = hybridSettingsPanel.GetLimitSize();
                 }
+                // The location saved is the untrimmed value from the panel, not the trimmed one.
+                setting._Configurations.HybridBackupFolder = hybridSettingsPanel.GetHybridLocation();
+                setting._Configurations.LimitHybridBackupSize = hybridSettingsPanel.IsSizeLimitSet();
             }
+            setting._Configurations.EnbaleHybridBackup = hybridSettingsPanel.IsHybridEnabled();
             setting.SaveConfig();
 
             return true;
