@@ -430,6 +430,7 @@ namespace Dalvonia.Forms.Hybrid
             // Worked out before the folder checks, which can only set it to true.
             bNeedRestart = (ckbEnableHybridBackup.Checked != settings._Configurations.EnbaleHybridBackup);
             bool newDirCreated = false;
+            bool emptyNewDir = false;
             // if - backup is checked
             if (ckbEnableHybridBackup.Checked)
             {
@@ -494,7 +495,7 @@ namespace Dalvonia.Forms.Hybrid
                         return false;
                     }
 
-                    DalvoniaSharedLib.PathHelper.EmptyDirectory(NewPath);
+                    emptyNewDir = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
@@ -512,6 +513,9 @@ namespace Dalvonia.Forms.Hybrid
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
+
+                if (emptyNewDir)
+                    DalvoniaSharedLib.PathHelper.EmptyDirectory(NewPath);
             }
 
             settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
@@ -523,8 +527,10 @@ namespace Dalvonia.Forms.Hybrid
                 if (ckbHybridLimitSize.Checked)
                 {
                     // The size box holds digits only, but it can be empty or too large for int, in
-                    // which case Convert.ToInt32 throws.
-                    int iLT = Convert.ToInt32(txtSize.Value);
+                    // which case it is treated as below the minimum.
+                    int iLT;
+                    if (!int.TryParse(txtSize.Value, out iLT))
+                        iLT = int.MinValue;
                     // The save-time minimum comes from the config key Hybrid:MinimumLimitInGB,
                     // which can differ from _MinimumLimit used for loading and for the info text.
                     int iMinit = int.Parse((String)Settings.GetInstance().GetValue("Hybrid:MinimumLimitInGB", Settings.SettingsType.Config));
@@ -536,7 +542,7 @@ namespace Dalvonia.Forms.Hybrid
                         txtSize.Value = iMinit.ToString();
                         return false;
                     }
-                    settings._Configurations.HybridSizeinGB = Convert.ToInt32(txtSize.Value);
+                    settings._Configurations.HybridSizeinGB = iLT;
                 }
             }
             // Also reached with the feature disabled; the folder and size values stay unchanged
