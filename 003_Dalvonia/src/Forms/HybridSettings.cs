@@ -464,6 +464,7 @@ namespace Dalvonia.Forms
             settings._Configurations.HybridPasswordProtectionPassword = this.txtHybridPasswordProtectionPassword.Text;
             settings._Configurations.HybridPasswordProtectionUserName = this.txtHybridPasswordProtectionUsername.Text;
             bool newFolderCreated = false;
+            bool emptyNewFolder = false;
             if (ckbEnableHybridBackup.Checked)
             {
                 string newLocation = txtHybridLocation.Text;
@@ -541,10 +542,10 @@ namespace Dalvonia.Forms
                         return false;
                     }
                     #endregion
-                    // Everything inside the chosen existing folder is deleted here. A non-empty
-                    // folder reaches this line only after the user answered Yes above; an empty
-                    // one reaches it without any prompt.
-                    PathHelper.ZetaEmptyDirectory(newLocation);
+                    // Everything inside the chosen existing folder is deleted after the
+                    // location-change step below. A non-empty folder reaches this line only after
+                    // the user answered Yes above; an empty one reaches it without any prompt.
+                    emptyNewFolder = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
@@ -563,6 +564,8 @@ namespace Dalvonia.Forms
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
+                if (emptyNewFolder)
+                    PathHelper.ZetaEmptyDirectory(newLocation);
             }
 
             // Folder and size limit are updated only while hybrid backup is enabled. Disabling it
