@@ -398,6 +398,7 @@ namespace Dalvonia.Forms
 
         protected override void Dispose(bool disposing)
         {
+            ThemeLoader.ThemeChanged -= OnThemeChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
