@@ -66,7 +66,7 @@ namespace Dalvonia.Forms
                 return;
             if (DSIdleTimer != null)
                 DSIdleTimer.Stop();
-            SetDataSelectionPanelIdleState();
+            BeginInvoke(new MethodInvoker(SetDataSelectionPanelIdleState));
         }
         /// <summary>
         /// Moves the panel to its idle state: the button is enabled, the size-bar icons are
@@ -88,8 +88,8 @@ namespace Dalvonia.Forms
                     {
                         DSIdleTimer = new System.Timers.Timer(500);
                         DSIdleTimer.Elapsed += OnLocalDetectionElapsed;
-                        DSIdleTimer.Start();
                     }
+                    DSIdleTimer.Start();
                     return;
                 }
             }
