@@ -79,6 +79,7 @@ namespace Dalvonia.Forms
             }
             else
             {
+                _totalSize = _FilesFoldersSize + _FilesFoldersSizeOCR;
                 _coldStorageSizeSS = _DesktopSize + _PhotosSize + _MusicSize + _VideosSize + _FinancialSize + _OfficeSize + _BooksSize + _BookmarksSize + _DocumentsSize + _MailSize;
             }
 
