@@ -736,11 +736,13 @@ namespace Dalvonia.Forms
             t.Start();
         }
 
+        private readonly object _pauseResumeStateLock = new object();
+
         public void SetUIPausingState(BackupManagerStatus lastStatusBeforeAction, bool bCurrentlyPausingResuming) // safe if called very often                
         {
             // The status and the in-progress flag are set together inside the lock, then
             // _bPauseResumeChange marks that new state is waiting to be picked up.
-            lock ((object)_bPauseResumeChange)
+            lock (_pauseResumeStateLock)
             {
                 _lastStatusBeforeChange = lastStatusBeforeAction;
                 bPausingResuming = bCurrentlyPausingResuming;
