@@ -510,7 +510,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region EMAIL
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MAIL) == DalvoniaDataManager.DalvoniaData.MAIL)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MAIL) == DalvoniaDataManager.DalvoniaData.MAIL)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -530,7 +530,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Documnets
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.DOCUMENTS) == DalvoniaDataManager.DalvoniaData.DOCUMENTS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.DOCUMENTS) == DalvoniaDataManager.DalvoniaData.DOCUMENTS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -550,7 +550,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region BookMarks
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKMARKS) == DalvoniaDataManager.DalvoniaData.BOOKMARKS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKMARKS) == DalvoniaDataManager.DalvoniaData.BOOKMARKS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -570,7 +570,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Photos
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.PHOTOS) == DalvoniaDataManager.DalvoniaData.PHOTOS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.PHOTOS) == DalvoniaDataManager.DalvoniaData.PHOTOS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -590,7 +590,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Music
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MUSIC) == DalvoniaDataManager.DalvoniaData.MUSIC)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MUSIC) == DalvoniaDataManager.DalvoniaData.MUSIC)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -610,7 +610,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Videos
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.VIDEOS) == DalvoniaDataManager.DalvoniaData.VIDEOS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.VIDEOS) == DalvoniaDataManager.DalvoniaData.VIDEOS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -630,7 +630,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Office
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.OFFICE) == DalvoniaDataManager.DalvoniaData.OFFICE)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.OFFICE) == DalvoniaDataManager.DalvoniaData.OFFICE)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -650,7 +650,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Financial
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.FINANCIAL) == DalvoniaDataManager.DalvoniaData.FINANCIAL)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.FINANCIAL) == DalvoniaDataManager.DalvoniaData.FINANCIAL)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -670,7 +670,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Books
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKS) == DalvoniaDataManager.DalvoniaData.BOOKS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.BOOKS) == DalvoniaDataManager.DalvoniaData.BOOKS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
@@ -690,7 +690,7 @@ namespace Dalvonia.Forms
                     }
                     #endregion
         #region Miscellaneous
-                        else if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MISCELLANEOUS) == DalvoniaDataManager.DalvoniaData.MISCELLANEOUS)
+                        if ((_coldStorageSS & DalvoniaDataManager.DalvoniaData.MISCELLANEOUS) == DalvoniaDataManager.DalvoniaData.MISCELLANEOUS)
                     {
                             
                             zdataMgr = new DalvoniaDataManager.DalvoniaDataManager();
