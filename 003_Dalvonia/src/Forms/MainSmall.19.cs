@@ -152,10 +152,11 @@ namespace Dalvonia.Forms
                             {
                                 foreach (DataGridViewRow dataGridViewRow in (IEnumerable)this.gvPaths.Rows)
                                 {
-                                    // This is a prefix match, so a queue path also matches any
-                                    // longer row that begins with it. When several rows match, the
+                                    // A queue path matches its own row and any row below it in the
+                                    // folder tree. When several rows match, the
                                     // last one wins, and str is replaced by that row's full text.
-                                    if (dataGridViewRow.Cells[0].Value.ToString().StartsWith(str))
+                                    string cellText = dataGridViewRow.Cells[0].Value.ToString();
+                                    if (cellText == str || cellText.StartsWith(PathHelper.AddBS(str)))
                                     {
                                         sourceIndex = dataGridViewRow.Index;
                                         str = dataGridViewRow.Cells[0].Value.ToString();
