@@ -41,10 +41,10 @@ namespace Dalvonia.Tests
         }
 
         /// <summary>
-        /// Runs the action while a timer answers every message box that opens with Yes or OK, and
-        /// pumps until bDone holds for the messages shown; gives them.
+        /// Runs the action while a timer answers every message box that opens with Yes or OK (No for
+        /// the text sNoTo), and pumps until bDone holds for the messages shown; gives them.
         /// </summary>
-        static List<string> Answering(Form oForm, Action oAction, Func<List<string>, bool> bDone)
+        static List<string> Answering(Form oForm, Action oAction, Func<List<string>, bool> bDone, string sNoTo = null)
         {
             List<string> lstShown = new List<string>();
             DashboardTests.WithDialogs(oDialog =>
@@ -54,10 +54,11 @@ namespace Dalvonia.Tests
                 if (oText == null)
                     return;
                 lstShown.Add((string)oText.GetValue(oDialog));
+                string sAnswer = (string)oText.GetValue(oDialog) == sNoTo ? "No" : "Yes";
                 foreach (Control oControl in oDialog.Controls)
                 {
                     string sText = oControl.Text.Replace("&", "");
-                    if (oControl is Button && (sText == "Yes" || sText == "OK"))
+                    if (oControl is Button && (sText == sAnswer || sText == "OK"))
                         ((Button)oControl).PerformClick();
                 }
             }, () =>
@@ -304,6 +305,7 @@ namespace Dalvonia.Tests
         public void Hybrid_backup_saved_with_a_location_writes_the_hybrid_fields_and_needs_the_location()
         {
             string sFolder = Path.Combine(Path.GetTempPath(), "dalvonia-hybrid-" + Guid.NewGuid().ToString("N"));
+            string sOther = sFolder + "-other";
             KeepingConfig(oSettings =>
             {
                 oSettings._Configurations.EnbaleHybridBackup = false;
@@ -332,9 +334,21 @@ namespace Dalvonia.Tests
                     Assert.Equal(sFolder, oSaved.HybridBackupFolder);
                     Assert.False(oSaved.LimitHybridBackupSize);
                     Assert.True(Directory.Exists(sFolder));
+
+                    // Another folder that holds a file: kept as it was when the move is declined.
+                    Directory.CreateDirectory(sOther);
+                    File.WriteAllText(Path.Combine(sOther, "keep.txt"), "keep");
+                    oForm.SetMode(MainSmall.ViewModes.ModeSettings);
+                    Click(oForm, "btnSettingsHybrid");
+                    Get<TextBox>(oForm, "txtHybridLocation").Text = sOther;
+                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => l.Count == 2, GHelper.GetResourceString("IDS_HYBRID_LOCATION_CHANGE"));
+
+                    Assert.True(File.Exists(Path.Combine(sOther, "keep.txt")));
+                    Assert.Equal(sFolder, Settings.CreateNewInstance()._Configurations.HybridBackupFolder);
                 }
             });
             Directory.Delete(sFolder, true);
+            Directory.Delete(sOther, true);
         }
 
         [Fact]

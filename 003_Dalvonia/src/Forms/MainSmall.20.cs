@@ -474,6 +474,7 @@ namespace Dalvonia.Forms
             {
                 string text = txtHybridLocation.Text;
                 string hybridBackupFolder = settings._Configurations.HybridBackupFolder;
+                bool bEmptyFolder = false;
                 // Trailing separators are stripped from both paths so that "D:\X\" and "D:\X"
                 // compare as the same folder. For example "D:\Backup\Hybrid\\" becomes
                 // "D:\Backup\Hybrid".
@@ -542,9 +543,10 @@ namespace Dalvonia.Forms
                         GHelper.GMessageBox(GHelper.GetResourceString("RESTORE_CANT_ACCESS_DIRECTORY"), GHelper.GetResourceString("APP_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                         return false;
                     }
-                    // The folder is emptied, and the old index is deleted through bDeleteDB, so
-                    // the hybrid backup is rebuilt from scratch in the new location.
-                    DalvoniaSharedLib.PathHelper.ZetaEmptyDirectory(text);
+                    // The folder is emptied once any location-change prompt is accepted, and the
+                    // old index is deleted through bDeleteDB, so the hybrid backup is rebuilt from
+                    // scratch in the new location.
+                    bEmptyFolder = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
@@ -564,6 +566,10 @@ namespace Dalvonia.Forms
                     }
                     bDeleteDB = true;
                     bNeedRestart = true;
+                }
+                if (bEmptyFolder)
+                {
+                    DalvoniaSharedLib.PathHelper.ZetaEmptyDirectory(text);
                 }
             }
             // The enabled flag is saved even when hybrid backup is turned off. The folder, size
