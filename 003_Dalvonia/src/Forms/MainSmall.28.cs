@@ -428,12 +428,12 @@ namespace Dalvonia.Forms
                             SQLScheduler.vRemoveTask(BackupType.FULL, id);
                         }
 
-                        if (rbRunEveryHoursTrans.Checked && !this.prevRunEveryDiffState)
+                        if (rbRunEveryHoursTrans.Checked && !this.prevRunEveryTransState)
                         {
                             SQLScheduler.vRemoveTask(BackupType.LOG, id);
                         }
 
-                        if (rbRunEveryHoursDiff.Checked && !this.prevRunEveryTransState)
+                        if (rbRunEveryHoursDiff.Checked && !this.prevRunEveryDiffState)
                         {
                             SQLScheduler.vRemoveTask(BackupType.DIFFERENTIAL, id);
                         }
