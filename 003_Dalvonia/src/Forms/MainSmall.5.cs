@@ -588,7 +588,7 @@ namespace Dalvonia.Forms
         /// <summary>
         /// Owner draw for the interval list. For free, non-premium accounts, items at indices 5, 7
         /// and 8 are drawn in black and all others in grey on a window-colored background. Text is
-        /// placed at the combo box's own location and size, not at e.Bounds. For other accounts
+        /// placed within each item's own e.Bounds. For other accounts
         /// only the background and focus rectangle are drawn here.
         /// </summary>
         private void DrawIntervalItems(object sender, DrawItemEventArgs e)
@@ -597,7 +597,7 @@ namespace Dalvonia.Forms
             e.DrawFocusRectangle();
             if (_settingsObj._OnlineSettings.IsFreeAccount && !_settingsObj._OnlineSettings.IsPremiumAccount)
             {
-                RectangleF textRect = new RectangleF(ddlBackupInterval.Location, ddlBackupInterval.Size);
+                RectangleF textRect = new RectangleF(e.Bounds.Location, e.Bounds.Size);
                 switch (e.Index)
                 {
                     case 5:
