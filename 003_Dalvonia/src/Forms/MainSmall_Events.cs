@@ -437,6 +437,8 @@ namespace Dalvonia.Forms
             try
             {
 
+                DalvoniaGUI.oBackupManager._actionError -= new SharedEvents.ActionErrorDelegate(oBackupManager__actionError);
+                DalvoniaGUI.oBackupManager._actionComplete -= new SharedEvents.ActionCompeleteDelegate(oBackupManager__actionComplete);
                 DalvoniaGUI.oBackupManager._actionError += new SharedEvents.ActionErrorDelegate(oBackupManager__actionError);
                 DalvoniaGUI.oBackupManager._actionComplete += new SharedEvents.ActionCompeleteDelegate(oBackupManager__actionComplete);
             }
