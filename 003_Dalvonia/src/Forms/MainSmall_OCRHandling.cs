@@ -28,11 +28,11 @@ namespace Dalvonia.Forms
             if (_settingsObj._OnlineSettings.TotalSpaceUser == 0) { // the user is the admin, admin-machine are the same
                 totalSpace = _settingsObj._OnlineSettings.TotalSpaceAccount;
                 usedSpace = _settingsObj._OnlineSettings.UsedSpaceMachine;
-                availableSpaceUser = _settingsObj._OnlineSettings.UsedSpaceAccount - _settingsObj._OnlineSettings.UsedSpaceMachine;
+                availableSpaceUser = _settingsObj._OnlineSettings.UsedSpaceAccount > _settingsObj._OnlineSettings.UsedSpaceMachine ? _settingsObj._OnlineSettings.UsedSpaceAccount - _settingsObj._OnlineSettings.UsedSpaceMachine : 0;
             } else { // the user is not the admin, admin-machine independent of user
                 totalSpace = _settingsObj._OnlineSettings.TotalSpaceUser;
                 usedSpace = _settingsObj._OnlineSettings.UsedSpaceMachine;
-                availableSpaceUser = _settingsObj._OnlineSettings.UsedSpaceUser - _settingsObj._OnlineSettings.UsedSpaceMachine; 
+                availableSpaceUser = _settingsObj._OnlineSettings.UsedSpaceUser > _settingsObj._OnlineSettings.UsedSpaceMachine ? _settingsObj._OnlineSettings.UsedSpaceUser - _settingsObj._OnlineSettings.UsedSpaceMachine : 0; 
             }
 
             if (_settingsObj.IsServerMode()) {
