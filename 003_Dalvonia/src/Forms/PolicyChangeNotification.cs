@@ -178,6 +178,9 @@ namespace Dalvonia.Forms
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing) {
+				ThemeLoader.ThemeChanged -= this.OnThemeChanged;
+			}
 			if (disposing && this.components != null) {
 				this.components.Dispose();
 			}
