@@ -450,6 +450,7 @@ namespace Dalvonia.Tests
                     using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSmartSelection))
                     {
                         List<string> lstShown = null;
+                        string sRulesLeft = null;
                         List<string> lstReset = new List<string>();
                         DashboardTests.WithDialogs(oDialog =>
                         {
@@ -461,8 +462,9 @@ namespace Dalvonia.Tests
                                 DataGridView gvRules = Get<DataGridView>(oDialog, "gvAutoExclude");
                                 gvRules.ClearSelection();
                                 foreach (DataGridViewRow oRow in gvRules.Rows)
-                                    oRow.Selected = (string)oRow.Cells[0].Value == sRule;
+                                    oRow.Selected = true;
                                 lstShown = Answering(oDialog, () => Click(oDialog, "btnPreferencesRemove"), l => l.Count > 0);
+                                sRulesLeft = File.ReadAllText(sRules);
                                 // Reset, unasked as the constructor calls it, puts back the rules shipped beside the program.
                                 typeof(Preferences).GetMethod("lnkReset_LinkClicked", ANY).Invoke(oDialog, new object[] { null, null });
                                 foreach (DataGridViewRow oRow in gvRules.Rows)
@@ -472,6 +474,7 @@ namespace Dalvonia.Tests
                         }, () => typeof(MainSmall).GetMethod("lnkAutoExclude_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
 
                         Assert.Equal(new[] { GHelper.GetResourceString("IDS_SURE_REMOVE") }, lstShown);
+                        Assert.DoesNotContain("/proc/", sRulesLeft);
                         Assert.Equal(new[] { "*.tmp", "~$*" }, lstReset);
                     }
                 });

@@ -226,14 +226,16 @@ namespace Dalvonia.Forms
             }
             // On every theme change the border is reapplied, then the generic control colors.
             // LoadColors runs last so the dialog's own colors override the generic ones.
-            ThemeLoader.ThemeChanged += (sender, e) =>
-            {
-                // Reset form border color for change themes.
-                FormBorderHelper.ApplyTheme(this, ThemeLoader.GetColor(ColorIds.BackColor), ThemeLoader.GetColor(ColorIds.Font), Policy.IsLightTheme() ? FormBorderHelper.Theme.Default : FormBorderHelper.Theme.LightFont);
-                // Change control colors.
-                ThemeLoader.ChangeControlColors(this);
-                this.LoadColors();
-            };
+            ThemeLoader.ThemeChanged += OnThemeChanged;
+        }
+
+        private void OnThemeChanged(object sender, EventArgs e)
+        {
+            // Reset form border color for change themes.
+            FormBorderHelper.ApplyTheme(this, ThemeLoader.GetColor(ColorIds.BackColor), ThemeLoader.GetColor(ColorIds.Font), Policy.IsLightTheme() ? FormBorderHelper.Theme.Default : FormBorderHelper.Theme.LightFont);
+            // Change control colors.
+            ThemeLoader.ChangeControlColors(this);
+            this.LoadColors();
         }
 
         /// <summary>
@@ -519,11 +521,8 @@ namespace Dalvonia.Forms
                         }
                     }                   
                 }
-                if(!bExcludeExsits)
-                {
-                    Settings.SaveXml(xmlDocAutoExclude, _settingsObj._DalvoniaPaths.AutoExcludeXMLPath);
-                }
-                else
+                Settings.SaveXml(xmlDocAutoExclude, _settingsObj._DalvoniaPaths.AutoExcludeXMLPath);
+                if(bExcludeExsits)
                 {
                     Settings.SaveXml(xmlDocAutoExcludeEx, _settingsObj._DalvoniaPaths.AutoExcludeXMLPathEx);
                 }
@@ -926,6 +925,10 @@ namespace Dalvonia.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
