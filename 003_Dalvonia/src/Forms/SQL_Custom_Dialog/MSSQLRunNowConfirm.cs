@@ -37,6 +37,22 @@ namespace Dalvonia.Forms.SQL_Custom_Dialog
             LoadColors();
         }
 
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            ThemeLoader.ThemeChanged -= OnThemeChanged;
+            base.OnFormClosed(e);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                ThemeLoader.ThemeChanged -= OnThemeChanged;
+                ThemeLoader.ThemeChanged += OnThemeChanged;
+            }
+        }
+
         private void OnThemeChanged(object sender, EventArgs e)
         {
             FormBorderHelper.ApplyTheme(this, ThemeLoader.GetColor(ColorIds.BgSubNav), ThemeLoader.GetColor(ColorIds.TextRegular), Policy.IsLightTheme() ? 0 : 1);
