@@ -344,6 +344,30 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void Schedule_opens_a_saved_start_at_noon_on_12_PM()
+        {
+            Settings oSettings = CoreTestData.Use();
+            Configurations oOld = oSettings._Configurations;
+            oSettings._Configurations = new Configurations { EnableBackupInterval = false, ScheduleStartTime = 720 };
+            // The dialog reads the saved configuration.
+            oSettings.SaveConfig();
+            try
+            {
+                using (Schedule oDialog = Open(new Schedule()))
+                {
+                    Assert.Equal("12", Get<ComboBox>(oDialog, "ddlScheduleStartHour").Text);
+                    object oItem = Get<ComboBox>(oDialog, "ddlScheduleStartAMPM").SelectedItem;
+                    Assert.Equal(1, (int)oItem.GetType().GetProperty("Value").GetValue(oItem));
+                }
+            }
+            finally
+            {
+                oSettings._Configurations = oOld;
+                oSettings.SaveConfig();
+            }
+        }
+
+        [Fact]
         public void Auto_exclude_refuses_wildcards_and_saves_a_folder_rule()
         {
             Settings oSettings = CoreTestData.Use();

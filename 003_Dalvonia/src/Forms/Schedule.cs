@@ -684,13 +684,13 @@ namespace Dalvonia.Forms
                 this.ddlBackupInterval.Enabled = false;
                 int startHourModifier = 0; int endHourModifier=0;
 
-                // Times above 720 minutes fall after noon, so 12 is taken off the hour count to
-                // bring it back into the 0 to 11 range of the hour items.
-                if (this._settingsObj._Configurations.ScheduleStartTime > 720)
+                // Times of 720 minutes and above fall at or after noon, so 12 is taken off the hour
+                // count to bring it back into the 0 to 11 range of the hour items.
+                if (this._settingsObj._Configurations.ScheduleStartTime >= 720)
                 {
                     startHourModifier = 12;
                 }
-                if (this._settingsObj._Configurations.ScheduleEndTime > 720)
+                if (this._settingsObj._Configurations.ScheduleEndTime >= 720)
                 {
                     endHourModifier = 12;
                 }
@@ -778,6 +778,20 @@ namespace Dalvonia.Forms
                     ddlScheduleEndAMPM.Enabled = false;
                     ckbEnableScheduleEnd.Checked = false;
                 }
+                this.ckbPostBackupPowerActions.Checked = this._settingsObj._Configurations.PostBackupPowerActions;
+                if (this._settingsObj._Configurations.BackupPowerActionsType == 2)
+                {
+                    this.rdbRestart.Checked = true;
+                }
+                else if (this._settingsObj._Configurations.BackupPowerActionsType == 3)
+                {
+                    this.rdbHibernate.Checked = true;
+                }
+                else if (this._settingsObj._Configurations.BackupPowerActionsType == 4)
+                {
+                    this.rdbLogoff.Checked = true;
+                }
+                this.ckbForceClose.Checked = this._settingsObj._Configurations.ForceClose;
                 this.ckbPostBackupPowerActions.Enabled = true;
                 if (ckbPostBackupPowerActions.Checked)
                 {
@@ -1283,6 +1297,7 @@ namespace Dalvonia.Forms
             // components owns toolTip and baloonTip, so disposing it releases both.
             if (disposing)
             {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= new EventHandler(OnThemeChanged);
                 if (this.components != null)
                     this.components.Dispose();
             }
