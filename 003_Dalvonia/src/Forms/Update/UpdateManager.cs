@@ -92,6 +92,7 @@ namespace Dalvonia.Forms.Update
             // The abort event must be cleared before the new thread starts; if it stayed set from
             // an earlier failure, the wait in DoDownloadUpdate would end at once.
             _AbortEvent.Reset();
+            _DownloadCompleteEvent.Reset();
             DownloadDestingation = this._sUpdatePath + this.sVersionNumber + InstallerFileExt + ".tmp";
             this._DownloadThread = new Thread( ( ) => DoDownloadUpdate( DownloadURl, DownloadDestingation ) );
             this._DownloadThread.Start();
@@ -215,8 +216,8 @@ namespace Dalvonia.Forms.Update
             aFiles.Add( dFileInfo );
 
             MachineInfo info = new MachineInfo();
-            // If the machine info cannot be loaded, only a log entry is written and no event is
-            // raised, so the waiting thread keeps blocking until AbortUpdate is called.
+            // If the machine info cannot be loaded, a log entry is written and the abort event is
+            // set, so the waiting thread stops and empties the cache.
             if ( info.bloadMachineInfoFromDisk() )
             {
                 this._DownloadHandler.DoDownload( info, aFiles );
@@ -226,6 +227,7 @@ namespace Dalvonia.Forms.Update
                 CoreStaticMembers.ologger.LogToFile( "Failed to load machine info from disk",
                   GenieLog.LogActionStatus.StatusError,
                   GenieLog.LogActionType.LogActionCopy );
+                this._AbortEvent.Set();
             }
         }
         /// <summary>
