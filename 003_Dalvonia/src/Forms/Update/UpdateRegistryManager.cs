@@ -80,9 +80,9 @@ namespace Dalvonia.Forms.Update
             string sKeyName = "Cloud Update";
             if (rk != null)
             {
-                // DeleteValue without a flag throws when "Cloud Update" is absent, and nothing
-                // here catches it.
-                rk.DeleteValue(sKeyName);
+                // DeleteValue with the flag set to false does not throw when "Cloud Update"
+                // is absent.
+                rk.DeleteValue(sKeyName, false);
                 rk.Close();
 
                 return true;
