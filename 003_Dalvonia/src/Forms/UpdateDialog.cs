@@ -69,6 +69,7 @@ namespace Dalvonia.Forms
             this.EvtInitDialog(OnInitDlg);
 
             bool r = XmlResource.Get().LoadDialog(this, parent, "UpdateDialog");
+            this._updateLevel = Settings.GetInstance()._Configurations.updateLevel;
             InitializeComponent();
             Title = Dalvonia.Forms.MainSmall.FORCED_DIALOG_TITLE;
             btnLater.BackColor = Themer.COLOR_NAVIGATION_BTN_BLACK_BG;
