@@ -163,7 +163,7 @@ namespace Dalvonia.Forms
         {
             // Closing with the title bar or Alt+F4 is recorded as a postponement, the same as
             // pressing Later.
-            this.UpdateLater();
+            this.UpdateLater(false);
             // Skip lets the default close handling continue after the postponement is recorded.
             e.Skip();
         }
@@ -260,7 +260,8 @@ namespace Dalvonia.Forms
 
            
             // and close 
-            this.Close();
+            if (bNeedToClose)
+                this.Close();
         }
 
         /// <summary>
