@@ -253,6 +253,7 @@ namespace Dalvonia.Forms.Wifi
                 _populateSSIDsThread = new Thread(new ThreadStart(PopulateSSIDs));
                 _populateSSIDsThread.Start();
             }
+            _ScanAbortTimer.Stop();
             _ScanAbortTimer.Start();
         }
 
@@ -361,11 +362,24 @@ namespace Dalvonia.Forms.Wifi
             {
                 Dalvonia.CommonTypes.CoreStaticMembers.ologger.LogException("Failed to populate SSIDs");
                 Dalvonia.CommonTypes.CoreStaticMembers.ologger.LogException("Exception: ", ex);
+                if (ex is ThreadAbortException)
+                {
+                    Thread.ResetAbort();
+                }
             }
             // Also runs after a caught exception, so the grid shows whatever was collected before
             // the failure and the controls are re-enabled.
-            UpdateWifiList();
-            SetIdleState();
+            try
+            {
+                UpdateWifiList();
+                SetIdleState();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void UpdateWifiList()
