@@ -397,6 +397,7 @@ namespace Dalvonia.Tests
                 oSettings._Configurations.AllowAllWifi = true;
                 oSettings._Configurations.WifiSafelist = "Work;";
                 List<string> lstListed = new List<string>();
+                bool bAddEnabled = false;
                 using (MainSmall oForm = OpenDashboard(MainSmall.ViewModes.ModeSettings))
                 {
                     Click(oForm, "btnSettingsConnection");
@@ -412,7 +413,9 @@ namespace Dalvonia.Tests
                         // Run from the safe list's own loop, so the timer can answer the network dialog.
                         oDialog.BeginInvoke((MethodInvoker)delegate
                         {
+                            RaiseClick(oDialog, "rdbAll");
                             RaiseClick(oDialog, "rdbSpecifySSID");
+                            bAddEnabled = oDialog.Controls.Find("btnAddWifi", true)[0].Enabled;
                             RaiseClick(oDialog, "btnAddWifi");
                             ListView lvSSIDs = (ListView)oDialog.Controls.Find("dgSSIDs", true)[0];
                             // The network kept from before is removed.
@@ -427,6 +430,7 @@ namespace Dalvonia.Tests
                     }, () => typeof(MainSmall).GetMethod("lnkWifi_LinkClicked", ANY).Invoke(oForm, new object[] { null, null }), oForm);
                 }
                 Configurations oSaved = Settings.CreateNewInstance()._Configurations;
+                Assert.True(bAddEnabled);
                 Assert.False(oSaved.AllowAllWifi);
                 Assert.Equal(new[] { "Work", "Home", "Office" }, lstListed);
                 Assert.Equal("Home;Office;", oSaved.WifiSafelist);

@@ -151,6 +151,7 @@ namespace Dalvonia.Forms.Wifi
         {
             this.xrc_rdbAll.Value = !xrc_rdbSpecifySSID.Value;
             this.xrc_dgSSIDs.Enabled = this.xrc_rdbSpecifySSID.Value;
+            rdbAll_CheckedChanged(sender, e);
         }
 
 
