@@ -196,7 +196,11 @@ namespace Dalvonia.Migrator
                 // runs again next time.
                 Settings.GetInstance().MarkCSFixCompletion();
             }
-            catch (System.Exception) { }
+            catch (System.Exception ex)
+            {
+                CommonTypes.CoreStaticMembers.ologger.LogException("Failed parsing CS hash list", ex);
+                throw;
+            }
             finally
             {
                 try
