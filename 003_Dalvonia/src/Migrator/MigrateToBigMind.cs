@@ -88,7 +88,7 @@ namespace Dalvonia.Migrator
                 using (TaskService ts = new TaskService())
                 {
                     TaskDefinition def = ts.NewTask();
-                    string sName = t.Name.Replace("Dalvonia Intelligent", Settings.GetInstance()._brandingVars.ProductName);
+                    string sName = System.Text.RegularExpressions.Regex.Replace(t.Name, "Dalvonia Intelligent", m => Settings.GetInstance()._brandingVars.ProductName, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     // The XML also has "DalvoniaIntelli" replaced, on top of the spaced name.
                     def.XmlText = t.Xml.Replace("Dalvonia Intelligent", Settings.GetInstance()._brandingVars.ProductName).Replace("DalvoniaIntelli", Settings.GetInstance()._brandingVars.ProductName); ;
 
