@@ -96,7 +96,7 @@ namespace Dalvonia.Migrator
                 using (TaskService ts = new TaskService())
                 {
                     TaskDefinition def = ts.NewTask();
-                    string sName = t.Name.Replace("BigMIND", Settings.GetInstance()._brandingVars.ProductName);
+                    string sName = Settings.GetInstance()._brandingVars.ProductName + t.Name.Substring("BigMIND".Length).Replace("BigMIND", Settings.GetInstance()._brandingVars.ProductName);
                     // The new definition is a copy of the old task's XML with the product name
                     // replaced.
                     def.XmlText = t.Xml.Replace("BigMIND", Settings.GetInstance()._brandingVars.ProductName).Replace("BigMIND", Settings.GetInstance()._brandingVars.ProductName);
