@@ -114,6 +114,8 @@ namespace Dalvonia.PIN
                 Settings.GetInstance()._Configurations.LastFailedClientAccess = _lastFailedAccess;
                 Settings.GetInstance().SaveConfig();
 
+                StartAllowanceTimer(true);
+
                 ShowWarningMessage(_allowedIntervalSeconds);
             }
             return false;
@@ -193,8 +195,8 @@ namespace Dalvonia.PIN
         }
 
         /// <summary>
-        /// Creates the timer only when bForceNew is set; an existing timer keeps its first interval
-        /// and is just restarted.
+        /// Creates the timer only when bForceNew is set; with bForceNew an existing timer gets the
+        /// new interval, otherwise it is just restarted.
         /// </summary>
         void StartAllowanceTimer(bool bForceNew = false, int intervalms = 0)
         {
@@ -206,6 +208,8 @@ namespace Dalvonia.PIN
                 _allowanceTimer.Interval = intervalms == 0 ? _allowedIntervalSeconds * 1000 : intervalms;
                 _allowanceTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnAllowanceTimerElapsed);
             }
+            else if (bForceNew)
+                _allowanceTimer.Interval = intervalms == 0 ? _allowedIntervalSeconds * 1000 : intervalms;
             _allowClient.Reset();
             _allowanceTimer.Start();
         }
