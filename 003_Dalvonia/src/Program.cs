@@ -73,7 +73,7 @@ namespace Dalvonia
 
         #region Constructor / Init / Run / Exit
 
-        long m_nQuitMenuItemEventID = -1;
+        long m_nQuitMenuItemEventID = (long)wxWidgitsGlobalCommandIDs.wxEXITID;
         long m_nAboutMenuItemEventID = -1;
         long m_nPreferencesItemEventID = -1;
 
@@ -261,8 +261,8 @@ namespace Dalvonia
                         
         }
         /// <summary>
-        /// Blocks until the child process exits. Output is read only after exit, so a child that
-        /// fills the stdout or stderr pipe buffer may never exit.
+        /// Blocks until the child process exits. Both output pipes are drained while the child
+        /// runs.
         /// </summary>
         internal int Execute(string exe, string args)
         {
@@ -274,12 +274,13 @@ namespace Dalvonia
             StreamReader strOut = null, strError = null;
 
             var process = Process.Start(psi);
-            process.WaitForExit();
+            strError = process.StandardError;
+            var errorTask = strError.ReadToEndAsync();
             strOut = process.StandardOutput;
             StandardOutput = strOut.ReadToEnd();
 
-            strError = process.StandardError;
-            StandardError = strError.ReadToEnd();
+            process.WaitForExit();
+            StandardError = errorTask.Result;
 
             int exitCode = process.ExitCode;
             process.Close();
@@ -334,9 +335,9 @@ namespace Dalvonia
                 else
                 {
                     Console.WriteLine("#*#*#*# System Slept @ " + DateTime.Now.ToLongTimeString());
-                    // The pause is triggered when status is anything but Running; if
+                    // The pause is triggered only when status is Running; if
                     // oBackupManager is null, the exception is caught and logged below.
-                    if (DalvoniaTaskBarIcon.oBackupManager.GetBackupManagerStatus() != BackupManagerStatus.Running)
+                    if (DalvoniaTaskBarIcon.oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.Running)
                     {
                         DalvoniaTaskBarIcon.OnPauseResume(null, null);
                         DalvoniaTaskBarIcon._stopMode = DalvoniaTaskBarIcon.StopMode.StopModeSuspend;
@@ -385,8 +386,8 @@ namespace Dalvonia
 
             }
 
-            // On Mac the About, Preferences and Quit items are mapped to the app menu. All three
-            // IDs are still -1 at this point.
+            // On Mac the About, Preferences and Quit items are mapped to the app menu. The About
+            // and Preferences IDs are still -1 at this point.
             if(Platforms.Platform.IsMacRunning())
                 SetMacMenuIDs(m_nAboutMenuItemEventID, m_nPreferencesItemEventID, m_nQuitMenuItemEventID); 
 
