@@ -47,7 +47,15 @@ namespace Dalvonia.ServiceCheck
 
             var xdoc = new XmlDocument();
             xdoc.XmlResolver = null;
-            xdoc.Load(path);
+            try
+            {
+                xdoc.Load(path);
+            }
+            catch (Exception ex)
+            {
+                DalvoniaGUI.LogException("Could not load service.config", ex);
+                return;
+            }
             var node = xdoc.SelectSingleNode(displayNameXPath);
             if (node == null)
             {
