@@ -2649,14 +2649,14 @@ namespace Dalvonia
         ShowNonBlockDel _nonBlockDel;
         SimpleErrorMessage _simpleMsg;
         /// <summary>
-        /// The marshalling delegate is cached, and InvokeRequired is only checked while it is null.
-        /// A second call from a worker thread then goes on without marshalling.
+        /// The marshalling delegate is cached and reused for every call from a worker thread.
         /// </summary>
         public void ShowNonBlockingErrorMessage(string message, int LinkID, string LinkText)
         {
-            if (this.InvokeRequired && _nonBlockDel == null)
+            if (this.InvokeRequired)
             {
-                _nonBlockDel = new ShowNonBlockDel(ShowNonBlockingErrorMessage);
+                if (_nonBlockDel == null)
+                    _nonBlockDel = new ShowNonBlockDel(ShowNonBlockingErrorMessage);
                 this.Invoke(_nonBlockDel, new object[] {message, LinkID, LinkText});
                 return;
             }
