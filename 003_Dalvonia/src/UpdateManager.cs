@@ -183,6 +183,7 @@ namespace Dalvonia
             else //failed loading info from disk
             {
                 CoreStaticMembers.ologger.LogToFile("Failed to load machine info from disk", LogActionStatus.InnerFinish, LogActionType.DownloadFile);
+                _AbortEvent.Set();
                 return;
             }
         }
