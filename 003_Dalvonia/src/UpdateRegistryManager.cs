@@ -149,7 +149,7 @@ namespace Dalvonia
                 string regName = "Cloud Update";
                 if (null != rKey)
                 {
-                    rKey.DeleteValue(regName);
+                    rKey.DeleteValue(regName, false);
                     rKey.Close();
                     return true;
                 }
@@ -161,7 +161,7 @@ namespace Dalvonia
                 
                 if (null != rKey)
                 {
-                    rKey.DeleteValue(regName);
+                    rKey.DeleteValue(regName, false);
                     rKey.Close();
 
                     return true;
