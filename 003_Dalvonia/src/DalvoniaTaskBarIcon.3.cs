@@ -842,8 +842,15 @@ namespace Dalvonia
                 return false;
 
             _pinShowing = true;
-            bool res = ClientAccess.Instance().AllowAccess(requestPassCode);
-            _pinShowing = false;
+            bool res;
+            try
+            {
+                res = ClientAccess.Instance().AllowAccess(requestPassCode);
+            }
+            finally
+            {
+                _pinShowing = false;
+            }
             return res;
         }
 
