@@ -532,8 +532,7 @@ namespace Dalvonia
                         if (userColdSpaceNode != null)
                         {
                             ulong oldtotalSpaceAccounts = _settingsObj._OnlineSettings.TotalColdStorageAccount;
-                            // A missing ColdCapacity node leaves the previous cold capacity as it
-                            // is, unlike the hot capacity, which drops to 0.
+                            // A missing ColdCapacity node counts as 0, as with the hot capacity.
                             _settingsObj._OnlineSettings.TotalColdStorageAccount = userColdSpaceNode.InnerText == "-1" ? ulong.MaxValue : ulong.Parse(userColdSpaceNode.InnerText);
 
                             if (oldtotalSpaceAccounts != _settingsObj._OnlineSettings.TotalColdStorageAccount && _settingsObj._OnlineSettings.TotalColdStorageAccount == 0)
@@ -542,6 +541,10 @@ namespace Dalvonia
                                 bShouldRestartBackup = true;
                                 bHotRemove = true;                                
                             }
+                        }
+                        else
+                        {
+                            _settingsObj._OnlineSettings.TotalColdStorageAccount = 0;
                         }
                     }
                     catch (Exception)

@@ -646,6 +646,10 @@ namespace Dalvonia
                                 bChanHotStorageRemovedFromPlan = true;
                             }
                         }
+                        else
+                        {
+                            _settingsObj._OnlineSettings.TotalColdStorageAccount = 0;
+                        }
 
                     }
                     catch (Exception)
@@ -801,19 +805,6 @@ namespace Dalvonia
 
             #endregion
 
-            // StorageType 3 means both tiers, 1 means hot only and 2 means cold only. When both
-            // totals are 0, the previous type is kept. Because the marker checks below run later,
-            // a tier zeroed there is not reflected here until the next response.
-            if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 &&
-                _settingsObj._OnlineSettings.TotalColdStorageAccount != 0)
-                _settingsObj._Configurations.StorageType = 3;
-            else if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 &&
-                     _settingsObj._OnlineSettings.TotalColdStorageAccount == 0)
-                _settingsObj._Configurations.StorageType = 1;
-            else if (_settingsObj._OnlineSettings.TotalSpaceAccount <= 0 &&
-                     _settingsObj._OnlineSettings.TotalColdStorageAccount != 0)
-                _settingsObj._Configurations.StorageType = 2;
-
             // A user or machine cold cap equal to 1 is the removed marker. Stored cold data is
             // deleted only if the account had cold storage before this response. The account total
             // is then forced to 0 either way.
@@ -841,6 +832,19 @@ namespace Dalvonia
                 }
                 _settingsObj._OnlineSettings.TotalSpaceAccount = 0;
             }
+
+            // StorageType 3 means both tiers, 1 means hot only and 2 means cold only. When both
+            // totals are 0, the previous type is kept. It runs after the marker checks above, so a
+            // tier zeroed there is reflected here.
+            if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 &&
+                _settingsObj._OnlineSettings.TotalColdStorageAccount != 0)
+                _settingsObj._Configurations.StorageType = 3;
+            else if (_settingsObj._OnlineSettings.TotalSpaceAccount > 0 &&
+                     _settingsObj._OnlineSettings.TotalColdStorageAccount == 0)
+                _settingsObj._Configurations.StorageType = 1;
+            else if (_settingsObj._OnlineSettings.TotalSpaceAccount <= 0 &&
+                     _settingsObj._OnlineSettings.TotalColdStorageAccount != 0)
+                _settingsObj._Configurations.StorageType = 2;
 
             // This is set only to true here. A later response with capacity does not clear it in
             // this handler.
