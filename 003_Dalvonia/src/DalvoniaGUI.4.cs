@@ -37,9 +37,6 @@ namespace Dalvonia
             // Reads param["Flags"] whenever param is not null, so a non-null dictionary without a
             // "Flags" key throws here, before any of the later checks run.
             _GUI.GUIlogger.LogToFile("accountManager__actionComplete ENTER flags: " + (param != null ? param["Flags"].ToString() : ""));
-            // This is cleared before either branch reads it, so the later "|| _IsFirstGetUserFlag"
-            // terms and the reset on line 88 always see false.
-            _IsFirstGetUserFlag = false;
 
             if (errorCode == DalvoniaErrorCodes.ZERR_NOERR)
             {
