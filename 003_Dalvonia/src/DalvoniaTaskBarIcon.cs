@@ -277,11 +277,13 @@ namespace Dalvonia
             info.RedirectStandardError = true;
 
             StreamReader outs = null, errs = null;
-            Process p = Process.Start(info); p.WaitForExit();
+            Process p = Process.Start(info);
+            errs = p.StandardError;
+            var errorTask = errs.ReadToEndAsync();
             outs = p.StandardOutput;
             string rest = outs.ReadToEnd();
-            errs = p.StandardError;
-            string errrs = errs.ReadToEnd();
+            p.WaitForExit();
+            string errrs = errorTask.Result;
             int exitCode = p.ExitCode;
             p.Close();
             output = rest;
