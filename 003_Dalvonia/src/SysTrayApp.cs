@@ -1609,7 +1609,7 @@ namespace Dalvonia
                 }
                 else if ( _settingsObj._OnlineSettings.TotalSpaceUser > 0 )
                 {
-                    iMaxUserSpace = _settingsObj._OnlineSettings.TotalColdStorageUser;
+                    iMaxUserSpace = _settingsObj._OnlineSettings.TotalSpaceUser;
                 }
             }
 
