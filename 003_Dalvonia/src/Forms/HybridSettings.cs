@@ -570,13 +570,8 @@ namespace Dalvonia.Forms
 
             // Folder and size limit are updated only while hybrid backup is enabled. Disabling it
             // keeps the stored values.
-            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             if (ckbEnableHybridBackup.Checked)
             {
-                // The folder is stored as typed, trailing separator included, not as the trimmed
-                // newLocation used for the comparisons.
-                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
-                settings._Configurations.LimitHybridBackupSize = ckbLimitSize.Checked;
                 if (ckbLimitSize.Checked == true)
                 {
                     // An empty box counts as 0 and fails the minimum check. Example: "50" against
@@ -594,7 +589,12 @@ namespace Dalvonia.Forms
                     }
                     settings._Configurations.HybridSizeinGB = Convert.ToInt32(txtSize.Text);
                 }
+                // The folder is stored as typed, trailing separator included, not as the trimmed
+                // newLocation used for the comparisons.
+                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
+                settings._Configurations.LimitHybridBackupSize = ckbLimitSize.Checked;
             }
+            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
 
             // Settings reach disk only here, after every check has passed.
             settings.SaveConfig();

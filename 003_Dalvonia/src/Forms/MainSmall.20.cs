@@ -574,11 +574,8 @@ namespace Dalvonia.Forms
             }
             // The enabled flag is saved even when hybrid backup is turned off. The folder, size
             // limit and size are then left as they were.
-            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             if (ckbEnableHybridBackup.Checked)
             {
-                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
-                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
                 if (ckbHybridLimitSize.Checked)
                 {
                     // A minimum of 1 GB is used until the server value is read. If that read or
@@ -608,7 +605,10 @@ namespace Dalvonia.Forms
                         return false;
                     }
                 }
+                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
+                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
             }
+            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             // The configuration and the password-protection file are saved together. After saving,
             // an open network session is dropped when protection is on, because the connection
             // check may have opened one.

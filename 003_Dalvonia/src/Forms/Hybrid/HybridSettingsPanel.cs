@@ -518,12 +518,8 @@ namespace Dalvonia.Forms.Hybrid
                     DalvoniaSharedLib.PathHelper.EmptyDirectory(NewPath);
             }
 
-            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             if (ckbEnableHybridBackup.Checked)
             {
-                settings._Configurations.HybridBackupFolder = txtHybridLocation.Value;
-
-                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
                 if (ckbHybridLimitSize.Checked)
                 {
                     // The size box holds digits only, but it can be empty or too large for int, in
@@ -544,7 +540,11 @@ namespace Dalvonia.Forms.Hybrid
                     }
                     settings._Configurations.HybridSizeinGB = iLT;
                 }
+                settings._Configurations.HybridBackupFolder = txtHybridLocation.Value;
+
+                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
             }
+            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             // Also reached with the feature disabled; the folder and size values stay unchanged
             // then.
             settings.SaveConfig();
@@ -762,8 +762,9 @@ namespace Dalvonia.Forms.Hybrid
         }
         public int GetLimitSize()
         {
-            // An empty box returns 0; text that is not numeric throws.
-            return String.IsNullOrEmpty(txtSize.Value) ? 0 : Convert.ToInt32(txtSize.Value);
+            // An empty box, or text that is not a number, returns 0.
+            int iLimit;
+            return int.TryParse(txtSize.Value, out iLimit) ? iLimit : 0;
         }
         public void setLimitSize(int Limit)
         {
