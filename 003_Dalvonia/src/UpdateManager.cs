@@ -80,6 +80,7 @@ namespace Dalvonia
 
             sVersionNumber = newVersionNumber;
             _AbortEvent.Reset();
+            _DownloadCompleteEvent.Reset();
             string DownloadDestingation = _sUpdatePath + sVersionNumber + ".exe.tmp";//we download the file with a temp name and we rename only if we finish downloading. this is in order to know if there were a problem of download halfway
             _DownloadThread = new Thread(() => DoDownloadUpdate(DownloadURl, DownloadDestingation));
             _DownloadThread.Start();
