@@ -331,7 +331,16 @@ namespace Dalvonia.CacheChange
 
             // Reached after success and after a logged exception alike, so the loader panel is
             // hidden and the grid and save button are enabled again.
-            SetIdleState();
+            try
+            {
+                SetIdleState();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
 
         }
 
