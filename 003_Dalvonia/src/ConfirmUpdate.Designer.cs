@@ -6,6 +6,10 @@ namespace Dalvonia
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= this.OnThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -541,6 +541,10 @@ namespace Dalvonia.ArchiveForms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ThemeLoader.ThemeChanged -= new EventHandler(OnThemeChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

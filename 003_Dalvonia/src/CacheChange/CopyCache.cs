@@ -617,6 +617,10 @@ namespace Dalvonia.CacheChange
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -28,6 +28,10 @@ namespace Dalvonia.Forms
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();

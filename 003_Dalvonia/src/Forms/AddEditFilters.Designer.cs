@@ -6,6 +6,10 @@ namespace Dalvonia.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -3,6 +3,9 @@ namespace Dalvonia.Forms {
         private System.ComponentModel.IContainer components = null;
 
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }

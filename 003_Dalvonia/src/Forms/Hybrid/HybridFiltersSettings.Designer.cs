@@ -9,6 +9,9 @@ namespace Dalvonia.Forms.Hybrid {
         private System.ComponentModel.IContainer components;
         
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }

@@ -13,6 +13,10 @@ namespace Dalvonia.Forms.Hybrid
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= OnThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -555,6 +555,10 @@ namespace Dalvonia.Forms.Wifi
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Dalvonia.Theme.ThemeLoader.ThemeChanged -= new EventHandler(OnThemeChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
