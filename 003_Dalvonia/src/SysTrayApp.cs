@@ -126,6 +126,7 @@ namespace Dalvonia
         private bool _killOverlay;
         private bool bPausingResuming;
         private bool _bPauseResumeChange;
+        private readonly object _pauseResumeStateLock = new object();
         private BackupManagerStatus _lastStatusBeforeChange;
         #endregion
 
@@ -721,10 +722,7 @@ namespace Dalvonia
                         tsItem1.Enabled = false;
                     }
 
-                    // Locking on (object)_bPauseResumeChange boxes the bool into a new object on
-                    // each call. The lock() statements that use it therefore never block each
-                    // other.
-                    lock ( ( object ) _bPauseResumeChange )
+                    lock ( _pauseResumeStateLock )
                     {
                         BackupManagerStatus _oBackupManagerStatus = DalvoniaGUI.oBackupManager.GetBackupManagerStatus( );
 
@@ -2207,7 +2205,7 @@ namespace Dalvonia
         public void OnPauseResume(object sender, EventArgs e) 
         {
 
-            lock ( ( object ) _bPauseResumeChange )
+            lock ( _pauseResumeStateLock )
             {
                 if ( !_bSuspendResumeModeDetected )
                 {
@@ -2229,7 +2227,7 @@ namespace Dalvonia
 
         public void SetTrayPausingState( BackupManagerStatus lastStatusBeforeAction, bool bCurrentlyPausingResuming )
         {
-            lock ( ( object ) _bPauseResumeChange )
+            lock ( _pauseResumeStateLock )
             {
                 _lastStatusBeforeChange = lastStatusBeforeAction;
                 bPausingResuming = bCurrentlyPausingResuming;
@@ -2295,7 +2293,7 @@ namespace Dalvonia
 
                 if ( DalvoniaGUI.oBackupManager != null )
                 {
-                    lock ( ( object ) _bPauseResumeChange )
+                    lock ( _pauseResumeStateLock )
                     {
                         _lastStatusBeforeChange = DalvoniaGUI.oBackupManager.GetBackupManagerStatus();
                         CoreStaticMembers.ologger.LogToFile( "SysTrayApp ... PauseResumeBackup ... _lastStatusBeforeChange ::: "  + _lastStatusBeforeChange );

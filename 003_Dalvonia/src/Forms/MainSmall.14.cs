@@ -35,7 +35,7 @@ public partial class MainSmall : System.Windows.Forms.Form
                 // that is neither running nor paused, takes the else branch and pauses.
                 if (_lastStatusBeforeChange == BackupManagerStatus.servicePaused)
                 {
-                    lock ((object)_bPauseResumeChange)
+                    lock (_pauseResumeStateLock)
                     {
                         _bPauseResumeChange = true;
                     }
@@ -53,7 +53,7 @@ public partial class MainSmall : System.Windows.Forms.Form
                 }
                 else
                 {
-                    lock ((object)_bPauseResumeChange)
+                    lock (_pauseResumeStateLock)
                     {
                         _bPauseResumeChange = true;
                     }

@@ -631,7 +631,7 @@ namespace Dalvonia.Forms
                     }
                 }
 
-                lock ((object)_bPauseResumeChange)
+                lock (_pauseResumeStateLock)
                 {
                     var currentStatus = DalvoniaGUI.oBackupManager.GetBackupManagerStatus();
 
