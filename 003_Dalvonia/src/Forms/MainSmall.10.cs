@@ -782,7 +782,10 @@ namespace Dalvonia.Forms
                     // The backup manager outlives this form, so the handler is detached before
                     // teardown to stop callbacks into a closed form.
                     if (DalvoniaGUI.oBackupManager != null)
+                    {
                         DalvoniaGUI.oBackupManager._actionError -= new DalvoniaSharedLib.SharedEvents.ActionErrorDelegate(this.oBackupManager__actionError);
+                        DalvoniaGUI.oBackupManager._actionComplete -= new DalvoniaSharedLib.SharedEvents.ActionCompeleteDelegate(this.oBackupManager__actionComplete);
+                    }
                     DalvoniaGUI.bIsDashboardShowing = false;
                     CoreStaticMembers.ologger.LogToFile("0 - Stop Scanner");
                     if (this.ScanerObj != null)
