@@ -331,7 +331,7 @@ namespace Dalvonia.Tests
                 string sXml = Path.Combine(sStore, "deleted.xml");
                 File.WriteAllText(sXml, "<Root><Deletions><File>C:\\Docs\\old.txt</File><File>C:\\Docs\\other.txt</File></Deletions></Root>");
                 string sLog = Path.Combine(Settings.GetInstance()._DalvoniaPaths.LogsFolder, "MainLog.txt");
-                long nStart = new FileInfo(sLog).Length;
+                long nStart = File.Exists(sLog) ? new FileInfo(sLog).Length : 0;
 
                 DalvoniaGUI.ExecuteAction("-SD \"" + sXml + "\"");
 
