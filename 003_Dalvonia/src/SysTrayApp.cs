@@ -126,6 +126,7 @@ namespace Dalvonia
         private bool _killOverlay;
         private bool bPausingResuming;
         private bool _bPauseResumeChange;
+        private readonly object _pauseResumeStateLock = new object();
         private BackupManagerStatus _lastStatusBeforeChange;
         #endregion
 
@@ -721,10 +722,7 @@ namespace Dalvonia
                         tsItem1.Enabled = false;
                     }
 
-                    // Locking on (object)_bPauseResumeChange boxes the bool into a new object on
-                    // each call. The lock() statements that use it therefore never block each
-                    // other.
-                    lock ( ( object ) _bPauseResumeChange )
+                    lock ( _pauseResumeStateLock )
                     {
                         BackupManagerStatus _oBackupManagerStatus = DalvoniaGUI.oBackupManager.GetBackupManagerStatus( );
 
@@ -1609,7 +1607,7 @@ namespace Dalvonia
                 }
                 else if ( _settingsObj._OnlineSettings.TotalSpaceUser > 0 )
                 {
-                    iMaxUserSpace = _settingsObj._OnlineSettings.TotalColdStorageUser;
+                    iMaxUserSpace = _settingsObj._OnlineSettings.TotalSpaceUser;
                 }
             }
 
@@ -2207,7 +2205,7 @@ namespace Dalvonia
         public void OnPauseResume(object sender, EventArgs e) 
         {
 
-            lock ( ( object ) _bPauseResumeChange )
+            lock ( _pauseResumeStateLock )
             {
                 if ( !_bSuspendResumeModeDetected )
                 {
@@ -2229,7 +2227,7 @@ namespace Dalvonia
 
         public void SetTrayPausingState( BackupManagerStatus lastStatusBeforeAction, bool bCurrentlyPausingResuming )
         {
-            lock ( ( object ) _bPauseResumeChange )
+            lock ( _pauseResumeStateLock )
             {
                 _lastStatusBeforeChange = lastStatusBeforeAction;
                 bPausingResuming = bCurrentlyPausingResuming;
@@ -2295,7 +2293,7 @@ namespace Dalvonia
 
                 if ( DalvoniaGUI.oBackupManager != null )
                 {
-                    lock ( ( object ) _bPauseResumeChange )
+                    lock ( _pauseResumeStateLock )
                     {
                         _lastStatusBeforeChange = DalvoniaGUI.oBackupManager.GetBackupManagerStatus();
                         CoreStaticMembers.ologger.LogToFile( "SysTrayApp ... PauseResumeBackup ... _lastStatusBeforeChange ::: "  + _lastStatusBeforeChange );
@@ -2649,14 +2647,14 @@ namespace Dalvonia
         ShowNonBlockDel _nonBlockDel;
         SimpleErrorMessage _simpleMsg;
         /// <summary>
-        /// The marshalling delegate is cached, and InvokeRequired is only checked while it is null.
-        /// A second call from a worker thread then goes on without marshalling.
+        /// The marshalling delegate is cached and reused for every call from a worker thread.
         /// </summary>
         public void ShowNonBlockingErrorMessage(string message, int LinkID, string LinkText)
         {
-            if (this.InvokeRequired && _nonBlockDel == null)
+            if (this.InvokeRequired)
             {
-                _nonBlockDel = new ShowNonBlockDel(ShowNonBlockingErrorMessage);
+                if (_nonBlockDel == null)
+                    _nonBlockDel = new ShowNonBlockDel(ShowNonBlockingErrorMessage);
                 this.Invoke(_nonBlockDel, new object[] {message, LinkID, LinkText});
                 return;
             }

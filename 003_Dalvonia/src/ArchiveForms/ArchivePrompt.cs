@@ -487,9 +487,12 @@ namespace Dalvonia.ArchiveForms
             }
 
             // The flag is set before Close so FormClosing keeps OK.
-            DialogResult = DialogResult.OK;
-            bCloseHandled = true;
-            Close();
+            this.Invoke((MethodInvoker)delegate
+            {
+                DialogResult = DialogResult.OK;
+                bCloseHandled = true;
+                Close();
+            });
         }
         #endregion
 
@@ -538,6 +541,10 @@ namespace Dalvonia.ArchiveForms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                ThemeLoader.ThemeChanged -= new EventHandler(OnThemeChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -464,6 +464,7 @@ namespace Dalvonia.Forms
             settings._Configurations.HybridPasswordProtectionPassword = this.txtHybridPasswordProtectionPassword.Text;
             settings._Configurations.HybridPasswordProtectionUserName = this.txtHybridPasswordProtectionUsername.Text;
             bool newFolderCreated = false;
+            bool emptyNewFolder = false;
             if (ckbEnableHybridBackup.Checked)
             {
                 string newLocation = txtHybridLocation.Text;
@@ -541,10 +542,10 @@ namespace Dalvonia.Forms
                         return false;
                     }
                     #endregion
-                    // Everything inside the chosen existing folder is deleted here. A non-empty
-                    // folder reaches this line only after the user answered Yes above; an empty
-                    // one reaches it without any prompt.
-                    PathHelper.ZetaEmptyDirectory(newLocation);
+                    // Everything inside the chosen existing folder is deleted after the
+                    // location-change step below. A non-empty folder reaches this line only after
+                    // the user answered Yes above; an empty one reaches it without any prompt.
+                    emptyNewFolder = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
@@ -563,17 +564,14 @@ namespace Dalvonia.Forms
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
+                if (emptyNewFolder)
+                    PathHelper.ZetaEmptyDirectory(newLocation);
             }
 
             // Folder and size limit are updated only while hybrid backup is enabled. Disabling it
             // keeps the stored values.
-            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             if (ckbEnableHybridBackup.Checked)
             {
-                // The folder is stored as typed, trailing separator included, not as the trimmed
-                // newLocation used for the comparisons.
-                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
-                settings._Configurations.LimitHybridBackupSize = ckbLimitSize.Checked;
                 if (ckbLimitSize.Checked == true)
                 {
                     // An empty box counts as 0 and fails the minimum check. Example: "50" against
@@ -591,7 +589,12 @@ namespace Dalvonia.Forms
                     }
                     settings._Configurations.HybridSizeinGB = Convert.ToInt32(txtSize.Text);
                 }
+                // The folder is stored as typed, trailing separator included, not as the trimmed
+                // newLocation used for the comparisons.
+                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
+                settings._Configurations.LimitHybridBackupSize = ckbLimitSize.Checked;
             }
+            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
 
             // Settings reach disk only here, after every check has passed.
             settings.SaveConfig();

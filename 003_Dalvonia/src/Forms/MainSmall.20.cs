@@ -474,6 +474,7 @@ namespace Dalvonia.Forms
             {
                 string text = txtHybridLocation.Text;
                 string hybridBackupFolder = settings._Configurations.HybridBackupFolder;
+                bool bEmptyFolder = false;
                 // Trailing separators are stripped from both paths so that "D:\X\" and "D:\X"
                 // compare as the same folder. For example "D:\Backup\Hybrid\\" becomes
                 // "D:\Backup\Hybrid".
@@ -542,9 +543,10 @@ namespace Dalvonia.Forms
                         GHelper.GMessageBox(GHelper.GetResourceString("RESTORE_CANT_ACCESS_DIRECTORY"), GHelper.GetResourceString("APP_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
                         return false;
                     }
-                    // The folder is emptied, and the old index is deleted through bDeleteDB, so
-                    // the hybrid backup is rebuilt from scratch in the new location.
-                    DalvoniaSharedLib.PathHelper.ZetaEmptyDirectory(text);
+                    // The folder is emptied once any location-change prompt is accepted, and the
+                    // old index is deleted through bDeleteDB, so the hybrid backup is rebuilt from
+                    // scratch in the new location.
+                    bEmptyFolder = true;
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
@@ -565,14 +567,15 @@ namespace Dalvonia.Forms
                     bDeleteDB = true;
                     bNeedRestart = true;
                 }
+                if (bEmptyFolder)
+                {
+                    DalvoniaSharedLib.PathHelper.ZetaEmptyDirectory(text);
+                }
             }
             // The enabled flag is saved even when hybrid backup is turned off. The folder, size
             // limit and size are then left as they were.
-            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             if (ckbEnableHybridBackup.Checked)
             {
-                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
-                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
                 if (ckbHybridLimitSize.Checked)
                 {
                     // A minimum of 1 GB is used until the server value is read. If that read or
@@ -602,7 +605,10 @@ namespace Dalvonia.Forms
                         return false;
                     }
                 }
+                settings._Configurations.HybridBackupFolder = txtHybridLocation.Text;
+                settings._Configurations.LimitHybridBackupSize = ckbHybridLimitSize.Checked;
             }
+            settings._Configurations.EnbaleHybridBackup = ckbEnableHybridBackup.Checked;
             // The configuration and the password-protection file are saved together. After saving,
             // an open network session is dropped when protection is on, because the connection
             // check may have opened one.
