@@ -131,6 +131,8 @@ namespace Dalvonia.Tests
                 System.Timers.Timer oTimer = (System.Timers.Timer)typeof(DalvoniaGUI).GetField("_DelayStartTimer", ANY).GetValue(null);
                 if (oTimer != null && oTimer != aKept[3])
                     oTimer.Dispose();
+                // A flags fetch the activation started reads the settings on its own thread.
+                ((Thread)typeof(DalvoniaGUI).GetField("_threadGetFlags", ANY).GetValue(null))?.Join(30000);
                 for (int i = 0; i < aStatics.Length; i++)
                     typeof(DalvoniaGUI).GetField(aStatics[i], ANY).SetValue(null, aKept[i]);
                 DalvoniaGUI._GUI.GUIlogger = oKeptLog;

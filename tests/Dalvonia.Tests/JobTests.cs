@@ -191,6 +191,8 @@ namespace Dalvonia.Tests
             DalvoniaBackupManager oKeptManager = DalvoniaGUI.oBackupManager;
             SysTrayApp oKeptTray = DalvoniaGUI.sysTray;
             SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp();
+            // Its status loop reloads the state on its first pass: a state the job sets comes after that.
+            PumpUntil(() => Get<DateTime>(oTray, "LastStateCheck") != DateTime.MinValue);
             try
             {
                 DalvoniaGUI.InitializeBackupManager(true);

@@ -81,6 +81,8 @@ namespace Dalvonia.Tests
             SysTrayApp oTray = DalvoniaGUI.sysTray = new SysTrayApp(bTestMenu);
             IntPtr hWnd = oTray.Handle;
             oTray.InitTrayIcon();
+            // Its status loop reloads the state on its first pass: a state the job sets comes after that.
+            JobTests.PumpUntil(() => Field<DateTime>(oTray, "LastStateCheck") != DateTime.MinValue);
             WireAsMain(true);
             try
             {
@@ -570,7 +572,12 @@ namespace Dalvonia.Tests
                     System.IO.File.Delete(sPolicy);
                     DalvoniaGUI.GetUserMachinesInfo();
                     Form oRemoved = null;
-                    Assert.True(JobTests.PumpUntil(() => (oRemoved = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.Controls.Find("pnlPolicyRemoved", true).Any(c => c.Visible))) != null));
+                    // The notice's own thread adds it to the open forms meanwhile: a look that meets that change looks again.
+                    Assert.True(JobTests.PumpUntil(() =>
+                    {
+                        try { return (oRemoved = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.Controls.Find("pnlPolicyRemoved", true).Any(c => c.Visible))) != null; }
+                        catch (InvalidOperationException) { return false; }
+                    }));
                     oRemoved.BeginInvoke((MethodInvoker)oRemoved.Close);
                     System.IO.File.WriteAllText(sPolicy, "<Policy ID=\"8\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
                         "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>32768</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");
