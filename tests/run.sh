@@ -19,13 +19,20 @@ export MONO_IOMAP=all
 set +e
 # Mono's libgdiplus can crash or hang while the finished runner frees its fonts at exit: once the
 # results are written the runner gets 30 s to end, and the results decide.
-setsid xvfb-run -a mono "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -xml "$results" &
+setsid xvfb-run -a mono --debug "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -xml "$results" &
 runner_pid=$!
+# A run that has not written them after 20 minutes is stuck: mono prints where each thread
+# waits (SIGQUIT), and the run ends as failed.
 grace=30
+limit=1200
 while kill -0 "$runner_pid" 2>/dev/null; do
     if [ -s "$results" ]; then
         grace=$((grace - 1))
         if [ "$grace" -le 0 ]; then kill -9 -- "-$runner_pid" 2>/dev/null; fi
+    fi
+    limit=$((limit - 1))
+    if [ "$limit" -eq 0 ]; then
+        pkill -QUIT -s "$runner_pid" -f xunit.console.exe; sleep 10; kill -9 -- "-$runner_pid" 2>/dev/null
     fi
     sleep 1
 done

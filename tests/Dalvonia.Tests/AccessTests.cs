@@ -40,7 +40,7 @@ namespace Dalvonia.Tests
             void OnTick(object sender, EventArgs e)
             {
                 List<Form> oOpen = new List<Form>();
-                foreach (Form oForm in Application.OpenForms)
+                foreach (Form oForm in JobTests.OpenForms())
                     oOpen.Add(oForm);
                 Form oDialog = oOpen.Find(f => f is Dalvonia.Forms.PIN);
                 bool bOthers = false;

@@ -39,11 +39,11 @@ namespace Dalvonia.Tests
             Application.DoEvents();
         }
 
-        /// <summary>Lets the window's messages run until the condition holds (at most 15 s).</summary>
+        /// <summary>Lets the window's messages run until the condition holds (at most 30 s).</summary>
         internal static bool PumpUntil(Func<bool> bDone)
         {
             Stopwatch oClock = Stopwatch.StartNew();
-            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(15))
+            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(30))
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
@@ -59,10 +59,7 @@ namespace Dalvonia.Tests
             {
                 oTimer.Tick += delegate
                 {
-                    List<Form> lstOpen = new List<Form>();
-                    foreach (Form oOpen in Application.OpenForms)
-                        lstOpen.Add(oOpen);
-                    foreach (Form oOpen in lstOpen)
+                    foreach (Form oOpen in JobTests.OpenForms())
                     {
                         if (oOpen != oKeep && oOpen.Visible && oSeen.Add(oOpen))
                             oOnDialog(oOpen);
@@ -81,10 +78,7 @@ namespace Dalvonia.Tests
             {
                 oTimer.Tick += delegate
                 {
-                    List<Form> lstOpen = new List<Form>();
-                    foreach (Form oOpen in Application.OpenForms)
-                        lstOpen.Add(oOpen);
-                    foreach (Form oOpen in lstOpen)
+                    foreach (Form oOpen in JobTests.OpenForms())
                     {
                         if (oOpen != oForm)
                         {

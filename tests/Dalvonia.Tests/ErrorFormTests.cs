@@ -34,7 +34,7 @@ namespace Dalvonia.Tests
             object oKeptSettings = oSettingsField.GetValue(null), oKeptCommandLine = oCommandLine.GetValue(null);
             GenieLog.Logger oKeptLog = DalvoniaGUI._GUI.GUIlogger;
             bool bAdmin = oSettings._OnlineSettings.IsAdmin;
-            List<Form> lstBefore = Application.OpenForms.Cast<Form>().ToList();
+            List<Form> lstBefore = JobTests.OpenForms();
             EventInfo oEvent = typeof(DalvoniaGUI).GetEvent("eventShowError", ANY);
             Delegate oShowError = Delegate.CreateDelegate(oEvent.EventHandlerType, typeof(DalvoniaGUI).GetMethod("ShowError", ANY));
             Assert.Equal(DalvoniaErrorCodes.SUCCESS, typeof(DalvoniaGUI).GetMethod("init", ANY).Invoke(DalvoniaGUI._GUI, new object[] { new string[0] }));
@@ -46,7 +46,7 @@ namespace Dalvonia.Tests
             finally
             {
                 oEvent.GetRemoveMethod(true).Invoke(null, new object[] { oShowError });
-                foreach (Form oForm in Application.OpenForms.Cast<Form>().Except(lstBefore).ToList())
+                foreach (Form oForm in JobTests.OpenForms().Except(lstBefore).ToList())
                     oForm.Dispose();
                 oErrForm.SetValue(null, null);
                 DalvoniaGUI.SetOnlineError(DalvoniaErrorCodes.Success);
@@ -60,7 +60,7 @@ namespace Dalvonia.Tests
         /// <summary>The error dialogs open now (the Forms the WX dialogs are built on).</summary>
         static List<Form> ErrorForms()
         {
-            return Application.OpenForms.Cast<Form>().Where(o => o.Visible && o.Controls.Find("pnlUserQuotaExceeded", true).Length > 0).ToList();
+            return JobTests.OpenForms().Where(o => o.Visible && o.Controls.Find("pnlUserQuotaExceeded", true).Length > 0).ToList();
         }
 
         /// <summary>The panels the dialog shows.</summary>

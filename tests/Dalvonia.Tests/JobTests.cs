@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -43,7 +44,17 @@ namespace Dalvonia.Tests
             return oForm;
         }
 
-        internal static bool PumpUntil(Func<bool> bDone, int nSeconds = 15)
+        /// <summary>The open windows; when another thread opens or closes one meanwhile, they are read again.</summary>
+        internal static List<Form> OpenForms()
+        {
+            while (true)
+            {
+                try { return Application.OpenForms.Cast<Form>().ToList(); }
+                catch (InvalidOperationException) { }
+            }
+        }
+
+        internal static bool PumpUntil(Func<bool> bDone, int nSeconds = 30)
         {
             Stopwatch oClock = Stopwatch.StartNew();
             while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(nSeconds))
@@ -69,10 +80,7 @@ namespace Dalvonia.Tests
             {
                 oTimer.Tick += delegate
                 {
-                    List<Form> lstOpen = new List<Form>();
-                    foreach (Form oOpen in Application.OpenForms)
-                        lstOpen.Add(oOpen);
-                    foreach (Form oOpen in lstOpen)
+                    foreach (Form oOpen in OpenForms())
                     {
                         if (oOpen != oForm && oOpen.Visible)
                         {

@@ -660,7 +660,7 @@ namespace Dalvonia.Tests
                         // Until the dialog is gone: after it the next test's windows open.
                         while (!oDialog.IsDisposed && DateTime.UtcNow < dtEnd)
                         {
-                            foreach (Form oOpen in new List<Form>(Application.OpenForms.Cast<Form>()))
+                            foreach (Form oOpen in JobTests.OpenForms())
                             {
                                 if (oOpen != oDialog && oOpen.Visible)
                                     oOpen.BeginInvoke((Action)oOpen.Close);

@@ -68,7 +68,7 @@ namespace Dalvonia.Tests
             byte[] aConfigFile = System.IO.File.Exists(sConfigFile) ? System.IO.File.ReadAllBytes(sConfigFile) : null;
             Settings.ActivationState eState = oSettings._State;
             ulong nPending = DalvoniaGUI._lastBackupStatus.PendingFilesCount;
-            List<Form> lstBefore = Application.OpenForms.Cast<Form>().ToList();
+            List<Form> lstBefore = JobTests.OpenForms();
             oSettings._Configurations.EnablePassCode = false;
             // What DalvoniaGUI.init sets first: the settings and the interface log.
             Settings oKeptSettings = Field<Settings>(typeof(DalvoniaGUI), "_settingsObj");
@@ -92,7 +92,7 @@ namespace Dalvonia.Tests
             {
                 WireAsMain(false);
                 DalvoniaGUI.CloseDashboard();
-                foreach (Form oForm in Application.OpenForms.Cast<Form>().Except(lstBefore).Where(o => o != oTray).ToList())
+                foreach (Form oForm in JobTests.OpenForms().Except(lstBefore).Where(o => o != oTray).ToList())
                     oForm.Dispose();
                 foreach (string sForm in new[] { "_MainUI", "_ToastUI", "_PendingFilesDialog" })
                     SetField(typeof(DalvoniaGUI), sForm, null);
@@ -366,7 +366,7 @@ namespace Dalvonia.Tests
         /// <summary>The open window saying sText (a message box's text, else the window's).</summary>
         static Form OpenForm(string sText)
         {
-            foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
+            foreach (Form oForm in JobTests.OpenForms())
             {
                 FieldInfo oText = oForm.GetType().GetField("msgbox_text", ANY);
                 if ((oText != null ? (string)oText.GetValue(oForm) : oForm.Text) == sText && oForm.Visible)
@@ -389,7 +389,7 @@ namespace Dalvonia.Tests
                 Item(oTray, S("ABOUT_TITLE")).PerformClick();
                 Assert.Same(oAbout, Field<About>(oTray, "_AboutForm"));
                 Assert.Equal(FormWindowState.Normal, oAbout.WindowState);
-                Assert.Single(Application.OpenForms.OfType<About>());
+                Assert.Single(JobTests.OpenForms().OfType<About>());
                 oAbout.Close();
             });
         }
@@ -572,12 +572,7 @@ namespace Dalvonia.Tests
                     System.IO.File.Delete(sPolicy);
                     DalvoniaGUI.GetUserMachinesInfo();
                     Form oRemoved = null;
-                    // The notice's own thread adds it to the open forms meanwhile: a look that meets that change looks again.
-                    Assert.True(JobTests.PumpUntil(() =>
-                    {
-                        try { return (oRemoved = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.Controls.Find("pnlPolicyRemoved", true).Any(c => c.Visible))) != null; }
-                        catch (InvalidOperationException) { return false; }
-                    }));
+                    Assert.True(JobTests.PumpUntil(() => (oRemoved = JobTests.OpenForms().FirstOrDefault(o => o.Visible && o.Controls.Find("pnlPolicyRemoved", true).Any(c => c.Visible))) != null));
                     oRemoved.BeginInvoke((MethodInvoker)oRemoved.Close);
                     System.IO.File.WriteAllText(sPolicy, "<Policy ID=\"8\"><Settings><ThrottleEnabled>1</ThrottleEnabled>" +
                         "<EnableTimedThrottling>0</EnableTimedThrottling><ThrottleSpeedBytes>32768</ThrottleSpeedBytes><ThrottleStartTime>0</ThrottleStartTime><ThrottleEndTime>0</ThrottleEndTime></Settings></Policy>");

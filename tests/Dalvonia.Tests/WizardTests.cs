@@ -46,7 +46,7 @@ namespace Dalvonia.Tests
             {
                 oTimer.Tick += delegate
                 {
-                    foreach (Form oOpen in Application.OpenForms.Cast<Form>().ToList())
+                    foreach (Form oOpen in JobTests.OpenForms())
                     {
                         // The tray's window and its balloon (Start backup says it protects) are not the wizard's.
                         if (oOpen != oForm && oOpen.Visible && !(oOpen is SysTrayApp) && oOpen.GetType().Name != "BalloonWindow")

@@ -13,7 +13,7 @@ namespace Dalvonia.Tests
     {
         static Form Open(string title)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == title && f.Visible);
+            return JobTests.OpenForms().FirstOrDefault(f => f.Text == title && f.Visible);
         }
 
         [Fact]
