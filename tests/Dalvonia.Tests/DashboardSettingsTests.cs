@@ -341,7 +341,7 @@ namespace Dalvonia.Tests
                     oForm.SetMode(MainSmall.ViewModes.ModeSettings);
                     Click(oForm, "btnSettingsHybrid");
                     Get<TextBox>(oForm, "txtHybridLocation").Text = sOther;
-                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => l.Count == 2, GHelper.GetResourceString("IDS_HYBRID_LOCATION_CHANGE"));
+                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => l.Count == 3, GHelper.GetResourceString("IDS_HYBRID_LOCATION_CHANGE"));
 
                     Assert.True(File.Exists(Path.Combine(sOther, "keep.txt")));
                     Assert.Equal(sFolder, Settings.CreateNewInstance()._Configurations.HybridBackupFolder);
