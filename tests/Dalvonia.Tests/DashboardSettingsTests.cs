@@ -171,7 +171,8 @@ namespace Dalvonia.Tests
                     Get<CheckBox>(oForm, "ckbRunOnStartup").Checked = false;
                     Get<CheckBox>(oForm, "ckbShowMarkers").Checked = true;
                     Get<CheckBox>(oForm, "ckbShowContext").Checked = false;
-                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard");
+                    // Saved, it slides back to the dashboard; the page is opened again once there.
+                    Answering(oForm, () => Click(oForm, "btnSettingsSave"), l => PageOf(oForm) == "PanelDashboard" && Get<Panel>(oForm, "pnlDashboard").Left == 0);
 
                     Assert.Equal("PanelDashboard", PageOf(oForm));
                     Configurations oSaved = Settings.CreateNewInstance()._Configurations;
