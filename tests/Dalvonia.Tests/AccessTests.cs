@@ -39,9 +39,7 @@ namespace Dalvonia.Tests
             /// </summary>
             void OnTick(object sender, EventArgs e)
             {
-                List<Form> oOpen = new List<Form>();
-                foreach (Form oForm in JobTests.OpenForms())
-                    oOpen.Add(oForm);
+                List<Form> oOpen = JobTests.OpenForms();
                 Form oDialog = oOpen.Find(f => f is Dalvonia.Forms.PIN);
                 bool bOthers = false;
                 foreach (Form oForm in oOpen)

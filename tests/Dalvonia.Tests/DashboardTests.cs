@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -42,13 +41,7 @@ namespace Dalvonia.Tests
         /// <summary>Lets the window's messages run until the condition holds (at most 30 s).</summary>
         internal static bool PumpUntil(Func<bool> bDone)
         {
-            Stopwatch oClock = Stopwatch.StartNew();
-            while (!bDone() && oClock.Elapsed < TimeSpan.FromSeconds(30))
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return bDone();
+            return JobTests.PumpUntil(bDone);
         }
 
         /// <summary>While the action runs, a timer hands every other window that opens to oOnDialog (once each).</summary>
