@@ -15,11 +15,12 @@ trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' 
 
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 results="$(mktemp -d)/results.xml"
+log="$(dirname "$results")/run.log"
 export MONO_IOMAP=all
 set +e
 # Mono's libgdiplus can crash or hang while the finished runner frees its fonts at exit: once the
 # results are written the runner gets 30 s to end, and the results decide.
-setsid xvfb-run -a mono --debug "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -xml "$results" &
+setsid xvfb-run -a mono --debug "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -verbose -xml "$results" > "$log" 2>&1 &
 runner_pid=$!
 # A run that has not written them after 20 minutes is stuck: mono prints where each thread
 # waits (SIGQUIT), and the run ends as failed.
@@ -38,8 +39,21 @@ while kill -0 "$runner_pid" 2>/dev/null; do
 done
 wait "$runner_pid"
 set -e
-python3 - "$results" <<'PY'
-import sys, xml.etree.ElementTree as ET
+python3 - "$results" "$log" <<'PY'
+import re, sys, xml.etree.ElementTree as ET
+out = open(sys.argv[2], errors="replace").read()
+ends = set(re.findall(r"^\s+(\S+) \[FINISHED\]", out, re.M))
+print("\n".join(l for l in out.splitlines() if not re.search(r"\[(STARTING|FINISHED)\]$|\[FINISHED\] Time", l)))
+if "Full thread dump:" in out:
+    # The tail that CI shows: the tests that never ended, and where the threads in the project's code wait.
+    print("Stuck:", [t for t in re.findall(r"^\s+(\S+) \[STARTING\]", out, re.M) if t not in ends])
+    lines = []
+    for block in out.split("Full thread dump:")[-1].split('\n"')[1:]:
+        frames = [re.sub(r" \[0x\w+\] in (<\w+>:0|\S*/)| \(.*?\)", " ", l.strip()) for l in block.splitlines()[1:]]
+        own = [f for f in frames if re.search(r"Dalvonia|WX\.|Windows\.Forms", f)]
+        if own and "SQLWorkerLoop" not in own[0]:
+            lines = (lines + ['"' + block.split('"')[0] + '"'] + frames[:1] + own[:8]) if "Tests." not in "".join(own) else (['"' + block.split('"')[0] + '"'] + frames[:1] + own[:12] + lines)
+    print("\n".join(lines[:70]))
 try:
     asm = ET.parse(sys.argv[1]).getroot().findall("assembly")
 except Exception:
