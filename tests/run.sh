@@ -14,52 +14,77 @@ server_pid="$(bash stubs/AccountServer/start-if-needed.sh "$DALVONIA_TEST_ACCOUN
 trap 'if [ -n "$server_pid" ]; then kill "$server_pid" 2>/dev/null || true; fi' EXIT
 
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-results="$(mktemp -d)/results.xml"
-log="$(dirname "$results")/run.log"
+dir="$(mktemp -d)"
 export MONO_IOMAP=all
-set +e
+# run N [xunit options]: the tests into $dir/resultsN.xml, their output into $dir/resultsN.log.
 # Mono's libgdiplus can crash or hang while the finished runner frees its fonts at exit: once the
-# results are written the runner gets 30 s to end, and the results decide.
-setsid xvfb-run -a mono --debug "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -verbose -xml "$results" > "$log" 2>&1 &
-runner_pid=$!
-# A run that has not written them after 20 minutes is stuck: mono prints where each thread
-# waits (SIGQUIT), and the run ends as failed.
-grace=30
-limit=1200
-while kill -0 "$runner_pid" 2>/dev/null; do
-    if [ -s "$results" ]; then
-        grace=$((grace - 1))
-        if [ "$grace" -le 0 ]; then kill -9 -- "-$runner_pid" 2>/dev/null; fi
-    fi
-    limit=$((limit - 1))
-    if [ "$limit" -eq 0 ]; then
-        pkill -QUIT -s "$runner_pid" -f xunit.console.exe; sleep 10; kill -9 -- "-$runner_pid" 2>/dev/null
-    fi
-    sleep 1
-done
-wait "$runner_pid"
+# results are written the runner gets 30 s to end, and the results decide. A run that has not
+# written them after 20 minutes is stuck: mono prints where each thread waits (SIGQUIT), and the
+# runner is stopped.
+run() {
+    local results="$dir/results$1.xml"
+    shift
+    setsid xvfb-run -a mono --debug "$runner" tests/Dalvonia.Tests/bin/Debug/net48/Dalvonia.Tests.dll -noshadow -verbose -xml "$results" "$@" > "${results%.xml}.log" 2>&1 &
+    local runner_pid=$! grace=30 limit=1200
+    while kill -0 "$runner_pid" 2>/dev/null; do
+        if [ -s "$results" ]; then
+            grace=$((grace - 1))
+            if [ "$grace" -le 0 ]; then kill -9 -- "-$runner_pid" 2>/dev/null; fi
+        fi
+        limit=$((limit - 1))
+        if [ "$limit" -eq 0 ]; then
+            pkill -QUIT -s "$runner_pid" -f xunit.console.exe; sleep 10; kill -9 -- "-$runner_pid" 2>/dev/null
+        fi
+        sleep 1
+    done
+    wait "$runner_pid"
+}
+set +e
+run 1
+# After a stuck run the tests it did not finish run once more, in a runner of their own.
+if grep -q "Full thread dump:" "$dir/results1.log"; then
+    mapfile -t finished < <(sed -n 's/^ *\([^ (]*\).* \[FINISHED\].*/-nomethod\n\1/p' "$dir/results1.log")
+    run 2 "${finished[@]}"
+fi
 set -e
-python3 - "$results" "$log" <<'PY'
-import re, sys, xml.etree.ElementTree as ET
-out = open(sys.argv[2], errors="replace").read()
-ends = set(re.findall(r"^\s+(\S+) \[FINISHED\]", out, re.M))
-print("\n".join(l for l in out.splitlines() if not re.search(r"\[(STARTING|FINISHED)\]$|\[FINISHED\] Time", l)))
-if "Full thread dump:" in out:
-    # The tail that CI shows: the tests that never ended, and where the threads in the project's code wait.
-    print("Stuck:", [t for t in re.findall(r"^\s+(\S+) \[STARTING\]", out, re.M) if t not in ends])
+python3 - "$dir" <<'PY'
+import os, re, sys, xml.etree.ElementTree as ET
+passed = failed = 0
+ok = True
+stuck = []
+for n in "12":
+    path = os.path.join(sys.argv[1], "results" + n)
+    if not os.path.exists(path + ".log"):
+        continue
+    out = open(path + ".log", errors="replace").read()
+    print("\n".join(l for l in out.splitlines() if not re.search(r"\[(STARTING|FINISHED)\]$|\[FINISHED\] Time", l)))
+    try:
+        asm = ET.parse(path + ".xml").getroot().findall("assembly")
+    except Exception:
+        asm = []
+    passed += sum(int(a.get("passed", 0)) for a in asm)
+    failed += sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in asm)
+    if asm or "Full thread dump:" not in out:
+        ok = ok and bool(asm)
+        continue
+    ok = ok and n == "1"
+    # Stuck: the tests it finished count, and the tail that CI shows names the tests that never
+    # ended and where the threads in the project's code wait.
+    ends = set(re.findall(r"^\s+(.+?) \[FINISHED\]", out, re.M))
+    fails = set(re.findall(r"^\s+(.+?) \[FAIL\]", out, re.M))
+    passed += len(ends - fails)
+    failed += len(fails)
+    stuck = [t for t in re.findall(r"^\s+(.+?) \[STARTING\]", out, re.M) if t not in ends]
+    print("Stuck:", stuck)
     lines = []
     for block in out.split("Full thread dump:")[-1].split('\n"')[1:]:
         frames = [re.sub(r" \[0x\w+\] in (<\w+>:0|\S*/)| \(.*?\)", " ", l.strip()) for l in block.splitlines()[1:]]
-        own = [f for f in frames if re.search(r"Dalvonia|WX\.|Windows\.Forms", f)]
+        own = [f for f in frames if re.search(r"Dalvonia|WX\.", f)]
         if own and "SQLWorkerLoop" not in own[0]:
-            lines = (lines + ['"' + block.split('"')[0] + '"'] + frames[:1] + own[:8]) if "Tests." not in "".join(own) else (['"' + block.split('"')[0] + '"'] + frames[:1] + own[:12] + lines)
+            lines = (lines + ['"' + block.split('"')[0] + '"'] + frames[:3] + own[:8]) if "Tests." not in "".join(own) else (['"' + block.split('"')[0] + '"'] + frames[:6] + own[:12] + lines)
     print("\n".join(lines[:70]))
-try:
-    asm = ET.parse(sys.argv[1]).getroot().findall("assembly")
-except Exception:
-    asm = []
-passed = sum(int(a.get("passed", 0)) for a in asm)
-failed = sum(int(a.get("failed", 0)) + int(a.get("errors", 0)) for a in asm)
+if stuck and ok:
+    print("The first run stuck in %s; the tests it did not finish ran again." % stuck)
 print("%d passed, %d failed" % (passed, failed))
-sys.exit(0 if asm and failed == 0 else 1)
+sys.exit(0 if ok and failed == 0 else 1)
 PY

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Dalvonia.Forms;
 using Dalvonia.Forms.Hybrid;
@@ -48,19 +49,28 @@ namespace Dalvonia.Tests
         internal static void WithDialogs(Action<Form> oOnDialog, Action oAction, Form oKeep)
         {
             HashSet<Form> oSeen = new HashSet<Form>();
+            Exception oFault = null;
             using (Timer oTimer = new Timer { Interval = 200 })
             {
                 oTimer.Tick += delegate
                 {
                     foreach (Form oOpen in JobTests.OpenForms())
                     {
-                        if (oOpen != oKeep && oOpen.Visible && oSeen.Add(oOpen))
-                            oOnDialog(oOpen);
+                        // Mono's tray balloon is a window of its own, which closes by itself.
+                        if (oOpen != oKeep && oOpen.Visible && oOpen.GetType().Name != "BalloonWindow" && oSeen.Add(oOpen))
+                        {
+                            // A fault thrown out of a tick stops mono's timer for good and leaves the
+                            // modal window waiting: the window is closed, and the fault given after the action.
+                            try { oOnDialog(oOpen); }
+                            catch (Exception e) { oFault = oFault ?? e; oOpen.Close(); }
+                        }
                     }
                 };
                 oTimer.Start();
                 oAction();
             }
+            if (oFault != null)
+                ExceptionDispatchInfo.Capture(oFault).Throw();
         }
 
         /// <summary>Presses the button while a timer closes every other window (the message boxes it opens).</summary>
