@@ -637,8 +637,10 @@ namespace Dalvonia.Tests
             string sCacheDir = Directory.CreateDirectory(Path.Combine(sRoot, oSettings.DalvoniaCacheDirName, Environment.UserName)).FullName;
             DalvoniaBackupManager oManager = DalvoniaGUI.oBackupManager = new DalvoniaBackupManager();
             CopyCache oDialog = null;
+            bool bSending = false;
             oManager._BackupProgress += oInfo =>
             {
+                bSending |= oInfo.enumProgressState == BackupProgressState.Uploading;
                 for (int i = 0; i < 300 && oInfo.enumProgressState == BackupProgressState.BackupCancelled && oDialog.GetResult() != CopyCache.Result.Aborted; i++)
                     System.Threading.Thread.Sleep(50);
             };
@@ -646,7 +648,8 @@ namespace Dalvonia.Tests
             {
                 oManager.vStartBackup();
                 oManager.vStartBackupNow();
-                Assert.True(DashboardTests.PumpUntil(() => oManager.GetBackupManagerStatus() == BackupManagerStatus.Idle));
+                // The pass has asked the account server and scanned: the file is being sent.
+                Assert.True(DashboardTests.PumpUntil(() => bSending));
                 CopyCache.Result eResult;
                 using (oDialog = new CopyCache(sCacheDir))
                 {
