@@ -584,9 +584,7 @@ namespace Dalvonia.Tests
                     List<Form> lstOpened = new List<Form>();
                     DashboardTests.WithDialogs(oDialog =>
                     {
-                        // The tray's protecting balloon may show meanwhile.
-                        if (oDialog.GetType().Name != "BalloonWindow")
-                            lstOpened.Add(oDialog);
+                        lstOpened.Add(oDialog);
                         oDialog.Close();
                     }, () => typeof(MainSmall).GetMethod("pnlSettingsButton_MouseClick", ANY).Invoke(oDashboard, new object[] { null, null }), oDashboard);
                     Assert.IsType<PolicyChangeNotification>(Assert.Single(lstOpened));
