@@ -80,8 +80,14 @@ for n in "12":
     for block in out.split("Full thread dump:")[-1].split('\n"')[1:]:
         frames = [re.sub(r" \[0x\w+\] in (<\w+>:0|\S*/)| \(.*?\)", " ", l.strip()) for l in block.splitlines()[1:]]
         own = [f for f in frames if re.search(r"Dalvonia|WX\.", f)]
-        if own and "SQLWorkerLoop" not in own[0]:
-            lines = (lines + ['"' + block.split('"')[0] + '"'] + frames[:3] + own[:8]) if "Tests." not in "".join(own) else (['"' + block.split('"')[0] + '"'] + frames[:6] + own[:12] + lines)
+        if not own or "SQLWorkerLoop" in own[0]:
+            continue
+        name = ['"' + block.split('"')[0] + '"']
+        # The test's own thread comes first.
+        if "Tests." in "".join(own):
+            lines = name + frames[:6] + own[:12] + lines
+        else:
+            lines += name + frames[:3] + own[:8]
     print("\n".join(lines[:70]))
 if stuck and ok:
     print("The first run stuck in %s; the tests it did not finish ran again." % stuck)
