@@ -112,6 +112,9 @@ namespace Dalvonia.Tests
             {
                 Open(oDialog);
                 Assert.Equal(GHelper.GetResourceString("ADD_BLOCK_LEVEL_FILE", true), Get<Label>(oDialog, "lblTitle").Text);
+                // The picker starts on the desktop folder. Mono's picker, where that folder is missing and the
+                // folder it last showed is gone, stops Open with a message that nothing here closes.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
                 // The file picker: its file name box typed and Open pressed.
                 DashboardTests.WithDialogs(oPicker =>
                 {
