@@ -68,17 +68,18 @@ namespace Dalvonia
             XmlNode newEnableClientPasscode = NewPolicyXML.SelectSingleNode("Policy/Settings/EnableClientPasscode");
             XmlNode newPassCodeNode = NewPolicyXML.SelectSingleNode("Policy/Settings/ClientPasscode");
             XmlNode oldPassCodeNode = OldPolicyXML.SelectSingleNode("Policy/Settings/ClientPasscode");
+            XmlNode oldEnableClientPasscode = OldPolicyXML.SelectSingleNode("Policy/Settings/EnableClientPasscode");
 
-            // Starts as changed, so if any of the three nodes is missing, the new values are still
+            // Starts as changed, so if any of the four nodes is missing, the new values are still
             // acted on below. Nothing happens, though, unless both new nodes exist.
             bool bPassCodeChanged = true;
-            if (newEnableClientPasscode != null && newPassCodeNode != null && oldPassCodeNode != null)
+            if (newEnableClientPasscode != null && newPassCodeNode != null && oldPassCodeNode != null && oldEnableClientPasscode != null)
             {
                 String s1 = newPassCodeNode.InnerText;
                 String s2 = oldPassCodeNode.InnerText;
                 // An ordinal-style CompareTo, so a difference only in case still counts as a
-                // change.
-                bPassCodeChanged = s1.CompareTo(s2) != 0;
+                // change. Switching the passcode on or off with the same text is a change too.
+                bPassCodeChanged = s1.CompareTo(s2) != 0 || newEnableClientPasscode.InnerText != oldEnableClientPasscode.InnerText;
             }
             if (bPassCodeChanged)
             {
@@ -95,6 +96,11 @@ namespace Dalvonia
                     }
                     else
                     {
+                        // The passcode gate reads the config, where CreatePassCodeEntry put the
+                        // policy's passcode, so it is cleared there too.
+                        _settingsObj._Configurations.EnablePassCode = false;
+                        _settingsObj._Configurations.PassCode = string.Empty;
+                        _settingsObj.SaveConfig();
                         Policy.RemovePassCodeEntry();
                     }
                 }

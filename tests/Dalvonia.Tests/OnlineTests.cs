@@ -305,7 +305,7 @@ namespace Dalvonia.Tests
             }
         }
         [Fact]
-        public void Policy_passcode_reaches_the_config_and_a_mandatory_update_holds_for_its_version_only()
+        public void Policy_passcode_reaches_the_config_a_policy_switching_it_off_clears_it_and_a_mandatory_update_holds_for_its_version_only()
         {
             Settings oSettings = CoreTestData.Use();
             try
@@ -316,6 +316,31 @@ namespace Dalvonia.Tests
                 Assert.Equal(GHelper.GetSHA("4321"), Policy.ReadRegistery(Registry.CurrentUser, Policy.ProductRegistryPath, "PassCode"));
                 Policy.RemovePassCodeEntry();
                 Assert.Null(Policy.ReadRegistery(Registry.CurrentUser, Policy.ProductRegistryPath, "PassCode"));
+
+                // A policy's passcode, then the next policy switching it off with the same text.
+                System.Reflection.FieldInfo oField = typeof(DalvoniaGUI).GetField("_settingsObj", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                object oKept = oField.GetValue(null);
+                oField.SetValue(null, oSettings);
+                try
+                {
+                    string sPolicy = "<Policy><Settings><EnableClientPasscode>{0}</EnableClientPasscode><ClientPasscode>4321</ClientPasscode></Settings></Policy>";
+                    File.WriteAllText(oSettings._DalvoniaPaths.PolicyXMLPath, "<Policy><Settings/></Policy>");
+                    XmlDocument oPolicy = new XmlDocument();
+                    oPolicy.LoadXml(string.Format(sPolicy, 1));
+                    DalvoniaGUI.CheckPrivilagesChange(oPolicy, out bool bChanged);
+                    Assert.True(bChanged);
+                    Assert.True(Settings.CreateNewInstance()._Configurations.EnablePassCode);
+                    oPolicy.Save(oSettings._DalvoniaPaths.PolicyXMLPath);
+                    oPolicy.LoadXml(string.Format(sPolicy, 0));
+                    DalvoniaGUI.CheckPrivilagesChange(oPolicy, out bChanged);
+                    Assert.Null(Policy.ReadRegistery(Registry.CurrentUser, Policy.ProductRegistryPath, "PassCode"));
+                    Assert.False(Settings.CreateNewInstance()._Configurations.EnablePassCode);
+                }
+                finally
+                {
+                    oField.SetValue(null, oKept);
+                    File.Delete(oSettings._DalvoniaPaths.PolicyXMLPath);
+                }
 
                 Assert.True(Policy.CreateMandatoryUpdateLock("1.2.3.4"));
                 Assert.True(Policy.IsMandatoryUpdate("1.2.3.4"));
