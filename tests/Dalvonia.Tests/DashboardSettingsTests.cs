@@ -439,6 +439,31 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
+        public void A_theme_gives_each_tab_level_its_own_disabled_colours_and_the_buttons_keep_theirs()
+        {
+            string sTheme = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Res", "Theme.xrc");
+            string sOwn = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xrc");
+            File.WriteAllText(sOwn, File.ReadAllText(sTheme)
+                .Replace("\"THEME_TOP_LEVEL_PAGE_TAB_DISABLED\"><fg>#5F5F5F</fg><bg>#A6A6A6", "\"THEME_TOP_LEVEL_PAGE_TAB_DISABLED\"><fg>#5F5F5F</fg><bg>#112233")
+                .Replace("\"THEME_SECOND_LEVEL_PAGE_TAB_DISABLED\"><fg>#5F5F5F</fg><bg>#A6A6A6", "\"THEME_SECOND_LEVEL_PAGE_TAB_DISABLED\"><fg>#5F5F5F</fg><bg>#445566"));
+            try
+            {
+                Themer oThemer = Themer.Get();
+                Assert.True(oThemer.Load(sOwn));
+                Assert.Equal(new WX.Colour(0x11, 0x22, 0x33), oThemer.TopLevelTab.Disabled.BGC);
+                Assert.Equal(new WX.Colour(0x44, 0x55, 0x66), oThemer.SecondLevelTab.Disabled.BGC);
+                Assert.Equal(new WX.Colour(166, 166, 166), oThemer.MainButton.Disabled.BGC);
+                // The dashboard buttons, which the theme file does not hold, get the defaults.
+                Assert.NotNull(oThemer.OCRButton.Normal.BGC);
+            }
+            finally
+            {
+                Themer.Get().Load(sTheme);
+                File.Delete(sOwn);
+            }
+        }
+
+        [Fact]
         public void Auto_exclude_link_opens_preferences_a_removed_rule_leaves_the_rule_file_and_reset_restores_the_defaults()
         {
             Settings oSettings = CoreTestData.Use();

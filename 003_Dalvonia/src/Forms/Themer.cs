@@ -71,16 +71,17 @@ namespace Dalvonia.Forms
                 return false;
             }
 
-            // Unlike the paths above, a failure inside Load(Window) does not call LoadDefaults.
-            // Fields set before the failing lookup keep their theme colours, and the rest keep
-            // whatever they held before.
+            // The defaults come first, so the fields the theme file does not set (the OCR and
+            // dashboard buttons) and those after a failing lookup in Load(Window) hold them.
+            LoadDefaults();
             return Load(themeDlg);
         }
 
         /// <summary>
         /// Sets only the Normal, Hover and Selected states that the defaults cover. Disabled states
-        /// stay on Theme.DISABLED. Several targets, such as the space bars, get only a background.
-        /// Their foreground keeps its previous value, which is null on a fresh instance.
+        /// are left as they are: Theme.DISABLED, or the tabs' own from a theme file. Several
+        /// targets, such as the space bars, get only a background. Their foreground keeps its
+        /// previous value, which is null on a fresh instance.
         /// </summary>
         public bool LoadDefaults()
         {
@@ -261,9 +262,9 @@ namespace Dalvonia.Forms
                 TopLevelTab.Selected.FGC = topLevelPageTabSelected.ForegroundColour;
                 TopLevelTab.Selected.BGC = topLevelPageTabSelected.BackgroundColour;
 
-                // This assigns to the object's properties. TabTheme.Disabled starts as the shared
-                // static Theme.DISABLED, so this changes Disabled for every TabTheme that still
-                // references it, including the second-level tabs until the lines below run.
+                // TabTheme.Disabled starts as the shared static Theme.DISABLED, so the tabs get
+                // their own before their colours are set, and the other buttons keep the shared one.
+                TopLevelTab.Disabled = new Theme();
                 TopLevelTab.Disabled.FGC = topLevelPageTabDisabled.ForegroundColour;
                 TopLevelTab.Disabled.BGC = topLevelPageTabDisabled.BackgroundColour;
 
@@ -285,8 +286,7 @@ namespace Dalvonia.Forms
                 SecondLevelTab.Selected.FGC = secondLevelPageTabSelected.ForegroundColour;
                 SecondLevelTab.Selected.BGC = secondLevelPageTabSelected.BackgroundColour;
 
-                // This is the same object as above if neither Disabled field was reassigned. The
-                // second-level colours then overwrite the top-level ones for both.
+                SecondLevelTab.Disabled = new Theme();
                 SecondLevelTab.Disabled.FGC = secondLevelPageTabDisabled.ForegroundColour;
                 SecondLevelTab.Disabled.BGC = secondLevelPageTabDisabled.BackgroundColour;
 
