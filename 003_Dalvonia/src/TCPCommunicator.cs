@@ -194,23 +194,18 @@ namespace Dalvonia
             TcpClient tcpClient = (System.Net.Sockets.TcpClient)_tcpClient;
             try
             {
+                // The replies carry no length or delimiter, so each one is read as one whole JSON
+                // value, however its bytes are split or joined on the way.
+                JsonTextReader replies = new JsonTextReader(new System.IO.StreamReader(tcpClient.GetStream(), Encoding.UTF8)) { SupportMultipleContent = true, DateParseHandling = DateParseHandling.None };
                 while (tcpClient.Connected)
                 {
                     //Received from server (a new message arrived)
-                    Byte[] data = new byte[256];
-                    // Reads at most 256 bytes per pass with no framing, so a reply longer than
-                    // that, or two replies arriving together, reaches the deserializer split or
-                    // merged and fails to parse.
-                    int bytesRead = tcpClient.GetStream().Read(data, 0, data.Length);
-                    if (bytesRead <= 0)
+                    if (!replies.Read())
                     {
                         tcpClient.Close();
                         break;
                     }
-                    // Decodes the whole 256-byte buffer, not just bytesRead, so bytes left over
-                    // from a longer earlier read are never in play only because the buffer is new
-                    // each pass; the first NUL then marks the end of the text.
-                    messageReceived = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
+                    messageReceived = Newtonsoft.Json.Linq.JToken.ReadFrom(replies).ToString();
 
                     // Removes zeros
                     int usefulPartOfMessageLength = messageReceived.IndexOf('\0');

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -49,6 +51,17 @@ namespace Dalvonia.Tests
                 Assert.Equal("a.txt", oReply.file);
                 Assert.Equal(3, oReply.files_count);
                 Assert.Equal(4, oReply.completed_size);
+
+                // A reply longer than one read, and two replies in one write, each reach the
+                // handler whole.
+                string sLong = new string('d', 300) + "/b.txt";
+                List<StatusResponse> lstReplies = new List<StatusResponse>();
+                CountdownEvent oThree = new CountdownEvent(3);
+                TCPCommunicator.StatusResponseHandler = r => { lock (lstReplies) lstReplies.Add(r); oThree.Signal(); };
+                aReply = Encoding.UTF8.GetBytes("{\"action\":\"status\",\"file\":\"" + sLong + "\"}{\"action\":\"status\",\"file\":\"c.txt\"}{\"action\":\"status\",\"file\":\"d.txt\"}");
+                oHelper.GetStream().Write(aReply, 0, aReply.Length);
+                Assert.True(oThree.Wait(10000));
+                Assert.Equal(new[] { sLong, "c.txt", "d.txt" }, lstReplies.Select(r => r == null ? null : r.file));
             }
         }
     }
