@@ -347,11 +347,11 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Schedule_opens_a_saved_start_at_noon_on_12_PM()
+        public void Schedule_opens_a_saved_start_at_noon_on_12_PM_and_an_end_at_midnight_ticked()
         {
             Settings oSettings = CoreTestData.Use();
             Configurations oOld = oSettings._Configurations;
-            oSettings._Configurations = new Configurations { EnableBackupInterval = false, ScheduleStartTime = 720 };
+            oSettings._Configurations = new Configurations { EnableBackupInterval = false, ScheduleStartTime = 720, ScheduleEndTime = 0 };
             // The dialog reads the saved configuration.
             oSettings.SaveConfig();
             try
@@ -361,6 +361,9 @@ namespace Dalvonia.Tests
                     Assert.Equal("12", Get<ComboBox>(oDialog, "ddlScheduleStartHour").Text);
                     object oItem = Get<ComboBox>(oDialog, "ddlScheduleStartAMPM").SelectedItem;
                     Assert.Equal(1, (int)oItem.GetType().GetProperty("Value").GetValue(oItem));
+                    // 12:00 AM is 0, a set end time.
+                    Assert.True(Get<CheckBox>(oDialog, "ckbEnableScheduleEnd").Checked);
+                    Assert.Equal("12", Get<ComboBox>(oDialog, "ddlScheduleEndHour").Text);
                 }
             }
             finally

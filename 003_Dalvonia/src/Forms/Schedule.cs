@@ -735,10 +735,10 @@ namespace Dalvonia.Forms
                 ddlScheduleEndHour.SelectedItem = ddlScheduleEndHour.Items[0];
                 ddlScheduleEndMin.SelectedItem = ddlScheduleEndHour.Items[0];
                 ddlScheduleEndAMPM.SelectedItem = ddlScheduleEndAMPM.Items[0];
-                // Only an end time above 0 counts as set. Save writes -1 when the end is switched
-                // off, and any value of 0 or below leaves the End box unticked and the end boxes
-                // disabled.
-                if (this._settingsObj._Configurations.ScheduleEndTime > 0)
+                // An end time of 0 (12:00 AM) or above counts as set. Save writes -1 when the end
+                // is switched off, and any value below 0 leaves the End box unticked and the end
+                // boxes disabled.
+                if (this._settingsObj._Configurations.ScheduleEndTime >= 0)
                 {
                     foreach (TimeItem t in ddlScheduleEndHour.Items)
                     {
