@@ -314,8 +314,8 @@ namespace Dalvonia
                             {
                                 CommonTypes.CoreStaticMembers.ologger.LogToFile("Turning Game mode on - pausing backup");
                                 oBackupManager.vPauseBackup();
+                                _stopMode = StopMode.StopModeGame;
                             }
-                            _stopMode = StopMode.StopModeGame;
                         }
                         else
                         {

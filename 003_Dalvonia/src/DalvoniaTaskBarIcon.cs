@@ -615,10 +615,10 @@ namespace Dalvonia
                             {
                                 CoreStaticMembers.ologger.LogToFile("Turning Game mode on - pausing backup");
                                 oBackupManager.vPauseBackup();
+                                // _stopMode records that the pause came from game mode. When the
+                                // full-screen app closes, only that pause is undone.
+                                _stopMode = StopMode.StopModeGame;
                             }
-                            // _stopMode records that the pause came from game mode. When the
-                            // full-screen app closes, only that pause is undone.
-                            _stopMode = StopMode.StopModeGame;
                         }
                         else if (!AnyFullScreenAppRunning)
                         {

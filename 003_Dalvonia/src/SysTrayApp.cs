@@ -125,6 +125,7 @@ namespace Dalvonia
         private bool _bIsUserExit;
         private bool _killOverlay;
         private bool bPausingResuming;
+        private readonly object _pauseResumeLock = new object();
         private bool _bPauseResumeChange;
         private readonly object _pauseResumeStateLock = new object();
         private BackupManagerStatus _lastStatusBeforeChange;
@@ -1448,14 +1449,15 @@ namespace Dalvonia
 
                                 // The pause is sent only once the backup is initialized. _stopMode
                                 // is still set to game mode either way, so the later resume path
-                                // stays in step.
+                                // stays in step. A backup the user paused is not marked, so it is
+                                // not resumed when the full-screen app closes.
                                 if ( DalvoniaGUI.oBackupManager.IsBackupInitialized() )
                                 {
                                     DalvoniaGUI.oBackupManager.vPauseBackup();
                                 }
-                            }
 
-                            DalvoniaGUI._stopMode = DalvoniaGUI.StopMode.StopModeGame;
+                                DalvoniaGUI._stopMode = DalvoniaGUI.StopMode.StopModeGame;
+                            }
 
                         }
 
@@ -2287,7 +2289,7 @@ namespace Dalvonia
         /// </summary>
         private void PauseResumeBackup( )
         {
-            lock ( ( object ) bPausingResuming )
+            lock ( _pauseResumeLock )
             {
                 bPausingResuming = true;
 

@@ -22,7 +22,7 @@ public partial class MainSmall : System.Windows.Forms.Form
         // CultureInfo("") is the invariant culture, so any text this thread formats or parses from
         // here on does not depend on the user's regional settings.
         System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("");
-        lock ((object)bPausingResuming)
+        lock (_pauseResumeLock)
         {
             bPausingResuming = true;
             if (DalvoniaGUI.oBackupManager != null)

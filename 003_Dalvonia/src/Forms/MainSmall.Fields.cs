@@ -104,6 +104,7 @@ namespace Dalvonia.Forms
         private BackupManagerStatus _lastStatusBeforeChange;
         private bool _bPauseResumeChange = false;
         private bool bPausingResuming = false;
+        private readonly object _pauseResumeLock = new object();
         private Dalvonia.CommClient.SyncCommHandler _syncHandler;
         private bool syncOnly = false;
         private string lastIgnorePath = string.Empty;
