@@ -250,9 +250,9 @@ namespace Dalvonia
  
                     try
                     {
-                        // Every state aborts the file and SQL backups. A running backup is not
-                        // resumed or restarted here, while the ready and other states are resumed
-                        // and the SQL backup is started again.
+                        // Every state aborts the file and SQL backups, and the SQL backup is
+                        // started again. A running file backup is not resumed or restarted here,
+                        // while the ready and other states are resumed.
                         if (oBackupManager.GetBackupManagerStatus() == BackupManagerStatus.ReadyToStart)
                         {
                             oBackupManager.vAbortbackup(true);
@@ -264,6 +264,7 @@ namespace Dalvonia
                         {
                             oBackupManager.vAbortbackup(true);
                             oBackupManager.vAbortSQLbackup(true, false);
+                            oBackupManager.vStartSQLBackup();
                         }
                         else
                         {
@@ -285,8 +286,8 @@ namespace Dalvonia
                 }
                 else if (_CommandLine["EndThrottle"] != null)
                 {
-                    // Mirrors StartThrottle, except that vStartSQLBackup runs after the branch for
-                    // every state, including Backupping.
+                    // Mirrors StartThrottle, with vStartSQLBackup once after the branch for every
+                    // state.
                     Settings.GetInstance()._Configurations.IsThrottleEnabledNow = false;
 
                     try

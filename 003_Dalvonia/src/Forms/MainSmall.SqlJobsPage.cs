@@ -147,7 +147,6 @@ namespace Dalvonia.Forms
 
         private void btnSQLRemove_Click(object sender, EventArgs e)
         {
-            Terminator = true;
             if (ServersGrid.Rows.Count == 0 || ServersGrid.Rows == null)
                 return;
 
@@ -157,6 +156,7 @@ namespace Dalvonia.Forms
 
             if (dlgResult == DialogResult.OK)
             {
+                Terminator = true;
                 string jobId = "";
 
                 if (ServersGrid.SelectedCells.Count > 0)
