@@ -470,7 +470,7 @@ namespace Dalvonia.Forms.Hybrid
                     // if there is some other folder (doesnt matter the path is the same or not), ask for confirmation
                     if (System.IO.Directory.GetFiles(NewPath).Length != 0 || System.IO.Directory.GetDirectories(NewPath).Length != 0)
                     {
-                        if (MessageDialog.MessageBox(GHelper.GetResourceString("RESTORE_CANT_ACCESS_DIRECTORY", true), GHelper.GetResourceString("APP_TITLE", true),
+                        if (MessageDialog.MessageBox(GHelper.GetResourceString("IDS_HYBRID_DIRECTORY_ALREADY_EXIST", true), GHelper.GetResourceString("APP_TITLE", true),
                             WindowStyles.YesNo | WindowStyles.NoDefault | WindowStyles.IconWarning) == ShowModalResults.No)
                         {
                             return false;
