@@ -296,9 +296,17 @@ namespace Dalvonia
                         Platforms.TaskScheduler.EndThrottleInstance.vSetThrottleScheduler(false);
                         // Minutes since midnight. For example, 14:30 gives 14*60+30 = 870. The
                         // bounds are exclusive, so at exactly the start or end minute throttling
-                        // is off until the scheduled task switches it.
+                        // is off until the scheduled task switches it. A window that crosses
+                        // midnight ends on the next day, where a time before its start is moved.
                         int CurrentMin = (DateTime.Now.Hour * 60) + DateTime.Now.Minute;
-                        if (_settingsObj._Configurations.ThrottleEndTime > CurrentMin && CurrentMin > _settingsObj._Configurations.ThrottleStartTime)
+                        int EndMin = _settingsObj._Configurations.ThrottleEndTime;
+                        if (_settingsObj._Configurations.ThrottleStartTime > EndMin)
+                        {
+                            EndMin += 1440;
+                            if (CurrentMin < _settingsObj._Configurations.ThrottleStartTime)
+                                CurrentMin += 1440;
+                        }
+                        if (EndMin > CurrentMin && CurrentMin > _settingsObj._Configurations.ThrottleStartTime)
                             _settingsObj._Configurations.IsThrottleEnabledNow = true;
                         else _settingsObj._Configurations.IsThrottleEnabledNow = false;
                     }

@@ -749,14 +749,14 @@ namespace Dalvonia
         }
 
         /// <summary>
-        /// Splits on single spaces only, so quoted arguments with spaces are broken up and repeated
-        /// spaces give empty entries.
+        /// Splits with the shell's rules (DalvoniaGUI.CommandLineToArgs), so a quoted argument
+        /// with spaces stays whole; null when that fails.
         /// </summary>
         public static string[] CommandLineToArgs(string commandLine)
         {
             try
             {
-                string[] parmChars = commandLine.Split(' ');
+                string[] parmChars = DalvoniaGUI.CommandLineToArgs(commandLine);
                 return parmChars;
             }
             catch
