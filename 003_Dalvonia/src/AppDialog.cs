@@ -13,7 +13,7 @@ namespace Dalvonia
             /**
             * using ICO for taskbar/systray icon.
             */
-            WX.Icon icBee = new WX.Icon("C:\\Users\\builder.CORP\\Documents\\DialogBlocks Projects\\Dalvonia\\Timeline_agent.ico");
+            WX.Icon icBee = WX.Xml.XmlResource.Get().LoadIcon("cloud.ico");
             m_taskbarIcon.SetIcon(icBee, "");
         }
 

@@ -158,8 +158,9 @@ namespace ActiveDirectoryManager
                 System.DirectoryServices.DirectorySearcher Searcher = new System.DirectoryServices.DirectorySearcher(entry);
                 Searcher.SearchScope = SearchScope.Subtree;
 
-                // No filter is set, so every object under the container is returned, not only user
-                // accounts, and each becomes an ADUser.
+                // Only user accounts: groups, contacts and computers under the container are left
+                // out.
+                Searcher.Filter = "(&(objectCategory=person)(objectClass=user))";
                 using (SearchResultCollection sr = Searcher.FindAll())
 
                 foreach (SearchResult s in sr)
