@@ -299,7 +299,7 @@ namespace Dalvonia.Tests
         }
 
         [Fact]
-        public void Schedule_needs_a_day_and_saves_the_days()
+        public void Schedule_needs_a_day_saves_the_days_and_an_end_ticked_later()
         {
             Settings oSettings = CoreTestData.Use();
             using (Schedule oDialog = new Schedule())
@@ -324,6 +324,18 @@ namespace Dalvonia.Tests
             Assert.False(oSaved.EnableBackupInterval);
             Assert.Equal(oDays.DaysofWeek, oSaved.ScheduleDays);
             Assert.Equal(-1, oSaved.ScheduleEndTime);
+
+            // Opened again on that schedule, End ticked at 2 (the start at 1) saves 2:00 AM.
+            using (Schedule oDialog = Open(new Schedule()))
+            {
+                Get<ComboBox>(oDialog, "ddlScheduleStartHour").SelectedIndex = 0;
+                Get<CheckBox>(oDialog, "ckbEnableScheduleEnd").Checked = true;
+                Get<ComboBox>(oDialog, "ddlScheduleEndHour").SelectedIndex = 1;
+                Click(oDialog, "btnSave");
+            }
+            Assert.Equal(120, Settings.CreateNewInstance()._Configurations.ScheduleEndTime);
+            oSettings._Configurations.ScheduleEndTime = -1;
+            oSettings.SaveConfig();
         }
 
         [Fact]

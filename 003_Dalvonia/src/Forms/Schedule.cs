@@ -733,7 +733,7 @@ namespace Dalvonia.Forms
 
                 //end time
                 ddlScheduleEndHour.SelectedItem = ddlScheduleEndHour.Items[0];
-                ddlScheduleEndMin.SelectedItem = ddlScheduleEndHour.Items[0];
+                ddlScheduleEndMin.SelectedItem = ddlScheduleEndMin.Items[0];
                 ddlScheduleEndAMPM.SelectedItem = ddlScheduleEndAMPM.Items[0];
                 // An end time of 0 (12:00 AM) or above counts as set. Save writes -1 when the end
                 // is switched off, and any value below 0 leaves the End box unticked and the end
