@@ -207,17 +207,13 @@ namespace Dalvonia
                     }
                     messageReceived = Newtonsoft.Json.Linq.JToken.ReadFrom(replies).ToString();
 
-                    // Removes zeros
-                    int usefulPartOfMessageLength = messageReceived.IndexOf('\0');
-                    if (usefulPartOfMessageLength >= 0)
-                        messageReceived = messageReceived.Substring(0, usefulPartOfMessageLength);
-
                     // Replies are routed by the last action assigned, not by anything in the
                     // message, so AssignAction must run before the matching command is sent; a
                     // null action type throws here and ends the loop through the catch.
                     if (ActionType().Equals("start") || ActionType().Equals("stop"))
                     {
-                        // A reply that fails to parse still reaches the handler, as null.
+                        // A JSON reply of another shape still reaches the handler, as null; one
+                        // that is not JSON ends the loop through the catch.
                         ReturnedResult = DeserializeResponse(messageReceived);
                         if (ResponseHandler != null) ResponseHandler(ReturnedResult);
                     }
